@@ -1,0 +1,109 @@
+using System;
+using PWConstantsNet;
+using PWEnvironmentNet;
+using PWDMSNet;
+using PWMessageNet;
+using PWTableNet;
+using PWUserNet;
+using PWProjectNet;
+using PWUserGroupNet;
+using PWSqlNet;
+using PWAttributesNet;
+using PWDocumentNet;
+using PWIconFunctionsNet;
+
+namespace Bratenix.PWwrapper
+{
+    /// <summary>
+    /// Bratenix implementation of an environment
+    /// </summary>
+    /// <remarks>
+    /// This class holds the id and name of an environment
+    /// and adds some calls to common functionality
+    /// </remarks>
+    public class BratenixEnvironment
+    {
+        #region Constructor
+        public BratenixEnvironment(int id, string name)
+        {
+            this.ID = id;
+            this.Name = name;
+        }
+        #endregion
+
+        #region Properties
+        public int ID { get; set; } = -1;
+        public string Name { get; set; }
+        #endregion
+
+        public static bool GetEnvironmentInfos(int iEnvId, string sysVariableName, out string sysVariableValue)
+        {
+            sysVariableValue = "";
+            // Any negative result from the selection counts as failure, and sysVariableValue is
+            // left empty.
+            if(PWEnvironment.aaApi_SelectEnv(iEnvId) < 0)
+            {
+                return false;
+            }
+
+            // Only these exact, case-sensitive names are recognised; anything else returns false
+            // with an empty value.
+            switch (sysVariableName)
+            {
+                case "$ENV$":
+                    // An int always gives a non-empty string, so this case only fails when the
+                    // environment can't be selected.
+                    sysVariableValue = iEnvId.ToString();
+                    if (sysVariableValue == "")
+                    {
+                        return false;
+                    }
+                    break;
+                case "$ENV.NAME$":
+                    sysVariableValue = PWEnvironment.aaApi_GetEnvStringProperty(PWConstants.EnvironmentProperty.Name, 0);
+                    if (sysVariableValue == "")
+                    {
+                        return false;
+                    }
+                    break;
+                case "$ENV.DESCR$":
+                    sysVariableValue = PWEnvironment.aaApi_GetEnvStringProperty(PWConstants.EnvironmentProperty.Desc, 0);
+                    if (sysVariableValue == "")
+                    {
+                        return false;
+                    }
+                    break;
+                case "$ENV.TABLENAME$":
+                    // The table lookup is passed the environment id itself, so here the table id
+                    // is taken to be equal to the environment id.
+                    if(PWTable.aaApi_SelectTable(iEnvId) < 0)
+                    {
+                        return false;
+                    }
+                    sysVariableValue = PWTable.aaApi_GetTableStringProperty(PWConstants.TableProperty.Name, 0);
+                    if (sysVariableValue == "")
+                    {
+                        return false;
+                    }
+                    break;
+                case "$ENV.ATTR$":
+                    sysVariableValue = PWEnvironment.aaApi_GetEnvStringProperty(PWConstants.EnvironmentProperty.AttrNo, 0).ToString();
+                    if (sysVariableValue == "")
+                    {
+                        return false;
+                    }
+                    break;
+                case "$ENV.PARAM$":
+                    sysVariableValue = PWEnvironment.aaApi_GetEnvStringProperty(PWConstants.EnvironmentProperty.Flags, 0).ToString();
+                    if (sysVariableValue == "")
+                    {
+                        return false;
+                    }
+                    break;
+                default:
+                    return false;
+            }
+            return true;
+        }
+    }
+}

@@ -1,0 +1,26 @@
+namespace Bratenix.NamingConvention.Api
+{
+    /// <summary>
+    /// Enum which describes a direction.
+    /// </summary>
+    public enum EnumDirection
+    {
+        /// <summary>
+        /// Integer values are fixed so COM clients that pass raw numbers keep working.
+        /// </summary>
+        eUp = 0,
+        eDown = 1
+    }
+
+    /// <summary>
+    /// Enum which describes the kind of characters in a sequence.
+    /// </summary>
+    public enum EnumSnType
+    {
+        /// <summary>
+        /// Starts at 1, so zero is not a valid sequence type.
+        /// </summary>
+        eNumeric = 1,
+        eAlpha = 2
+    }
+}

@@ -1,0 +1,22 @@
+using System.Runtime.InteropServices;
+
+namespace Bratenix.ChaosKernel.Api
+{
+    /// <summary>
+    /// Delegates both metadata files to the owning disk folder, so folder metadata lives with that
+    /// folder.
+    /// </summary>
+    [ComVisible(false)]
+    public class CFolderMetadata : CMetadata
+    {
+        private CDiskFolder mMyFolder;
+        public override CMdFile GetMdFile()
+        {
+            return mMyFolder.GetMdFile();
+        }
+        public override CMdFile GetRawMdFile()
+        {
+            return mMyFolder.GetRawMdFile();
+        }
+    }
+}
