@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using RunReport.Bratenix.NamingConvention.Api.Common;
 
 namespace Bratenix.ChaosProjectKernal
 {

@@ -861,6 +861,7 @@ namespace Bratenix.ChaosProjectKernal
             return string.Format("part: {0} | pos: {1}", part, pos);
         }
     }
+#if false // the MainFile used is the one in CDdataExportMainfile.cs
     public class MainFile
     {
         private FileInfo fileRef_;
@@ -916,4 +917,5 @@ namespace Bratenix.ChaosProjectKernal
             fileRef_ = new FileInfo(file);
         }
     }
+#endif
 }

@@ -1,4 +1,3 @@
-using RunReport.Bratenix.NamingConvention.Api.Common;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

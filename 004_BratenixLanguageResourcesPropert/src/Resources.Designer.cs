@@ -329,6 +329,15 @@ namespace Bratenix.LanguageResources.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Couldn&apos;t set attribute .
+        /// </summary>
+        public static string BRATENIX_RES_COULDNT_SET_ATT {
+            get {
+                return ResourceManager.GetString("BRATENIX_RES_COULDNT_SET_ATT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Create.
         /// </summary>
         public static string BRATENIX_RES_CREATE {
@@ -3065,6 +3074,15 @@ namespace Bratenix.LanguageResources.Properties {
         public static string BRATENIX_RES_TEST {
             get {
                 return ResourceManager.GetString("BRATENIX_RES_TEST", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to  to .
+        /// </summary>
+        public static string BRATENIX_RES_TO {
+            get {
+                return ResourceManager.GetString("BRATENIX_RES_TO", resourceCulture);
             }
         }
         

@@ -2293,19 +2293,10 @@ namespace Bratenix.NamingConvention.Api
 
       switch (ARefreshTyp)
       {
-        case NcRefreshType.rtClearUntouched:
-          break;
-
         case NcRefreshType.rtListsOnly:
           break;
 
-        case NcRefreshType.rtClearUntouchedNamePartsOnly:
-          break;
-
         case NcRefreshType.rtNamePartsOnly:
-          break;
-
-        case NcRefreshType.rtClearUntouchedNamingConventionsOnly:
           break;
       }
 

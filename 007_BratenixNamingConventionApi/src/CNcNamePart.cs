@@ -269,7 +269,7 @@ namespace Bratenix.NamingConvention.Api
         {
             // Any state other than ctUnChanged counts, including states beyond the three checked
             // for the lists.
-            if (ChangeType != NcChangeType.ctUnChanged)
+            if (ChangeType != NcChangeType.ctNoChange)
             {
                 return true;
             }

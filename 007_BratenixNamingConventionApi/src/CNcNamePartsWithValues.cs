@@ -966,7 +966,7 @@ namespace Bratenix.NamingConvention.Api
                             }
 
                             // Find out what type of search is wanted
-                            if (filelookuptype == NcFileLookupType.flNextAvailable)
+                            if (filelookuptype == NcFileLookupType.flFirstAvailable)
                             {
                                 // Search from beginning until a free slot is found, take into consideration
                                 // that either a default start or a last used start value above.

@@ -23,4 +23,14 @@ namespace Bratenix.NamingConvention.Api
         eNumeric = 1,
         eAlpha = 2
     }
+
+    /// <summary>
+    /// Flags of the kinds of characters a serial number may hold.
+    /// </summary>
+    [System.Flags]
+    public enum EnumValidTypeFlag
+    {
+        flNumeric = 1,
+        flAlpha = 2
+    }
 }
