@@ -21,7 +21,7 @@ namespace Tests.Kernel003
         // job JOB/Set1.cj lists DOK/a.pdf, whose .md side file gives its type and TITLE.
         static string NewProject()
         {
-            var dir = NewFolder();
+            var dir = Directory.CreateDirectory(Path.Combine(NewFolder(), "BH23")).FullName;
             new XElement("document",
                 new XElement("docTypes", new XElement("docType", new XElement("name", "Ritning"),
                     new XElement("docMetaTypes", new XElement("docMetaType", new XElement("tag", "TITLE"))))),
@@ -43,7 +43,7 @@ namespace Tests.Kernel003
             var dir = NewProject();
             var settings = Path.Combine(dir, "pw.xml");
             File.WriteAllText(settings, "<ProjectWiseSettingsXML><Datasources><Datasource Name=\"ds1\" /></Datasources></ProjectWiseSettingsXML>");
-            WindowsRegistry.SetCurrentUserRegistryValue(@"Bratenix\ProjectWise\Settings\", Path.GetFileName(dir) + ".XmlFile", settings);
+            WindowsRegistry.SetCurrentUserRegistryValue(@"Bratenix\ProjectWise\Settings\", "BH23.XmlFile", settings);
 
             var project = new Project(Path.Combine(dir, "DOK"));
 
