@@ -1,5 +1,6 @@
-/* Stand-in for kernel32.dll's private-profile (INI file) functions as 003's IniFile calls them:
-   GetPrivateProfileString and WritePrivateProfileString (ANSI; Mono passes UTF-8).
+/* Stand-in for the kernel32.dll functions the project calls: the private-profile (INI file)
+   functions of 003's IniFile, GetPrivateProfileString and WritePrivateProfileString (ANSI; Mono
+   passes UTF-8), and 006's GetEnvironmentVariable and SetEnvironmentVariable.
    Mono loads it for "kernel32" as libkernel32.so from the program folder. */
 #include <stdio.h>
 #include <stdlib.h>
@@ -112,4 +113,20 @@ int WritePrivateProfileString(const char *section, const char *key, const char *
     for (i = 0; i < n; i++) free(lines[i]);
     free(lines);
     return fclose(f) == 0;
+}
+
+int SetEnvironmentVariable(const char *name, const char *val)
+{
+    return (val ? setenv(name, val, 1) : unsetenv(name)) == 0;
+}
+
+/* The length copied, or the size needed (with the ending NUL) when buf is too small; 0 if unset. */
+unsigned int GetEnvironmentVariable(const char *name, char *buf, unsigned int size)
+{
+    const char *v = getenv(name);
+    size_t len = v ? strlen(v) : 0;
+    if (!v) return 0;
+    if (len >= size) return (unsigned int)len + 1;
+    memcpy(buf, v, len + 1);
+    return (unsigned int)len;
 }
