@@ -17,6 +17,8 @@ using Bratenix.ChaosProjectKernal;
 using Bratenix.NamingConvention.Api;
 using ChaosDesktopWordAddin.Classes;
 using ChaosDesktopWordAddin.Language;
+using ComboboxMetadataCustom = ChaosDesktopCommonCode.EditMetadataComboBox;
+using EditMetadataDatePicker = ChaosDesktopCommonCode.EditMetadataDateTimePicker;
 
 namespace ChaosDesktopWordAddin
 {
@@ -30,6 +32,22 @@ namespace ChaosDesktopWordAddin
         public const string MetadataPrefix = "ChaosMetadata_";
         #endregion Prefix for Metadatavalues
 
+        #region Labels of fields, tables and settings
+        public const string FIELDINDICATOR = "\"";
+        public const string FIELDEND = " \"";
+        public const string REFLABEL = WordObject.JobnameLabel;
+        public const string PROPLABEL = "DOCPROPERTY";
+        public const string CDDocREFLABEL = "_CDDocREF";
+        public const string TEMPLATEPOSTFIX = ".tmp";
+        public const string WORDDOCEXT = ".docx";
+        public const string CDJOBDOCUMENTTABLESUFFIX = WordObject.CDJobDocumentTableSuffix;
+        public const string CHAOSJOBDOCUMENTTABLESUFFIX = CDJOBDOCUMENTTABLESUFFIX;
+        public const string NAMINGCONVENTIONVERSION = "UseNamingConventionsVer2";
+        public const string NAMINGCONVENTIONVERSION1 = "Off";
+        public const string NAMINGCONVENTIONXML = "NamingConventionsXmlString";
+        public const string CREATE_HYPERLINKS_EXPLICITLY_DISABLED = "CreateHyperlinks";
+        #endregion Labels of fields, tables and settings
+
         #region Field declarations
         private static AddInEngine _thisObject;
         public CDocManager DocMan;
@@ -39,7 +57,7 @@ namespace ChaosDesktopWordAddin
         private IMetadataItem _editingMetadataItem;
         public const string CommonProjects = "CommonProjects";
         public const string LocalProjects = "LocalProjects";
-        public static Bratenix.ChaosProjectKernal.Project Project;
+        public static Bratenix.ChaosProjectKernal.Project Project { get => ChaosDesktopCommonCode.AddInEngine.Project; set => ChaosDesktopCommonCode.AddInEngine.Project = value; }
         #endregion Field declarations
 
         #region Constructor 'AddInEngine'
@@ -797,6 +815,25 @@ namespace ChaosDesktopWordAddin
             }
         }
 
+        /// <summary>
+        /// Shows the job documents table options of the wizard for the document's job and updates the table with them.
+        /// </summary>
+        public static void JobDocumentTableSettings()
+        {
+            try
+            {
+                FormCreateJobDocumentsTableWizard f = new FormCreateJobDocumentsTableWizard(WordObject.GetJob(), WordObject.GetMetadata());
+                if (f.ShowDialog() == DialogResult.OK && f.UpdateTable)
+                {
+                    UpdateJobDocumentsTable2(false, f.IncludeSubJobs, f.IncludeEmptyParent);
+                }
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(TextStringsResources.function_call + @"JobDocumentTableSettings " + TextStringsResources.failed + e.Message);
+            }
+        }
+
         public static string CreateJobDocumentsTable(IJob selectedJob, List<IMetaType> selectedMetatypes)
         {
             try
@@ -1100,50 +1137,50 @@ namespace ChaosDesktopWordAddin
 
                     List<MdEditType> editTextbox = new List<MdEditType>()
                     {
-                        MdEditType.Label,
-                        MdEditType.NoEdit,
-                        MdEditType.EditBoxSingle,
-                        MdEditType.EditBoxMulti,
-                        MdEditType.EditBoxSingleWithLang,
-                        MdEditType.EditBoxMultiWithLang,
-                        MdEditType.EditBoxWithAutoComplete,
-                        MdEditType.EditBoxMultiWithAutoComplete
+                        MdEditType.mdeFree,
+                        MdEditType.mdeFixed,
+                        MdEditType.mdeIdentity,
+                        MdEditType.mdeAutoFileName,
+                        MdEditType.mdeAutoFilePath,
+                        MdEditType.mdeLocked,
+                        MdEditType.mdeAutoFileNameExt,
+                        MdEditType.mdeAutoFileDir
                     };
 
                     List<MdEditType> editTextboxReadOnly = new List<MdEditType>()
                     {
-                        MdEditType.Label,
-                        MdEditType.NoEdit,
-                        MdEditType.EditBoxMulti,
-                        MdEditType.EditBoxSingleWithLang,
-                        MdEditType.EditBoxMultiWithLang,
-                        MdEditType.EditBoxDDLBundle,
-                        MdEditType.EditBoxDDLBundleMulti,
-                        MdEditType.EditBoxWithAutoComplete,
-                        MdEditType.EditBoxMultiWithAutoComplete,
-                        MdEditType.EditBoxMultiWithDictionary,
-                        MdEditType.EditBoxMultiWithDictionaryAutoComplete,
-                        MdEditType.EditBoxMultiWithDictionaryBundle,
-                        MdEditType.EditBoxMultiWithDictionaryBundleAutoComplete
+                        MdEditType.mdeFixed,
+                        MdEditType.mdeIdentity,
+                        MdEditType.mdeAutoFileExtension,
+                        MdEditType.mdeAutoDocNamePart,
+                        MdEditType.mdeTaxonomyChoice,
+                        MdEditType.mdeAutoFileName,
+                        MdEditType.mdeAutoFilePath,
+                        MdEditType.mdeLocked,
+                        MdEditType.mdeAutoFileNameExt,
+                        MdEditType.mdeAutoFileDir,
+                        MdEditType.mdeAutoTodaysDate,
+                        MdEditType.mdeAutoFileDate,
+                        MdEditType.mdeChoiceList
                     };
 
-                    List<MdEditType> comboboxTypes = new List<MdEditType>() { MdEditType.ComboBox, MdEditType.ComboBoxFreeText };
-                    List<MdEditType> editTextboxData = new List<MdEditType>() { MdEditType.Label, MdEditType.NoEdit, MdEditType.EditBoxSingle };
-                    List<MdEditType> editTextBoxReadOnly = new List<MdEditType>() { MdEditType.Label, MdEditType.NoEdit };
-                    List<MdEditType> editTextBoxDisabled = new List<MdEditType>() { MdEditType.EditBoxMultiWithDictionaryAutoComplete, MdEditType.EditBoxMultiWithDictionaryBundle };
+                    List<MdEditType> comboboxTypes = new List<MdEditType>() { MdEditType.mdeList, MdEditType.mdeFreeList };
+                    List<MdEditType> editTextboxData = new List<MdEditType>() { MdEditType.mdeFree, MdEditType.mdeFixed, MdEditType.mdeIdentity };
+                    List<MdEditType> editTextBoxReadOnly = new List<MdEditType>() { MdEditType.mdeFixed, MdEditType.mdeIdentity };
+                    List<MdEditType> editTextBoxDisabled = new List<MdEditType>() { MdEditType.mdeAutoTodaysDate, MdEditType.mdeAutoFileDate };
 
                     MdDataType mdDataType = currentMetadataItem.MetaType.DataType;
                     switch (mdDataType)
                     {
-                        case MdDataType.Text:
+                        case MdDataType.mdtString:
                             // Without edit permission, any text field falls into this branch and
                             // is shown read-only, even when its edit type would call for a combo
                             // box.
-                            if (InContainer(editTextbox, currentMetadataItem.MetaType.EditType) || !folderItem.EffectiveRights.HasPermission(PermissionType.Edit))
+                            if (InContainer(editTextbox, currentMetadataItem.MetaType.EditType) || !folderItem.EffectiveRights.HasPermission(PermissionType.canModifyMetadata))
                             {
                                 string value = currentMetadataItem.Value;
                                 EditMetadataTextbox texbox;
-                                if (InContainer(editTextboxReadOnly, currentMetadataItem.MetaType.EditType) || !folderItem.EffectiveRights.HasPermission(PermissionType.Edit))
+                                if (InContainer(editTextboxReadOnly, currentMetadataItem.MetaType.EditType) || !folderItem.EffectiveRights.HasPermission(PermissionType.canModifyMetadata))
                                 {
                                     texbox = new EditMetadataTextbox(currentMetadataItem.MetaType.EditType,
                                         currentMetadataItem.MetaType.DataType, currentMetadataItem.MetaType.EditMask, currentMetadataItem.MetaType.ViewMask, value) { ReadOnly = true };
@@ -1163,7 +1200,7 @@ namespace ChaosDesktopWordAddin
                                 ComboboxMetadataCustom fcb = new ComboboxMetadataCustom(currentMetadataItem.MetaType.EditType, currentMetadataItem.MetaType.DataType,
                                     currentMetadataItem.MetaType.EditMask, currentMetadataItem.MetaType.ViewMask, currentMetadataItem.Value, currentMetadataItem.MetaType.List)
                                 {
-                                    DropDownStyle = currentMetadataItem.MetaType.EditType == MdEditType.ComboBoxFreeText ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList,
+                                    DropDownStyle = currentMetadataItem.MetaType.EditType == MdEditType.mdeFreeList ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList,
                                     Location = new System.Drawing.Point(12, 12)
                                 };
 
@@ -1173,11 +1210,11 @@ namespace ChaosDesktopWordAddin
 
                             break;
 
-                        case MdDataType.Number:
-                            if (InContainer(editTextboxData, currentMetadataItem.MetaType.EditType) || !folderItem.EffectiveRights.HasPermission(PermissionType.Edit))
+                        case MdDataType.mdtInteger:
+                            if (InContainer(editTextboxData, currentMetadataItem.MetaType.EditType) || !folderItem.EffectiveRights.HasPermission(PermissionType.canModifyMetadata))
                             {
                                 EditMetadataTextbox textbox;
-                                if (InContainer(editTextBoxReadOnly, currentMetadataItem.MetaType.EditType) || !folderItem.EffectiveRights.HasPermission(PermissionType.Edit))
+                                if (InContainer(editTextBoxReadOnly, currentMetadataItem.MetaType.EditType) || !folderItem.EffectiveRights.HasPermission(PermissionType.canModifyMetadata))
                                 {
                                     textbox = new EditMetadataTextbox(currentMetadataItem.MetaType.EditType,
                                         currentMetadataItem.MetaType.DataType, currentMetadataItem.MetaType.EditMask, currentMetadataItem.MetaType.ViewMask, currentMetadataItem.Value) { ReadOnly = true };
@@ -1198,7 +1235,7 @@ namespace ChaosDesktopWordAddin
                                     currentMetadataItem.MetaType.ViewMask, currentMetadataItem.Value, currentMetadataItem.MetaType.List)
                                 {
                                     DropDownStyle =
-                                        currentMetadataItem.MetaType.EditType == MdEditType.ComboBoxFreeText
+                                        currentMetadataItem.MetaType.EditType == MdEditType.mdeFreeList
                                             ? ComboBoxStyle.DropDown
                                             : ComboBoxStyle.DropDownList,
                                     Location = new Point(12, 12)
@@ -1209,8 +1246,8 @@ namespace ChaosDesktopWordAddin
                             }
                             break;
 
-                        case MdDataType.Decimal:
-                            if (InContainer(editTextboxData, currentMetadataItem.MetaType.EditType) || !folderItem.EffectiveRights.HasPermission(PermissionType.Edit))
+                        case MdDataType.mdtFloat:
+                            if (InContainer(editTextboxData, currentMetadataItem.MetaType.EditType) || !folderItem.EffectiveRights.HasPermission(PermissionType.canModifyMetadata))
                             {
                                 EditMetadataTextbox textbox = new EditMetadataTextbox(currentMetadataItem.MetaType.EditType,
                                     currentMetadataItem.MetaType.DataType, currentMetadataItem.MetaType.EditMask, currentMetadataItem.MetaType.ViewMask, currentMetadataItem.Value)
@@ -1227,7 +1264,7 @@ namespace ChaosDesktopWordAddin
                                 ComboboxMetadataCustom fcb = new ComboboxMetadataCustom(currentMetadataItem.MetaType.EditType, currentMetadataItem.MetaType.DataType,
                                     currentMetadataItem.MetaType.EditMask, currentMetadataItem.MetaType.ViewMask, currentMetadataItem.Value, currentMetadataItem.MetaType.List)
                                 {
-                                    DropDownStyle = currentMetadataItem.MetaType.EditType == MdEditType.ComboBoxFreeText ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList,
+                                    DropDownStyle = currentMetadataItem.MetaType.EditType == MdEditType.mdeFreeList ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList,
                                     Location = new System.Drawing.Point(12, 12)
                                 };
 
@@ -1238,7 +1275,7 @@ namespace ChaosDesktopWordAddin
 
                             break;
                         // Datetime values are always shown read-only.
-                        case MdDataType.Datetime:
+                        case MdDataType.mdtDateTime:
                             {
                                 EditMetadataTextbox textbox = new EditMetadataTextbox(currentMetadataItem.MetaType.EditType,
                                     currentMetadataItem.MetaType.DataType, currentMetadataItem.MetaType.EditMask, currentMetadataItem.MetaType.ViewMask, currentMetadataItem.Value)
@@ -1251,8 +1288,8 @@ namespace ChaosDesktopWordAddin
                                 isCreatedItems = true;
                                 break;
                             }
-                        case MdDataType.Date:
-                            if (InContainer(editTextBoxDisabled, currentMetadataItem.MetaType.EditType) || !folderItem.EffectiveRights.HasPermission(PermissionType.Edit))
+                        case MdDataType.mdtDate:
+                            if (InContainer(editTextBoxDisabled, currentMetadataItem.MetaType.EditType) || !folderItem.EffectiveRights.HasPermission(PermissionType.canModifyMetadata))
                             {
                                 EditMetadataTextbox textbox = new EditMetadataTextbox(currentMetadataItem.MetaType.EditType,
                                     currentMetadataItem.MetaType.DataType, currentMetadataItem.MetaType.EditMask, currentMetadataItem.MetaType.ViewMask, currentMetadataItem.Value) { ReadOnly = true, Location = new Point(12, 12) };
@@ -1321,7 +1358,7 @@ namespace ChaosDesktopWordAddin
 
         void EnableDateCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            var control = _formEditMetadata?.Controls["DatePickerUserControl"];
+            var control = _formEditMetadata?.Controls["EditMetadataDateTimePicker"];
             if (control == null)
             {
                 return;
@@ -1344,10 +1381,10 @@ namespace ChaosDesktopWordAddin
         void EditMetadataButton_Click(object sender, EventArgs e)
         {
             string value = String.Empty;
-            if (_formEditMetadata.Controls["UserControl1"] != null)
+            if (_formEditMetadata.Controls["tb_"] != null)
             {
                 // Textbox control
-                var control = _formEditMetadata.Controls["UserControl1"];
+                var control = _formEditMetadata.Controls["tb_"];
 
                 EditMetadataTextbox textbox = control as EditMetadataTextbox;
                 // For a read-only textbox, the form is disposed and set to null, so the null check
@@ -1364,16 +1401,16 @@ namespace ChaosDesktopWordAddin
                     value = textbox.Text;
                 }
             }
-            else if (_formEditMetadata.Controls["DatePickerUserControl"] != null)
+            else if (_formEditMetadata.Controls["EditMetadataDateTimePicker"] != null)
             {
                 // Datapicker control
-                var control = _formEditMetadata.Controls["DatePickerUserControl"];
+                var control = _formEditMetadata.Controls["EditMetadataDateTimePicker"];
 
                 if (_formEditMetadata.EnableDateCheckBox.Checked == false)
                 {
                     value = String.Empty;
                 }
-                else if (_editingMetadataItem.MetaType.DataType == MdDataType.Date)
+                else if (_editingMetadataItem.MetaType.DataType == MdDataType.mdtDate)
                 {
                     EditMetadataDatePicker datePicker = control as EditMetadataDatePicker;
                     if (datePicker != null)
@@ -1384,7 +1421,7 @@ namespace ChaosDesktopWordAddin
 
                     }
                 }
-                else if (_editingMetadataItem.MetaType.DataType == MdDataType.Datetime)
+                else if (_editingMetadataItem.MetaType.DataType == MdDataType.mdtDateTime)
                 {
                     EditMetadataDatePicker datetimePicker = control as EditMetadataDatePicker;
                     if (datetimePicker != null)
@@ -1395,10 +1432,10 @@ namespace ChaosDesktopWordAddin
                     }
                 }
             }
-            else if (_formEditMetadata.Controls["ComboboxMetadataCustom"] != null)
+            else if (_formEditMetadata.Controls["EditMetadataComboBox"] != null)
             {
                 // Combobox control
-                var control = _formEditMetadata.Controls["ComboboxMetadataCustom"];
+                var control = _formEditMetadata.Controls["EditMetadataComboBox"];
                 ComboboxMetadataCustom chosenControl = control as ComboboxMetadataCustom;
                 // With free text and no list item selected, the typed text is used.
                 if (chosenControl != null && chosenControl.SelectedItem == null)

@@ -30,12 +30,12 @@ namespace ChaosDesktopWordAddin
         public FormSetTableStyles()
         {
             this.InitializeComponent();
-            this.set_table_styles_button_cancel.Text = CustomerStrings.Cancel;
-            this.set_table_styles_label_text_table_style.Text = CustomerStrings.PluginTextTableStyle;
-            this.set_table_styles_label_text_table_heading_style.Text = CustomerStrings.PluginTextTableHeadingStyle;
-            this.set_table_styles_label_text_numbered_table_style.Text = CustomerStrings.PluginTextNumberedTableStyle;
-            this.set_table_styles_label_text_numbered_table_heading_style.Text = CustomerStrings.PluginTextNumberedTableHeadingStyle;
-            this.set_table_styles_label_paragraph_table_paragraph.Text = CustomerStrings.TableParagraphTableStyle;
+            this.set_table_styles_button_cancel.Text = LanguageStrings.Cancel;
+            this.set_table_styles_label_text_table_style.Text = LanguageStrings.PluginTextTableStyle;
+            this.set_table_styles_label_text_table_heading_style.Text = LanguageStrings.PluginTextTableHeadingStyle;
+            this.set_table_styles_label_text_numbered_table_style.Text = LanguageStrings.PluginTextNumberedTableStyle;
+            this.set_table_styles_label_text_numbered_table_heading_style.Text = LanguageStrings.PluginTextNumberedTableHeadingStyle;
+            this.set_table_styles_label_paragraph_table_paragraph.Text = LanguageStrings.TableParagraphTableStyle;
             // Items must exist before setCurrent runs, since it only selects entries already in
             // the lists.
             this.setStyles();
@@ -51,27 +51,27 @@ namespace ChaosDesktopWordAddin
         {
             // Property names are compared ignoring case, so a key stored with different casing
             // still preselects its drop-down.
-            foreach (var customProperty in WordAppController.getInstance().wordApp.ActiveDocument.CustomDocumentProperties)
+            foreach (var customProperty in Globals.ThisAddIn.Application.ActiveDocument.CustomDocumentProperties)
             {
                 DocumentProperty docProp = (DocumentProperty)customProperty;
                 string name = docProp.Name;
-                if (name.Equals(MetadataKeys.chaos_table_style, StringComparison.InvariantCultureIgnoreCase))
+                if (name.Equals(WordObject.CDTableJobDocumentRowStyle, StringComparison.InvariantCultureIgnoreCase))
                 {
                     setSelected(docProp, this.set_table_styles_combobox_text_table_style);
                 }
-                else if (name.Equals(MetadataKeys.chaos_table_caption_text_above_style, StringComparison.InvariantCultureIgnoreCase))
+                else if (name.Equals(WordObject.CDTableColumnheaderStyle, StringComparison.InvariantCultureIgnoreCase))
                 {
                     setSelected(docProp, this.set_table_styles_combobox_text_table_heading_style);
                 }
-                else if (name.Equals(MetadataKeys.chaos_numbered_table_style, StringComparison.InvariantCultureIgnoreCase))
+                else if (name.Equals(WordObject.CDTableJobDocumentExpiredRowStyle, StringComparison.InvariantCultureIgnoreCase))
                 {
                     setSelected(docProp, this.set_table_styles_combobox_text_numbered_table_style);
                 }
-                else if (name.Equals(MetadataKeys.chaos_numbered_table_caption_text_above_style, StringComparison.InvariantCultureIgnoreCase))
+                else if (name.Equals(WordObject.CDTableJobHeaderStyle, StringComparison.InvariantCultureIgnoreCase))
                 {
                     setSelected(docProp, this.set_table_styles_combobox_text_numbered_table_heading_style);
                 }
-                else if (name.Equals(MetadataKeys.chaos_table_caption_paragraph_style, StringComparison.InvariantCultureIgnoreCase))
+                else if (name.Equals(WordObject.CDTableHistoryRowStyle, StringComparison.InvariantCultureIgnoreCase))
                 {
                     setSelected(docProp, this.set_table_styles_combobox_paragraph_table_paragraph);
                 }
@@ -111,7 +111,7 @@ namespace ChaosDesktopWordAddin
         private void loadStyles()
         {
             // FileShare.ReadWrite lets the file be opened while Word holds it open.
-            using (var fileStream = new FileStream(AddInEngine.GetFileLocalFullName(WordAppController.getInstance().wordApp.ActiveDocument.FullName), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var fileStream = new FileStream(AddInEngine.GetFileLocalFullName(Globals.ThisAddIn.Application.ActiveDocument.FullName), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             using (WordprocessingDocument wordDoc = WordprocessingDocument.Open(fileStream, false))
             {
                 // Includes every style type, so paragraph, character and table styles all appear
@@ -141,7 +141,7 @@ namespace ChaosDesktopWordAddin
                 if (tableStyle != null)
                 {
                     var styleId = (String)(tableStyle.Style.StyleId);
-                    this.changeSingleStyle(MetadataKeys.chaos_table_style, styleId);
+                    this.changeSingleStyle(WordObject.CDTableJobDocumentRowStyle, styleId);
                 }
             }
             if (this.set_table_styles_combobox_text_table_heading_style.SelectedItem != null)
@@ -150,7 +150,7 @@ namespace ChaosDesktopWordAddin
                 if (headingStyle != null)
                 {
                     var styleId = (String)(headingStyle.Style.StyleId);
-                    this.changeSingleStyle(MetadataKeys.chaos_table_caption_text_above_style, styleId);
+                    this.changeSingleStyle(WordObject.CDTableColumnheaderStyle, styleId);
                 }
             }
             if (this.set_table_styles_combobox_text_numbered_table_style.SelectedItem != null)
@@ -159,7 +159,7 @@ namespace ChaosDesktopWordAddin
                 if (tableStyle != null)
                 {
                     var styleId = (String)(tableStyle.Style.StyleId);
-                    this.changeSingleStyle(MetadataKeys.chaos_numbered_table_style, styleId);
+                    this.changeSingleStyle(WordObject.CDTableJobDocumentExpiredRowStyle, styleId);
                 }
             }
             if (this.set_table_styles_combobox_text_numbered_table_heading_style.SelectedItem != null)
@@ -168,7 +168,7 @@ namespace ChaosDesktopWordAddin
                 if (headingStyle != null)
                 {
                     var styleId = (String)(headingStyle.Style.StyleId);
-                    this.changeSingleStyle(MetadataKeys.chaos_numbered_table_caption_text_above_style, styleId);
+                    this.changeSingleStyle(WordObject.CDTableJobHeaderStyle, styleId);
                 }
             }
             if (this.set_table_styles_combobox_paragraph_table_paragraph.SelectedItem != null)
@@ -177,7 +177,7 @@ namespace ChaosDesktopWordAddin
                 if (paragraphStyle != null)
                 {
                     var styleId = (String)(paragraphStyle.Style.StyleId);
-                    this.changeSingleStyle(MetadataKeys.chaos_table_caption_paragraph_style, styleId);
+                    this.changeSingleStyle(WordObject.CDTableHistoryRowStyle, styleId);
                 }
             }
         }
@@ -190,28 +190,28 @@ namespace ChaosDesktopWordAddin
         {
             try
             {
-                foreach (DocumentProperty customProperty in WordAppController.getInstance().wordApp.ActiveDocument.CustomDocumentProperties)
+                foreach (DocumentProperty customProperty in Globals.ThisAddIn.Application.ActiveDocument.CustomDocumentProperties)
                 {
                     if (customProperty.Name.Equals(metadatakey, StringComparison.InvariantCultureIgnoreCase))
                     {
                         // Saved is cleared first so Save writes the document.
                         customProperty.Value = styleId;
-                        WordAppController.getInstance().wordApp.ActiveDocument.Saved = false;
-                        WordAppController.getInstance().wordApp.ActiveDocument.Save();
+                        Globals.ThisAddIn.Application.ActiveDocument.Saved = false;
+                        Globals.ThisAddIn.Application.ActiveDocument.Save();
                         // Returns after the first match so no duplicate property is added below.
                         return;
                     }
                 }
 
-                WordAppController.getInstance().wordApp.ActiveDocument.CustomDocumentProperties.Add(Name: metadatakey, LinkToContent: false, Type: Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString, Value: styleId);
-                WordAppController.getInstance().wordApp.ActiveDocument.Saved = false;
-                WordAppController.getInstance().wordApp.ActiveDocument.Save();
+                Globals.ThisAddIn.Application.ActiveDocument.CustomDocumentProperties.Add(Name: metadatakey, LinkToContent: false, Type: Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString, Value: styleId);
+                Globals.ThisAddIn.Application.ActiveDocument.Saved = false;
+                Globals.ThisAddIn.Application.ActiveDocument.Save();
             }
             catch (Exception error)
             {
                 // Any failure, including a failed save, is only reported; the dialog still closes
                 // with OK.
-                MessageBox.Show(CustomerStrings.ErrorGeneral + "\n" + error.Message);
+                MessageBox.Show(LanguageStrings.ErrorGeneral + "\n" + error.Message);
             }
         }
 

@@ -41,6 +41,14 @@ namespace ChaosDesktopWordAddin
                 progressBar.Style = isIndeterminate ? ProgressBarStyle.Marquee : ProgressBarStyle.Blocks;
         }
 
+        /// <summary>
+        /// Closes the dialog, which ends its ShowDialog; call it on the dialog's thread.
+        /// </summary>
+        public void HideDialog()
+        {
+            Close();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null)) components.Dispose();

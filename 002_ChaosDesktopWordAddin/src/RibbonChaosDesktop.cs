@@ -17,8 +17,8 @@ namespace ChaosDesktopWordAddin
     using Bratenix.PWwrapper;
     using PWwrapper.FunctionCalls;
     using ChaosDesktopCommonCode.Classes;
+    using Lookup = ChaosDesktopCommonCode.Classes.Lookup;
     using ChaosDesktopCommonCode.Forms;
-    using ChaosDesktopWordAddin.Classes;
     using ChaosDesktopWordAddin.Forms;
     using ChaosDesktopWordAddin.Properties;
     using DevExpress.XtraEditors;
@@ -488,8 +488,8 @@ namespace ChaosDesktopWordAddin
                     return;
                 }
 
-                IJob selectedJob = folderItem.ProjectRoot.Jobs.Find(folderItem.Name.Replace(Project.JOB_SET_FILENAME, string.Empty)) ??
-                                   folderItem.ProjectRoot.Jobs.Find(folderItem.Name.Replace(Project.F_JOB_SET_FILENAME, string.Empty));
+                IJob selectedJob = folderItem.ProjectRoot.Jobs.Find(folderItem.Name.Replace(AddInEngine.WORDDOCEXT, string.Empty)) ??
+                                   folderItem.ProjectRoot.Jobs.Find(folderItem.Name.Replace(CJob.FileExt, string.Empty));
 
                 if (selectedJob == null)
                 {
@@ -671,7 +671,7 @@ namespace ChaosDesktopWordAddin
             if (project == null)
                 return;
 
-            string fsfile = Path.Combine(project.Path, Project.FILE_NAME_FOR_CHAOS_PROJECT);
+            string fsfile = Path.Combine(project.Path, CFolder.CfgFileName);
             if (File.Exists(fsfile))
                 return;
 
@@ -814,7 +814,7 @@ namespace ChaosDesktopWordAddin
                                             IsMissing = isMissing
                                         };
 
-                                        List<Lookup> lookups = ps.Lookups.Where(l => l.Name.ToLower() == customDocProp.Name.ToLower()).ToList();
+                                        List<Lookup> lookups = ps.Lookups.Where(l => l.LookupProperty.ToLower() == customDocProp.Name.ToLower()).ToList();
                                         if (lookups != null && lookups.Count > 0)
                                         {
                                             for (int i = 0; i < 2; i++)
@@ -928,7 +928,7 @@ namespace ChaosDesktopWordAddin
                         {
                             //sync the replace-with values:
 
-                            List<Lookup> lookups = ps.Lookups.Where(l => l.Name.ToLower() == source.DocProperty.ToLower()).ToList();
+                            List<Lookup> lookups = ps.Lookups.Where(l => l.LookupProperty.ToLower() == source.DocProperty.ToLower()).ToList();
 
                             if (lookups != null && lookups.Count > 0)
                             {
@@ -982,7 +982,7 @@ namespace ChaosDesktopWordAddin
                                 UpdateMetadataExchangeDocProperties(source.DocProperty, source.DocValue);
 
                                 string errorMessage = string.Empty;
-                                if (!Methods.SetAttributeValue(pwDoc.ProjectID, pwDoc.ID, source.PWAttribute, source.DocValue, ref errorMessage))
+                                if (!Methods.SetAttributeValue(pwDoc.ProjectID, pwDoc.ID, source.PWAttribute, source.DocValue, out errorMessage))
                                 {
                                     err = err + Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_COULDNT_SET_ATT + source.PWAttribute + Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_TO + source.DocValue + "\n" + errorMessage + "\r\n\r\n";
                                 }
@@ -1030,11 +1030,11 @@ namespace ChaosDesktopWordAddin
                     {
                         if (folderItem.ProjectRoot != null)
                         {
-                            selectedJob = folderItem.ProjectRoot.Jobs.Find(folderItem.Name.Replace(Project.JOB_SET_FILENAME, string.Empty));
+                            selectedJob = folderItem.ProjectRoot.Jobs.Find(folderItem.Name.Replace(AddInEngine.WORDDOCEXT, string.Empty));
 
                             if (selectedJob == null)
                             {
-                                selectedJob = folderItem.ProjectRoot.Jobs.Find(folderItem.Name.Replace(Project.F_JOB_SET_FILENAME, string.Empty));
+                                selectedJob = folderItem.ProjectRoot.Jobs.Find(folderItem.Name.Replace(CJob.FileExt, string.Empty));
                             }
 
                             if (selectedJob != null)

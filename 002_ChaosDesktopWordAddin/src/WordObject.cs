@@ -24,6 +24,16 @@ namespace ChaosDesktopWordAddin
         private WD.Application _wordApplication;
         #endregion
 
+        /// <summary>
+        /// The Word application that hosts the add-in.
+        /// </summary>
+        public static WD.Application WordApplication => Globals.ThisAddIn.Application;
+
+        /// <summary>
+        /// The date in the user's short date format.
+        /// </summary>
+        public static string GetLocalDateString(DateTime date) => date.ToShortDateString();
+
         #region Constants
         // The generic prefix used for all periphery labels, headers etc
         public const string RootjobLabel = "rootjob:";
@@ -375,8 +385,8 @@ namespace ChaosDesktopWordAddin
                 dialog.SetIndeterminate(true);
                 // Fields are updated on a worker thread while the modal progress dialog blocks the
                 // UI thread.
-                System.Threading.Thread thread = new System.Threading.Thread(new System.Threading.ThreadStart(UpdateDocumentFields));
-                thread.Start();
+                System.Threading.Thread thread = new System.Threading.Thread(() => { UpdateDocumentFields(); dialog.Invoke(new MethodInvoker(dialog.HideDialog)); });
+                dialog.Shown += (s, e) => thread.Start();
 
                 // Show dialog
                 dialog.ShowDialog();
@@ -1926,9 +1936,7 @@ namespace ChaosDesktopWordAddin
                     jbj.Documents?.Refresh();
                 }
 
-                // Only the first table whose first row has cells is used as the Word table,
-                // whichever table tableId names.
-                var wordTable = FindAndRemoveDocumentTable(currentDocument);
+                var wordTable = currentDocument.Tables.Cast<WD.Table>().FirstOrDefault(t => t.Title == tableId);
 
                 var table = FindDocTableOpenXML(filePath, tableId);
                 if (table == null)
@@ -2459,7 +2467,7 @@ namespace ChaosDesktopWordAddin
                 ncConfig = new CNcConfig();
                 // Name parts are returned only when the configuration XML loads and the item is a
                 // document; otherwise null.
-                if (ncConfig.LoadFromString(namingConventionsXml, false, false, ref errorMessage) && fi.ItemType == FolderItemType.Document && ncConfig != null)
+                if (ncConfig.LoadFromString(namingConventionsXml, false, false, ref errorMessage) && fi.ItemType == FolderItemType.fldritemDocument && ncConfig != null)
                 {
                     documentName = ((IDocument)fi).Name;
                     documentTypeName = ((IDocument)fi).DocumentType.Name;

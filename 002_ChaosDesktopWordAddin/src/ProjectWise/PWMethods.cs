@@ -1,5 +1,5 @@
 using Bratenix.PWwrapper;
-using ChaosDesktopWordAddin.Classes;
+using ChaosDesktopCommonCode.Classes;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
 using System;
