@@ -15,7 +15,7 @@ using Microsoft.Win32;
 using Bratenix.ChaosKernel.Api;
 using Bratenix.ChaosProjectKernal;
 using Bratenix.NamingConvention.Api;
-using ChaosDesktopWordAddin.Classes;
+using ChaosDesktopCommonCode.Classes;
 using ChaosDesktopWordAddin.Language;
 using ComboboxMetadataCustom = ChaosDesktopCommonCode.EditMetadataComboBox;
 using EditMetadataDatePicker = ChaosDesktopCommonCode.EditMetadataDateTimePicker;

@@ -671,7 +671,7 @@ namespace ChaosDesktopWordAddin
             if (project == null)
                 return;
 
-            string fsfile = Path.Combine(project.Path, CFolder.CfgFileName);
+            string fsfile = Path.Combine(project.Path, CDiskFolder.CfgFileName);
             if (File.Exists(fsfile))
                 return;
 

@@ -2183,7 +2183,8 @@ namespace ChaosDesktopWordAddin
 
                 // The table is copied out of the Word range into a separate in-memory package and
                 // edited there with OpenXml, not through the Word object model.
-                using (WordprocessingDocument tableDocument = WordprocessingDocument.Open(OpcHelper.GetPackageStreamFromRange(wordTable.Range), true))
+                using (System.IO.Packaging.Package package = System.IO.Packaging.Package.Open(OpcHelper.GetPackageStreamFromRange(wordTable.Range), FileMode.Open, FileAccess.ReadWrite))
+                using (WordprocessingDocument tableDocument = WordprocessingDocument.Open(package))
                 {
                     DocumentFormat.OpenXml.Wordprocessing.Table table = tableDocument.MainDocumentPart.Document.Descendants<DocumentFormat.OpenXml.Wordprocessing.Table>().ElementAt(0);
                     // The rebuild runs only when at least one header cell has text. A table whose
@@ -2208,7 +2209,7 @@ namespace ChaosDesktopWordAddin
                         // OPC; otherwise the XML inserted below would not contain the new rows.
                         tableDocument.MainDocumentPart.Document.Save();
 
-                        string flatOpc = OpcHelper.OpcToFlatOpc(tableDocument.Package).ToString();
+                        string flatOpc = OpcHelper.OpcToFlatOpc(package).ToString();
                         object transform = Type.Missing;
                         WD.Range tableRange = wordTable.Range;
                         object unit = Type.Missing;

@@ -7,7 +7,7 @@ namespace ChaosDesktopCommonCode
     /// <summary>
     /// A dropdown offering the allowed values of one metadata field.
     /// </summary>
-    class EditMetadataComboBox : ComboBox
+    public class EditMetadataComboBox : ComboBox
     {
         private MdEditType EditType { get; set; }
         private MdDataType DataType { get; set; }

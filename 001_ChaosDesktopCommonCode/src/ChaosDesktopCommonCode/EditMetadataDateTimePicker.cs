@@ -9,7 +9,7 @@ namespace ChaosDesktopCommonCode
     /// <summary>
     /// Picker for a metadata date field, initialised from the stored caption text.
     /// </summary>
-    internal class EditMetadataDateTimePicker : DateTimePicker
+    public class EditMetadataDateTimePicker : DateTimePicker
     {
         private MdEditType EditType { get; set; }
         private MdDataType DataType { get; set; }
