@@ -1037,10 +1037,7 @@ namespace ChaosDesktopWordAddin
                     var folderItem = GetInstance().DocMan.FolderItemFromPath(sectionPath);
                     if (folderItem != null)
                     {
-                        // This produces the word Path, a space, a double quote, and then the
-                        // folder path. No closing quote is added, because the appended literal is
-                        // empty.
-                        path = path + @" " + (char)34 + sectionPath + @"";
+                        path = path + @" " + (char)34 + sectionPath + (char)34;
                     }
                 }
 

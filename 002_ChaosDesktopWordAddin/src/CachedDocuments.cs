@@ -43,7 +43,7 @@ namespace ChaosDesktopWordAddin
             history.Add(WordObject.GetLocalDateString(DateTime.Now) + " " + LanguageStrings.Added + " " + job.Name + ": " + jobDocument.DestDocument.FullName);
 
         /// <summary>
-        /// The rows below the header: per job a job row (when sub jobs are listed) and a row per document whose cells
+        /// The rows below the header: per job a job row and a row per document whose cells
         /// repeat the header cells' text and fields with the document's metadata, then the history rows.
         /// </summary>
         public Table CreateUpdatedTable(List<List<string>> columnsFields, bool includeEmptyParent, bool createHyperlinks)
@@ -54,7 +54,7 @@ namespace ChaosDesktopWordAddin
             foreach (IJob job in jobList)
             {
                 int count = job.Documents?.Count ?? 0;
-                if (jobList.Count > 1 && (count > 0 || includeEmptyParent))
+                if (count > 0 || includeEmptyParent)
                     table.AppendChild(SpanRow(columnsFields.Count, styles.JobHeaderStyle, WordObject.RootjobLabel, job.Name));
                 if (count == 0)
                     continue;
@@ -92,8 +92,11 @@ namespace ChaosDesktopWordAddin
                             }
                             if (i == 0 && createHyperlinks && !linked)
                             {
-                                value = (string.IsNullOrEmpty(value) ? Path.GetFileNameWithoutExtension(jobDocument.DestDocument.Name) : value) + AddInEngine.CDDocREFLABEL;
+                                // The hyperlink pass finds the link name by the hidden marker after it.
+                                paragraph.AppendChild(MakeRun(string.IsNullOrEmpty(value) ? Path.GetFileNameWithoutExtension(jobDocument.DestDocument.Name) : value, false));
+                                paragraph.AppendChild(MakeRun(AddInEngine.CDDocREFLABEL, true));
                                 linked = true;
+                                continue;
                             }
                             paragraph.AppendChild(MakeRun(value, false));
                         }

@@ -89,9 +89,9 @@ namespace ChaosDesktopWordAddin
             {
                 if (flatPackage.Root != null)
                 {
-                    // The package-level /_rels/.rels is not created as a part. Its relationships
-                    // are added through CreateRelationship in the second pass.
-                    foreach (var part in flatPackage.Root.Elements().Where(e => (string)e.Attribute(xmlns + "name") != @"/_rels/.rels"))
+                    // The .rels parts are not created as parts. Their relationships are added
+                    // through CreateRelationship in the second pass.
+                    foreach (var part in flatPackage.Root.Elements().Where(e => (string)e.Attribute(xmlns + "contentType") != @"application/vnd.openxmlformats-package.relationships+xml"))
                     {
                         var path = (string)part.Attribute(xmlns + "name");
                         var contentType = (string)part.Attribute(xmlns + "contentType");

@@ -83,7 +83,8 @@ namespace ChaosDesktopWordAddin
                 _wordApplication.Quit(ref safp, ref nullobject, ref nullobject);
                 // The COM reference is released completely so that the separate Word process can
                 // exit.
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(_wordApplication);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(_wordApplication))
+                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(_wordApplication);
 
                 _wordApplication = null;
             }
