@@ -12,6 +12,7 @@ using ChaosDesktopCommonCode.Classes;
 using System.Collections.Generic;
 using System.Text;
 using ChaosDesktopExcelAddin.Properties;
+using Resources = ChaosDesktopExcelAddin.Properties.Resources;
 using System.ComponentModel;
 using System.Linq;
 using Bratenix.PWwrapper;
@@ -917,7 +918,7 @@ namespace ChaosDesktopCommonCode
             if (metadataItem.MetaType != null)
             {
                 // History fields are always shown read-only, whatever the data type or rights.
-                if (metadataItem.MetaType.IsHistory)
+                if (((CMetaType)metadataItem.MetaType).IsHistory)
                 {
                     var ctrlTextbox = new EditMetadataTextbox(metadataItem.MetaType.EditType,
                         metadataItem.MetaType.DataType,
@@ -930,52 +931,52 @@ namespace ChaosDesktopCommonCode
                 {
                     var flagsEditableText = new List<MdEditType>()
                     {
-                        MdEditType.ABSTRACT,
-                        MdEditType.MANUAL,
-                        MdEditType.AUTOMATIC,
-                        MdEditType.FILENAME_RO,
-                        MdEditType.PATH_RO,
-                        MdEditType.RO,
-                        MdEditType.INHERITED,
-                        MdEditType.INHERITED_RO
+                        MdEditType.mdeFree,
+                        MdEditType.mdeFixed,
+                        MdEditType.mdeIdentity,
+                        MdEditType.mdeAutoFileName,
+                        MdEditType.mdeAutoFilePath,
+                        MdEditType.mdeLocked,
+                        MdEditType.mdeAutoFileNameExt,
+                        MdEditType.mdeAutoFileDir
                     };
 
                     var flagsEditableRest = new List<MdEditType>()
                     {
-                        MdEditType.MANUAL,
-                        MdEditType.AUTOMATIC,
-                        MdEditType.FILE_COPY,
-                        MdEditType.DEFAULT_RESOLVE,
-                        MdEditType.ALWAYS_RESOLVE,
-                        MdEditType.FILENAME_RO,
-                        MdEditType.PATH_RO,
-                        MdEditType.RO,
-                        MdEditType.INHERITED,
-                        MdEditType.INHERITED_RO,
-                        MdEditType.COUNTER_RO,
-                        MdEditType.VERSIONS_RO,
-                        MdEditType.PROPERTIES_RO
+                        MdEditType.mdeFixed,
+                        MdEditType.mdeIdentity,
+                        MdEditType.mdeAutoFileExtension,
+                        MdEditType.mdeAutoDocNamePart,
+                        MdEditType.mdeTaxonomyChoice,
+                        MdEditType.mdeAutoFileName,
+                        MdEditType.mdeAutoFilePath,
+                        MdEditType.mdeLocked,
+                        MdEditType.mdeAutoFileNameExt,
+                        MdEditType.mdeAutoFileDir,
+                        MdEditType.mdeAutoTodaysDate,
+                        MdEditType.mdeAutoFileDate,
+                        MdEditType.mdeChoiceList
                     };
 
                     var flagsPickList = new List<MdEditType>()
                     {
-                        MdEditType.PICK_LIST,
-                        MdEditType.COMBO_LIST
+                        MdEditType.mdeList,
+                        MdEditType.mdeFreeList
                     };
 
                     List<MdEditType> flagsNumericEditableText = new List<MdEditType>()
-                        { MdEditType.ABSTRACT, MdEditType.MANUAL, MdEditType.AUTOMATIC };
+                        { MdEditType.mdeFree, MdEditType.mdeFixed, MdEditType.mdeIdentity };
                     List<MdEditType> flagsNumericReadOnly = new List<MdEditType>()
-                        { MdEditType.MANUAL, MdEditType.AUTOMATIC };
+                        { MdEditType.mdeFixed, MdEditType.mdeIdentity };
                     switch (metadataItem.MetaType.DataType)
                     {
-                        case MdDataType.STRING:
+                        case MdDataType.mdtString:
                             {
                                 // A textbox is used when the edit type is in the text list or the
                                 // user lacks COMPLETE rights. Without COMPLETE, the textbox below
                                 // is always read-only.
                                 if (MatchFlags(flagsEditableText, metadataItem.MetaType.EditType) ||
-                                    !item.EffectiveRights.HasPermission(PermissionType.COMPLETE))
+                                    !item.EffectiveRights.HasPermission(PermissionType.canModifyMetadata))
                                 {
                                     var textbox = new EditMetadataTextbox(metadataItem.MetaType.EditType,
                                         metadataItem.MetaType.DataType,
@@ -985,7 +986,7 @@ namespace ChaosDesktopCommonCode
                                     // flagsEditableRest. With COMPLETE rights, a STRING textbox is
                                     // therefore editable only for ABSTRACT.
                                     if (MatchFlags(flagsEditableRest, metadataItem.MetaType.EditType) ||
-                                        !item.EffectiveRights.HasPermission(PermissionType.COMPLETE))
+                                        !item.EffectiveRights.HasPermission(PermissionType.canModifyMetadata))
                                     {
                                         textbox.ReadOnly = true;
                                     }
@@ -1011,7 +1012,7 @@ namespace ChaosDesktopCommonCode
                                             metadataItem.Value, metadataItem.MetaType.List);
                                         // PICK_LIST restricts the choice to list entries.
                                         // COMBO_LIST also allows free text.
-                                        if (metadataItem.MetaType.EditType == MdEditType.PICK_LIST)
+                                        if (metadataItem.MetaType.EditType == MdEditType.mdeList)
                                         {
                                             combobox.DropDownStyle = ComboBoxStyle.DropDownList;
                                         }
@@ -1028,10 +1029,10 @@ namespace ChaosDesktopCommonCode
 
                                 break;
                             }
-                        case MdDataType.INTEGER:
+                        case MdDataType.mdtInteger:
                             {
                                 if (MatchFlags(flagsNumericEditableText, metadataItem.MetaType.EditType) ||
-                                    !item.EffectiveRights.HasPermission(PermissionType.COMPLETE))
+                                    !item.EffectiveRights.HasPermission(PermissionType.canModifyMetadata))
                                 {
                                     var textbox = new EditMetadataTextbox(metadataItem.MetaType.EditType,
                                         metadataItem.MetaType.DataType,
@@ -1041,7 +1042,7 @@ namespace ChaosDesktopCommonCode
                                     // COMPLETE rights only ABSTRACT gives an editable INTEGER
                                     // textbox.
                                     if (MatchFlags(flagsNumericReadOnly, metadataItem.MetaType.EditType) ||
-                                        !item.EffectiveRights.HasPermission(PermissionType.COMPLETE))
+                                        !item.EffectiveRights.HasPermission(PermissionType.canModifyMetadata))
                                     {
                                         textbox.ReadOnly = true;
                                     }
@@ -1062,7 +1063,7 @@ namespace ChaosDesktopCommonCode
                                             metadataItem.MetaType.DataType,
                                             metadataItem.MetaType.EditMask, metadataItem.MetaType.ViewMask,
                                             metadataItem.Value, metadataItem.MetaType.List);
-                                        if (metadataItem.MetaType.EditType == MdEditType.PICK_LIST)
+                                        if (metadataItem.MetaType.EditType == MdEditType.mdeList)
                                         {
                                             combobox.DropDownStyle = ComboBoxStyle.DropDownList;
                                         }
@@ -1079,10 +1080,10 @@ namespace ChaosDesktopCommonCode
 
                                 break;
                             }
-                        case MdDataType.DOUBLE:
+                        case MdDataType.mdtFloat:
                             {
                                 if (MatchFlags(flagsNumericEditableText, metadataItem.MetaType.EditType) ||
-                                    !item.EffectiveRights.HasPermission(PermissionType.COMPLETE))
+                                    !item.EffectiveRights.HasPermission(PermissionType.canModifyMetadata))
                                 {
                                     var textbox = new EditMetadataTextbox(metadataItem.MetaType.EditType,
                                         metadataItem.MetaType.DataType,
@@ -1109,7 +1110,7 @@ namespace ChaosDesktopCommonCode
                                             metadataItem.MetaType.DataType,
                                             metadataItem.MetaType.EditMask, metadataItem.MetaType.ViewMask,
                                             metadataItem.Value, metadataItem.MetaType.List);
-                                        if (metadataItem.MetaType.EditType == MdEditType.PICK_LIST)
+                                        if (metadataItem.MetaType.EditType == MdEditType.mdeList)
                                         {
                                             combobox.DropDownStyle = ComboBoxStyle.DropDownList;
                                         }
@@ -1126,7 +1127,7 @@ namespace ChaosDesktopCommonCode
 
                                 break;
                             }
-                        case MdDataType.TIME_DATE:
+                        case MdDataType.mdtDateTime:
                             {
                                 var textbox = new EditMetadataTextbox(metadataItem.MetaType.EditType,
                                     metadataItem.MetaType.DataType,
@@ -1140,14 +1141,14 @@ namespace ChaosDesktopCommonCode
                                 canShowForm = true;
                                 break;
                             }
-                        case MdDataType.DATE_TIME:
+                        case MdDataType.mdtDate:
                             {
                                 List<MdEditType> flagsDatetime =
-                                    new List<MdEditType>() { MdEditType.COUNTER_RO, MdEditType.VERSIONS_RO };
+                                    new List<MdEditType>() { MdEditType.mdeAutoTodaysDate, MdEditType.mdeAutoFileDate };
                                 // Counter and version dates, or a user without COMPLETE rights,
                                 // get a read-only textbox instead of a picker.
                                 if (MatchFlags(flagsDatetime, metadataItem.MetaType.EditType) ||
-                                    !item.EffectiveRights.HasPermission(PermissionType.COMPLETE))
+                                    !item.EffectiveRights.HasPermission(PermissionType.canModifyMetadata))
                                 {
                                     var textbox = new EditMetadataTextbox(metadataItem.MetaType.EditType,
                                         metadataItem.MetaType.DataType,
@@ -1271,15 +1272,15 @@ namespace ChaosDesktopCommonCode
                     // values are taken without a mask.
                     if (MatchString(textbox.Text, currentEditMetadataItem.MetaType.EditMask))
                     {
-                        if (currentEditMetadataItem.MetaType.DataType == MdDataType.DOUBLE)
+                        if (currentEditMetadataItem.MetaType.DataType == MdDataType.mdtFloat)
                         {
                             value = textbox.Text;
                         }
-                        else if (currentEditMetadataItem.MetaType.DataType == MdDataType.INTEGER)
+                        else if (currentEditMetadataItem.MetaType.DataType == MdDataType.mdtInteger)
                         {
                             value = textbox.Text;
                         }
-                        else if (currentEditMetadataItem.MetaType.DataType == MdDataType.STRING)
+                        else if (currentEditMetadataItem.MetaType.DataType == MdDataType.mdtString)
                         {
                             value = textbox.Text;
                         }
@@ -1299,7 +1300,7 @@ namespace ChaosDesktopCommonCode
                         }
                         else
                         {
-                            if (currentEditMetadataItem.MetaType.DataType == MdDataType.DATE_TIME)
+                            if (currentEditMetadataItem.MetaType.DataType == MdDataType.mdtDate)
                             {
                                 var datetimepick = ctrl as EditMetadataDateTimePicker;
                                 if (datetimepick != null)
@@ -1309,7 +1310,7 @@ namespace ChaosDesktopCommonCode
                                     value = datetimepick.Value.ToString("yyyy-MM-dd");
                                 }
                             }
-                            else if (currentEditMetadataItem.MetaType.DataType == MdDataType.TIME_DATE)
+                            else if (currentEditMetadataItem.MetaType.DataType == MdDataType.mdtDateTime)
                             {
                                 var datetimepick = ctrl as EditMetadataDateTimePicker;
                                 if (datetimepick != null)

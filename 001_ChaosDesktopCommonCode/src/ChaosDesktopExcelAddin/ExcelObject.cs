@@ -564,6 +564,41 @@ namespace ChaosDesktopExcelAddin
                 }
             }
         }
+        /// <summary>
+        /// Writes each metadata value into its named cell, as CreateSetCells does, with the sheet
+        /// unprotected meanwhile. A name that already stands keeps its cell, so updating again
+        /// refreshes the values in place.
+        /// </summary>
+        private void CreateSetCells2()
+        {
+            IFolderItem iFolderItem = AddInEngine.GetInstance().GetRefreshedFolderItem();
+            if (iFolderItem == null)
+                return;
+
+            INcNamePartsWithValues AProjectNamePart = GetNamePartsWithValuesNk2(iFolderItem);
+            Excel.Workbook doc = Globals.ThisAddIn.Application.ActiveWorkbook;
+            Excel.Worksheet mySheet = Globals.ThisAddIn.Application.ActiveSheet;
+            bool isProtected = UnprotectSheet(doc);
+            try
+            {
+                int colIndex = mySheet.Columns.Count;
+                mySheet.Columns[colIndex, Type.Missing].hidden = true;
+                int i = 1;
+                foreach (IMetadataItem md in iFolderItem.Metadata)
+                {
+                    string name = "ChaosMetadata_" + EncodeExcelName(md.MetaType.Tag);
+                    if (!FindNameField(doc, name))
+                        doc.Names.Add(name, mySheet.Cells[i, colIndex] as Excel.Range);
+                    doc.Names.Item(name).RefersToRange.Value = GetMetadataValue(md, AProjectNamePart);
+                    i++;
+                }
+            }
+            finally
+            {
+                ProtectSheet(doc, isProtected);
+            }
+        }
+
         public static bool IsNamingConvention_ver2(IMetadataConfig AProjectConfig)
         {
             bool bOn = false;
@@ -612,7 +647,7 @@ namespace ChaosDesktopExcelAddin
                 {
                     // Only document items are split into name parts, using the file name and the
                     // document type name.
-                    if (fi.ItemType == FolderItemType.Document && AConfig != null)
+                    if (fi.ItemType == FolderItemType.fldritemDocument && AConfig != null)
                     {
                         string sFileFullName = ((IDocument)fi).Name;
                         string sDocTypeName = ((IDocument)fi).DocumentType.Name;
@@ -667,14 +702,14 @@ namespace ChaosDesktopExcelAddin
             string val = string.Empty;
             if (nk2NamepartsWithValues != null)
             {
-                if (!string.IsNullOrEmpty(mdi.MetaType.ExtDocNamePart))
+                if (!string.IsNullOrEmpty(((CMetaType)mdi.MetaType).ExtDocNamePart))
                 {
                     string namepart_valuelabel = string.Empty;
                     string namepart_value = string.Empty;
                     // Precedence: the name part's label, then its raw value, and only then the
                     // item's own value. Name part results are returned without the view mask and
                     // leave bHasMdValue unchanged.
-                    nk2NamepartsWithValues.GetNamePartValue(mdi.MetaType.ExtDocNamePart, ref namepart_value, ref namepart_valuelabel);
+                    nk2NamepartsWithValues.GetNamePartValue(((CMetaType)mdi.MetaType).ExtDocNamePart, ref namepart_value, ref namepart_valuelabel);
                     if (!string.IsNullOrEmpty(namepart_valuelabel))
                         return namepart_valuelabel;
                     if (!string.IsNullOrEmpty(namepart_value))

@@ -21,6 +21,7 @@ using Bratenix.LanguageResources;
 using ChaosDesktopCommonCode.ProjectWise;
 using Bratenix.ChaosProjectKernal;
 using ChaosDesktopExcelAddin.Properties;
+using ChaosDesktopWordAddin;
 using LanguageResources = Bratenix.LanguageResources.Properties.Resources;
 
 namespace ChaosDesktopExcelAddin
@@ -775,7 +776,7 @@ namespace ChaosDesktopExcelAddin
                                 // Server write failures do not stop the loop. Each failure is
                                 // added as an "Attribute/Value" block plus the server message, and
                                 // all of them are shown once at the end.
-                                if (!global::PWwrapper.FunctionCalls.Methods.SetAttributeValue(aDoc.ProjectID, aDoc.ID, metadata.PWAttribute, metadata.DocValue, ref errorMessage))
+                                if (!global::PWwrapper.FunctionCalls.Methods.SetAttributeValue(aDoc.ProjectID, aDoc.ID, metadata.PWAttribute, metadata.DocValue, out errorMessage))
                                     syncErrors += "Attribute: "
                                                   + metadata.PWAttribute + " Value: " + metadata.DocValue + "\n" + errorMessage + "\n\n";
                             }

@@ -1,3 +1,4 @@
+using ChaosDesktopCommonCode.Classes;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using System;

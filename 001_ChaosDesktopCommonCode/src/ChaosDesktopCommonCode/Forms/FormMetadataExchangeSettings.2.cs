@@ -13,6 +13,8 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using LanguageResources = Bratenix.LanguageResources;
+using Lookup = ChaosDesktopCommonCode.Classes.Lookup;
+using PWwrapper.FunctionCalls.Forms;
 
 
 namespace ChaosDesktopCommonCode.Forms

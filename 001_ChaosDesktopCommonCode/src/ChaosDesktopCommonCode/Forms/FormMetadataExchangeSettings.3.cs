@@ -1,5 +1,5 @@
 using ChaosDesktopCommonCode.Classes;
-using ChaosDesktopExcelAddin.Forms;
+using ChaosDesktopWordAddin.Forms;
 using Bratenix.ChaosProjectKernal;
 using ChaosDesktopExcelAddin;
 using System;
@@ -16,7 +16,8 @@ using DevExpress.XtraGrid.Columns;
 using System.Windows.Forms;
 using Bratenix.Common.Classes.GenericHelperFunctions;
 using Bratenix.PWwrapper;
-using Bratenix.PWwrapper.FunctionCalls;
+using PWwrapper.FunctionCalls;
+using PWwrapper.FunctionCalls.Forms;
 using Environment = System.Environment;
 using Settings = ChaosDesktopExcelAddin.Properties.Settings;
 
@@ -28,7 +29,7 @@ namespace ChaosDesktopCommonCode.Forms
         /// <summary>
         /// While true, EnableSave ignores every call.
         /// </summary>
-        private bool _startup;
+        private bool _startup = true;
 
 
         /// <summary>

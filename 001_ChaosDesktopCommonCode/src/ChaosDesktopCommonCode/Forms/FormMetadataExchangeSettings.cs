@@ -3,9 +3,8 @@ using Bratenix.ChaosProjectKernal;
 using Bratenix.Common.Classes;
 using Bratenix.LanguageResources.Properties;
 using Bratenix.PWwrapper;
-using Bratenix.PWwrapper.FunctionCalls;
+using PWwrapper.FunctionCalls;
 using ChaosDesktopCommonCode.Classes;
-using ChaosDesktopCommonCode.Properties;
 using ChaosDesktopExcelAddin.Properties;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraDialogs;
@@ -216,7 +215,6 @@ namespace ChaosDesktopCommonCode.Forms
             this.Location = center;
         }
         #endregion
-        bool _startup = true;
 
         #region Form Handling Control Events
 

@@ -1,7 +1,6 @@
 using Bratenix.Common.Classes;
 using ChaosDesktopCommonCode.Classes;
-using ChaosDesktopWordAddin.Classes;
-using ChaosDesktopWordAddin.Properties;
+using ChaosDesktopExcelAddin.Properties;
 using DevExpress.Utils;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
@@ -223,7 +222,7 @@ namespace ChaosDesktopCommonCode.Forms
         /// </summary>
         private void lostMenu()
         {
-            DXMenuItem miDirectionsOrderingWrong = new DXMenuItem(ChaosDesktopWordAddin.Properties.Resources.BRATENIX_RES_DirectionsOrderingWrong, new EventHandler(selectAll_Click), MyResources.spell);
+            DXMenuItem miDirectionsOrderingWrong = new DXMenuItem(Resources.BRATENIX_RES_DirectionsOrderingWrong, new EventHandler(selectAll_Click), MyResources.spell);
             _menuItems = new DXMenuItem[] { miDirectionsOrderingWrong };
         }
 
@@ -330,7 +329,7 @@ namespace ChaosDesktopCommonCode.Forms
                 {
                     // A property is matched to a row through DmsProperty equal to PWProperty, and
                     // only the first match is used.
-                    ChaosDesktopWordAddin.Classes.Property property = _propertySet.Properties.Where(prop => prop.DmsProperty == metadataExchange.PWProperty).FirstOrDefault();
+                    ChaosDesktopCommonCode.Classes.Property property = _propertySet.Properties.Where(prop => prop.DmsProperty == metadataExchange.PWAttribute).FirstOrDefault();
                     if (property != null)
                     {
                         if (!property.Editable)
@@ -345,7 +344,7 @@ namespace ChaosDesktopCommonCode.Forms
                 }
                 if (e.Column.FieldName == ChaosDesktopCommonCode.Forms.MyResourceNames.PWVALUE)
                 {
-                    ChaosDesktopWordAddin.Classes.Lookup lookup = _propertySet.Lookups.Where(item => item.DmsProperty == metadataExchange.PWProperty).FirstOrDefault();
+                    ChaosDesktopCommonCode.Classes.Lookup lookup = _propertySet.Lookups.Where(item => item.LookupProperty == metadataExchange.PWAttribute).FirstOrDefault();
                     if (lookup != null)
                     {
                         viewInfo.ErrorIcon = ChaosDesktopCommonCode.Forms.MyResources.eigenschaft2_15;
@@ -533,7 +532,7 @@ namespace ChaosDesktopCommonCode.Forms
 
                 if (view.FocusedColumn.FieldName == ChaosDesktopCommonCode.Forms.MyResourceNames.DOCVALUE || view.FocusedColumn.FieldName == ChaosDesktopCommonCode.Forms.MyResourceNames.LOOKUPROP || view.FocusedColumn.FieldName == ChaosDesktopCommonCode.Forms.MyResourceNames.SYNCDIRECTIONORDERING)
                 {
-                    ChaosDesktopWordAddin.Classes.Property property = _propertySet.Properties.Where(prop => prop.DmsProperty == metadataExchange.PWProperty).FirstOrDefault();
+                    ChaosDesktopCommonCode.Classes.Property property = _propertySet.Properties.Where(prop => prop.DmsProperty == metadataExchange.PWAttribute).FirstOrDefault();
                     if (property != null && !property.Editable)
                     {
                         e.Cancel = true;
@@ -555,7 +554,7 @@ namespace ChaosDesktopCommonCode.Forms
 
             foreach (ChaosDesktopCommonCode.Classes.MetadataExchange metadataExchange in _metadataExchanges)
             {
-                ChaosDesktopWordAddin.Classes.Property property = _propertySet.Properties.Where(prop => prop.DmsProperty == metadataExchange.PWProperty).FirstOrDefault();
+                ChaosDesktopCommonCode.Classes.Property property = _propertySet.Properties.Where(prop => prop.DmsProperty == metadataExchange.PWAttribute).FirstOrDefault();
                 if (property == null)
                     return;
 
@@ -584,7 +583,7 @@ namespace ChaosDesktopCommonCode.Forms
 
             foreach (ChaosDesktopCommonCode.Classes.MetadataExchange metadataExchange in _metadataExchanges)
             {
-                ChaosDesktopWordAddin.Classes.Property property = _propertySet.Properties.Where(prop => prop.DmsProperty == metadataExchange.PWProperty).FirstOrDefault();
+                ChaosDesktopCommonCode.Classes.Property property = _propertySet.Properties.Where(prop => prop.DmsProperty == metadataExchange.PWAttribute).FirstOrDefault();
                 if (property == null)
                     return;
 
