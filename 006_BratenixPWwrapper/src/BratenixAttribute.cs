@@ -63,6 +63,10 @@ namespace Bratenix.PWwrapper
 			set { this.fieldNameField = value; }
 		}
 
+		[XmlIgnore]
+		[Browsable(false)]
+		public String AttributeName => FieldName;
+
 		[XmlAttribute]
 		[ReadOnly(true)]
 		[DisplayName("PW Label")]

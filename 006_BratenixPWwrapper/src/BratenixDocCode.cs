@@ -94,6 +94,13 @@ namespace Bratenix.PWwrapper
 			set { this.allowEmptyValueField = value; }
 		}
 
+		/// <summary>
+		/// Name of the attribute column the code part is read from.
+		/// </summary>
+		public string AttributeName { get; set; }
+
+		public string DocumentCodeName => AttributeName;
+
 		#endregion Properties
 
 		#region Static Functions
@@ -143,6 +150,8 @@ namespace Bratenix.PWwrapper
 					lTempCode.AllowEmptyValue = true;
 				lTempCode.OrderNumber				= PWDocCode.aaApi_GetEnvCodeDefNumericProperty(PWConstants.DocumentCodeDefinitionProperty.OrderNumber, lIndex);
 				lTempCode.ConnectString				= PWDocCode.aaApi_GetEnvCodeDefStringProperty(PWConstants.DocumentCodeDefinitionProperty.ConnectString, lIndex);
+				if (PWAttributes.aaApi_SelectColumn(lTempCode.TableID, lTempCode.ColumnID) == 1)
+					lTempCode.AttributeName			= PWAttributes.aaApi_GetColumnStringProperty(PWConstants.ColumnProperty.Name, 0);
 				
 				lCurrentList.Add(lTempCode);
 			}

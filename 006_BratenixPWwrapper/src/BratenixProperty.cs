@@ -25,6 +25,7 @@ namespace Bratenix.PWwrapper
         public string Description { get; set; }
         public string Value { get; set; }
         public string Name { get; set; }
+        public string ProjectWiseName => Name;
         #endregion
 
         public override string ToString()

@@ -16,11 +16,11 @@ namespace Bratenix.PWwrapper
         /// <param name="lEnvironmentId"> The environment id</param>
         /// <param name="lTableId"> The table id</param>
         /// <param name="lColumnId"> The column id</param>
-        /// <param name="lValueId"> The value id</param>
+        /// <param name="attrId"> The value id</param>
         /// <param name="sSQL"> The sql string(for sqlselect value list type)</param>         
         /// <returns>Returns list of strings</returns>
         public static SortedList<string, string> GetValueList(PWAttributes.PWValueListType valueListType, int lEnvironmentId,
-                                                        int lTableId, int lColumnId, int lValueId, string sSQL)
+                                                        int lTableId, int lColumnId, int attrId, string sSQL = "")
         {
             SortedList<string, string> PvList = new SortedList<string, string>();
 
@@ -33,11 +33,11 @@ namespace Bratenix.PWwrapper
             switch (valueListType)
             {
                 case PWAttributes.PWValueListType.FixedList:
-                    PvList = GetValueListFixed(lEnvironmentId, lTableId, lColumnId, lValueId);
+                    PvList = GetValueListFixed(lEnvironmentId, lTableId, lColumnId, attrId);
                     break;
                 //Gets value list of type sqlselect
                 case PWAttributes.PWValueListType.SQLSelect:
-                    PvList = GetValueListSQL(sSQL, lEnvironmentId, lTableId, lColumnId, lValueId);
+                    PvList = GetValueListSQL(sSQL, lEnvironmentId, lTableId, lColumnId, attrId);
                     break;
                 case PWAttributes.PWValueListType.None:
                     break;

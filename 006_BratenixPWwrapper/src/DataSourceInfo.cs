@@ -15,6 +15,12 @@ namespace Bratenix.PWwrapper
         private string _datasourceName;
         #endregion
 
+        public DataSourceInfo(string viewName, string datasourceName)
+        {
+            _viewName = viewName;
+            _datasourceName = datasourceName;
+        }
+
         #region public Properties
         public string IsSetup
         {

@@ -145,7 +145,7 @@ namespace Bratenix.PWwrapper
 		/// <returns>If successful, the numeric value of the requested property; otherwise PW_ERR_XX.</returns>
 		/// <remarks>Line indexes are zero based (0 ... selected documents - 1). </remarks>
 		[DllImport("dmscli.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
-		public static extern int aaApi_GetDocumentNumericProperty(PWConstants.DocumentProperty PropertyId, int lIndex);
+		public static extern int aaApi_GetDocumentNumericProperty(PWConstants.DocumentProperty PropertyId, int lIndex = 0);
          
 		/// <summary>
 		/// Retrieves a document's string properties.
@@ -264,7 +264,7 @@ namespace Bratenix.PWwrapper
 		/// <param name="PropertyId">  [in] One of the AAO_DOC_XX constants. </param>
 		/// <param name="Index">    [in] The line index of the document in the item list. </param>
 		/// <returns>The value returned by the function will be referenced while the corresponding document in the item list remains selected. If the query did not fail, the value will persist for a while, so the caller should not free the returned pointer explicitly.</returns>
-		public static string aaApi_GetDocumentStringProperty(PWConstants.DocumentProperty PropertyId, int Index)
+		public static string aaApi_GetDocumentStringProperty(PWConstants.DocumentProperty PropertyId, int Index = 0)
 		{
 			// The native string belongs to the item list and stays valid only while the document
 			// remains selected, so it is copied to a managed string at once and never freed here.

@@ -43,10 +43,10 @@ namespace Bratenix.PWwrapper
         }
         #endregion
         #region Private methods
-        [DllImport("dmscli.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+        [DllImport("dmscli.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode, EntryPoint = "aaApi_GuidListGetFirstGuid")]
         private static extern IntPtr __aaApi_GuidListGetFirstGuid(IntPtr guidListP);
 
-        [DllImport("dmscli.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+        [DllImport("dmscli.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode, EntryPoint = "aaApi_GuidListGetNextGuid")]
         private static extern IntPtr __aaApi_GuidListGetNextGuid(IntPtr guidListP);
         #endregion
     }

@@ -24,7 +24,7 @@ namespace Bratenix.PWwrapper
         [DllImport("dmscli.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
         public static extern int aaApi_GetEnvAttrGuiDefNumericProperty(PWConstants.EnvAttrGuiProps PropertyId, int Index);
 
-        [DllImport("dmscli.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+        [DllImport("dmscli.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode, EntryPoint = "aaApi_GetEnvAttrGuiDefStringProperty")]
         private static extern IntPtr unsafe_aaApi_GetEnvAttrGuiDefStringProperty(PWConstants.EnvAttrGuiProps PropertyId, int Index);
 
         public static string aaApi_GetEnvAttrGuiDefStringProperty(PWConstants.EnvAttrGuiProps PropertyId, int Index)
@@ -34,7 +34,7 @@ namespace Bratenix.PWwrapper
             return Marshal.PtrToStringUni(unsafe_aaApi_GetEnvAttrGuiDefStringProperty(PropertyId, Index));
         }
 
-        [DllImport("dmscli.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+        [DllImport("dmscli.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode, EntryPoint = "aaApi_GetGuiStringProperty")]
         private static extern IntPtr unsafe_aaApi_GetGuiStringProperty(PWConstants.GuiProperty propertyID, int index);
 
         public static string aaApi_GetGuiStringProperty(PWConstants.GuiProperty propertyID, int index)

@@ -23,14 +23,14 @@ namespace Bratenix.PWwrapper
         [DllImport("dmsgen.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
         public static extern int aaApi_GetLastErrorId();
 
-        [DllImport("dmsgen.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+        [DllImport("dmsgen.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode, EntryPoint = "aaApi_GetLastErrorDetail")]
         public static extern IntPtr unsafe_aaApi_GetLastErrorDetail();
         public static string aaApi_GetLastErrorDetail()
         {
             return Marshal.PtrToStringUni(unsafe_aaApi_GetLastErrorDetail());
         }
 
-        [DllImport("dmsgen.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+        [DllImport("dmsgen.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode, EntryPoint = "aaApi_GetMessageByErrorId")]
         private static extern IntPtr unsafe_aaApi_GetMessageByErrorId(int errorID);
 
         public static string aaApi_GetMessageByErrorId(int errorID)
@@ -38,7 +38,7 @@ namespace Bratenix.PWwrapper
             return Marshal.PtrToStringUni(unsafe_aaApi_GetMessageByErrorId(errorID));
         }
 
-        [DllImport("dmsgen.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+        [DllImport("dmsgen.dll", CallingConvention = CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Unicode, EntryPoint = "aaApi_GetLastErrorMessage")]
         public static extern IntPtr unsafe_aaApi_GetLastErrorMessage();
         public static string aaApi_GetLastErrorMessage()
         {

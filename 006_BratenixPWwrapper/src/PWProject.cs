@@ -20,7 +20,7 @@ namespace Bratenix.PWwrapper {
     public static extern int aaApi_GetProjectId(int lIndex);
 
     [System.Runtime.InteropServices.DllImport("dmscli.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-    public static extern PWConstants.AccessMasks aaApi_GetProjectAccess(int lProjectId, int lIndex);
+    public static extern PWConstants.AccessMasks aaApi_GetProjectAccess(int lProjectId, int lIndex = 0);
 
     [System.Runtime.InteropServices.DllImport("dmscli.dll", CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
     public static extern System.IntPtr aaApi_SelectRichProjectOfFolder(int lProjectId);

@@ -235,7 +235,7 @@ namespace PWwrapper.FunctionCalls.Forms
                                         SortedList<string, string> systemVariableList = new SortedList<string, string>();
 
                                         string strValue = "";
-                                        int slen = PWSystemVariable.SystemVariableGet(_selectedProjectID, -1, _focusedEnvironment.ID, strSysVar, ref strValue, systemVariableList, readFormall: true);
+                                        bool slen = PWSystemVariable.SystemVariableGet(_selectedProjectID, -1, _focusedEnvironment.ID, strSysVar, ref strValue, systemVariableList, readFormall: true);
 
                                         if (strValue != null)
                                         {
@@ -273,7 +273,7 @@ namespace PWwrapper.FunctionCalls.Forms
                             }
 
                             SortedList<string, string> systemVariableList = new SortedList<string, string>();
-                            int slen = PWSystemVariable.aaApi_IsValidSystemVariableName(attributeObject.PWValueList.DefaultValueSource);
+                            bool slen = PWSystemVariable.aaApi_IsValidSystemVariableName(attributeObject.PWValueList.DefaultValueSource);
 
                             string strValue = "";
                             slen = PWSystemVariable.SystemVariableGet(_selectedProjectID, -1, _focusedEnvironment.ID, attributeObject.PWValueList.DefaultValueSource, ref strValue, systemVariableList, readFormall: true);
@@ -339,7 +339,7 @@ namespace PWwrapper.FunctionCalls.Forms
                                         SortedList<string, string> systemVariableList = new SortedList<string, string>();
 
                                         string strValue = "";
-                                        int slen = PWSystemVariable.SystemVariableGet(_selectedProjectID, -1, _focusedEnvironment.ID, strSysVar, ref strValue, systemVariableList, readFormall: true);
+                                        bool slen = PWSystemVariable.SystemVariableGet(_selectedProjectID, -1, _focusedEnvironment.ID, strSysVar, ref strValue, systemVariableList, readFormall: true);
                                         // Here only a non-empty value replaces the variable, so an
                                         // unresolved variable stays in the SQL text. The other
                                         // branches also substitute an empty string.
@@ -435,7 +435,7 @@ namespace PWwrapper.FunctionCalls.Forms
                                         string strValue = "";
                                         // Unlike the other branches, this passes the selected
                                         // document id, so document-level variables can resolve.
-                                        int slen = PWSystemVariable.SystemVariableGet(_selectedProjectID, _selectedDocumentID, _focusedEnvironment.ID, strSysVar, ref strValue, systemVariableList, readFormall: true);
+                                        bool slen = PWSystemVariable.SystemVariableGet(_selectedProjectID, _selectedDocumentID, _focusedEnvironment.ID, strSysVar, ref strValue, systemVariableList, readFormall: true);
                                         if (strValue != null)
                                         {
                                             // This changes the cached default source, so a second
