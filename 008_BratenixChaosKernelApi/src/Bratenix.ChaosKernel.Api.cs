@@ -341,7 +341,7 @@ namespace Bratenix.ChaosKernel.Api
 		}
 		private bool IsNetworkOrComputerFolder()
 		{
-			if (folderItem != null && folderItem.ItemType == MdItemType.itFolder)
+			if (folderItem != null && folderItem.ItemType == FolderItemType.fldritemFolder)
 			{
 				// A direct cast throws on mismatch and never yields null, so the null test after
 				// it is always true.
@@ -356,7 +356,7 @@ namespace Bratenix.ChaosKernel.Api
 		/// </summary>
 		private bool IsVirtualFolder()
 		{
-			if (folderItem != null && folderItem.ItemType == MdItemType.itFolder)
+			if (folderItem != null && folderItem.ItemType == FolderItemType.fldritemFolder)
 			{
 				CFolder folder = (CFolder)folderItem;
 				return folder != null && (folder.FolderType == FolderType.fldrMyComputer || folder.FolderType == FolderType.fldrNetworkDomain || folder.FolderType == FolderType.fldrNetworkRoot || folder.FolderType == FolderType.fldrNetworkContainer);
@@ -373,7 +373,7 @@ namespace Bratenix.ChaosKernel.Api
 	[global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
 	[global::System.Diagnostics.DebuggerNonUserCode()]
 	[global::System.CodeDom.Compiler.GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
-	internal sealed class Resources
+	internal sealed partial class Resources
 	{
 		private static ResourceManager resourceMan;
 		private static System.Globalization.CultureInfo resourceCulture;

@@ -104,7 +104,7 @@ namespace Bratenix.ChaosKernel.Api
         {
             if (mParent == null)
             {
-                throw new COMException(w.gc());
+                throw new COMException(Resources.Text75());
             }
         }
 
@@ -519,7 +519,7 @@ namespace Bratenix.ChaosKernel.Api
 
                 if (String.IsNullOrWhiteSpace(value))
                 {
-                    throw new COMException(w.hc());
+                    throw new COMException(Resources.Text101());
                 }
 
                 SetTitle(value);
@@ -537,7 +537,7 @@ namespace Bratenix.ChaosKernel.Api
                 IDocVersion version = FindDocVersion(title);
                 if (version == null)
                 {
-                    throw new COMException(w.fx());
+                    throw new COMException(Resources.Text70());
                 }
 
                 mFileName = String.Empty;
@@ -581,15 +581,15 @@ namespace Bratenix.ChaosKernel.Api
         /// </summary>
         private Boolean NeedsRelativePrefix(in String path)
         {
-            if (path.Substring(0, 1) == ac.hn(1804505317))
+            if (path.Substring(0, 1) == EncodedStrings.Get(1804505317))
             {
                 return false;
             }
-            if (path.Substring(0, 1) == ac.hn(1804506633))
+            if (path.Substring(0, 1) == EncodedStrings.Get(1804506633))
             {
                 return false;
             }
-            if (path.Substring(1, 1) == ac.hn(1804505325))
+            if (path.Substring(1, 1) == EncodedStrings.Get(1804505325))
             {
                 return false;
             }
@@ -620,7 +620,7 @@ namespace Bratenix.ChaosKernel.Api
             // already prefixed and do not prefix it again.
             if (NeedsRelativePrefix(fileName))
             {
-                mFileName = ac.hn(1804505301) + mFileName;
+                mFileName = EncodedStrings.Get(1804505301) + mFileName;
             }
             return mFileName;
         }
@@ -634,7 +634,7 @@ namespace Bratenix.ChaosKernel.Api
             CDocument document = mParent.InternalParent().InternalGetDocument();
             if (!Path.HasExtension(path))
             {
-                path = path + ac.hn(1804505317) + document.GetNameSuffix();
+                path = path + EncodedStrings.Get(1804505317) + document.GetNameSuffix();
                 return true;
             }
             return false;
@@ -661,18 +661,18 @@ namespace Bratenix.ChaosKernel.Api
 
                 if (value == null)
                 {
-                    throw new COMException(w.hc());
+                    throw new COMException(Resources.Text101());
                 }
                 if (Connection != value.Connection)
                 {
-                    throw new COMException(w.gr());
+                    throw new COMException(Resources.Text90());
                 }
 
                 // Retargeting is allowed only for parent-to-child collections, where the linked
                 // version is the child.
                 if (!IsParentToChild())
                 {
-                    throw new COMException(w.ge());
+                    throw new COMException(Resources.Text77());
                 }
 
                 if (GetLinkedTo() != value)
@@ -915,7 +915,7 @@ namespace Bratenix.ChaosKernel.Api
             }
 
             String line1 = line.Trim();
-            if (!line1.StartsWith(ac.hn(1804505310)))
+            if (!line1.StartsWith(EncodedStrings.Get(1804505310)))
             {
                 return false;
             }
@@ -927,7 +927,7 @@ namespace Bratenix.ChaosKernel.Api
                 return false;
             }
             // Only the matching text gives tile mode 1; any other text gives 0.
-            if (text.Equals(ac.hn(1804505286), StringComparison.OrdinalIgnoreCase))
+            if (text.Equals(EncodedStrings.Get(1804505286), StringComparison.OrdinalIgnoreCase))
             {
                 data.TileMode = 1;
             }
@@ -944,7 +944,7 @@ namespace Bratenix.ChaosKernel.Api
             line1 = line1.TrimStart();
 
             Double number = 0;
-            if (!line1.StartsWith(ac.hn(1804505310)))
+            if (!line1.StartsWith(EncodedStrings.Get(1804505310)))
             {
                 return false;
             }
@@ -968,7 +968,7 @@ namespace Bratenix.ChaosKernel.Api
             }
             data.InsertZ = number;
 
-            if (!line1.StartsWith(ac.hn(1804505267)))
+            if (!line1.StartsWith(EncodedStrings.Get(1804505267)))
             {
                 return false;
             }
@@ -1035,7 +1035,7 @@ namespace Bratenix.ChaosKernel.Api
                 String fileName = data.FileName;
                 if (NeedsRelativePrefix(fileName))
                 {
-                    data.FileName = ac.hn(1804505301) + data.FileName;
+                    data.FileName = EncodedStrings.Get(1804505301) + data.FileName;
                 }
                 // linkData refers to the same object as data, so the escaped name ends up in data.
                 CDocLinkData linkData = data;
@@ -1050,38 +1050,38 @@ namespace Bratenix.ChaosKernel.Api
             // ReadNumber skips leading '+' and accepts '-' as it stands, so this round-trips.
             if (data.InsertE < 0.0)
             {
-                signE = ac.hn(1804505275);
+                signE = EncodedStrings.Get(1804505275);
                 data.InsertE = -data.InsertE;
             }
             if (data.InsertN < 0.0)
             {
-                signN = ac.hn(1804505275);
+                signN = EncodedStrings.Get(1804505275);
                 data.InsertN = -data.InsertN;
             }
             if (data.InsertZ < 0.0)
             {
-                signZ = ac.hn(1804505275);
+                signZ = EncodedStrings.Get(1804505275);
                 data.InsertZ = -data.InsertZ;
             }
 
             String tileMode = String.Empty;
             if (data.TileMode == 1)
             {
-                tileMode = ac.hn(1804505286);
+                tileMode = EncodedStrings.Get(1804505286);
             }
             else
             {
-                tileMode = ac.hn(1804505251);
+                tileMode = EncodedStrings.Get(1804505251);
             }
 
-            result = ac.hn(1804505310);
-            result = result + ac.hn(1804505232) + tileMode + ac.hn(1804505240);
-            result = result + ac.hn(1804505232) + data.FileName + ac.hn(1804505240);
+            result = EncodedStrings.Get(1804505310);
+            result = result + EncodedStrings.Get(1804505232) + tileMode + EncodedStrings.Get(1804505240);
+            result = result + EncodedStrings.Get(1804505232) + data.FileName + EncodedStrings.Get(1804505240);
             // Numbers are concatenated using the current culture. ReadNumber accepts either '.' or
             // ',' to match that.
-            result = result + ac.hn(1804505310) + signE + data.InsertE + ac.hn(1804505217) + signN + data.InsertN + ac.hn(1804505217) + signZ + data.InsertZ + ac.hn(1804505225);
-            result = result + data.ScaleE + ac.hn(1804505217) + data.ScaleN + ac.hn(1804505217) + data.ScaleZ + ac.hn(1804505217) + data.Rotation;
-            result = result + ac.hn(1804505458) + data.Layer + ac.hn(1804505467);
+            result = result + EncodedStrings.Get(1804505310) + signE + data.InsertE + EncodedStrings.Get(1804505217) + signN + data.InsertN + EncodedStrings.Get(1804505217) + signZ + data.InsertZ + EncodedStrings.Get(1804505225);
+            result = result + data.ScaleE + EncodedStrings.Get(1804505217) + data.ScaleN + EncodedStrings.Get(1804505217) + data.ScaleZ + EncodedStrings.Get(1804505217) + data.Rotation;
+            result = result + EncodedStrings.Get(1804505458) + data.Layer + EncodedStrings.Get(1804505467);
 
             return result;
         }
@@ -1089,7 +1089,7 @@ namespace Bratenix.ChaosKernel.Api
         private String EscapeFileName(in String fileName)
         {
             String result = fileName;
-            return result.Replace(ac.hn(1804506633), ac.hn(1804505444));
+            return result.Replace(EncodedStrings.Get(1804506633), EncodedStrings.Get(1804505444));
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Bratenix.ChaosKernel.Api
         private Double mScaleN = 1.0;
         private Double mScaleZ = 1.0;
         private Double mRotation;
-        private String mLayer = ac.hn(1804506954);
+        private String mLayer = EncodedStrings.Get(1804506954);
 
         /// <summary>
         /// A null source is ignored and leaves every field unchanged. Strings are shared, not

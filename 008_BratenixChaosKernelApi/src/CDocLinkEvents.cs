@@ -29,7 +29,7 @@ namespace Bratenix.ChaosKernel.Api
             catch (Exception ex)
             {
                 eLogType err = eLogType.Exception;
-                String msg = ac.hn(1804505453) + ex.Message;
+                String msg = EncodedStrings.Get(1804505453) + ex.Message;
                 CLogToFile.Write(err, msg);
             }
         }
@@ -124,7 +124,7 @@ namespace Bratenix.ChaosKernel.Api
             catch (Exception ex)
             {
                 eLogType err = eLogType.Exception;
-                String msg = ac.hn(1804505395) + ex.Message;
+                String msg = EncodedStrings.Get(1804505395) + ex.Message;
                 CLogToFile.Write(err, msg);
             }
         }
@@ -157,7 +157,7 @@ namespace Bratenix.ChaosKernel.Api
             catch (Exception ex)
             {
                 eLogType err = eLogType.Exception;
-                String msg = ac.hn(1804505370) + ex.Message;
+                String msg = EncodedStrings.Get(1804505370) + ex.Message;
                 CLogToFile.Write(err, msg);
             }
         }
@@ -190,7 +190,7 @@ namespace Bratenix.ChaosKernel.Api
             catch (Exception ex)
             {
                 eLogType err = eLogType.Exception;
-                String msg = ac.hn(1804505599) + ex.Message;
+                String msg = EncodedStrings.Get(1804505599) + ex.Message;
                 CLogToFile.Write(err, msg);
             }
         }
@@ -228,7 +228,7 @@ namespace Bratenix.ChaosKernel.Api
             catch (Exception ex)
             {
                 eLogType err = eLogType.Exception;
-                String msg = ac.hn(1804505543) + ex.Message;
+                String msg = EncodedStrings.Get(1804505543) + ex.Message;
                 CLogToFile.Write(err, msg);
             }
         }

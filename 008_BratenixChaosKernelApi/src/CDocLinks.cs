@@ -26,13 +26,13 @@ namespace Bratenix.ChaosKernel.Api
         private Boolean mIsParentToChildLinks;
         private Boolean mIsModified;
 
-        public static String FileExt = ac.hn(1804505518);
+        public static String FileExt = EncodedStrings.Get(1804505518);
 
         private void CheckValid()
         {
             if (mParent == null)
             {
-                throw new COMException(w.gc());
+                throw new COMException(Resources.Text75());
             }
         }
 
@@ -97,11 +97,11 @@ namespace Bratenix.ChaosKernel.Api
             CheckValid();
             if (Document == null || mParent.Parent == Document.Parent)
             {
-                throw new COMException(w.fx());
+                throw new COMException(Resources.Text70());
             }
             if (mParent.Connection != Document.Connection)
             {
-                throw new COMException(w.gr());
+                throw new COMException(Resources.Text90());
             }
 
             if (IsParentToChildLinks())
@@ -241,18 +241,18 @@ namespace Bratenix.ChaosKernel.Api
             }
 
             text = String.Empty;
-            using (StreamWriter writer = new StreamWriter(fileName, false, Encoding.GetEncoding(ac.hn(1804505496))))
+            using (StreamWriter writer = new StreamWriter(fileName, false, Encoding.GetEncoding(EncodedStrings.Get(1804505496))))
             {
-                text = ac.hn(1804505690) + fileName;
+                text = EncodedStrings.Get(1804505690) + fileName;
                 writer.WriteLine(text);
 
-                text = ac.hn(1804505679) + mParent.LastWriteTime.ToString();
+                text = EncodedStrings.Get(1804505679) + mParent.LastWriteTime.ToString();
                 writer.WriteLine(text);
 
-                text = ac.hn(1804505636) + Environment.UserName;
+                text = EncodedStrings.Get(1804505636) + Environment.UserName;
                 writer.WriteLine(text);
 
-                text = ac.hn(1804505679) + DateTime.Now.ToString();
+                text = EncodedStrings.Get(1804505679) + DateTime.Now.ToString();
                 writer.WriteLine(text);
 
                 text = String.Empty;

@@ -225,7 +225,7 @@ namespace Bratenix.ChaosKernel.Api
         /// </summary>
         public void CopyTo(IDocNameRule Destination)
         {
-            Parts.CopyTo(Destination.Parts);
+            ((CDocNameRuleParts)Parts).CopyTo(Destination.Parts);
         }
         #endregion
     }

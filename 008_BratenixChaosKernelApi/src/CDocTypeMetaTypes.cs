@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using System.Runtime.InteropServices;
-using Bratenix.ChaosDomain.Technical;
 using System.Collections.ObjectModel;
 
 namespace Bratenix.ChaosKernel.Api

@@ -68,12 +68,12 @@ namespace Bratenix.ChaosKernel.Api
                             return item is IDocument;
                         break;
                     case DocClassType.classFolder:
-                        if (item.ItemType == FolderItemType.fldrItemFolder)
+                        if (item.ItemType == FolderItemType.fldritemFolder)
                             return (item as IFolder) != null;
                         break;
                     // Projects are folders whose type is the project root.
                     case DocClassType.classProject:
-                        if (item.ItemType == FolderItemType.fldrItemFolder)
+                        if (item.ItemType == FolderItemType.fldritemFolder)
                             return ((item as IFolder) != null) ? ((IFolder)item).FolderType == FolderType.fldrProjectRoot : false;
                         break;
                     case DocClassType.classJob:

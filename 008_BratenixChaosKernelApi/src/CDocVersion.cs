@@ -65,7 +65,7 @@ namespace Bratenix.ChaosKernel.Api
 
 		public override void Refresh2(bool doNotify, bool fullRefresh)
 		{
-			throw new NotImplementedException(ac.hn(1804507338));
+			throw new NotImplementedException(EncodedStrings.Get(1804507338));
 		}
 
 		public virtual long Size
@@ -186,7 +186,7 @@ namespace Bratenix.ChaosKernel.Api
 			// this case is rejected before any file is touched.
 			if (destDoc == GetDocument())
 			{
-				throw new COMException(w.dl());
+				throw new COMException(Resources.Text6());
 			}
 			// An existing target with content needs the meter's consent to be overwritten; without
 			// a meter there is no one to ask, so the call throws.
@@ -201,7 +201,7 @@ namespace Bratenix.ChaosKernel.Api
 				}
 				else
 				{
-					throw new COMException(w.dm());
+					throw new COMException(Resources.Text7());
 				}
 			}
 
@@ -318,7 +318,7 @@ namespace Bratenix.ChaosKernel.Api
 				}
 				else
 				{
-					throw new COMException(ac.hn(1804507301));
+					throw new COMException(EncodedStrings.Get(1804507301));
 				}
 			}
 
@@ -420,7 +420,7 @@ namespace Bratenix.ChaosKernel.Api
 			{
 				FileAttributes inputDocAttributes = File.GetAttributes(FullName);
 				eLogType logtype = eLogType.Info;
-				string message = ac.hn(1804507271) + destFilename;
+				string message = EncodedStrings.Get(1804507271) + destFilename;
 				CLogToFile.Write(in logtype, in message);
 				FileInfo inputFile = new FileInfo(FullName);
 				long inputFileInfoLength = 0;
@@ -456,16 +456,16 @@ namespace Bratenix.ChaosKernel.Api
 					// message.
 					if (!CDocVersion.HasSameStreamContent(inputFile, outputFile))
 					{
-						throw new COMException(ac.hn(1804507480) + destDoc.FullName + ac.hn(1804507465));
+						throw new COMException(EncodedStrings.Get(1804507480) + destDoc.FullName + EncodedStrings.Get(1804507465));
 					}
 				}
 			}
 			catch (Exception excpt)
 			{
 				eLogType logtype = eLogType.Exception;
-				string message = ac.hn(1804507432) + excpt.Message;
+				string message = EncodedStrings.Get(1804507432) + excpt.Message;
 				CLogToFile.Write(in logtype, in message);
-				throw new COMException(string.Format(w.fg(), ac.hn(1804507644), excpt.Message));
+				throw new COMException(string.Format(Resources.Text53(), EncodedStrings.Get(1804507644), excpt.Message));
 			}
 		}
 
@@ -540,7 +540,7 @@ namespace Bratenix.ChaosKernel.Api
 			}
 			catch (Exception excpt)
 			{
-				throw new COMException(string.Format(w.fg(), ac.hn(1804507611), excpt.Message));
+				throw new COMException(string.Format(Resources.Text53(), EncodedStrings.Get(1804507611), excpt.Message));
 			}
 		}
 
@@ -587,19 +587,19 @@ namespace Bratenix.ChaosKernel.Api
 			{
 				if ((includeTypes & CopyIncludeTypes.citAddons) == CopyIncludeTypes.citAddons)
 				{
-					string ext = ac.hn(1804507578);
+					string ext = EncodedStrings.Get(1804507578);
 					if (!this.CopyAddonFile(in destdoc, in ext, comCopyType))
 					{
 						errorcount++;
-						errorfile = destdoc.Name + ac.hn(1804507578);
-						filelist = errorfile + ac.hn(1804507557);
+						errorfile = destdoc.Name + EncodedStrings.Get(1804507578);
+						filelist = errorfile + EncodedStrings.Get(1804507557);
 					}
-					ext = ac.hn(1804507566);
+					ext = EncodedStrings.Get(1804507566);
 					if (!this.CopyAddonFile(in destdoc, in ext, comCopyType))
 					{
 						errorcount++;
-						errorfile = destdoc.Name + ac.hn(1804507566);
-						filelist = filelist + errorfile + ac.hn(1804507557);
+						errorfile = destdoc.Name + EncodedStrings.Get(1804507566);
+						filelist = filelist + errorfile + EncodedStrings.Get(1804507557);
 					}
 				}
 				if ((includeTypes & CopyIncludeTypes.citLinks) == CopyIncludeTypes.citLinks)
@@ -608,7 +608,7 @@ namespace Bratenix.ChaosKernel.Api
 					{
 						errorcount++;
 						errorfile = destdoc.Name + CDocLinks.FileExt;
-						filelist = filelist + errorfile + ac.hn(1804507557);
+						filelist = filelist + errorfile + EncodedStrings.Get(1804507557);
 					}
 				}
 				if ((includeTypes & CopyIncludeTypes.citAddons) == CopyIncludeTypes.citAddons)
@@ -629,7 +629,7 @@ namespace Bratenix.ChaosKernel.Api
 							{
 								errorcount++;
 								errorfile = destdoc.Name + addon.Extension;
-								filelist = filelist + errorfile + ac.hn(1804507557);
+								filelist = filelist + errorfile + EncodedStrings.Get(1804507557);
 							}
 						}
 					}
@@ -640,17 +640,17 @@ namespace Bratenix.ChaosKernel.Api
 				if (errorcount > 0)
 				{
 					if(comCopyType == ECopyOrMoveType.comCopy)
-						filelist = ac.hn(1804507545) + filelist;
+						filelist = EncodedStrings.Get(1804507545) + filelist;
 					else
-						filelist = ac.hn(1804507772) + filelist;
-					throw new COMException(string.Format(w.fg(), ac.hn(1804507743), filelist));
+						filelist = EncodedStrings.Get(1804507772) + filelist;
+					throw new COMException(string.Format(Resources.Text53(), EncodedStrings.Get(1804507743), filelist));
 				}
 			}
 		}
 
 		public override void DoPutReadOnly(bool value)
 		{
-			throw new NotImplementedException(ac.hn(1804507684));
+			throw new NotImplementedException(EncodedStrings.Get(1804507684));
 		}
 
 		public override void CopyTo2(IFolder Destination, IProgressMeter Progress, CopyIncludeTypes IncludeTypes, string NewName)
@@ -701,23 +701,23 @@ namespace Bratenix.ChaosKernel.Api
 
 		public override void CopyTo3(IFolder Destination, IProgressMeter Progress, CopyIncludeTypes IncludeTypes, string NewName, bool CopyChilds)
 		{
-			throw new NotImplementedException(ac.hn(1804507652));
+			throw new NotImplementedException(EncodedStrings.Get(1804507652));
 		}
 
 		public override string GetOwnerGroup()
 		{
-			throw new NotImplementedException(ac.hn(1804507902));
+			throw new NotImplementedException(EncodedStrings.Get(1804507902));
 		}
 
 		public virtual bool Published
 		{
 			get
 			{
-				throw new NotImplementedException(ac.hn(1804507870));
+				throw new NotImplementedException(EncodedStrings.Get(1804507870));
 			}
 			set
 			{
-				throw new NotImplementedException(ac.hn(1804507870));
+				throw new NotImplementedException(EncodedStrings.Get(1804507870));
 			}
 		}
 
@@ -744,7 +744,7 @@ namespace Bratenix.ChaosKernel.Api
 				if (mChildDocLinks == null)
 				{
 					
-					throw new COMException(w.dx());
+					throw new COMException(Resources.Text18());
 				}
 				if (Open)
 				{
@@ -788,7 +788,7 @@ namespace Bratenix.ChaosKernel.Api
 					}
 					else
 					{
-						throw new COMException(w.dw());
+						throw new COMException(Resources.Text17());
 					}
 				}
 				return mAddons;
@@ -804,7 +804,7 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				throw new NotImplementedException(ac.hn(1804507834));
+				throw new NotImplementedException(EncodedStrings.Get(1804507834));
 			}
 		}
 
@@ -815,7 +815,7 @@ namespace Bratenix.ChaosKernel.Api
 
 		public override void DoPutName(in string name)
 		{
-			throw new NotImplementedException(ac.hn(1804507798));
+			throw new NotImplementedException(EncodedStrings.Get(1804507798));
 		}
 
 		public override void Refresh()
@@ -868,7 +868,7 @@ namespace Bratenix.ChaosKernel.Api
 
 		public virtual IDocument CheckOut(CheckOutMode Mode, bool IncludeLinkedDocuments, IProgressMeter Progress)
 		{
-			throw new NotImplementedException(ac.hn(1804508019));
+			throw new NotImplementedException(EncodedStrings.Get(1804508019));
 		}
 
 		public virtual ulong SizeLarge
@@ -900,7 +900,7 @@ namespace Bratenix.ChaosKernel.Api
 			}
 			set
 			{
-				throw new NotImplementedException(ac.hn(1804508014));
+				throw new NotImplementedException(EncodedStrings.Get(1804508014));
 			}
 		}
 
@@ -913,7 +913,7 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			if (mParent == null)
 			{
-				throw new COMException(w.gc());
+				throw new COMException(Resources.Text75());
 			}
 		}
 
@@ -935,7 +935,7 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				throw new NotImplementedException(ac.hn(1804507973));
+				throw new NotImplementedException(EncodedStrings.Get(1804507973));
 			}
 		}
 

@@ -23,7 +23,7 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			if (mParent == null)
 			{
-				throw new COMException(w.gc());
+				throw new COMException(Resources.Text75());
 			}
 		}
 
@@ -31,7 +31,7 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			if (!HasTopVersion())
 			{
-				throw new COMException(string.Format(w.ff(), ac.hn(1804507942)));
+				throw new COMException(string.Format(Resources.Text52(), EncodedStrings.Get(1804507942)));
 			}
 			// The newest version is the last item; HasTopVersion has already loaded the list if it
 			// was empty.
@@ -127,12 +127,12 @@ namespace Bratenix.ChaosKernel.Api
 
 		public IDocVersion Add(DateTime LastModified, long Size, long CRC)
 		{
-			throw new NotImplementedException(ac.hn(1804507911));
+			throw new NotImplementedException(EncodedStrings.Get(1804507911));
 		}
 
 		public IDocVersion AddEmpty()
 		{
-			throw new NotImplementedException(ac.hn(1804508158));
+			throw new NotImplementedException(EncodedStrings.Get(1804508158));
 		}
 
 		public void Refresh()

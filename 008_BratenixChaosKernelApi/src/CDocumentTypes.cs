@@ -88,7 +88,7 @@ namespace Bratenix.ChaosKernel.Api
 			}
 			foreach (XmlNode childNode in childNodes)
 			{
-				if (childNode != null && childNode.Name.Equals(ac.hn(1804501328)))
+				if (childNode != null && childNode.Name.Equals(EncodedStrings.Get(1804501328)))
 				{
 					docTypesNode = childNode;
 					break;
@@ -100,7 +100,7 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			if (parentConfig == null)
 			{
-				throw new COMException(w.gc());
+				throw new COMException(Resources.Text75());
 			}
 		}
 
@@ -109,7 +109,7 @@ namespace Bratenix.ChaosKernel.Api
 			EnsureLoaded(true);
 			if (Progress != null && base.Items != null)
 			{
-				Progress.BeginFile(ac.hn(1804501343), base.Items.Count);
+				Progress.BeginFile(EncodedStrings.Get(1804501343), base.Items.Count);
 			}
 			int num = 1;
 			foreach (CDocumentType item in base.Items)
@@ -117,7 +117,7 @@ namespace Bratenix.ChaosKernel.Api
 				IDocumentType documentType = null;
 				// Built-in types are matched by class type rather than name, so they map onto the
 				// destination's own built-in entry.
-				if (item.ClassType != DocClassType.classNone)
+				if (item.ClassType != DocClassType.classUserDefined)
 				{
 					documentType = Destination.BuiltIn(item.ClassType);
 				}
@@ -180,7 +180,7 @@ namespace Bratenix.ChaosKernel.Api
 					IDocManagerCallback iDocManagerCallback = null;
 					switch (DocManager.CallbackCase)
 					{
-					case CallbackCaseTypes.cbcPost:
+					case CallbackCaseTypes.cbcOrdinary:
 						iDocManagerCallback = DocManager.CallbackObject;
 						break;
 					case CallbackCaseTypes.cbcPre:
@@ -189,14 +189,14 @@ namespace Bratenix.ChaosKernel.Api
 					}
 					if (iDocManagerCallback == null)
 					{
-						throw new COMException(w.ace());
+						throw new COMException(Resources.Text102());
 					}
 					documentType2 = iDocManagerCallback.DmSelectDocumentType(folder, docName, matchingTypesAuto, parentConfig, ref wasUserCancelled);
 					// A null result is only acceptable when the user cancelled; a null without
 					// cancellation is treated as a callback failure.
 					if (documentType2 == null && !wasUserCancelled)
 					{
-						throw new COMException(w.fm());
+						throw new COMException(Resources.Text59());
 					}
 					wasUserSelected = true;
 				}
@@ -204,7 +204,7 @@ namespace Bratenix.ChaosKernel.Api
 			}
 			catch (Exception ex)
 			{
-				throw new COMException(string.Format(w.fl(), ex.Message));
+				throw new COMException(string.Format(Resources.Text58(), ex.Message));
 			}
 		}
 
@@ -324,7 +324,7 @@ namespace Bratenix.ChaosKernel.Api
 			// Names are unique ignoring case, matching the comparison used by Find.
 			if (Find(DocTypeName) != null)
 			{
-				throw new COMException(w.gf());
+				throw new COMException(Resources.Text78());
 			}
 			CDocumentType cDocumentType = pn(DocTypeName, Extensions);
 			AddItem(cDocumentType, true);
@@ -380,9 +380,9 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			CheckParent();
 			// classNone has no built-in counterpart and is rejected.
-			if (docType == DocClassType.classNone)
+			if (docType == DocClassType.classUserDefined)
 			{
-				throw new COMException(string.Format(w.ff(), ac.hn(1804501291)));
+				throw new COMException(string.Format(Resources.Text52(), EncodedStrings.Get(1804501291)));
 			}
 			CDocumentType cDocumentType = Find(docType) as CDocumentType;
 			if (cDocumentType == null)

@@ -61,7 +61,7 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			if (parentFolder == null)
 			{
-				throw new COMException(w.gc());
+				throw new COMException(Resources.Text75());
 			}
 		}
 
@@ -151,7 +151,7 @@ namespace Bratenix.ChaosKernel.Api
 			// created.
 			if (string.IsNullOrWhiteSpace(name) || Find(name) != null)
 			{
-				throw new COMException(w.fx());
+				throw new COMException(Resources.Text70());
 			}
 			if (typeOrTemplate == null)
 			{
@@ -163,7 +163,7 @@ namespace Bratenix.ChaosKernel.Api
 				}
 				catch (Exception ex)
 				{
-					throw new COMException(string.Format(w.ez(), ex.Message));
+					throw new COMException(string.Format(Resources.Text46(), ex.Message));
 				}
 				if (cDocument != null)
 				{
@@ -179,7 +179,7 @@ namespace Bratenix.ChaosKernel.Api
 					// A type from a different configuration cannot be used for this folder.
 					if (documentType2.Config != Config)
 					{
-						throw new COMException(w.fx());
+						throw new COMException(Resources.Text70());
 					}
 					CDocument cDocument2 = null;
 					try
@@ -188,7 +188,7 @@ namespace Bratenix.ChaosKernel.Api
 					}
 					catch (Exception ex2)
 					{
-						throw new COMException(string.Format(w.ez(), ex2.Message));
+						throw new COMException(string.Format(Resources.Text46(), ex2.Message));
 					}
 					cDocument2.AddToLog(30u);
 					InsertDocument(cDocument2, true);
@@ -201,12 +201,12 @@ namespace Bratenix.ChaosKernel.Api
 				}
 				catch (Exception ex3)
 				{
-					throw new COMException(string.Format(w.gz(), ex3.Message));
+					throw new COMException(string.Format(Resources.Text98(), ex3.Message));
 				}
 				// Templates must come from the same connection as this folder.
 				if (document2.Connection != Connection)
 				{
-					throw new COMException(w.gr());
+					throw new COMException(Resources.Text90());
 				}
 				CDocument cDocument3 = null;
 				try
@@ -226,7 +226,7 @@ namespace Bratenix.ChaosKernel.Api
 				}
 				catch (Exception ex4)
 				{
-					throw new COMException(string.Format(w.fl(), ex4.Message));
+					throw new COMException(string.Format(Resources.Text58(), ex4.Message));
 				}
 				cDocument3.AddToLog(34u, document2.FullName);
 				// The added event is held back until the template contents are copied, so
@@ -254,7 +254,7 @@ namespace Bratenix.ChaosKernel.Api
 				// missing file stops the copy with an exception.
 				if (!File.Exists(destination.FullName + item.Name))
 				{
-					throw new COMException(ac.hn(1804501606) + item.Name);
+					throw new COMException(EncodedStrings.Get(1804501606) + item.Name);
 				}
 			}
 			CopyFolderFiles(destination);
@@ -269,24 +269,24 @@ namespace Bratenix.ChaosKernel.Api
 				string text3 = string.Empty;
 				if (!string.IsNullOrWhiteSpace(text) && !string.IsNullOrWhiteSpace(text2))
 				{
-					if (!text.EndsWith(ac.hn(1804506633)))
+					if (!text.EndsWith(EncodedStrings.Get(1804506633)))
 					{
-						text += ac.hn(1804506633);
+						text += EncodedStrings.Get(1804506633);
 					}
 					DirectoryInfo directoryInfo = new DirectoryInfo(text);
 					if (directoryInfo.Exists)
 					{
-						foreach (FileInfo item in directoryInfo.GetFiles(ac.hn(1804501045), SearchOption.TopDirectoryOnly))
+						foreach (FileInfo item in directoryInfo.GetFiles(EncodedStrings.Get(1804501045), SearchOption.TopDirectoryOnly))
 						{
 							// Hidden and system files are not copied.
 							if ((item.Attributes & FileAttributes.Hidden) != FileAttributes.Hidden && (item.Attributes & FileAttributes.System) != FileAttributes.System)
 							{
-								text3 = text2 + ac.hn(1804506633) + item.Name;
+								text3 = text2 + EncodedStrings.Get(1804506633) + item.Name;
 								// Existing destination files are kept; folder-level files never
 								// overwrite.
 								if (!File.Exists(text3))
 								{
-									File.Copy(text + ac.hn(1804506633) + item.Name, text3, overwrite: false);
+									File.Copy(text + EncodedStrings.Get(1804506633) + item.Name, text3, overwrite: false);
 								}
 							}
 						}
@@ -296,7 +296,7 @@ namespace Bratenix.ChaosKernel.Api
 			catch (Exception ex)
 			{
 				eLogType logType = eLogType.Exception;
-				string message = ac.hn(1804501574) + ex.Message;
+				string message = EncodedStrings.Get(1804501574) + ex.Message;
 				CLogToFile.Write(in logType, in message);
 			}
 		}

@@ -208,7 +208,7 @@ namespace Bratenix.ChaosKernel.Api
                     if(m_NodeTmp != null)
                     {
                         //	apply to XML DOM in the background; infer value from node if available.
-                        var objNode = m_NodeTmp[ChaosKernel.KeyFileDescription];
+                        XmlNode objNode = m_NodeTmp[ChaosKernel.KeyFileDescription];
                         if(objNode == null)
                         {
                             objNode = CXmlHelpers.CreateChildXmlNode(in m_NodeTmp, ChaosKernel.KeyFileDescription);

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
-using ChaosAddons;
 
 namespace Bratenix.ChaosKernel.Api
 {

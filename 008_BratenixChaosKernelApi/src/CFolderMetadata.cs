@@ -10,6 +10,10 @@ namespace Bratenix.ChaosKernel.Api
     public class CFolderMetadata : CMetadata
     {
         private CDiskFolder mMyFolder;
+        public CFolderMetadata(in CDiskFolder folder) : base(folder)
+        {
+            mMyFolder = folder;
+        }
         public override CMdFile GetMdFile()
         {
             return mMyFolder.GetMdFile();

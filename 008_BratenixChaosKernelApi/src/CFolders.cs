@@ -17,7 +17,7 @@ namespace Bratenix.ChaosKernel.Api
         private static string mNameTail = mXL[552];
         private void setNeedsRefreshState(bool x)
         {
-            mNeedsRefresh = !x;
+            mNeedsRefresh = x;
         }
 
         /// <summary>

@@ -34,9 +34,8 @@ namespace Bratenix.ChaosKernel.Api
             if (!String.IsNullOrWhiteSpace(filter))
             {
                 // Escaping first makes every character literal; then "*" becomes ".*" and "?"
-                // becomes "|". For "a?b" the core is "a|b", which matches text containing "a" or
-                // "b" rather than exactly one character.
-                return mXL[748] + Regex.Escape(filter).Replace(@"\*", ".*").Replace(@"\?", "|") + mXL[762];
+                // becomes ".", one character.
+                return mXL[748] + Regex.Escape(filter).Replace(@"\*", ".*").Replace(@"\?", ".") + mXL[762];
             }
             return string.Empty;
         }

@@ -340,7 +340,7 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			// The valid range runs from mdeInput to mdeAutoReferencingEntity inclusive. This
 			// depends on the order of the enum values.
-			return ((int)value >= (int)MdEditType.mdeInput && ((int)value <= (int)MdEditType.mdeAutoReferencingEntity));
+			return ((int)value >= (int)MdEditType.mdeFree && ((int)value <= (int)MdEditType.mdeAutoDocNamePart));
 		}
 
 		public int Color
@@ -544,9 +544,9 @@ namespace Bratenix.ChaosKernel.Api
 					flagStr = flag.Value;
 
 				if (editType128.Equals(flagStr))
-					return (int)fData.EditType >= (int)MdEditType.mdeAutoDate;
+					return (int)fData.EditType >= (int)MdEditType.mdeAutoFileName;
 				
-					return (int)fData.EditType >= (int)MdEditType.mdeAutoDate && (int)fData.EditType <= (int)MdEditType.mdeAutoUserId;
+					return (int)fData.EditType >= (int)MdEditType.mdeAutoFileName && (int)fData.EditType <= (int)MdEditType.mdeAutoDocNamePart;
 			}
 		}
 

@@ -52,7 +52,7 @@ namespace Bratenix.ChaosKernel.Api
 			catch (Exception ex)
 			{
 				eLogType logType = eLogType.Exception;
-				string message = ac.hn(1804516387) + ex.Message;
+				string message = EncodedStrings.Get(1804516387) + ex.Message;
 				CLogToFile.Write(in logType, in message);
 			}
 		}
@@ -152,7 +152,7 @@ namespace Bratenix.ChaosKernel.Api
 		private static void LogException(Exception ex)
 		{
 			eLogType logType = eLogType.Exception;
-			string message = ac.hn(1804516387) + ex.Message;
+			string message = EncodedStrings.Get(1804516387) + ex.Message;
 			CLogToFile.Write(in logType, in message);
 		}
 

@@ -105,7 +105,7 @@ namespace Bratenix.ChaosKernel.Api {
 
     private void TestError() {
       if (mParent == null)
-        throw new COMException(w.gc());
+        throw new COMException(Resources.Text75());
     }
 
     public IMetadataConfig Config {
@@ -125,7 +125,7 @@ namespace Bratenix.ChaosKernel.Api {
         EffectiveRights.RequestPermission(PermissionType.canReadMetadata);
         if (mHistory == null) {
           mHistory = GetRevHistory();
-          if (mHistory == null) throw new NotImplementedException(w.ei());
+          if (mHistory == null) throw new NotImplementedException(Resources.Text29());
         }
 
         return mHistory;
@@ -137,7 +137,7 @@ namespace Bratenix.ChaosKernel.Api {
     /// </summary>
     private CMetadataItem GetItem(int x) {
       if (x < 0 || x >= Items.Count)
-        throw new COMException(w.fw());
+        throw new COMException(Resources.Text69());
       return Items[x] as CMetadataItem;
     }
 
@@ -159,13 +159,13 @@ namespace Bratenix.ChaosKernel.Api {
           var item = GetMetaItem(mtype);
           if (item != null)
             return item;
-          throw new COMException(w.gj());
+          throw new COMException(Resources.Text82());
         }
         if (index.GetType().Equals(typeof(int))) {
           var item = GetItem(Convert.ToInt32(index));
           if (item != null)
             return item;
-          throw new COMException(w.gj());
+          throw new COMException(Resources.Text82());
         }
         var strIdx = index as string;
         if (strIdx != null) {
@@ -174,9 +174,9 @@ namespace Bratenix.ChaosKernel.Api {
             return item;
           if (int.TryParse(strIdx, out var intIdx))
             return GetItem(intIdx);
-          throw new COMException(w.gj());
+          throw new COMException(Resources.Text82());
         }
-        throw new COMException(w.gj());
+        throw new COMException(Resources.Text82());
       }
     }
 
@@ -192,7 +192,7 @@ namespace Bratenix.ChaosKernel.Api {
       TestError();
       EffectiveRights.RequestPermission(PermissionType.canModifyMetadata);
       if (Config != MetaType.Config || GetMetaItem(MetaType) != null)
-        throw new COMException(w.fx());
+        throw new COMException(Resources.Text70());
       var mdType = MetaType as CMetaType;
       var citem = CreateMetaItem(in mdType, false);
       AddMetaItem(citem, true);
@@ -323,7 +323,7 @@ namespace Bratenix.ChaosKernel.Api {
                 metaItem.Value = string.Empty;
                 break;
               default:
-                if (metaType.EditType < MdEditType.mdeReadOnlyText)
+                if (metaType.EditType < MdEditType.mdeAutoFileName)
                   metaItem.Value = item.Value;
                 break;
             }
@@ -345,7 +345,7 @@ namespace Bratenix.ChaosKernel.Api {
                   destMetaItem.Value = string.Empty;
                   break;
                 default:
-                  if (destType.EditType < MdEditType.mdeReadOnlyText)
+                  if (destType.EditType < MdEditType.mdeAutoFileName)
                     destMetaItem.Value = metaItem1.Value;
                   break;
               }

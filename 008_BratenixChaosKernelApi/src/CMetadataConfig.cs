@@ -126,7 +126,7 @@ namespace Bratenix.ChaosKernel.Api {
             cfgFileStream.Close();
             cfgFileStreamIsClosed = true;
             var by1804516743 = 1804516743;
-            var doc = ac.hn(by1804516743);
+            var doc = EncodedStrings.Get(by1804516743);
             mXmlDocument.Load(CXmlHelpers.GetEmptyXmlDoc(in doc));
           }
         }
@@ -197,7 +197,7 @@ namespace Bratenix.ChaosKernel.Api {
       if (mDocumentTypes == null) {
         mDocumentTypes = NewCDocumentTypes();
         if (mDocumentTypes == null)
-          throw new NotImplementedException(w.ed());
+          throw new NotImplementedException(Resources.Text24());
         if (autoOpen)
           mDocumentTypes.Open();
       }
@@ -237,10 +237,10 @@ namespace Bratenix.ChaosKernel.Api {
     private void InitNk1NamingConvention() {
       mHasNk1NamingConvention = true;
       var projectVariables = this.ProjectVariables;
-      var proj_var = projectVariables.Find(ac.hn(1804514195));
+      var proj_var = projectVariables.Find(EncodedStrings.Get(1804514195));
       if (proj_var != null) {
         var by1804516982 = 1804516982;
-        if (ac.hn(by1804516982).Equals(proj_var.Value, StringComparison.OrdinalIgnoreCase))
+        if (EncodedStrings.Get(by1804516982).Equals(proj_var.Value, StringComparison.OrdinalIgnoreCase))
           mHasNk1NamingConvention = false;
       }
     }
@@ -257,7 +257,7 @@ namespace Bratenix.ChaosKernel.Api {
       if (mMetaTypes == null) {
         mMetaTypes = NewCMetaTypes();
         if (mMetaTypes == null)
-          throw new NotImplementedException(w.en());
+          throw new NotImplementedException(Resources.Text34());
         if (autoOpen)
           mMetaTypes.Open();
       }
@@ -284,7 +284,7 @@ namespace Bratenix.ChaosKernel.Api {
       if (mDocNameParts == null) {
         mDocNameParts = NewCDocNamePart();
         if (mDocNameParts == null)
-          throw new COMException(w.dy());
+          throw new COMException(Resources.Text19());
         if (autoOpen)
           mDocNameParts.Open();
       }
@@ -303,7 +303,7 @@ namespace Bratenix.ChaosKernel.Api {
       if (mMetaGroups == null) {
         mMetaGroups = NewCMetaGroups();
         if (mMetaGroups == null)
-          throw new COMException(w.em());
+          throw new COMException(Resources.Text33());
         if (autoOpen)
           mMetaGroups.Open();
       }
@@ -334,7 +334,7 @@ namespace Bratenix.ChaosKernel.Api {
 
     private void TestError() {
       if (mParent == null)
-        throw new COMException(w.gc());
+        throw new COMException(Resources.Text75());
     }
 
     /// <summary>
@@ -345,7 +345,7 @@ namespace Bratenix.ChaosKernel.Api {
       if (mProjectVariables == null) {
         mProjectVariables = NewCProjectVariables();
         if (mProjectVariables == null)
-          throw new COMException(w.eq());
+          throw new COMException(Resources.Text37());
         mProjectVariables.Open();
       }
       return mProjectVariables;
@@ -395,7 +395,7 @@ namespace Bratenix.ChaosKernel.Api {
         mMetaGroups.CopyTo(Destination.MetaGroups, Progress);
       }
       catch {
-        throw new COMException(w.di());
+        throw new COMException(Resources.Text3());
       }
 
       try {
@@ -406,7 +406,7 @@ namespace Bratenix.ChaosKernel.Api {
         mDocNameParts.CopyTo(Destination.DocNameParts, Progress);
       }
       catch {
-        throw new COMException(w.dg());
+        throw new COMException(Resources.Text1());
       }
 
       try {
@@ -417,7 +417,7 @@ namespace Bratenix.ChaosKernel.Api {
         mMetaTypes.CopyTo(Destination.MetaTypes, Progress);
       }
       catch {
-        throw new COMException(w.dj());
+        throw new COMException(Resources.Text4());
       }
 
       try {
@@ -428,7 +428,7 @@ namespace Bratenix.ChaosKernel.Api {
         mDocumentTypes.CopyTo(Destination.DocumentTypes, Progress);
       }
       catch {
-        throw new COMException(w.dh());
+        throw new COMException(Resources.Text2());
       }
 
       try {
@@ -439,7 +439,7 @@ namespace Bratenix.ChaosKernel.Api {
         mProjectVariables.CopyTo(Destination.ProjectVariables, Progress);
       }
       catch {
-        throw new COMException(w.dk());
+        throw new COMException(Resources.Text5());
       }
 
       if (Destination.IsModified)
@@ -475,7 +475,7 @@ namespace Bratenix.ChaosKernel.Api {
         return;
       if (force || (ConfigFileHasChanged() && !mIsSharedCopy)) {
         var type = eLogType.Info;
-        var innerString = ac.hn(1804516991) + GetCfgFileName();
+        var innerString = EncodedStrings.Get(1804516991) + GetCfgFileName();
         CLogToFile.Write(in type, in innerString);
         if (mXmlDocument != null) {
           mXmlDocument.Load(GetCfgFileName());
@@ -540,16 +540,16 @@ namespace Bratenix.ChaosKernel.Api {
       try {
         foreach (XmlNode xmlNode1 in GetInternalXmlNode(true).ChildNodes) {
           if (xmlNode1 != null) {
-            if (xmlNode1.Name.Equals(ac.hn(1804516826))) {
+            if (xmlNode1.Name.Equals(EncodedStrings.Get(1804516826))) {
               var childNodes = xmlNode1.ChildNodes;
               if (childNodes != null) {
                 for (var index = childNodes.Count - 1; index >= 0; --index) {
                   var itemObject = childNodes.Item(index);
                   if (itemObject != null) {
                     var by1804516810 = 1804516810;
-                    var innerText = ac.hn(by1804516810);
+                    var innerText = EncodedStrings.Get(by1804516810);
                     if (itemObject.Name.Equals(innerText)) {
-                      var ccResult = itemObject[ac.hn(1804507373)];
+                      var ccResult = itemObject[EncodedStrings.Get(1804507373)];
                       if (ccResult != null) {
                         var cvResult = ccResult.InnerText;
                         if ((cvResult == string.Empty)) {
@@ -561,19 +561,19 @@ namespace Bratenix.ChaosKernel.Api {
                 }
               }
             }
-            if (xmlNode1.Name.Equals(ac.hn(1804501328))) {
+            if (xmlNode1.Name.Equals(EncodedStrings.Get(1804501328))) {
               var childNodes1 = xmlNode1.ChildNodes;
               if (childNodes1 != null) {
                 for (var index1 = childNodes1.Count - 1; index1 >= 0; --index1) {
                   var itemObject1 = childNodes1.Item(index1);
                   if (itemObject1 != null) {
-                    if (itemObject1.Name.Equals(ac.hn(1804501309))) {
+                    if (itemObject1.Name.Equals(EncodedStrings.Get(1804501309))) {
                       var childNodes2 = itemObject1.ChildNodes;
                       if (childNodes2 != null) {
                         for (var index2 = childNodes2.Count - 1; index2 >= 0; --index2) {
                           var itemObject2 = childNodes2.Item(index2);
                           if (itemObject2 != null) {
-                            if (itemObject2.Name.Equals(ac.hn(1804507351))) {
+                            if (itemObject2.Name.Equals(EncodedStrings.Get(1804507351))) {
                               var childNodes3 = itemObject2.ChildNodes;
                               if (childNodes3 != null) {
                                 for (var index3 = childNodes3.Count - 1; index3 >= 0; --index3) {
@@ -584,7 +584,7 @@ namespace Bratenix.ChaosKernel.Api {
                                     else if (itemObject3.ChildNodes.Count == 0)
                                       itemObject2.RemoveChild(itemObject3);
                                     else {
-                                      var ccResult = itemObject3[ac.hn(1804507373)];
+                                      var ccResult = itemObject3[EncodedStrings.Get(1804507373)];
                                       if (ccResult != null) {
                                         var cvResult = ccResult.InnerText;
                                         if ((cvResult == string.Empty)) {
@@ -621,7 +621,7 @@ namespace Bratenix.ChaosKernel.Api {
       if (mXmlDocument == null) {
         mXmlDocument = new XmlDocument();
         var by1804516959 = 1804516959;
-        mXmlDocument.LoadXml(ac.hn(by1804516959));
+        mXmlDocument.LoadXml(EncodedStrings.Get(by1804516959));
         mXmlDocument.Save(GetCfgFileName());
         mXmlDocument.Load(GetCfgFileName());
       }

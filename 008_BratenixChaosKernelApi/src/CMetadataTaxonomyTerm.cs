@@ -101,7 +101,7 @@ namespace Bratenix.ChaosKernel.Api
         /// </summary>
         void CheckHasPermission()
         {
-            IConfig tmpCfg = Config.Parent;
+            IFolder tmpCfg = Config.Parent;
             IEffectiveRights effr = tmpCfg.EffectiveRights;
             effr.RequestPermission(PermissionType.canModifyConfig);
         }
@@ -407,7 +407,7 @@ namespace Bratenix.ChaosKernel.Api
 
         void CheckHasPermission()
         {
-            IConfig tmpCfg = Config.Parent;
+            IFolder tmpCfg = Config.Parent;
             IEffectiveRights effr = tmpCfg.EffectiveRights;
             effr.RequestPermission(PermissionType.canModifyConfig);
         }
