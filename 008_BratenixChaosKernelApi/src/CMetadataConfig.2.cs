@@ -15,10 +15,10 @@ namespace Bratenix.ChaosKernel.Api
     {
         private XmlNodeList RootChildNodes => GetInternalXmlNode(true)?.ChildNodes;
 
-        private CDocumentTypes NewCDocumentTypes() => new CDocumentTypes(this, null, mHasNk1NamingConvention);
+        private CDocumentTypes NewCDocumentTypes() => RootChildNodes == null ? null : new CDocumentTypes(this, null, mHasNk1NamingConvention);
         private CMetaTypes NewCMetaTypes() => new CMetaTypes(this, RootChildNodes);
         private CDocNameParts NewCDocNamePart() => new CDocNameParts(this, RootChildNodes);
-        private CMetaGroups NewCMetaGroups() => new CMetaGroups(this);
+        private CMetaGroups NewCMetaGroups() => RootChildNodes == null ? null : new CMetaGroups(this);
         private CProjectVariables NewCProjectVariables() => new CProjectVariables(this, RootChildNodes);
 
         /// <summary>

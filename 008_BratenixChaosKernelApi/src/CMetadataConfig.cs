@@ -127,7 +127,7 @@ namespace Bratenix.ChaosKernel.Api {
             cfgFileStreamIsClosed = true;
             var by1804516743 = 1804516743;
             var doc = EncodedStrings.Get(by1804516743);
-            mXmlDocument.Load(CXmlHelpers.GetEmptyXmlDoc(in doc));
+            mXmlDocument.LoadXml(CXmlHelpers.GetEmptyXmlDoc(in doc));
           }
         }
         finally {
