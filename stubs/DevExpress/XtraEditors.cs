@@ -474,7 +474,13 @@ namespace DevExpress.XtraEditors.ViewInfo
         public BaseEditViewInfo(Repository.RepositoryItem item) { Item = item; }
         public Repository.RepositoryItem Item { get; }
         public object EditValue { get; set; }
-        public string DisplayText { get { return Item.GetDisplayText(EditValue); } }
+        private string shownText;
+        public string DisplayText { get { return shownText ?? Item.GetDisplayText(EditValue); } }
+        public void SetDisplayText(string text) { shownText = text; }
+        public bool ShowErrorIcon { get; set; }
+        public Image ErrorIcon { get; set; }
+        public string ErrorIconText { get; set; }
+        public void CalcViewInfo(Graphics g) { }
         public Rectangle Bounds { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public EditorButton[] Buttons() { return (Item as RepositoryItemButtonEdit)?.Buttons.ToArray() ?? new EditorButton[0]; }

@@ -1,0 +1,184 @@
+// Stand-in for DevExpress (grid control): GridControl with its views, shown through a DataGridView in virtual mode.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+
+namespace DevExpress.XtraGrid
+{
+    public delegate void ViewOperationEventHandler(object sender, ViewOperationEventArgs e);
+    public class ViewOperationEventArgs : EventArgs
+    {
+        public ViewOperationEventArgs(BaseView view) { View = view; }
+        public BaseView View { get; }
+    }
+
+    public class GridControl : UserControl, ISupportInitialize
+    {
+        public const int InvalidRowHandle = int.MinValue;
+        private BaseView _mainView;
+        private object _dataSource;
+        internal readonly Panel DetailPanel = new Panel { Dock = DockStyle.Bottom, Visible = false };
+
+        public GridControl()
+        {
+            Size = new Size(400, 200);
+            Controls.Add(DetailPanel);
+        }
+
+        public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
+        public List<BaseView> ViewCollection { get; } = new List<BaseView>();
+        private ToolTipController _toolTip;
+        public ToolTipController ToolTipController { get => _toolTip; set { _toolTip = value; value?.Attach(this); } }
+        public BaseView FocusedView { get; set; }
+        public event ViewOperationEventHandler ViewRegistered;
+        public event ViewOperationEventHandler ViewRemoved;
+
+        public BaseView MainView
+        {
+            get => _mainView;
+            set
+            {
+                if (_mainView?.Grid != null) Controls.Remove(_mainView.Grid);
+                _mainView = value;
+                FocusedView = value;
+                if (value == null) return;
+                value.GridControl = this;
+                Controls.Add(value.Grid);
+                value.Grid.BringToFront();
+                value.Grid.Paint += (s, e) => OnPaint(e);
+                value.SetDataSource(_dataSource);
+            }
+        }
+
+        public object DataSource
+        {
+            get => _dataSource;
+            set { _dataSource = value; _mainView?.SetDataSource(value); }
+        }
+
+        public override bool AllowDrop
+        {
+            get => base.AllowDrop;
+            set { base.AllowDrop = value; if (_mainView != null) _mainView.Grid.AllowDrop = value; }
+        }
+
+        public void ForceInitialize() => _mainView?.Reload();
+        public void RefreshDataSource() => _mainView?.Reload();
+        public void BeginInit() { }
+        public void EndInit() { }
+
+        internal void ShowDetail(BaseView view)
+        {
+            DetailPanel.Controls.Clear();
+            if (view != null) { view.Grid.Dock = DockStyle.Fill; DetailPanel.Controls.Add(view.Grid); DetailPanel.Height = Height / 2; }
+            DetailPanel.Visible = view != null;
+        }
+
+        internal void OnViewRegistered(BaseView view) => ViewRegistered?.Invoke(this, new ViewOperationEventArgs(view));
+        internal void OnViewRemoved(BaseView view) => ViewRemoved?.Invoke(this, new ViewOperationEventArgs(view));
+        internal void RaiseMouseMove(Control from, MouseEventArgs e) => OnMouseMove(new MouseEventArgs(e.Button, e.Clicks, PointToClient(from.PointToScreen(e.Location)).X, PointToClient(from.PointToScreen(e.Location)).Y, e.Delta));
+        internal void RaiseDrag(DragEventArgs e, bool drop) { if (drop) OnDragDrop(e); else OnDragOver(e); }
+    }
+}
+
+namespace DevExpress.XtraGrid.Columns
+{
+    public class GridColumn
+    {
+        private int _width = 75;
+        internal DataGridViewColumn Shown;
+        public GridColumn() { }
+        public string FieldName { get; set; }
+        public string Caption { get; set; }
+        public string Name { get; set; }
+        public bool Visible { get; set; } = true;
+        public int VisibleIndex { get; set; }
+        public int Width { get => Shown?.Width ?? _width; set { _width = value; if (Shown != null) Shown.Width = value; } }
+        public RepositoryItem ColumnEdit { get; set; }
+        public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
+        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
+        public ColumnFilterInfo FilterInfo { get => _filter; set { _filter = value; View?.Reload(); } }
+        private ColumnFilterInfo _filter;
+        public DevExpress.Data.UnboundColumnType UnboundType { get; set; }
+        public ShowButtonModeEnum ShowButtonMode { get; set; }
+        public DevExpress.XtraGrid.Views.BandedGrid.GridBand OwnerBand { get; set; }
+        public ColumnView View { get; internal set; }
+        internal PropertyDescriptor Property;
+
+        public void ClearFilter() => FilterInfo = null;
+        public int GetBestWidth() => Shown?.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true) ?? _width;
+        public void BestFit() => Width = GetBestWidth();
+        public override string ToString() => string.IsNullOrEmpty(Caption) ? FieldName : Caption;
+    }
+
+    public class OptionsColumn
+    {
+        public bool ReadOnly { get; set; }
+        public bool AllowEdit { get; set; } = true;
+    }
+
+    public class GridColumnCollection : Collection<GridColumn>
+    {
+        private readonly ColumnView _view;
+        internal GridColumnCollection(ColumnView view) { _view = view; }
+        public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
+        public GridColumn AddField(string fieldName)
+        {
+            var column = new GridColumn { FieldName = fieldName, Caption = fieldName };
+            Add(column);
+            return column;
+        }
+        public void AddRange(GridColumn[] columns) { foreach (var c in columns) Add(c); }
+        protected override void InsertItem(int index, GridColumn item) { item.View = _view; base.InsertItem(index, item); }
+    }
+
+    public class ColumnFilterInfo
+    {
+        public ColumnFilterInfo(string filterString) { FilterString = filterString; }
+        public string FilterString { get; }
+
+        // "Field = value": keeps the rows whose field shows that value.
+        internal bool Fits(object value)
+        {
+            var parts = FilterString.Split(new[] { '=' }, 2);
+            return parts.Length < 2 || string.Equals(Convert.ToString(value), parts[1].Trim().Trim('\''), StringComparison.OrdinalIgnoreCase);
+        }
+    }
+}
+
+namespace DevExpress.Data
+{
+    public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
+    public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
+    public class SelectionChangedEventArgs : EventArgs
+    {
+        public SelectionChangedEventArgs(int controllerRow) { ControllerRow = controllerRow; }
+        public int ControllerRow { get; }
+    }
+}
+
+namespace DevExpress.Data.Filtering
+{
+    internal class CriteriaOperator { }
+}
+
+namespace DevExpress.XtraGrid.Localization
+{
+    internal class GridLocalizer { }
+}
+
+namespace DevExpress.XtraGrid.Views.Layout
+{
+    internal class LayoutView { }
+}
