@@ -21,7 +21,7 @@ namespace DevExpress.XtraGrid.Views.Base
 {
     public abstract class BaseView : Component, ISupportInitialize
     {
-        internal readonly DataGridView Grid = new DataGridView
+        internal readonly ViewGrid Grid = new ViewGrid
         {
             VirtualMode = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, Dock = DockStyle.Fill,
             AutoGenerateColumns = false, RowHeadersWidth = 24, EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2
@@ -37,6 +37,19 @@ namespace DevExpress.XtraGrid.Views.Base
         internal abstract void Reload();
         public void BeginInit() { }
         public void EndInit() { }
+    }
+
+    // Mono's DataGridView moves its current cell to the first row when its binding context changes.
+    internal class ViewGrid : DataGridView
+    {
+        internal bool Rebinding;
+        internal Action Restore;
+        protected override void OnBindingContextChanged(EventArgs e)
+        {
+            Rebinding = true;
+            try { base.OnBindingContextChanged(e); } finally { Rebinding = false; }
+            Restore?.Invoke();
+        }
     }
 
     public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
@@ -124,7 +137,8 @@ namespace DevExpress.XtraGrid.Views.Base
             Columns = new GridColumnCollection(this);
             Grid.CellValueNeeded += (s, e) => e.Value = GetRowCellValue(e.RowIndex, ColumnAt(e.ColumnIndex));
             Grid.CellValuePushed += (s, e) => SetRowCellValue(e.RowIndex, ColumnAt(e.ColumnIndex), e.Value);
-            Grid.CurrentCellChanged += (s, e) => { if (!_loading) ChangeFocus(Grid.CurrentCell?.RowIndex ?? GridControl.InvalidRowHandle); };
+            Grid.CurrentCellChanged += (s, e) => { if (!_loading && !Grid.Rebinding && Grid.CurrentCell != null) ChangeFocus(Grid.CurrentCell.RowIndex); };
+            Grid.Restore = () => { bool loading = _loading; _loading = true; if (_focused >= 0) FocusedRowHandle = _focused; _loading = loading; };
             Grid.SelectionChanged += (s, e) => { if (!_loading) SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs(FocusedRowHandle)); };
             Grid.Enter += (s, e) => { if (GridControl != null) GridControl.FocusedView = this; };
             Grid.Click += (s, e) => Click?.Invoke(this, e);
@@ -213,10 +227,10 @@ namespace DevExpress.XtraGrid.Views.Base
                     if (Columns.All(c => c.FilterInfo == null || c.FilterInfo.Fits(GetListValue(i, c))))
                         Rows.Add(i);
             Grid.RowCount = Rows.Count;
+            FocusedRowHandle = Rows.Count == 0 ? GridControl.InvalidRowHandle : Math.Min(Math.Max(focused, 0), Rows.Count - 1);
             _loading = false;
-            _focused = GridControl.InvalidRowHandle;
-            FocusedRowHandle = Math.Min(Math.Max(focused, 0), Rows.Count - 1);
-            if (Rows.Count == 0) ChangeFocus(GridControl.InvalidRowHandle);
+            if (Rows.Count > 0) ChangeFocus(_focused, focused);
+            else if (focused != GridControl.InvalidRowHandle) ChangeFocus(GridControl.InvalidRowHandle, focused);
         }
 
         internal void SyncColumns()
@@ -288,12 +302,12 @@ namespace DevExpress.XtraGrid.Views.Base
             }
         }
 
-        private void ChangeFocus(int rowHandle)
+        private void ChangeFocus(int rowHandle, int? prev = null)
         {
-            if (rowHandle == _focused) return;
-            int prev = _focused;
+            if (prev == null && rowHandle == _focused || prev == rowHandle) return;
+            prev = prev ?? _focused;
             _focused = rowHandle;
-            FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, rowHandle));
+            if (!_loading) FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev.Value, rowHandle));
         }
 
         public GridColumn FocusedColumn => Grid.CurrentCell == null ? null : ColumnAt(Grid.CurrentCell.ColumnIndex);
