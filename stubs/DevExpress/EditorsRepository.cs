@@ -119,6 +119,7 @@ namespace DevExpress.XtraEditors.Controls
         public RadioGroupItem() { }
         public RadioGroupItem(object value, string description) { Value = value; Description = description; }
         public RadioGroupItem(object value, string description, bool enabled) : this(value, description) { Enabled = enabled; }
+        public RadioGroupItem(object value, string description, bool enabled, object tag, string hint) : this(value, description, enabled) { Tag = tag; }
         public object Value { get; set; }
         public string Description { get; set; }
         public bool Enabled { get; set; } = true;
@@ -287,6 +288,7 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemRadioGroup : RepositoryItem
     {
         public RadioGroupItemCollection Items { get; } = new RadioGroupItemCollection();
+        public HorzAlignment GlyphAlignment { get; set; }
         protected override Type EditorType { get { return typeof(RadioGroup); } }
         public override void Assign(RepositoryItem item)
         {
@@ -318,6 +320,8 @@ namespace DevExpress.XtraEditors.Repository
 
         public void ForceInitialize() { }
         public void BestFit() { }
+        public void BeginUpdate() { }
+        public void EndUpdate() { DataSourceChanged?.Invoke(this, EventArgs.Empty); }
         public void PopulateColumns()
         {
             Columns.Clear();

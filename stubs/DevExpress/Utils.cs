@@ -79,6 +79,7 @@ namespace DevExpress.Utils
     public class ToolTipItemCollection : System.Collections.Generic.List<ToolTipItem>
     {
         public ToolTipItem Add(string text) { var item = new ToolTipItem { Text = text }; Add(item); return item; }
+        public ToolTipItem AddTitle(string text) { var item = new ToolTipTitleItem { Text = text }; Add(item); return item; }
     }
 
     public class ToolTipControlInfo

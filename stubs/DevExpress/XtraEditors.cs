@@ -21,6 +21,15 @@ namespace DevExpress.XtraEditors
     public class XtraForm : Form
     {
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
+        public FormIconOptions IconOptions { get; }
+        public XtraForm() { IconOptions = new FormIconOptions(this); }
+    }
+
+    public class FormIconOptions : ImageOptions
+    {
+        private readonly Form form;
+        internal FormIconOptions(Form form) { this.form = form; }
+        public Icon Icon { get { return form.Icon; } set { form.Icon = value; } }
     }
 
     public class XtraUserControl : UserControl

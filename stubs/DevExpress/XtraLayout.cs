@@ -79,6 +79,8 @@ namespace DevExpress.XtraLayout
         private Control control;
         public Control Control { get { return control; } set { control = value; if (value != null && Owner != null && value.Parent != Owner) Owner.Controls.Add(value); Owner?.Relayout(); } }
         public ContentAlignment ControlAlignment { get; set; }
+        private bool enabled = true;
+        public bool Enabled { get { return enabled; } set { enabled = value; if (control != null) control.Enabled = value; } }
     }
 
     public class EmptySpaceItem : BaseLayoutItem
@@ -125,6 +127,8 @@ namespace DevExpress.XtraLayout
         public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
         public LayoutType DefaultLayoutType { get; set; }
         public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
+        public ImageOptions CaptionImageOptions { get; } = new ImageOptions();
+        public LayoutControlGroup OptionsItemText => this;
         public event DevExpress.XtraBars.Docking2010.BaseButtonEventHandler CustomButtonClick;
         public event EventHandler Click;
         internal override LayoutControl Owner { get { return RootOwner ?? base.Owner; } }

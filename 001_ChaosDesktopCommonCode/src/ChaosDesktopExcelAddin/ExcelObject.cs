@@ -421,7 +421,7 @@ namespace ChaosDesktopExcelAddin
                 }
                 finally
                 {
-                    if (oColRange != null)
+                    if (oColRange != null && System.Runtime.InteropServices.Marshal.IsComObject(oColRange))
                     {
                         // Releases the runtime callable wrapper so Excel is not kept alive by a
                         // lingering COM reference.
@@ -582,7 +582,7 @@ namespace ChaosDesktopExcelAddin
             try
             {
                 int colIndex = mySheet.Columns.Count;
-                mySheet.Columns[colIndex, Type.Missing].hidden = true;
+                mySheet.Columns[colIndex, Type.Missing].Hidden = true;
                 int i = 1;
                 foreach (IMetadataItem md in iFolderItem.Metadata)
                 {

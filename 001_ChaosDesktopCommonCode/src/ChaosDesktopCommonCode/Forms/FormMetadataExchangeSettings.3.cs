@@ -219,7 +219,7 @@ namespace ChaosDesktopCommonCode.Forms
             // Both calls return the document ID through documentid.
             FunctionResult response = Methods.CheckIfDocumentVersionExists(fi, folderId, ref documentid) == 0 ? Methods.UploadDocument(fi, folderId, ref documentid, ref projectPath, projectName, "") : Methods.UpdateExitingDocument(fi, folderId, ref documentid, ref projectPath, projectName, "", null);
 
-            if(response == FunctionResult.Success)
+            if(response == FunctionResult.SUCCESS)
             { 
                 XtraMessageBox.Show(Resources.BRATENIX_RES_SAVED_TO_GLOBALLY_PW, Resources.BRATENIX_RES_MESSAGE, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }

@@ -71,14 +71,9 @@ namespace ChaosDesktopCommonCode.Forms
                 e.Appearance.BackColor = Color.LightPink;
         }
 
-        /// <summary>
-        /// A press outside the rows clears the selection.
-        /// </summary>
         private void gvMetadataExchangeSettings_MouseDown(object sender, MouseEventArgs e)
         {
             _downHitInfo = gvMetadataExchangeSettings.CalcHitInfo(new Point(e.X, e.Y));
-            if (!_downHitInfo.InRow)
-                gvMetadataExchangeSettings.ClearSelection();
         }
 
         private void gvMetadataExchangeSettings_SelectionChanged(object sender, DevExpress.Data.SelectionChangedEventArgs e)
@@ -101,7 +96,7 @@ namespace ChaosDesktopCommonCode.Forms
         /// </summary>
         private void gvPwAttributes_CustomDrawFooter(object sender, RowObjectCustomDrawEventArgs e)
         {
-            e.Graphics.DrawString(gvPwAttributes.RowCount + " attributes", Font, Brushes.Black, e.Bounds);
+            e.Graphics.DrawString(gvPwAttributes.DataRowCount + " attributes", Font, Brushes.Black, e.Bounds);
             e.Handled = true;
         }
 
