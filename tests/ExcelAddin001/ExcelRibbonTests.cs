@@ -1,0 +1,142 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using ChaosDesktopCommonCode;
+using ChaosDesktopExcelAddin;
+using DocumentFormat.OpenXml.Packaging;
+using Microsoft.Office.Tools.Ribbon;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+using S = DocumentFormat.OpenXml.Spreadsheet;
+
+namespace Tests.ExcelAddin001
+{
+    /// <summary>
+    /// A workbook in a project folder, opened in the Excel stand-in with the add-in loaded as the host loads it;
+    /// each test clicks a ribbon button.
+    /// </summary>
+    public class ExcelRibbonTests : IDisposable
+    {
+        private readonly string root = Path.Combine(Path.GetTempPath(), "x001-" + Guid.NewGuid().ToString("N"));
+        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture, uiCulture = Thread.CurrentThread.CurrentUICulture;
+        private readonly Excel.Application app = new Excel.Application();
+        private readonly ThisAddIn addIn;
+        private readonly RibbonChaosDesktop ribbon;
+        private string Book => Path.Combine(root, "DOK", "Book1.xlsx");
+
+        public ExcelRibbonTests()
+        {
+            Directory.CreateDirectory(Path.Combine(root, "DOK"));
+            File.WriteAllText(Path.Combine(root, "ChaosDesktop.xml"),
+                "<document><metaTypes version=\"2\">" +
+                "<metaType><XmlTag>Title</XmlTag><Descr>Book title</Descr><DataType>mdtString</DataType><EditType>mdeFree</EditType></metaType>" +
+                "<metaType><XmlTag>Status</XmlTag><Descr>Status</Descr><DataType>mdtString</DataType><EditType>mdeList</EditType><IndexField><metaDefault>Draft</metaDefault><metaDefault>Final</metaDefault></IndexField></metaType>" +
+                "<metaType><XmlTag>Issued</XmlTag><Descr>Issued</Descr><DataType>mdtDate</DataType><EditType>mdeFree</EditType></metaType>" +
+                "</metaTypes><docTypes><docType><name>Sheet</name><extensions>xlsx</extensions><docMetaTypes>" +
+                "<docMetaType><tag>Title</tag></docMetaType><docMetaType><tag>Status</tag></docMetaType><docMetaType><tag>Issued</tag></docMetaType></docMetaTypes></docType></docTypes></document>");
+            File.WriteAllText(Book + ".md", "[DocTypeRef]\nDocTypeName=Sheet\n\n[Metadata]\nTitle=First book\nStatus=Draft\nIssued=2024-05-02\n");
+            using (var doc = SpreadsheetDocument.Create(Book, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook))
+            {
+                var wb = doc.AddWorkbookPart();
+                var ws = wb.AddNewPart<WorksheetPart>();
+                ws.Worksheet = new S.Worksheet(new S.SheetData());
+                wb.Workbook = new S.Workbook(new S.Sheets(new S.Sheet { Name = "Sheet1", SheetId = 1, Id = wb.GetIdOfPart(ws) }));
+            }
+            app.Workbooks.Open(Book);
+            addIn = new ThisAddIn(new Microsoft.Office.Tools.Excel.ApplicationFactory(app), null);
+            ribbon = (RibbonChaosDesktop)addIn.CreateRibbons()[0];
+            addIn.OnStartup();
+        }
+
+        public void Dispose()
+        {
+            addIn.OnShutdown();
+            Thread.CurrentThread.CurrentCulture = culture;
+            Thread.CurrentThread.CurrentUICulture = uiCulture;
+            Directory.Delete(root, true);
+        }
+
+        private RibbonButton Button(string name) => (RibbonButton)typeof(RibbonChaosDesktop).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ribbon);
+
+        private Excel.Range Cell(string reference) => ((Excel.Worksheet)app.ActiveSheet).get_Range(reference);
+
+        /// <summary>
+        /// Runs the action on the first open form of type T once a modal loop shows it.
+        /// </summary>
+        private static void WhenShown<T>(Action<T> action) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                timer.Dispose();
+                action(form);
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void StartProgramOpensTheWorkbookFolderInChaosDesktop()
+        {
+            var args = Path.Combine(root, "args.txt");
+            var exe = Path.Combine(root, "chaosdesktop");
+            File.WriteAllText(exe, "#!/bin/sh\necho \"$@\" > '" + args + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + exe).WaitForExit();
+            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Bratenix\Chaos Desktop"))
+                key.SetValue("ExePath", exe);
+
+            Button("btnStartChaosDesktop").PerformClick();
+
+            for (int i = 0; i < 50 && !File.Exists(args); i++) Thread.Sleep(100);
+            Assert.Equal("/useexisting /open " + Path.Combine(root, "DOK"), File.ReadAllText(args).Trim());
+        }
+
+        [Fact]
+        public void UpdateWritesTheMetadataIntoNamedCells()
+        {
+            Button("btnUpdate").PerformClick();
+
+            Assert.Equal("First book", (string)app.ActiveWorkbook.Names.Item("ChaosMetadata_Title").RefersToRange.Value);
+            Assert.Equal("Draft", (string)app.ActiveWorkbook.Names.Item("ChaosMetadata_Status").RefersToRange.Value);
+        }
+
+        [Fact]
+        public void InsertLinksTheSelectedCellToTheChosenMetadata()
+        {
+            Cell("B2").Select();
+            Button("btnInsert").PerformClick();
+
+            var form = Application.OpenForms.OfType<FormInsertMetadata>().Single();
+            var list = form.Controls.OfType<ListView>().Single();
+            list.Items.Cast<ListViewItem>().Single(i => i.Text == "Book title").Selected = true;
+            typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+            form.Dispose();
+
+            Assert.Equal("=ChaosMetadata_Title", (string)Cell("B2").Formula);
+            Assert.Equal("First book", (string)Cell("B2").Text);
+        }
+
+        [Fact]
+        public void EditOffersTheListOfAListField()
+        {
+            Button("btnUpdate").PerformClick();
+            Cell("C3").Formula = "=ChaosMetadata_Status";
+            Cell("C3").Select();
+            string[] offered = null;
+            WhenShown<FormEditMetadata>(f =>
+            {
+                offered = f.Controls.OfType<ComboBox>().Single().Items.Cast<string>().ToArray();
+                f.Close();
+            });
+
+            Button("editMetadataButton").PerformClick();
+
+            Assert.Equal(new[] { "Draft", "Final" }, offered);
+        }
+    }
+}
