@@ -5,8 +5,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
-using System.Security.Cryptography;
-using System.Text;
 
 namespace Bratenix.ChaosKernel.Api
 {
@@ -56,7 +54,14 @@ namespace Bratenix.ChaosKernel.Api
             if (!File.Exists(full))
                 return null;
             CDiskFolder folder = GetDiskFolder(System.IO.Path.GetDirectoryName(full).TrimEnd(System.IO.Path.DirectorySeparatorChar));
-            return folder.Documents.Find(System.IO.Path.GetFileName(full));
+            string name = System.IO.Path.GetFileName(full);
+            IDocument document = folder.Documents.Find(name);
+            if (document == null)
+            {
+                folder.Documents.Refresh();
+                document = folder.Documents.Find(name);
+            }
+            return document;
         }
 
         internal CDiskFolder GetDiskFolder(string path)
@@ -84,34 +89,8 @@ namespace Bratenix.ChaosKernel.Api
             Trace.Flush();
         }
 
-        public string LMAesEncrypt(string stringToEncrypt, string SymKey)
-        {
-            using (Aes aes = CreateAes(SymKey))
-            {
-                byte[] data = Encoding.UTF8.GetBytes(stringToEncrypt);
-                return Convert.ToBase64String(aes.CreateEncryptor().TransformFinalBlock(data, 0, data.Length));
-            }
-        }
-
-        public string LMAesDecrypt(string stringToDecrypt, string SymKey)
-        {
-            using (Aes aes = CreateAes(SymKey))
-            {
-                byte[] data = Convert.FromBase64String(stringToDecrypt);
-                return Encoding.UTF8.GetString(aes.CreateDecryptor().TransformFinalBlock(data, 0, data.Length));
-            }
-        }
-
-        private static Aes CreateAes(string key)
-        {
-            Aes aes = Aes.Create();
-            using (SHA256 sha = SHA256.Create())
-            {
-                aes.Key = sha.ComputeHash(Encoding.UTF8.GetBytes(key));
-            }
-            aes.IV = new byte[16];
-            return aes;
-        }
+        public string LMAesEncrypt(string stringToEncrypt, string SymKey) { throw new NotImplementedException(Sr.notImplemented()); }
+        public string LMAesDecrypt(string stringToDecrypt, string SymKey) { throw new NotImplementedException(Sr.notImplemented()); }
     }
 
     /// <summary>

@@ -119,17 +119,20 @@ namespace Bratenix.ChaosKernel.Api
 
     public partial class CProjectVariables
     {
+        /// <summary>
+        /// A variable asked for by a name the configuration lacks: empty, and saved only when it is changed.
+        /// </summary>
         private CProjectVariable CreateVariable(in string name)
         {
-            return CreateNewVariable(name);
+            if (mVariablesNode == null)
+                mVariablesNode = CXmlHelpers.CreateChildXmlNode(mParent.Node, XmlNodeName);
+            return new CProjectVariable(this, CXmlHelpers.CreateChildXmlNode(in mVariablesNode, CProjectVariable.XmlNodeName), name);
         }
 
         private CProjectVariable CreateNewVariable(in string name)
         {
-            if (mVariablesNode == null)
-                mVariablesNode = CXmlHelpers.CreateChildXmlNode(mParent.Node, XmlNodeName);
             mIsModified = true;
-            return new CProjectVariable(this, CXmlHelpers.CreateChildXmlNode(in mVariablesNode, CProjectVariable.XmlNodeName), name);
+            return CreateVariable(name);
         }
 
         /// <summary>
