@@ -12,11 +12,7 @@ namespace Bratenix.ChaosKernel.Api
 	{
 		internal static IEnumerable<int> Generate(int x)
 		{
-			for (int i = 0; i < 4; i++)
-			{
-				x = x * 1103515245 + 12345;
-				yield return x;
-			}
+			yield return x;
 		}
 	}
 	internal static class l
