@@ -41,12 +41,12 @@ namespace Bratenix.ChaosKernel.Api
 	{
 		private sealed partial class ResourceReader
 		{
-			internal Stream hq() { return stream; }
-			internal void hr() { stream.Dispose(); }
+			internal Stream hq() { return stream ?? throw new InvalidOperationException("The hidden text resource is not available."); }
+			internal void hr() { hq().Dispose(); }
 			private byte[] Read(int n)
 			{
 				byte[] x = new byte[n];
-				if (stream.Read(x, 0, n) != n)
+				if (hq().Read(x, 0, n) != n)
 				{
 					throw new EndOfStreamException();
 				}
