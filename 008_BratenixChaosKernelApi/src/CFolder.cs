@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 
 namespace Bratenix.ChaosKernel.Api
@@ -160,7 +161,29 @@ namespace Bratenix.ChaosKernel.Api
             if (!ClearDocumentsOnly)
                 mSubFolders = null;
         }
-        public void Search(ISearchCriteria Criteria, bool Recursive, ISearchProgressMeter Progress) { throw new NotImplementedException(Sr.notImplemented()); }
+        /// <summary>
+        /// Adds the matching documents and folders to the progress meter's result, until it is cancelled.
+        /// </summary>
+        public void Search(ISearchCriteria Criteria, bool Recursive, ISearchProgressMeter Progress)
+        {
+            int found = 0;
+            foreach (IFolderItem item in Documents.Cast<IFolderItem>().Concat(SubFolders))
+            {
+                if (Progress.Cancel)
+                    return;
+                if (Criteria.Matches(item))
+                {
+                    Progress.SearchResult.Add(item);
+                    found++;
+                }
+            }
+            Progress.OnItemsFound(found);
+            if (Recursive)
+            {
+                foreach (IFolder folder in SubFolders)
+                    folder.Search(Criteria, true, Progress);
+            }
+        }
         public void CreateProject() { throw new NotImplementedException(Sr.notImplemented()); }
     }
 
