@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Bratenix.PWwrapper;
+using Xunit;
+
+namespace Tests.PWwrapper
+{
+    /// <summary>
+    /// Two datasources of the client stand-in in a temporary folder: "sso" knows the system user for
+    /// single sign-on, "plain" only user and password.
+    /// </summary>
+    public class PWDatasources : IDisposable
+    {
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "pwds-" + Guid.NewGuid().ToString("N"));
+
+        public PWDatasources()
+        {
+            Directory.CreateDirectory(Folder);
+            Environment.SetEnvironmentVariable("PW_DATASOURCES", Folder);
+            Create("sso", Environment.UserName);
+            Create("plain", null);
+        }
+
+        private void Create(string name, string ssoUser)
+        {
+            string schema = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(PWSession).Assembly.Location), "pwschema.sql"));
+            var p = Process.Start(new ProcessStartInfo("sqlite3", Path.Combine(Folder, name + ".db")) { RedirectStandardInput = true, UseShellExecute = false });
+            p.StandardInput.Write(schema + $@"
+INSERT INTO users(id,name,description,email,password,admin,sso) VALUES(1,'anna','Designer','anna@example.org','secret',1,'{ssoUser}');
+INSERT INTO tables VALUES(1,'env_drawings');
+CREATE TABLE env_drawings(a_attrno INTEGER PRIMARY KEY, title TEXT, status TEXT);
+CREATE TABLE statuses(code TEXT, name TEXT);
+INSERT INTO statuses VALUES('A','Approved'),('P','Preliminary');
+INSERT INTO environments VALUES(1,'Drawings','Drawing documents',1,0,0);
+INSERT INTO guis VALUES(1,'Default'),(2,'Review');
+INSERT INTO guidefs VALUES(1,1,2,'Title','Document title',1,0),(1,1,3,'Status','Status',1,0);
+INSERT INTO attrdefs(env_id,table_id,column_id,field_flags,field_length,valuelist_type,valuelist_source)
+  VALUES(1,1,2,2,40,0,NULL),(1,1,3,0,10,1,'SELECT code, name FROM statuses');
+INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
+            p.StandardInput.Close();
+            p.WaitForExit();
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Folder, true);
+        }
+    }
+
+    public class PWwrapperTests : IClassFixture<PWDatasources>, IDisposable
+    {
+        private readonly PWDatasources ds;
+
+        public PWwrapperTests(PWDatasources ds)
+        {
+            this.ds = ds;
+            Environment.SetEnvironmentVariable("PW_DIALOG_CHOICE", "cancel");
+        }
+
+        public void Dispose()
+        {
+            PWSession.aaApi_LogoutByHandle(PWConnection.aaApi_GetActiveDatasource());
+        }
+
+        private static PWSession Login(string name = "plain", string password = "secret")
+        {
+            return new PWSession(IntPtr.Zero, new DataSourceInfo(name, name), "anna", password, false);
+        }
+
+        /// <summary>A new folder under Root with one document holding the given text.</summary>
+        private int CreateDocument(string text, out int folder)
+        {
+            BratenixFolder.CreatePWFolder("F" + Guid.NewGuid().ToString("N").Substring(0, 8), 1, 1, "anna", 1, out folder);
+            string file = Path.Combine(ds.Folder, "plan.txt");
+            File.WriteAllText(file, text);
+            int doc = 0, attr = 0;
+            Assert.True(PWDocument.aaApi_CreateDocument(ref doc, folder, 0, 0, 0, 0, 0, 0, file, "plan.txt", "Plan", "Ground floor", "A", false, 0, out string work, ref attr));
+            return doc;
+        }
+
+        [Fact]
+        public void ListsDatasourcesAndLogsInBySingleSignOn()
+        {
+            Assert.Equal(new[] { "plain", "sso" }, PWConnection.GetDataSourcesViewName());
+            using (var session = Login("sso", "wrong"))
+            {
+                Assert.Equal(TypeOfLogin.SingleSignOn, session.TypOfLogin);
+                Assert.Equal("anna", session.User);
+                Assert.Equal("sso", session.DatasourceName);
+            }
+            Assert.True(PWConnection.aaApi_IsConnectionLost());
+        }
+
+        [Fact]
+        public void LogsInWithUserAndPassword()
+        {
+            using (var session = Login())
+            {
+                Assert.Equal(TypeOfLogin.TemporaryPassword, session.TypOfLogin);
+                Assert.True(session.IsAdmin);
+                Assert.Equal("secret", session.Password);
+            }
+        }
+
+        [Fact]
+        public void WrongPasswordGivesTheClientsErrorText()
+        {
+            var e = Assert.Throws<Exception>(() => new PWSession(new DataSourceInfo("plain", "plain"), "anna", "wrong", false));
+            Assert.Equal("Invalid user name or password", PWMessage.aaApi_GetLastErrorMessage());
+            Assert.EndsWith("Error: Invalid user name or password", e.Message);
+        }
+
+        [Fact]
+        public void CreatesFolderAndDocumentAndDownloadsItsFile()
+        {
+            Login();
+            int doc = CreateDocument("ground floor", out int folder);
+            Assert.StartsWith("Root\\F", BratenixFolder.GetProjectNamePath2(folder));
+            Assert.Equal(1, PWEnvironment.GetEnvironmentIdByProjectId(folder));
+
+            Assert.True(PWDocument.DownloadDocument(folder, doc, Path.Combine(ds.Folder, "down"), out string file));
+            Assert.Equal(Path.Combine(ds.Folder, "down", "plan.txt"), file);
+            Assert.Equal("ground floor", File.ReadAllText(file));
+        }
+
+        [Fact]
+        public void CreatingAnExistingFolderFails()
+        {
+            Login();
+            BratenixFolder.CreatePWFolder("Twice", 1, 1, "anna", 1, out int first);
+            Assert.Throws<ApplicationException>(() => BratenixFolder.CreatePWFolder("Twice", 1, 1, "anna", 1, out int second));
+        }
+
+        [Fact]
+        public void WritesAndReadsDocumentPropertiesAndAttributes()
+        {
+            Login();
+            int doc = CreateDocument("x", out int folder);
+            Assert.True(PWAttributes.SetAttributesValues(folder, doc, new SortedList<string, string> { { "title", "Plan" } }, false, out var record));
+            Assert.True(PWAttributes.SetAttributesValues(folder, doc, new SortedList<string, string> { { "title", "Plan B" }, { "status", "A" } }, false, out record));
+
+            var d = new BratenixDocument { ID = doc, ProjectID = folder };
+            d.GetSystemProperties();
+            Assert.Equal("A", d.Version);
+            Assert.Equal("plan.txt", d.DmsFilePath);
+            Assert.Equal("anna", d.GetSystemProperty("DOC_PROP_FILE_UPDATER_NAME"));
+            Assert.Matches("^pw://plain/Documents/D\\{[0-9a-f-]{36}\\}$", d.URN);
+            Assert.True(d.GetEnvironmentAttributes());
+            Assert.Equal("Drawings", d.Environment);
+            Assert.Equal(new[] { "title=Title=Plan B", "status=Status=A" }, d.Attributes.Select(a => $"{a.Name}={a.Description}={a.Value}"));
+        }
+
+        [Fact]
+        public void ReadsAttributeDefinitionsWithTheirSqlValueList()
+        {
+            Login();
+            var attributes = PWAttributes.GetAttributeColumnNamesFromEnvironment(1, -1, 1);
+            var title = attributes.Single(a => a.FieldName == "title");
+            var status = attributes.Single(a => a.FieldName == "status");
+            Assert.True(title.Required);
+            Assert.Equal(40, title.PWValueList.FieldLength);
+            Assert.Equal("Title", title.Label);
+            Assert.Equal(PWAttributes.PWValueListType.SQLSelect, status.ValueListType);
+            Assert.Equal(new[] { "A=Approved", "P=Preliminary" }, status.PWValueList.PrerequisiteValueList.Select(v => $"{v.Key}={v.Value}"));
+        }
+
+        [Fact]
+        public void SqlValueListRejectsStatementsThatWrite()
+        {
+            Login();
+            Assert.Empty(BratenixValueList.GetValueList(PWAttributes.PWValueListType.SQLSelect, 1, 1, 3, -1, "DELETE FROM statuses"));
+            Assert.Equal(2, BratenixValueList.GetValueList(PWAttributes.PWValueListType.SQLSelect, 1, 1, 3, -1, "SELECT code, name FROM statuses").Count);
+        }
+
+        [Fact]
+        public void SetsAndReadsTheActiveInterface()
+        {
+            Login();
+            Assert.Equal(1, PWInterface.aaApi_SetActiveInterface(PWInterface.GetInterfaceId("review")));
+            Assert.Equal("Review", PWInterface.GetInterfaceNameById(PWInterface.aaApi_GetActiveInterface()));
+            Assert.Equal(0, PWInterface.aaApi_SetActiveInterface(99));
+        }
+    }
+}
