@@ -114,6 +114,25 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
         }
 
         [Fact]
+        public void LogsInThroughTheDialogAfterAWrongPassword()
+        {
+            Environment.SetEnvironmentVariable("PW_DIALOG_CHOICE", "anna|secret");
+            using (var session = Login("plain", "wrong"))
+                Assert.Equal(TypeOfLogin.UserDialog, session.TypOfLogin);
+        }
+
+        [Fact]
+        public void SelectsADocumentInTheDialog()
+        {
+            Login();
+            int doc = CreateDocument("x", out int folder);
+            string path = BratenixFolder.GetProjectNamePath2(folder) + "\\Plan";
+            Environment.SetEnvironmentVariable("PW_DIALOG_CHOICE", path);
+            Assert.Equal(path, BratenixDialog.SelectSingelFileInProjectWise(IntPtr.Zero, folder, -1, "Open", out int project, out int document));
+            Assert.Equal((folder, doc), (project, document));
+        }
+
+        [Fact]
         public void CreatesFolderAndDocumentAndDownloadsItsFile()
         {
             Login();
