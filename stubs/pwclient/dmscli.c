@@ -257,7 +257,7 @@ void *aaApi_GetConnectionInfo2(void *h, int *odbc, int *native, int *login, char
 	return h;
 }
 
-const char *aaApi_GetUserPassword(const char *user) { return cur && user && !strcmp(user, cur->user) ? cur->pwd : NULL; }
+const char *aaApi_GetUserPassword(const char *user) { return cur && cur->user && user && !strcmp(user, cur->user) ? cur->pwd : NULL; }
 int aaApi_IsCurrentUserAdmin(void) { return cur && ONE("SELECT admin FROM users WHERE id=?", "i", cur->uid) > 0; }
 
 /* users */

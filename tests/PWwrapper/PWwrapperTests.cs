@@ -167,6 +167,7 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             Assert.Equal("plan.txt", d.DmsFilePath);
             Assert.Equal("anna", d.GetSystemProperty("DOC_PROP_FILE_UPDATER_NAME"));
             Assert.Matches("^pw://plain/Documents/D\\{[0-9a-f-]{36}\\}$", d.URN);
+            Assert.DoesNotContain(Guid.Empty.ToString(), d.URN);
             Assert.True(d.GetEnvironmentAttributes());
             Assert.Equal("Drawings", d.Environment);
             Assert.Equal(new[] { "title=Title=Plan B", "status=Status=A" }, d.Attributes.Select(a => $"{a.Name}={a.Description}={a.Value}"));
