@@ -93,6 +93,12 @@ namespace DevExpress.XtraBars.Docking
             if (Parent is AutoHideContainer strip) { strip.Width = _stripWidth; strip.Invalidate(); }
         }
 
+        protected override void OnLeave(EventArgs e)
+        {
+            base.OnLeave(e);
+            if (Expanded) HideSliding();
+        }
+
         protected override void OnControlAdded(ControlEventArgs e)
         {
             base.OnControlAdded(e);

@@ -53,6 +53,7 @@ namespace DevExpress.XtraGrid
                 FocusedView = value;
                 if (value == null) return;
                 value.GridControl = this;
+                value.Grid.AllowDrop = AllowDrop;
                 Controls.Add(value.Grid);
                 value.Grid.BringToFront();
                 value.Grid.Paint += (s, e) => OnPaint(e);
@@ -99,10 +100,13 @@ namespace DevExpress.XtraGrid.Columns
         internal DataGridViewColumn Shown;
         public GridColumn() { }
         public string FieldName { get; set; }
-        public string Caption { get; set; }
+        private string _caption;
+        private bool _visible = true;
+        private int _visibleIndex;
+        public string Caption { get => _caption; set { _caption = value; View?.SyncColumns(); } }
         public string Name { get; set; }
-        public bool Visible { get; set; } = true;
-        public int VisibleIndex { get; set; }
+        public bool Visible { get => _visible; set { _visible = value; View?.SyncColumns(); } }
+        public int VisibleIndex { get => _visibleIndex; set { _visibleIndex = value; View?.SyncColumns(); } }
         public int Width { get => Shown?.Width ?? _width; set { _width = value; if (Shown != null) Shown.Width = value; } }
         public RepositoryItem ColumnEdit { get; set; }
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
