@@ -210,7 +210,7 @@ namespace DevExpress.XtraGrid.Views.Base
             else if (_props != null)
                 foreach (PropertyDescriptor p in _props)
                     if (!IsRelation(p) && p.IsBrowsable)
-                        Columns.Add(new GridColumn { FieldName = p.Name, Caption = Regex.Replace(p.DisplayName, "(?<=[a-z0-9])(?=[A-Z])|(?<=[A-Z])(?=[A-Z][a-z])", " "), VisibleIndex = Columns.Count });
+                        Columns.Add(new GridColumn { FieldName = p.Name, Caption = p.DisplayName != p.Name ? p.DisplayName : Regex.Replace(p.Name, "(?<=[a-z0-9])(?=[A-Z])|(?<=[A-Z])(?=[A-Z][a-z])", " "), VisibleIndex = Columns.Count });
             Reload();
         }
 
