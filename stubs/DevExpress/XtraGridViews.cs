@@ -136,7 +136,7 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             Columns = new GridColumnCollection(this);
             Grid.CellValueNeeded += (s, e) => e.Value = GetRowCellValue(e.RowIndex, ColumnAt(e.ColumnIndex));
-            Grid.CellValuePushed += (s, e) => SetRowCellValue(e.RowIndex, ColumnAt(e.ColumnIndex), e.Value);
+            Grid.CellValuePushed += (s, e) => { if (Convert.ToString(e.Value) != Convert.ToString(GetRowCellValue(e.RowIndex, ColumnAt(e.ColumnIndex)))) SetRowCellValue(e.RowIndex, ColumnAt(e.ColumnIndex), e.Value); };
             Grid.CurrentCellChanged += (s, e) => { if (!_loading && !Grid.Rebinding && Grid.CurrentCell != null) ChangeFocus(Grid.CurrentCell.RowIndex); };
             Grid.Restore = () => { bool loading = _loading; _loading = true; if (_focused >= 0) FocusedRowHandle = _focused; _loading = loading; };
             Grid.SelectionChanged += (s, e) => { if (!_loading) SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs(FocusedRowHandle)); };
