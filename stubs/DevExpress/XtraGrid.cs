@@ -28,11 +28,14 @@ namespace DevExpress.XtraGrid
         private BaseView _mainView;
         private object _dataSource;
         internal readonly Panel DetailPanel = new Panel { Dock = DockStyle.Bottom, Visible = false };
+        internal readonly Panel Footer = new Panel { Dock = DockStyle.Bottom, Height = 22, Visible = false };
 
         public GridControl()
         {
             Size = new Size(400, 200);
             Controls.Add(DetailPanel);
+            Controls.Add(Footer);
+            Footer.Paint += (s, e) => (MainView as GridView)?.DrawFooter(e.Graphics, Footer.ClientRectangle);
         }
 
         public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();

@@ -495,7 +495,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (OptionsView.ShowDetailButtons && Relations(e.RowIndex).Count > 0)
                     TextRenderer.DrawText(e.Graphics, GetMasterRowExpanded(e.RowIndex) ? "-" : "+", Grid.Font, new Rectangle(e.RowBounds.X, e.RowBounds.Y, Grid.RowHeadersWidth, e.RowBounds.Height), Color.Black);
             };
-            Grid.Paint += (s, e) => { if (OptionsView.ShowFooter) DrawFooter(e.Graphics); };
         }
 
         public GridViewAppearances Appearance { get; } = new GridViewAppearances();
@@ -531,6 +530,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (!Appearance.Empty.BackColor.IsEmpty) Grid.BackgroundColor = Appearance.Empty.BackColor;
             if (Appearance.Row.Font != null) Grid.DefaultCellStyle.Font = Appearance.Row.Font;
             if (Appearance.HeaderPanel.Font != null) Grid.ColumnHeadersDefaultCellStyle.Font = Appearance.HeaderPanel.Font;
+            if (!Appearance.EvenRow.BackColor.IsEmpty) Grid.AlternatingRowsDefaultCellStyle.BackColor = Appearance.EvenRow.BackColor;
+            if (GridControl?.MainView == this) { GridControl.Footer.Visible = OptionsView.ShowFooter; GridControl.Footer.Invalidate(); }
             base.Reload();
             if (Grid.AutoSizeColumnsMode == DataGridViewAutoSizeColumnsMode.None && Grid.Columns.Count > 0) BestFitColumns();
         }
@@ -540,7 +541,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             var column = ColumnAt(e.ColumnIndex);
             if (e.RowIndex < 0 || column == null) return;
             if (!(e.Value is bool)) { e.Value = GetRowCellDisplayText(e.RowIndex, column); e.FormattingApplied = true; }
-            var appearance = new AppearanceObject { BackColor = e.CellStyle.BackColor, ForeColor = e.CellStyle.ForeColor, Font = e.CellStyle.Font ?? Grid.Font };
+            var cellLook = column.AppearanceCell;
+            var appearance = new AppearanceObject { BackColor = cellLook.BackColor.IsEmpty ? e.CellStyle.BackColor : cellLook.BackColor, ForeColor = cellLook.ForeColor.IsEmpty ? e.CellStyle.ForeColor : cellLook.ForeColor, Font = e.CellStyle.Font ?? Grid.Font };
+            if (cellLook.TextOptions.HAlignment == HorzAlignment.Center) e.CellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+            else if (cellLook.TextOptions.HAlignment == HorzAlignment.Far) e.CellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
             RowCellStyle?.Invoke(this, new RowCellStyleEventArgs { RowHandle = e.RowIndex, Column = column, Appearance = appearance, CellValue = GetRowCellValue(e.RowIndex, column) });
             e.CellStyle.BackColor = appearance.BackColor;
             e.CellStyle.ForeColor = appearance.ForeColor;
@@ -568,13 +572,13 @@ namespace DevExpress.XtraGrid.Views.Grid
                 text.Width -= text.Height;
             }
             if (!(e.Value is bool))
-                TextRenderer.DrawText(e.Graphics, vi.DisplayText ?? args.DisplayText, appearance.Font ?? Grid.Font, text, appearance.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+                TextRenderer.DrawText(e.Graphics, vi.DisplayText ?? args.DisplayText, appearance.Font ?? Grid.Font, text, appearance.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis
+                    | (e.CellStyle.Alignment == DataGridViewContentAlignment.MiddleCenter ? TextFormatFlags.HorizontalCenter : e.CellStyle.Alignment == DataGridViewContentAlignment.MiddleRight ? TextFormatFlags.Right : TextFormatFlags.Left));
             else e.Paint(e.CellBounds, DataGridViewPaintParts.ContentForeground);
         }
 
-        private void DrawFooter(Graphics g)
+        internal void DrawFooter(Graphics g, Rectangle bounds)
         {
-            var bounds = new Rectangle(0, Grid.ClientSize.Height - Grid.ColumnHeadersHeight, Grid.ClientSize.Width, Grid.ColumnHeadersHeight);
             var args = new RowObjectCustomDrawEventArgs { RowHandle = GridControl.InvalidRowHandle, Graphics = g, Bounds = bounds, Appearance = new AppearanceObject { BackColor = SystemColors.Control, ForeColor = SystemColors.ControlText, Font = Grid.Font } };
             CustomDrawFooter?.Invoke(this, args);
             if (args.Handled) return;
