@@ -119,6 +119,7 @@ namespace DevExpress.XtraEditors.Controls
         public RadioGroupItem() { }
         public RadioGroupItem(object value, string description) { Value = value; Description = description; }
         public RadioGroupItem(object value, string description, bool enabled) : this(value, description) { Enabled = enabled; }
+        public RadioGroupItem(object value, string description, bool enabled, object tag, string toolTip) : this(value, description, enabled) { Tag = tag; }
         public object Value { get; set; }
         public string Description { get; set; }
         public bool Enabled { get; set; } = true;
@@ -198,6 +199,8 @@ namespace DevExpress.XtraEditors.Repository
         }
         public void BeginInit() { }
         public void EndInit() { }
+        public void BeginUpdate() { }
+        public void EndUpdate() { OwnerEdit?.RefreshEditValue(); }
     }
 
     public class RepositoryItemTextEdit : RepositoryItem
@@ -266,11 +269,14 @@ namespace DevExpress.XtraEditors.Repository
     {
         public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
         public bool Sorted { get; set; }
+        public event EventHandler SelectedIndexChanged;
+        public event EventHandler SelectedValueChanged;
+        internal void RaiseSelectedChanged(object sender, EventArgs e) { SelectedIndexChanged?.Invoke(sender, e); SelectedValueChanged?.Invoke(sender, e); }
         protected override Type EditorType { get { return typeof(ComboBoxEdit); } }
         public override void Assign(RepositoryItem item)
         {
             base.Assign(item);
-            if (item is RepositoryItemComboBox c) { Items.Clear(); Items.AddRange(c.Items.ToArray()); }
+            if (item is RepositoryItemComboBox c) { Items.Clear(); Items.AddRange(c.Items.ToArray()); SelectedIndexChanged = c.SelectedIndexChanged; SelectedValueChanged = c.SelectedValueChanged; }
         }
     }
 
@@ -287,6 +293,7 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemRadioGroup : RepositoryItem
     {
         public RadioGroupItemCollection Items { get; } = new RadioGroupItemCollection();
+        public HorzAlignment GlyphAlignment { get; set; }
         protected override Type EditorType { get { return typeof(RadioGroup); } }
         public override void Assign(RepositoryItem item)
         {

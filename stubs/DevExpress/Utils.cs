@@ -13,6 +13,7 @@ namespace DevExpress.Utils
     public enum ToolTipAnchor { Default, Object, Cursor }
     public enum ContextItemPosition { Default, Left, Right, Center }
     public enum ContextItemPanel { Default, Center }
+    public enum ToolTipIconType { None, Application, Asterisk, Error, Exclamation, Hand, Information, Question, Warning }
 
     public class AppearanceOptions
     {
@@ -35,6 +36,7 @@ namespace DevExpress.Utils
         public Font Font { get { return font ?? Control.DefaultFont; } set { font = value; } }
         public FontStyle FontStyleDelta { get; set; }
         public Color BackColor { get; set; }
+        public Color BackColor2 { get; set; }
         public Color ForeColor { get; set; }
         public Color BorderColor { get; set; }
         public AppearanceOptions Options { get; } = new AppearanceOptions();
@@ -79,13 +81,16 @@ namespace DevExpress.Utils
     public class ToolTipItemCollection : System.Collections.Generic.List<ToolTipItem>
     {
         public ToolTipItem Add(string text) { var item = new ToolTipItem { Text = text }; Add(item); return item; }
+        public ToolTipTitleItem AddTitle(string text) { var item = new ToolTipTitleItem { Text = text }; Add(item); return item; }
     }
 
     public class ToolTipControlInfo
     {
         public ToolTipControlInfo(object obj, string text) { Object = obj; Text = text; }
+        public ToolTipControlInfo(object obj, string text, string title, bool showBeak, ToolTipIconType iconType, DefaultBoolean allowHtmlText) : this(obj, text) { Title = title; }
         public object Object { get; }
         public string Text { get; set; }
+        public string Title { get; set; }
         public SuperToolTip SuperTip { get; set; }
     }
 
@@ -116,7 +121,7 @@ namespace DevExpress.Utils
                 object current = args.Info?.Object;
                 if (Equals(current, last)) return;
                 last = current;
-                string text = args.Info == null ? null : args.Info.SuperTip != null ? args.Info.SuperTip.ToString() : args.Info.Text;
+                string text = args.Info == null ? null : args.Info.SuperTip != null ? args.Info.SuperTip.ToString() : string.IsNullOrEmpty(args.Info.Title) ? args.Info.Text : args.Info.Title + Environment.NewLine + args.Info.Text;
                 toolTip.SetToolTip(control, text);
             };
         }

@@ -225,7 +225,7 @@ namespace DevExpress.XtraEditors
     {
         public ComboBoxEdit()
         {
-            ((ComboBox)inner).SelectedIndexChanged += (s, e) => { UserChanged(InnerValue()); SelectedIndexChanged?.Invoke(this, e); SelectedValueChanged?.Invoke(this, e); };
+            ((ComboBox)inner).SelectedIndexChanged += (s, e) => { UserChanged(InnerValue()); Properties.RaiseSelectedChanged(this, e); };
             ((ComboBox)inner).DropDown += (s, e) => FillItems();
             Properties.Items.Changed += FillItems;
         }
@@ -256,8 +256,8 @@ namespace DevExpress.XtraEditors
         }
         public int SelectedIndex { get { return ((ComboBox)inner).SelectedIndex; } set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value] : null; } }
         public object SelectedItem { get { return EditValue; } set { EditValue = value; } }
-        public event EventHandler SelectedIndexChanged;
-        public event EventHandler SelectedValueChanged;
+        public event EventHandler SelectedIndexChanged { add { Properties.SelectedIndexChanged += value; } remove { Properties.SelectedIndexChanged -= value; } }
+        public event EventHandler SelectedValueChanged { add { Properties.SelectedValueChanged += value; } remove { Properties.SelectedValueChanged -= value; } }
     }
 
     public class ImageComboBoxEdit : ComboBoxEdit
@@ -314,6 +314,7 @@ namespace DevExpress.XtraEditors
     public class RadioGroup : BaseEdit
     {
         private readonly FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill };
+        private int selectedIndex = -1;
         public RadioGroup()
         {
             Controls.Add(panel);
@@ -321,23 +322,30 @@ namespace DevExpress.XtraEditors
         }
         protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemRadioGroup(); }
         public new RepositoryItemRadioGroup Properties { get { return (RepositoryItemRadioGroup)properties; } }
-        public int SelectedIndex { get { return Properties.Items.FindIndex(i => Equals(i.Value, EditValue)); } set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null; } }
-        public event EventHandler SelectedIndexChanged { add { EditValueChanged += value; } remove { EditValueChanged -= value; } }
+        public int SelectedIndex
+        {
+            get { return selectedIndex; }
+            set { selectedIndex = value; EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null; ShowEditValue(true); SelectedIndexChanged?.Invoke(this, EventArgs.Empty); }
+        }
+        public event EventHandler SelectedIndexChanged;
+        protected override void OnCreateControl() { Build(); base.OnCreateControl(); }
         private void Build()
         {
             panel.Controls.Clear();
-            foreach (RadioGroupItem item in Properties.Items)
+            for (int i = 0; i < Properties.Items.Count; i++)
             {
-                RadioGroupItem it = item;
-                var rb = new RadioButton { Text = it.Description, AutoSize = true, Tag = it, Enabled = it.Enabled };
-                rb.CheckedChanged += (s, e) => { if (rb.Checked) UserChanged(it.Value); };
+                int index = i;
+                var rb = new RadioButton { Text = Properties.Items[i].Description, AutoSize = true, Enabled = Properties.Items[i].Enabled };
+                rb.CheckedChanged += (s, e) => { if (rb.Checked && selectedIndex != index) SelectedIndex = index; };
                 panel.Controls.Add(rb);
             }
             ShowEditValue(true);
         }
         protected override void ShowEditValue(bool inner)
         {
-            foreach (RadioButton rb in panel.Controls) rb.Checked = Equals(((RadioGroupItem)rb.Tag).Value, EditValue);
+            if (selectedIndex < 0 || selectedIndex >= Properties.Items.Count || !Equals(Properties.Items[selectedIndex].Value, EditValue))
+                selectedIndex = Properties.Items.FindIndex(i => Equals(i.Value, EditValue));
+            for (int i = 0; i < panel.Controls.Count; i++) ((RadioButton)panel.Controls[i]).Checked = i == selectedIndex;
         }
     }
 

@@ -77,7 +77,9 @@ namespace DevExpress.XtraLayout
     public class LayoutControlItem : BaseLayoutItem
     {
         private Control control;
-        public Control Control { get { return control; } set { control = value; if (value != null && Owner != null && value.Parent != Owner) Owner.Controls.Add(value); Owner?.Relayout(); } }
+        private bool enabled = true;
+        public Control Control { get { return control; } set { control = value; if (value != null && !enabled) value.Enabled = false; if (value != null && Owner != null && value.Parent != Owner) Owner.Controls.Add(value); Owner?.Relayout(); } }
+        public bool Enabled { get { return enabled; } set { enabled = value; if (control != null) control.Enabled = value; } }
         public ContentAlignment ControlAlignment { get; set; }
     }
 
@@ -125,6 +127,8 @@ namespace DevExpress.XtraLayout
         public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
         public LayoutType DefaultLayoutType { get; set; }
         public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
+        public OptionsItemText OptionsItemText { get; } = new OptionsItemText();
+        public ImageOptions CaptionImageOptions { get { return ImageOptions; } }
         public event DevExpress.XtraBars.Docking2010.BaseButtonEventHandler CustomButtonClick;
         public event EventHandler Click;
         internal override LayoutControl Owner { get { return RootOwner ?? base.Owner; } }
@@ -142,6 +146,10 @@ namespace DevExpress.XtraLayout
     public class OptionsCustomizationForm
     {
         public Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; }
+    }
+    public class OptionsItemText
+    {
+        public int TextToControlDistance { get; set; }
     }
     public class OptionsFocus
     {
