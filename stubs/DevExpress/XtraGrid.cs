@@ -28,11 +28,14 @@ namespace DevExpress.XtraGrid
         private BaseView _mainView;
         private object _dataSource;
         internal readonly Panel DetailPanel = new Panel { Dock = DockStyle.Bottom, Visible = false };
+        internal readonly Panel Footer = new Panel { Dock = DockStyle.Bottom, Height = 22, Visible = false };
 
         public GridControl()
         {
             Size = new Size(400, 200);
             Controls.Add(DetailPanel);
+            Controls.Add(Footer);
+            Footer.Paint += (s, e) => (MainView as GridView)?.DrawFooter(e.Graphics, Footer.ClientRectangle);
         }
 
         public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
@@ -53,6 +56,7 @@ namespace DevExpress.XtraGrid
                 FocusedView = value;
                 if (value == null) return;
                 value.GridControl = this;
+                value.Grid.AllowDrop = AllowDrop;
                 Controls.Add(value.Grid);
                 value.Grid.BringToFront();
                 value.Grid.Paint += (s, e) => OnPaint(e);
@@ -99,10 +103,13 @@ namespace DevExpress.XtraGrid.Columns
         internal DataGridViewColumn Shown;
         public GridColumn() { }
         public string FieldName { get; set; }
-        public string Caption { get; set; }
+        private string _caption;
+        private bool _visible = true;
+        private int _visibleIndex;
+        public string Caption { get => _caption; set { _caption = value; View?.SyncColumns(); } }
         public string Name { get; set; }
-        public bool Visible { get; set; } = true;
-        public int VisibleIndex { get; set; }
+        public bool Visible { get => _visible; set { _visible = value; View?.SyncColumns(); } }
+        public int VisibleIndex { get => _visibleIndex; set { _visibleIndex = value; View?.SyncColumns(); } }
         public int Width { get => Shown?.Width ?? _width; set { _width = value; if (Shown != null) Shown.Width = value; } }
         public RepositoryItem ColumnEdit { get; set; }
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();

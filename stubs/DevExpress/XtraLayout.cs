@@ -77,10 +77,10 @@ namespace DevExpress.XtraLayout
     public class LayoutControlItem : BaseLayoutItem
     {
         private Control control;
-        public Control Control { get { return control; } set { control = value; if (value != null && Owner != null && value.Parent != Owner) Owner.Controls.Add(value); Owner?.Relayout(); } }
-        public ContentAlignment ControlAlignment { get; set; }
         private bool enabled = true;
+        public Control Control { get { return control; } set { control = value; if (value != null && !enabled) value.Enabled = false; if (value != null && Owner != null && value.Parent != Owner) Owner.Controls.Add(value); Owner?.Relayout(); } }
         public bool Enabled { get { return enabled; } set { enabled = value; if (control != null) control.Enabled = value; } }
+        public ContentAlignment ControlAlignment { get; set; }
     }
 
     public class EmptySpaceItem : BaseLayoutItem
@@ -127,8 +127,8 @@ namespace DevExpress.XtraLayout
         public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
         public LayoutType DefaultLayoutType { get; set; }
         public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
-        public ImageOptions CaptionImageOptions { get; } = new ImageOptions();
-        public LayoutControlGroup OptionsItemText => this;
+        public OptionsItemText OptionsItemText { get; } = new OptionsItemText();
+        public ImageOptions CaptionImageOptions { get { return ImageOptions; } }
         public event DevExpress.XtraBars.Docking2010.BaseButtonEventHandler CustomButtonClick;
         public event EventHandler Click;
         internal override LayoutControl Owner { get { return RootOwner ?? base.Owner; } }
@@ -146,6 +146,10 @@ namespace DevExpress.XtraLayout
     public class OptionsCustomizationForm
     {
         public Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; }
+    }
+    public class OptionsItemText
+    {
+        public int TextToControlDistance { get; set; }
     }
     public class OptionsFocus
     {
