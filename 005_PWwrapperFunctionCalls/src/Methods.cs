@@ -3,8 +3,6 @@
 using Bratenix.ChaosProjectKernal;
 using Bratenix.LanguageResources;
 using Bratenix.NamingConvention.Api;
-using Bratenix.NamingConvention.Models;
-using Bratenix.NamingConvention.Api.Interfaces;
 using Bratenix.PWwrapper;
 using DevExpress.XtraEditors;
 using PWwrapper;

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using Bratenix.NamingConvention.V13.Api.ClassLibrary;
 using DevExpress.XtraGrid.Views.Grid;
 using Bratenix.PWwrapper;
 using PWwrapper.FunctionCalls.Classes;
 
-using Bratenix.NamingConvention.Api.Common.Code;
 
 using Bratenix.LanguageResources;
 using PWwrapper.FunctionCalls.Forms;

@@ -7,6 +7,7 @@ namespace PWwrapper.FunctionCalls.Classes
     {
         public string Tag { get; set; } = "";
         public string Description { get; set; } = "";
+        public string AttributeName => Description ?? "";
 
         /// <summary>
         /// ToString returns only Tag, so list and combo box controls display the tag text without

@@ -1,7 +1,7 @@
 using Bratenix.ChaosProjectKernal;
 using DevExpress.Spreadsheet;
 using DevExpress.XtraEditors;
-using PWwrapper.FunctionCalls.Classes.DocumentSet;
+using static PWwrapper.FunctionCalls.Classes.DocumentSet;
 using PWwrapper.FunctionCalls.Log;
 using System;
 using System.Collections.Generic;

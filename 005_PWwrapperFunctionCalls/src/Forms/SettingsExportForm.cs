@@ -9,11 +9,10 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraEditors.Repository;
 using Bratenix.ChaosProjectKernal;
 using PWwrapper.FunctionCalls.Classes;
-using PWwrapper.FunctionCalls.Functions;
 using Bratenix.LanguageResources.Properties;
 using Bratenix.PWwrapper;
 using Bratenix.Common.Classes;
-using Bratenix.NamingConvention.Api.Function;
+using GenericHelperFunctions = Bratenix.Common.Classes.GenericHelperFunctions;
 
 namespace PWwrapper.FunctionCalls.Forms
 {

@@ -14,6 +14,7 @@ using Bratenix.ChaosProjectKernal;
 using Bratenix.PWwrapper;
 using Bratenix.Common.Classes;
 using Bratenix.LanguageResources.Properties;
+using GenericHelperFunctions = Bratenix.Common.Classes.GenericHelperFunctions;
 
 namespace PWwrapper.FunctionCalls.Forms
 {

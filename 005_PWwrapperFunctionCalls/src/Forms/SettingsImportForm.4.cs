@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Bratenix.ChaosProjectKernal;
 using Bratenix.Common.Classes.GenericHelperFunctions;
-using Properties = Bratenix.LanguageResources.Properties;
 using Bratenix.NamingConvention.Api;
 using Bratenix.PWwrapper;
 using DevExpress.Data;
@@ -18,6 +17,7 @@ using DevExpress.XtraGrid.Views.Grid;
 
 namespace PWwrapper.FunctionCalls.Forms
 {
+    using Properties = Bratenix.LanguageResources.Properties;
     public partial class SettingsImportForm : XtraForm
     {
         /// <summary>

@@ -4,16 +4,12 @@
 #endregion
 #region USINGs
 
-using Bratenix.Common.GUI;
 using Bratenix.Common.Classes;
 using Bratenix.ChaosProjectKernal;
 using Bratenix.PWwrapper;
-using Bratenix.Common.Process;
 using Bratenix.NamingConvention.Api;
-using Bratenix.PWwrapper.NamingConvention;
 using System.Xml.Schema;
 using Bratenix.LanguageResources;
-using Bratenix.Tools;
 using DevExpress.XtraGrid.Columns;
 
 #endregion

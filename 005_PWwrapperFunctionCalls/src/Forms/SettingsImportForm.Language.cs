@@ -11,6 +11,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using ChaosProjectKernal = Bratenix.ChaosProjectKernal;
+using GenericHelperFunctions = Bratenix.Common.Classes.GenericHelperFunctions;
 
 namespace PWwrapper.FunctionCalls.Forms
 {

@@ -1,0 +1,8 @@
+namespace PWwrapper.FunctionCalls.Export
+{
+    public enum FileTypeExportSettings
+    {
+        XSL,
+        TXT
+    }
+}
