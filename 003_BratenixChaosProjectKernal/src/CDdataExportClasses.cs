@@ -111,6 +111,8 @@ namespace Bratenix.ChaosProjectKernal
             Sequence = sequence;
         }
 
+        public LogResult(ItemType itemType) : this((int)itemType) { }
+
         public int Sequence { get; set; }
 
         public LogItem Item { get; set; }

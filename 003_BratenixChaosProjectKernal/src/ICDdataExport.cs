@@ -28,7 +28,8 @@ namespace Bratenix.ChaosProjectKernal
         NOWRITEACCESS,
         INFORMATION,
         CHECKEDOUT,
-        CHECKEDIN
+        CHECKEDIN,
+        WARNING
 
     }
 
@@ -40,7 +41,9 @@ namespace Bratenix.ChaosProjectKernal
         File=0,
         Folder=1,
         Metadata=2,
-        Datasource=3
+        Datasource=3,
+        Document=4,
+        Attribute=5
     }
     
 

@@ -97,7 +97,7 @@ namespace PWwrapper.FunctionCalls
                         Message = new LogMessage
                         {
                             Action = "Environment",
-                            Result = FunctionResult.NOK,
+                            Result = FunctionResult.FAILED,
                             Path = folderInfo.SubRootFolder,
                             Message = "Missing environment configuration, cannot set default",
                         }
@@ -259,13 +259,13 @@ namespace PWwrapper.FunctionCalls
 
             if (folder.PermissionToCreate == false && exists == false)
             {
-                loggResult.Message.Result = FunctionResult.NOPERMISSION;
+                loggResult.Message.Result = FunctionResult.NOWRITEACCESS;
                 loggResult.Message.Message = "User do not have permission to create folders";
                 folder.LogResults.Add(loggResult);
             }
             else
             {
-                loggResult.Message.Result = FunctionResult.FOLDERPERMISSION;
+                loggResult.Message.Result = FunctionResult.INFORMATION;
                 loggResult.Message.Message = "User Folder Access Information";
                 folder.LogResults.Add(loggResult);
             }
@@ -330,7 +330,7 @@ namespace PWwrapper.FunctionCalls
                 if (CheckIfDocumentVersionExists(fi, folderInfo.DmsVaultID, ref lDocId) == 0)
                 {   
                     var ra = UploadDocument(fi, folderInfo.DmsVaultID, ref lDocId, ref outFile, description);
-                    if (ra == FunctionResult.OK)
+                    if (ra == FunctionResult.SUCCESS)
                     {
                         mainfile.PWdocumentID = lDocId;
                         mainfile.Processed = true;
@@ -340,7 +340,7 @@ namespace PWwrapper.FunctionCalls
                             Message = new LogMessage
                             {
                                 Action = "UploadDocument",
-                                Result = FunctionResult.OK,
+                                Result = FunctionResult.SUCCESS,
                                 Path = outFile
                             }
                         });
@@ -370,7 +370,7 @@ namespace PWwrapper.FunctionCalls
                     {
                         //UpdateExitingDocument along with NewDocumentVersion2 
                         var ra = UpdateExitingDocument(fi, folderInfo.DmsVaultID, ref lDocId, ref outFile, description, Auditrail);
-                        if (ra == FunctionResult.OK)
+                        if (ra == FunctionResult.SUCCESS)
                         {
                             mainfile.PWdocumentID = lDocId;
                             mainfile.Processed = true;
@@ -431,7 +431,7 @@ namespace PWwrapper.FunctionCalls
                                 Message = new LogMessage
                                 {
                                     Action = "CheckOutDocument",
-                                    Result = FunctionResult.NOK,
+                                    Result = FunctionResult.FAILED,
                                     Path = uploadFile,
                                     Message = err.Where(x => x.Key == "Message").First().Value,
                                     Detail = err.Where(x => x.Key == "Detail").First().Value
@@ -464,7 +464,7 @@ namespace PWwrapper.FunctionCalls
                                         Message = new LogMessage
                                         {
                                             Action = "PushDocumentToServer",
-                                            Result = FunctionResult.NOK,
+                                            Result = FunctionResult.FAILED,
                                             Path = uploadFile,
                                             Message = err.Where(x => x.Key == "Message").First().Value,
                                             Detail = err.Where(x => x.Key == "Detail").First().Value
@@ -479,7 +479,7 @@ namespace PWwrapper.FunctionCalls
                                         Message = new LogMessage
                                         {
                                             Action = "PushDocumentToServer",
-                                            Result = FunctionResult.OK,
+                                            Result = FunctionResult.SUCCESS,
                                             Path = uploadFile,
                                             Message = "",
                                             Detail = ""
@@ -496,7 +496,7 @@ namespace PWwrapper.FunctionCalls
                                     Message = new LogMessage
                                     {
                                         Action = "UpdateLocalCopy",
-                                        Result = FunctionResult.NOK,
+                                        Result = FunctionResult.FAILED,
                                         Path = uploadFile,
                                         Message = "Error updating local file",
                                         Detail = ex.Message
@@ -519,7 +519,7 @@ namespace PWwrapper.FunctionCalls
                             Message = new LogMessage
                             {
                                 Action = "UpdateExitingDocument",
-                                Result = FunctionResult.OK_NOTPROCESSED,
+                                Result = FunctionResult.EXISTS,
                                 Path = uploadFile,
                                 Message = "Create New Version not activated",
                             }
@@ -609,7 +609,7 @@ namespace PWwrapper.FunctionCalls
                                         Message = new LogMessage
                                         {
                                             Action = "CreateFolders",
-                                            Result = FunctionResult.OK,
+                                            Result = FunctionResult.SUCCESS,
                                             Path = folderInfo.SubRootFolder
                                         }
                                     });
@@ -622,12 +622,12 @@ namespace PWwrapper.FunctionCalls
                                     // counts as existing.
                                     if (err["Id"] == "58065")
                                     {
-                                        result = FunctionResult.OK_NOTPROCESSED;
+                                        result = FunctionResult.EXISTS;
                                         folderInfo.Exists = true;
                                     }
                                     else
                                     {
-                                        result = FunctionResult.NOK;
+                                        result = FunctionResult.FAILED;
                                     }
 
                                     // User error code FIRST + 12 also marks the folder as
@@ -661,7 +661,7 @@ namespace PWwrapper.FunctionCalls
                                     Message = new LogMessage
                                     {
                                         Action = "CreateFolders",
-                                        Result = FunctionResult.NOK,
+                                        Result = FunctionResult.FAILED,
                                         Path = folderInfo.SubRootFolder,
                                         Message = err.Where(x => x.Key == "Message").First().Value,
                                         Detail = err.Where(x => x.Key == "Detail").First().Value
@@ -962,7 +962,7 @@ namespace PWwrapper.FunctionCalls
                                 Message = new LogMessage
                                 {
                                     Action = "Environment",
-                                    Result = FunctionResult.OKINFO,
+                                    Result = FunctionResult.INFORMATION,
                                     Path = fi.SubRootFolder,
                                     Message = "Missing environment configuration, using default [ " + fi.SubRootFolder + " ]",
                                 }
@@ -1205,7 +1205,7 @@ namespace PWwrapper.FunctionCalls
             workingFile = FilePath;
             if (val == true)
             {
-                return FunctionResult.OK;
+                return FunctionResult.SUCCESS;
             }
             else
             {
@@ -1214,11 +1214,11 @@ namespace PWwrapper.FunctionCalls
                 // Error id 58040 is reported as NOPERMISSION; every other failure becomes NOK.
                 if (strError == "58040")
                 {
-                    return FunctionResult.NOPERMISSION;
+                    return FunctionResult.NOWRITEACCESS;
                 }
                 else
                 {
-                    return FunctionResult.NOK;
+                    return FunctionResult.FAILED;
                 }
             }
         }
@@ -1261,7 +1261,7 @@ namespace PWwrapper.FunctionCalls
             {
                 if (!PWDocument.aaApi_NewDocumentVersion2(uVersionFlag, projectid, docid, lpctstrVersion, lpctstrVersioncomment, ref lVersionId))
                 {
-                    return FunctionResult.NOK;
+                    return FunctionResult.FAILED;
                 }
             }
             // The file is swapped first and the properties are changed only after it succeeds. If
@@ -1270,13 +1270,13 @@ namespace PWwrapper.FunctionCalls
             {
                 if (!PWDocument.aaApi_ModifyDocument(projectid, docid, secFiles, application, extensionApplication, type, icon, lpctstrFileName, lpctstrName, lpctstrDesc))
                 {
-                    return FunctionResult.NOK;
+                    return FunctionResult.FAILED;
                 }
-                return FunctionResult.OK;
+                return FunctionResult.SUCCESS;
             }
             else
             {
-                return FunctionResult.NOK;
+                return FunctionResult.FAILED;
             }
         }
 
@@ -1672,7 +1672,7 @@ namespace PWwrapper.FunctionCalls
                                     Message = new LogMessage
                                     {
                                         Action = "SetDocumentCode",
-                                        Result = FunctionResult.NOK,
+                                        Result = FunctionResult.FAILED,
                                         Path = "",
                                         Message = err.Where(x => x.Key == "Message").First().Value,
                                         Detail = err.Where(x => x.Key == "Detail").First().Value
@@ -1717,7 +1717,7 @@ namespace PWwrapper.FunctionCalls
                             Message = new LogMessage
                             {
                                 Action = "SetDocumentCode",
-                                Result = FunctionResult.NOK,
+                                Result = FunctionResult.FAILED,
                                 Path = "",
                                 Message = err.Where(x => x.Key == "Message").First().Value,
                                 Detail = err.Where(x => x.Key == "Detail").First().Value
@@ -1734,7 +1734,7 @@ namespace PWwrapper.FunctionCalls
                             Message = new LogMessage
                             {
                                 Action = "SetDocumentCode",
-                                Result = FunctionResult.OK,
+                                Result = FunctionResult.SUCCESS,
                                 Path = ""
                             }
                         }
@@ -1760,7 +1760,7 @@ namespace PWwrapper.FunctionCalls
                         Message = new LogMessage
                         {
                             Action = action,
-                            Result = FunctionResult.NOK,
+                            Result = FunctionResult.FAILED,
                             Path = "",
                             Message = sad.Where(x => x.Key == "Message").First().Value,
                             Detail = sad.Where(x => x.Key == "Detail").First().Value
@@ -1821,13 +1821,13 @@ namespace PWwrapper.FunctionCalls
                                         Message = new LogMessage
                                         {
                                             Action = "SetAttributeValues",
-                                            Result = FunctionResult.CANCELED,
+                                            Result = FunctionResult.CANCEL,
                                             Path = mainfile.Name,
                                             Message = "Canceled by user"
                                         }
                                     };
                                     folderInfo.LogResults.Add(loggResult);
-                                    pWLogg.Result = FunctionResult.CANCELED;
+                                    pWLogg.Result = FunctionResult.CANCEL;
                                     pWLogg.Messages.Add(
                                         new PWLastErrorMessage("SetAttributeValues", kvp.Key, "0", "Canceled by user", "")
                                     );
@@ -1847,7 +1847,7 @@ namespace PWwrapper.FunctionCalls
                         if (sortedListAttributes.Count == 1)
                         {
                             var lpr = new PWLastErrorMessage("SetAttributeValues", sortedListAttributes.First().Key + " = " + sortedListAttributes.First().Value, "", "", "");
-                            lpr.FunctionResult = FunctionResult.OK;
+                            lpr.FunctionResult = FunctionResult.SUCCESS;
                             pWLogg.Messages.Add(lpr);
 
                             LogResult loggkvp = new LogResult(ItemType.Document)
@@ -1856,7 +1856,7 @@ namespace PWwrapper.FunctionCalls
                                 Message = new LogMessage
                                 {
                                     Action = "SetAttributeValue",
-                                    Result = FunctionResult.OK,
+                                    Result = FunctionResult.SUCCESS,
                                     Path = "",
                                     Message = sortedListAttributes.First().Key + " = " + sortedListAttributes.First().Value
                                 }
@@ -1871,7 +1871,7 @@ namespace PWwrapper.FunctionCalls
                                 Message = new LogMessage
                                 {
                                     Action = "SetAttributeValue",
-                                    Result = FunctionResult.OK,
+                                    Result = FunctionResult.SUCCESS,
                                     Path = "",
                                     Message = sortedListAttributes.Count + " metadata"
                                 }
@@ -1891,7 +1891,7 @@ namespace PWwrapper.FunctionCalls
                                 Message = new LogMessage
                                 {
                                     Action = "SetAttributeValue",
-                                    Result = FunctionResult.NOK,
+                                    Result = FunctionResult.FAILED,
                                     Path = "",
                                     Message = sortedListAttributes.Count + " metadata",
                                     Detail = err.Where(x => x.Key == "Message").First().Value + ", " + err.Where(x => x.Key == "Detail").First().Value
@@ -1908,7 +1908,7 @@ namespace PWwrapper.FunctionCalls
                                 Message = new LogMessage
                                 {
                                     Action = "SetAttributeValue",
-                                    Result = FunctionResult.NOK,
+                                    Result = FunctionResult.FAILED,
                                     Path = "",
                                     Message = sortedListAttributes.First().Key + " = " + sortedListAttributes.First().Value,
                                     Detail = err.Where(x => x.Key == "Message").First().Value + ", " + err.Where(x => x.Key == "Detail").First().Value

@@ -11,6 +11,7 @@ using Bratenix.PWwrapper;
 using PWwrapper.FunctionCalls.Classes;
 using PWwrapper.FunctionCalls.Forms;
 using PWwrapper.FunctionCalls.Log;
+using GenericHelperFunctions = Bratenix.Common.Classes.GenericHelperFunctions;
 
 namespace PWwrapper.FunctionCalls {
 	public static class ProjectWiseDownload {

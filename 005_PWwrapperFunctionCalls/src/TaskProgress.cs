@@ -5,5 +5,6 @@ namespace PWwrapper.FunctionCalls
         public int Progress { get; set; }
         public string Text { get; set; }
         public string DownLoadedFile { get; set; }
+        public string Message { get; set; }
     }
 }

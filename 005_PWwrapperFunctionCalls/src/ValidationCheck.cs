@@ -4,7 +4,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.BandedGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraLayout;
-using DevExpress.XtraLayout.Customization;
 using DevExpress.XtraTab;
 using System;
 using System.Collections.Generic;
@@ -184,7 +183,7 @@ namespace PWwrapper.FunctionCalls
             }
 
             List<PWDocCodeCheckCDNamingConvention> docCheckListCDNamingConvetion = new List<PWDocCodeCheckCDNamingConvention>();
-            if (project.IsNamingConvention == Project.NamingConvention.version2)
+            if (project.IsNamingConvention == Project.NamingConvention.NK2)
             {
                 docCheckListCDNamingConvetion = DocumentCodeVsNamingConvention.CheckNK2(project, XMLDSList, project.NamingConventionConfiguration, folderAndFilesToProcess, selectedFileExtensions);
             }
@@ -221,7 +220,7 @@ namespace PWwrapper.FunctionCalls
                     iResult.Message = new LogMessage
                     {
                         Action = "Environment",
-                        Result = FunctionResult.warning,
+                        Result = FunctionResult.WARNING,
                         Path = folder.SubRootFolder,
                         Message = "The Folder '" + folder.Name + "' does not match the environment in configuration",
                         Detail = "Folder - Environment",
@@ -243,7 +242,7 @@ namespace PWwrapper.FunctionCalls
                         iResult.Message = new LogMessage
                         {
                             Action = "Environment",
-                            Result = FunctionResult.warning,
+                            Result = FunctionResult.WARNING,
                             Path = folder.SubRootFolder,
                             Message = "Folder '" + folder.Name + "' is configured with the environment [" + selectedEnvName + "] but the destination folder has the environment [" + projectCurrentEnvName + "]",
                             Detail = "Folder - Environment",
@@ -318,7 +317,7 @@ namespace PWwrapper.FunctionCalls
                             iResult.Message = new LogMessage
                             {
                                 Action = "Environment",
-                                Result = FunctionResult.warning,
+                                Result = FunctionResult.WARNING,
                                 Path = file.Path,
                                 Message = "The DocumentType '" + file.DocumentType + "' does not match the environment in configuration",
                                 Detail = "DocumentType - Environment",
@@ -355,7 +354,7 @@ namespace PWwrapper.FunctionCalls
                                 iResult.Message = new LogMessage
                                 {
                                     Action = "Metadata",
-                                    Result = FunctionResult.warning,
+                                    Result = FunctionResult.WARNING,
                                     Path = file.Path,
                                     Message = "The file has no metadata",
                                     Detail = "Requires metadata",
@@ -448,7 +447,7 @@ namespace PWwrapper.FunctionCalls
                                         iResult.Message = new LogMessage
                                         {
                                             Action = "DocumentCode",
-                                            Result = FunctionResult.success,
+                                            Result = FunctionResult.SUCCESS,
                                             Path = file.Path,
                                             Message = "",
                                             Detail = "Document Code attribute",
@@ -462,7 +461,7 @@ namespace PWwrapper.FunctionCalls
                                         iResult.Message = new LogMessage
                                         {
                                             Action = "DocumentCode",
-                                            Result = FunctionResult.warning,
+                                            Result = FunctionResult.WARNING,
                                             Path = file.Path,
                                             Message = "Attribute values '" + strKeyValue + "' is not a valid document code",
                                             Detail = "Document Code attribute",
@@ -509,7 +508,7 @@ namespace PWwrapper.FunctionCalls
                                             iResult.Message = new LogMessage
                                             {
                                                 Action = "Metadata",
-                                                Result = FunctionResult.warning,
+                                                Result = FunctionResult.WARNING,
                                                 Path = file.Path,
                                                 Message = "The attribute '" + aAttribute.FieldName + "' requires a value",
                                                 Detail = "Required attribute",
@@ -531,7 +530,7 @@ namespace PWwrapper.FunctionCalls
                                                 iResult.Message = new LogMessage
                                                 {
                                                     Action = "Metadata",
-                                                    Result = FunctionResult.warning,
+                                                    Result = FunctionResult.WARNING,
                                                     Path = file.Path,
                                                     Message = "'" + meta.ChaosFieldName + "' value = '" + meta.Value + "' does not match the system variable '" + retVal + "' for the Read-Only attribute '" + aAttribute.FieldName + "'",
                                                     Detail = "Read-Only attribute",
@@ -545,7 +544,7 @@ namespace PWwrapper.FunctionCalls
                                                 iResult.Message = new LogMessage
                                                 {
                                                     Action = "Metadata",
-                                                    Result = FunctionResult.error,
+                                                    Result = FunctionResult.FAILED,
                                                     Path = file.Path,
                                                     Message = "'" + meta.ChaosFieldName + "' value = '" + meta.Value + "' does not match the system variable '" + aAttribute.PWValueList.DefaultValueSource + " = " + retVal + "' for the attribute '" + aAttribute.FieldName + "'",
                                                     Detail = "System Variable attribute",
@@ -560,7 +559,7 @@ namespace PWwrapper.FunctionCalls
                                             iResult.Message = new LogMessage
                                             {
                                                 Action = "Metadata",
-                                                Result = FunctionResult.error,
+                                                Result = FunctionResult.FAILED,
                                                 Path = file.Path,
                                                 Message = "Could not interpret the system variable '" + aAttribute.PWValueList.DefaultValueSource + "'",
                                             };
@@ -579,7 +578,7 @@ namespace PWwrapper.FunctionCalls
                                                 iResult.Message = new LogMessage
                                                 {
                                                     Action = "DocumentCode",
-                                                    Result = FunctionResult.warning,
+                                                    Result = FunctionResult.WARNING,
                                                     Path = file.Path,
                                                     Message = "The attribute '" + aAttribute.FieldName + "' is Document Code and most have a value. '" + meta.ChaosFieldName + "' value: '" + meta.Value + "'",
                                                     Detail = "Document Code attribute",
@@ -620,7 +619,7 @@ namespace PWwrapper.FunctionCalls
                                             iResult1.Message = new LogMessage
                                             {
                                                 Action = "DocumentCode",
-                                                Result = FunctionResult.warning,
+                                                Result = FunctionResult.WARNING,
                                                 Path = file.Path,
                                                 Message = "'" + meta.ChaosFieldName + "' value: '" + meta.Value + "' does not match the value list for the attribute '" + aAttribute.FieldName + "'",
                                                 Detail = "Document Code attribute",
@@ -643,7 +642,7 @@ namespace PWwrapper.FunctionCalls
                                                     iResult1.Message = new LogMessage
                                                     {
                                                         Action = "Metadata",
-                                                        Result = FunctionResult.error,
+                                                        Result = FunctionResult.FAILED,
                                                         Path = file.Path,
                                                         Message = "'" + meta.ChaosFieldName + "' value: '" + meta.Value + "' does not match the value list for the attribute '" + aAttribute.FieldName + "'",
                                                         Detail = "Fixed List attribute",
@@ -685,7 +684,7 @@ namespace PWwrapper.FunctionCalls
                                                     iResult1.Message = new LogMessage
                                                     {
                                                         Action = "Metadata",
-                                                        Result = FunctionResult.error,
+                                                        Result = FunctionResult.FAILED,
                                                         Path = file.Path,
                                                         Message = "'" + meta.ChaosFieldName + "' value = '" + meta.Value + "' does not match the SQL Statement '" + aAttribute?.PWValueList?.ValueListSource + "' for the attribute '" + aAttribute.FieldName + "'",
                                                         Detail = "SQL Statement",
@@ -734,11 +733,11 @@ namespace PWwrapper.FunctionCalls
             {
                 //Log message
                 LogResult iResult = new LogResult(0);
-                iResult.Item = new LogItem("Database", ItemType.Database);
+                iResult.Item = new LogItem("Database", ItemType.Datasource);
                 iResult.Message = new LogMessage
                 {
                     Action = "Connection",
-                    Result = FunctionResult.warning,
+                    Result = FunctionResult.WARNING,
                     Path = pwSession.ActiveDataSource.ToString(),
                     Message = "'No configuration matches the datasource '" + pwSession.ActiveDataSource.ToString() + "'",
                 };
@@ -815,7 +814,7 @@ namespace PWwrapper.FunctionCalls
                             iResult4.Message = new LogMessage
                             {
                                 Action = "ExistsDocumentVersion",
-                                Result = FunctionResult.missing,
+                                Result = FunctionResult.MISSING,
                                 Path = file.Path,
                                 Message = "'The file is missing in the target'",
                             };
@@ -832,7 +831,7 @@ namespace PWwrapper.FunctionCalls
                             iResult4.Message = new LogMessage
                             {
                                 Action = "ExistsDocumentVersion",
-                                Result = FunctionResult.exists,
+                                Result = FunctionResult.EXISTS,
                                 Path = file.Path,
                                 Message = "'The file exists in the target'",
                             };
@@ -844,7 +843,7 @@ namespace PWwrapper.FunctionCalls
                                 iResult5.Message = new LogMessage
                                 {
                                     Action = "RulesEngine",
-                                    Result = FunctionResult.warning,
+                                    Result = FunctionResult.WARNING,
                                     Path = file.Path,
                                     Message = "The file exists and folder environment is controlled by Rules Engine",
                                     Detail = "Manual version creation not allowed in the data source for selected folders"
@@ -858,7 +857,7 @@ namespace PWwrapper.FunctionCalls
                             iResult6.Message = new LogMessage
                             {
                                 Action = "IsDocumentCheckedOut",
-                                Result = isCheckedOut ? FunctionResult.checkedOut : FunctionResult.checkedIn,
+                                Result = isCheckedOut ? FunctionResult.CHECKEDOUT : FunctionResult.CHECKEDIN,
                                 Path = file.Path,
                                 Message = isCheckedOut ? "The file is checked out" : "The file is checked in",
                                 Detail = isCheckedOut ? "A new version of file cannot be uploaded" : "",
@@ -891,11 +890,11 @@ namespace PWwrapper.FunctionCalls
             {
                 //Log message
                 LogResult iResult = new LogResult(0);
-                iResult.Item = new LogItem("Database", ItemType.Database);
+                iResult.Item = new LogItem("Database", ItemType.Datasource);
                 iResult.Message = new LogMessage
                 {
                     Action = "Connection",
-                    Result = FunctionResult.warning,
+                    Result = FunctionResult.WARNING,
                     Path = pwSession.ActiveDataSource.ToString(),
                     Message = "'No configuration matches the datasource '" + pwSession.ActiveDataSource.ToString() + "'",
                 };
@@ -1001,7 +1000,7 @@ namespace PWwrapper.FunctionCalls
                             iResult4.Message = new LogMessage
                             {
                                 Action = "ExistsDocumentVersion",
-                                Result = FunctionResult.missing,
+                                Result = FunctionResult.MISSING,
                                 Path = file.Path,
                                 Message = "'The file is missing in the target'",
                             };
@@ -1017,7 +1016,7 @@ namespace PWwrapper.FunctionCalls
                             iResult4.Message = new LogMessage
                             {
                                 Action = "ExistsDocumentVersion",
-                                Result = FunctionResult.exists,
+                                Result = FunctionResult.EXISTS,
                                 Path = file.Path,
                                 Message = "'The file exists in the target'",
                             };
@@ -1029,7 +1028,7 @@ namespace PWwrapper.FunctionCalls
                                 iResult5.Message = new LogMessage
                                 {
                                     Action = "RulesEngine",
-                                    Result = FunctionResult.warning,
+                                    Result = FunctionResult.WARNING,
                                     Path = file.Path,
                                     Message = "The file exists and folder environment is controlled by Rules Engine",
                                     Detail = "Manual version creation not allowed in the data source for selected folders"
@@ -1043,7 +1042,7 @@ namespace PWwrapper.FunctionCalls
                             iResult6.Message = new LogMessage
                             {
                                 Action = "IsDocumentCheckedOut",
-                                Result = isCheckedOut ? FunctionResult.checkedOut : FunctionResult.checkedIn,
+                                Result = isCheckedOut ? FunctionResult.CHECKEDOUT : FunctionResult.CHECKEDIN,
                                 Path = file.Path,
                                 Message = isCheckedOut ? "The file is checked out" : "The file is checked in",
                                 Detail = isCheckedOut ? "A new version of file cannot be uploaded" : "",
@@ -1240,7 +1239,7 @@ namespace PWwrapper.FunctionCalls
                     iResult1.Message = new LogMessage
                     {
                         Action = "Metadata",
-                        Result = FunctionResult.warning,
+                        Result = FunctionResult.WARNING,
                         Path = file.Path,
                         Message = "'" + meta.ChaosFieldName + "' value = '" + meta.Value + "' does not match the SQL Statement '" + aAttribute?.PWValueList?.ValueListSource + "' for the attribute '" + aAttribute.FieldName + "'",
                         Detail = "SQL Statement",

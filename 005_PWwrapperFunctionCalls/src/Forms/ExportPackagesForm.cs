@@ -18,6 +18,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using Microsoft.Win32;
 using PWwrapper.FunctionCalls.Export;
+using GenericHelperFunctions = Bratenix.Common.Classes.GenericHelperFunctions;
 
 namespace PWwrapper.FunctionCalls.Forms
 {

@@ -356,7 +356,7 @@ namespace PWwrapper.FunctionCalls.Forms
                                 var part = partsInOrderByPos[iCounter];
                                 // The matching NamePart is looked up by pos, not by index. When
                                 // none matches, Length is left unset.
-                                var CSatributePart = nameParts.Where(x => x.pos == part.pos).FirstOrDefault();
+                                var CSatributePart = nameParts.Where(x => x.sequence == part.pos).FirstOrDefault();
 
                                 //first and following metadata part
                                 if (Nr > 0 && !string.IsNullOrEmpty(item.ConnectString))
@@ -372,7 +372,7 @@ namespace PWwrapper.FunctionCalls.Forms
                                     if (partsInOrderByPos.Count() > Nr)
                                     {
                                         var nextPart = partsInOrderByPos[Nr];
-                                        var nextCSatributePart = nameParts.Where(x => x.pos == nextPart.pos).FirstOrDefault();
+                                        var nextCSatributePart = nameParts.Where(x => x.sequence == nextPart.pos).FirstOrDefault();
 
                                         iCBcp = new CodeCheckPart { Id = Nr, PWDocumentCode = item, Pos = nextPart.pos, PWAttributePart = item.FieldName, ChaosGuidExtDocNamePart = "", ChaosNamingConventionMetadataName = nextPart != null ? nextPart.part : "" };
                                         if (nextCSatributePart != null) iCBcp.Length = nextCSatributePart.length;

@@ -43,10 +43,8 @@ namespace PWwrapper.FunctionCalls.Forms
             {
                 if (_PROJECT.NamingConventionConfiguration.ConfigNamingConventions.Items.Count > 0)
                 {
-                    // Picks the first naming convention whose first category reference has this
-                    // document type as its parent key. Conventions with no category references
-                    // give null through ?. and never match.
-                    datadictionaryDocTypeName = _PROJECT.NamingConventionConfiguration.ConfigNamingConventions.Items.Where(n => n.BaseDataDictionaryCategoryReferences.FirstOrDefault()?.ParentBaseDataDictionaryCategoryKey == documentDocTypeName).FirstOrDefault();
+                    // Picks the first naming convention whose document type tag is this document type.
+                    datadictionaryDocTypeName = _PROJECT.NamingConventionConfiguration.ConfigNamingConventions.Items.Where(n => n.DocumentTypeTag == documentDocTypeName).FirstOrDefault();
 
                     if (datadictionaryDocTypeName != null)
                     {
@@ -144,7 +142,7 @@ namespace PWwrapper.FunctionCalls.Forms
                         return;
                     if (selectedDatasourceWithSettings.XMLDatasource.DocumentTypes != null)
                     {
-                        var documentTypeMapping = selectedDatasourceWithSettings.XMLDatasource.DocumentTypes.Where(n => n.DocumentTypeName == ((BaseEdit)sender).EditValue.ToString()).FirstOrDefault();
+                        var documentTypeMapping = selectedDatasourceWithSettings.XMLDatasource.DocumentTypes.Where(n => n.Name == ((BaseEdit)sender).EditValue.ToString()).FirstOrDefault();
 
                         if (documentTypeMapping != null)
                         {
@@ -152,7 +150,7 @@ namespace PWwrapper.FunctionCalls.Forms
 
                             foreach (PWAttribute pW_attr in _rowEnv.Mappings)
                             {
-                                var chaosDDMapping = documentTypeMapping.Mappings.Where(n => n.Tag == pW_attr.Tag).FirstOrDefault();
+                                var chaosDDMapping = documentTypeMapping.Mappings.Where(n => n.Tag == pW_attr.Value).FirstOrDefault();
                                 if (chaosDDMapping != null)
                                 {
                                     // Only attributes whose tag appears in the stored mapping for
@@ -177,11 +175,11 @@ namespace PWwrapper.FunctionCalls.Forms
 
                     // Which check runs depends on the project's naming-convention kind. For any
                     // other kind only the code parts prepared above are built.
-                    if (_PROJECT.IsNamingConvention == Project.NamingConvention.N2_DataDictionary)
+                    if (_PROJECT.IsNamingConvention == Project.NamingConvention.NK2)
                     {
                         DocumentCodeVsNamingConvention.CheckNK2(_PROJECT, selectedDatasourceWithSettings.XMLDatasource, _PROJECT.NamingConventionConfiguration, _folderAndFilesToProcess, sfileselected);
                     }
-                    else if (_PROJECT.IsNamingConvention == Project.NamingConvention.N1_Guids)
+                    else if (_PROJECT.IsNamingConvention == Project.NamingConvention.NK1)
                     {
                         DocumentCodeVsNamingConvention.CheckNK1(_PROJECT, selectedDatasourceWithSettings.XMLDatasource, _folderAndFilesToProcess, sfileselected);
                     }

@@ -72,7 +72,7 @@ namespace PWwrapper.FunctionCalls.Forms
                             if (row != null)
                             {
                                 attribute =
-                                _PWattributesOnEnvironments.FindByID(row.ID)?.Attributes.Where(d => d.FieldName == attr.Name).FirstOrDefault();
+                                _PWattributesOnEnvironments.FindByID(row.ID)?.Attributes.Where(d => d.FieldName == attr.FieldName).FirstOrDefault();
 
                                 if (attribute != null && attribute.PWValueList != null &&
                                     attribute.PWValueList.ValueListSource != null)
@@ -106,7 +106,7 @@ namespace PWwrapper.FunctionCalls.Forms
                             if (row != null)
                             {
                                 pwAttribute =
-                                _PWattributesOnEnvironments.FindByID(row.ID)?.Attributes.Where(d => d.FieldName == attr.Name).FirstOrDefault();
+                                _PWattributesOnEnvironments.FindByID(row.ID)?.Attributes.Where(d => d.FieldName == attr.FieldName).FirstOrDefault();
 
                                 // A default-value source takes precedence over the attribute's own
                                 // value; the value is used only when the attribute has a value
@@ -245,7 +245,7 @@ namespace PWwrapper.FunctionCalls.Forms
                     {
                         if (String.IsNullOrEmpty(mapping.Value))
                         {
-                            var mappingOfSameAttributeInSourceEnvironment = envSource.Mappings.Where(m => m.Name == mapping.Name).FirstOrDefault();
+                            var mappingOfSameAttributeInSourceEnvironment = envSource.Mappings.Where(m => m.FieldName == mapping.FieldName).FirstOrDefault();
                             if (mappingOfSameAttributeInSourceEnvironment != null)
                                 mapping.Value = mappingOfSameAttributeInSourceEnvironment.Value;
                         }
@@ -260,7 +260,7 @@ namespace PWwrapper.FunctionCalls.Forms
                 {
                     if (String.IsNullOrEmpty(mapping.Value))
                     {
-                        var chaosMetadata = valuelist.Where(l => l.AttributeName.ToLower() == mapping.PWLabel?.ToLower()).FirstOrDefault();
+                        var chaosMetadata = valuelist.Where(l => l.AttributeName.ToLower() == mapping.Label?.ToLower()).FirstOrDefault();
                         if (chaosMetadata != null)
                             mapping.Value = chaosMetadata.Tag;
                     }
@@ -343,18 +343,18 @@ namespace PWwrapper.FunctionCalls.Forms
                         // overwritten; others keep their current value.
                         foreach (PWAttribute mapping in this._focusedEnvironment.Mappings)
                         {
-                            PWAttribute srcMapping = frm.SelectedEnvironment.Mappings.Where(m => m.Name == mapping.Name).FirstOrDefault();
+                            PWAttribute srcMapping = frm.SelectedEnvironment.Mappings.Where(m => m.FieldName == mapping.FieldName).FirstOrDefault();
                             if (srcMapping != null)
                             {
                                 // mapping exists in target env
-                                var pwCurrentAttribute = _PWattributesOnEnvironments.FindByID(_focusedEnvironment.ID)?.Attributes.Where(a => a.FieldName == mapping.Name).FirstOrDefault();
+                                var pwCurrentAttribute = _PWattributesOnEnvironments.FindByID(_focusedEnvironment.ID)?.Attributes.Where(a => a.FieldName == mapping.FieldName).FirstOrDefault();
                                 // An attribute unknown for this environment is added to the
                                 // attribute list so the imported mapping still has a matching
                                 // entry.
                                 if (pwCurrentAttribute == null)
                                 {
                                     // mapping does not exist in source env
-                                    var pwAttribute = new BratenixAttribute { FieldName = mapping.Name, Label = mapping.Label };
+                                    var pwAttribute = new BratenixAttribute { FieldName = mapping.FieldName, Label = mapping.Label };
                                     _PWattributesAndDescriptions.Add(pwAttribute);
                                 }
 

@@ -65,7 +65,7 @@ namespace PWwrapper.FunctionCalls.Forms
             {                
                 // Under N3 the document code message group is left alone. For the other
                 // conventions it is shown only on the Mappings level.
-                if (_PROJECT.IsNamingConvention != Bratenix.ChaosProjectKernal.Project.NamingConvention.N3)
+                if (_PROJECT.IsNamingConvention != Bratenix.ChaosProjectKernal.Project.NamingConvention.None)
                 {                    
                     layoutControlGroupDocCodeMsg.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
                 }
@@ -113,7 +113,7 @@ namespace PWwrapper.FunctionCalls.Forms
             }
             else if (view.LevelName == "Folders")
             {
-                if (_PROJECT.IsNamingConvention != Bratenix.ChaosProjectKernal.Project.NamingConvention.N3)
+                if (_PROJECT.IsNamingConvention != Bratenix.ChaosProjectKernal.Project.NamingConvention.None)
                 {
                     layoutControlGroupDocCodeMsg.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
                 }
@@ -138,7 +138,7 @@ namespace PWwrapper.FunctionCalls.Forms
             }
             else if (view.LevelName == "Additional")
             {
-                if (_PROJECT.IsNamingConvention != Bratenix.ChaosProjectKernal.Project.NamingConvention.N3)
+                if (_PROJECT.IsNamingConvention != Bratenix.ChaosProjectKernal.Project.NamingConvention.None)
                 {
                     layoutControlGroupDocCodeMsg.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
                 }
@@ -206,7 +206,7 @@ namespace PWwrapper.FunctionCalls.Forms
 
                     if (!string.IsNullOrEmpty(rowEnv.ChaosDocType))
                     {
-                        var docCodeDocType = _PROJECT.Configuration.docTypes.Where(x => x.ID == rowEnv.ChaosDocType).FirstOrDefault();
+                        var docCodeDocType = _PROJECT.Configuration.docTypes.Where(x => x.name == rowEnv.ChaosDocType).FirstOrDefault();
                         if (docCodeDocType != null)
                         {
                             // fv becomes the lookup's data source. It first holds the document
@@ -240,11 +240,11 @@ namespace PWwrapper.FunctionCalls.Forms
                             // The check object is rebuilt only for N1 and N2. Under any other
                             // convention, _checkPWDocCodeCDNamingConvention keeps whatever value
                             // it had from an earlier expand.
-                            if (_PROJECT.IsNamingConvention == Bratenix.ChaosProjectKernal.Project.NamingConvention.N1)
+                            if (_PROJECT.IsNamingConvention == Bratenix.ChaosProjectKernal.Project.NamingConvention.NK1)
                             {
                                 _checkPWDocCodeCDNamingConvention = SetupDocCodeWithChaosNamingConventionNK1(_PROJECT.Configuration.docNameParts, docCodeDocType);
                             }
-                            else if (_PROJECT.IsNamingConvention == Bratenix.ChaosProjectKernal.Project.NamingConvention.N2)
+                            else if (_PROJECT.IsNamingConvention == Bratenix.ChaosProjectKernal.Project.NamingConvention.NK2)
                             {
                                 _checkPWDocCodeCDNamingConvention = SetupDocCodeWithChaosNamingConventionNK2(docCodeDocType.name);
                             }
@@ -264,7 +264,7 @@ namespace PWwrapper.FunctionCalls.Forms
                                 // If no part is mandatory, no mismatch is reported.
                                 if (iMWD > 0)
                                 {
-                                    if (_PROJECT.IsNamingConvention == Bratenix.ChaosProjectKernal.Project.NamingConvention.N1)
+                                    if (_PROJECT.IsNamingConvention == Bratenix.ChaosProjectKernal.Project.NamingConvention.NK1)
                                     {
                                         // Under N1 the expected count is the number of rule parts
                                         // in the document type's name rule.
@@ -282,7 +282,7 @@ namespace PWwrapper.FunctionCalls.Forms
                                             simpleLabelItemMsgError.Text = sMessage;
                                         }
                                     }
-                                    else if (_PROJECT.IsNamingConvention == Bratenix.ChaosProjectKernal.Project.NamingConvention.N2)
+                                    else if (_PROJECT.IsNamingConvention == Bratenix.ChaosProjectKernal.Project.NamingConvention.NK2)
                                     {
                                         var nc_con = _PROJECT.NamingConventionConfiguration.ConfigNamingConventions.Items;
                                         if (nc_con != null)
@@ -320,7 +320,7 @@ namespace PWwrapper.FunctionCalls.Forms
                                 // chose.
                                 foreach (var attr in PWrootFolder.Mappings.Where(x => x.DocumentCode == true).ToList())
                                 {
-                                    var test = _checkPWDocCodeCDNamingConvention.codeCheckParts.Where(x => x.PWDocumentCode.AttributeName == attr.AttributeName).FirstOrDefault();
+                                    var test = _checkPWDocCodeCDNamingConvention.codeCheckParts.Where(x => x.PWDocumentCode.AttributeName == attr.FieldName).FirstOrDefault();
                                     if (test != null)
                                     {
                                         attr.Value = test.ChaosNamingConventionMetadataName;
@@ -411,7 +411,7 @@ namespace PWwrapper.FunctionCalls.Forms
                                 // laid out. The tooltip text is assigned afterwards.
                                 vi.CalcViewInfo(e.Graphics);
                                 vi.ErrorIconText = "The attribute is a Document Code and will be mapped to a Name Part";
-                                var value = _checkPWDocCodeCDNamingConvention.codeCheckParts.Where(x => (x.PWDocumentCode.AttributeName == attribute.AttributeName)).FirstOrDefault();
+                                var value = _checkPWDocCodeCDNamingConvention.codeCheckParts.Where(x => (x.PWDocumentCode.AttributeName == attribute.FieldName)).FirstOrDefault();
                                 if (value != null)
                                 {
                                     if (!string.IsNullOrEmpty(value.ChaosNamingConventionMetadataName))

@@ -187,7 +187,7 @@ namespace PWwrapper.FunctionCalls.Forms
             if (Methods.CheckIfDocumentVersionExists(file, prevRichProject, ref prevDocumentId) == 0)
             {
                 // Version does not exist. Create a new document in the specified datasource.
-                if (Methods.UploadDocument(file, prevRichProject, ref prevDocumentId, ref icon, description, "") == FunctionResult.FR_OK)
+                if (Methods.UploadDocument(file, prevRichProject, ref prevDocumentId, ref icon, description, "") == FunctionResult.SUCCESS)
                 {
                     // The IDs are saved locally after the upload, so the next load finds the new
                     // document without opening the picker.
@@ -214,7 +214,7 @@ namespace PWwrapper.FunctionCalls.Forms
             {
                 // prevDocumentId was filled in by the existence check, so this call updates the
                 // document that was found there.
-                if (Methods.UpdateExitingDocument(file, prevRichProject, ref prevDocumentId, ref icon, description, "", null) == FunctionResult.FR_OK)
+                if (Methods.UpdateExitingDocument(file, prevRichProject, ref prevDocumentId, ref icon, description, "", null) == FunctionResult.SUCCESS)
                 {
                     _projectWiseSettingsXMLClone.StorageGlobalSettings.ProjectID = prevRichProject;
                     _projectWiseSettingsXMLClone.StorageGlobalSettings.DocumentID = prevDocumentId;

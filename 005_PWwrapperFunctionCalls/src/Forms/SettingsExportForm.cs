@@ -268,8 +268,8 @@ namespace PWwrapper.FunctionCalls.Forms
 
         private void SettingsExportForm_Load(object sender, EventArgs e)
         {
-            this.SetupRepositoryForFilePropertyValue(this.repositoryItemLookUpEditChaosMetadata);
-            this.SetupRepositoryForChaosDocumentType(this.repositoryItemLookUpEditChaosDocType);
+            SetupRepositoryForFilePropertyValue(this.repositoryItemLookUpEditChaosMetadata);
+            SetupRepositoryForChaosDocumentType(this.repositoryItemLookUpEditChaosDocType);
             this.simpleButtonShowPWValueList.Enabled = false;
             this.SetPWControlText();
         }

@@ -175,7 +175,7 @@ namespace PWwrapper.FunctionCalls.Forms
                         _PWattributesAndDescriptions.Add(new BratenixAttribute());
                     }
 
-                    if (!string.IsNullOrEmpty(rowDocType.PWEnvironment) && _PROJECT.Configuration.docTypes.Where(x => x.Name == rowDocType.PWDocType).FirstOrDefault() != null)
+                    if (!string.IsNullOrEmpty(rowDocType.PWEnvironment) && _PROJECT.Configuration.docTypes.Where(x => x.name == rowDocType.Name).FirstOrDefault() != null)
                     {
                         // Add attributes from Docuhierarchy to gridcolumn Value dropdown entries
                         foreach (MetaTypeMapping mapping in rowDocType.Mappings)
@@ -468,7 +468,7 @@ namespace PWwrapper.FunctionCalls.Forms
                 if (chaosCDNamingConventions.Count > 0)
                 {
                     // The first naming convention whose document type has this name is used.
-                    chaosCDNamingConvention = chaosCDNamingConventions.Where(x => x.DocumentType.Name == documentDocTypeName).FirstOrDefault();
+                    chaosCDNamingConvention = chaosCDNamingConventions.Where(x => x.DocumentTypeTag == documentDocTypeName).FirstOrDefault();
                     int i = 0;
                     foreach (BratenixDocCode dC in _PW_docCodes)
                     {
@@ -479,7 +479,7 @@ namespace PWwrapper.FunctionCalls.Forms
                         // A name part matches when its caption contains the code name, and the
                         // first match wins. With no match, the Id and the name are stored as empty
                         // strings.
-                        INcNamePartWithValue chaosNamePartValue = chaosCDNamingConvention.NamePartsWithValues.Where(x => x.NamePartComponent.Caption.Contains(dC.DocumentCodeName)).FirstOrDefault();
+                        INcNamePartWithValue chaosNamePartValue = chaosCDNamingConvention.NamePartsWithValues.Where(x => x.NamePart.NamePart.Name.Contains(dC.DocumentCodeName)).FirstOrDefault();
 
                         CodeCheckPart codeCheckPart = new CodeCheckPart
                         {

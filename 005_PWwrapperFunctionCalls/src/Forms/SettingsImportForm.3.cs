@@ -60,7 +60,7 @@ namespace PWwrapper.FunctionCalls.Forms
 						// settings are overwritten. Other mappings keep their values.
 						foreach (MetaTypeMapping metaType in rowDocType.Mappings)
 						{
-							var PWattribute = PWEnvironment.Mappings.Where(m => m.Name == metaType.Name).FirstOrDefault();
+							var PWattribute = PWEnvironment.Mappings.Where(m => m.Value == metaType.Tag).FirstOrDefault();
 							if (PWattribute != null)
 							{
 								metaType.Value = PWattribute.FieldName;

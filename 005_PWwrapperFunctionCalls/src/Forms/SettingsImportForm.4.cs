@@ -430,7 +430,7 @@ namespace PWwrapper.FunctionCalls.Forms
             // a new one.
             if (Methods.CheckIfDocumentVersionExists(file, ProjectId, ref DocumentId) == 0)
             {
-                if (Methods.UploadDocument(file, ProjectId, ref DocumentId, ref DocId, Name) == FunctionResult.Success)
+                if (Methods.UploadDocument(file, ProjectId, ref DocumentId, ref DocId, Name) == FunctionResult.SUCCESS)
                 {
                     // The stored IDs are updated only after a new upload succeeds. An update of an
                     // existing document keeps the IDs that were read before the dialog.
@@ -453,7 +453,7 @@ namespace PWwrapper.FunctionCalls.Forms
                 return;
             }
 
-            if (Methods.UpdateExitingDocument(file, ProjectId, ref DocumentId, ref DocId, Name) == FunctionResult.Success)
+            if (Methods.UpdateExitingDocument(file, ProjectId, ref DocumentId, ref DocId, Name) == FunctionResult.SUCCESS)
             {
                 XtraMessageBox.Show(Properties.Resources.BRATENIX_RES_SAVED_TO_GLOBALLY_PW, Properties.Resources.BRATENIX_RES_MESSAGE, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;

@@ -107,7 +107,7 @@ namespace PWwrapper.FunctionCalls.Forms
                     {
                         // Data sources are matched by name; with duplicate names only the first
                         // XML entry is used.
-                        var xmlDatasource = projectWiseSettingsXML.Datasources.Where(i => i.DataSourceName == dataSource.DatasourceName)
+                        var xmlDatasource = projectWiseSettingsXML.Datasources.Where(i => i.DatasourceName == dataSource.DatasourceName)
                                                                               .FirstOrDefault();
                         dsws.XMLDatasource = xmlDatasource;
                     }
