@@ -9,11 +9,10 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraEditors.Repository;
 using Bratenix.ChaosProjectKernal;
 using PWwrapper.FunctionCalls.Classes;
-using PWwrapper.FunctionCalls.Functions;
 using Bratenix.LanguageResources.Properties;
 using Bratenix.PWwrapper;
 using Bratenix.Common.Classes;
-using Bratenix.NamingConvention.Api.Function;
+using GenericHelperFunctions = Bratenix.Common.Classes.GenericHelperFunctions;
 
 namespace PWwrapper.FunctionCalls.Forms
 {
@@ -269,8 +268,8 @@ namespace PWwrapper.FunctionCalls.Forms
 
         private void SettingsExportForm_Load(object sender, EventArgs e)
         {
-            this.SetupRepositoryForFilePropertyValue(this.repositoryItemLookUpEditChaosMetadata);
-            this.SetupRepositoryForChaosDocumentType(this.repositoryItemLookUpEditChaosDocType);
+            SetupRepositoryForFilePropertyValue(this.repositoryItemLookUpEditChaosMetadata);
+            SetupRepositoryForChaosDocumentType(this.repositoryItemLookUpEditChaosDocType);
             this.simpleButtonShowPWValueList.Enabled = false;
             this.SetPWControlText();
         }
