@@ -137,7 +137,6 @@ namespace Microsoft.Office.Interop.Excel
         public Protection Protection { get; }
         public Range Cells => new Range(this, 1, 1, 1048576, 16384);
         public Range Columns => new Range(this, 1, 1, 1048576, 16384, true);
-        public Range get_Range(string cell) { var (r, c) = Range.ParseCell(cell); return new Range(this, r, c, r, c); }
 
         public void Protect(object Password = null, object DrawingObjects = null, object Contents = null, object Scenarios = null,
             object UserInterfaceOnly = null, object AllowFormattingCells = null, object AllowFormattingColumns = null,

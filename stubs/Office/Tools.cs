@@ -4,7 +4,10 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using Microsoft.Office.Tools.Ribbon;
+
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("OfficeHost")]
 
 namespace Microsoft.Office.Tools
 {
@@ -137,7 +140,8 @@ namespace Microsoft.Office.Tools.Ribbon
     public class RibbonDropDown : RibbonControl
     {
         public IList<RibbonDropDownItem> Items { get; } = new List<RibbonDropDownItem>();
-        public RibbonDropDownItem SelectedItem { get; set; }
+        private RibbonDropDownItem selected;
+        public RibbonDropDownItem SelectedItem { get => selected != null && Items.Contains(selected) ? selected : Items.FirstOrDefault(); set => selected = value; }
         public int SelectedItemIndex { get => Items.IndexOf(SelectedItem); set => SelectedItem = value >= 0 && value < Items.Count ? Items[value] : null; }
         public event RibbonControlEventHandler SelectionChanged;
         public void PerformSelectionChanged() => SelectionChanged?.Invoke(this, new RibbonControlEventArgs(this));

@@ -24,6 +24,7 @@ namespace Microsoft.Office.Interop.Word
     public enum WdSelectionType { wdSelectionIP = 1, wdSelectionNormal = 2 }
 
     public delegate void DocumentOpenEventHandler(Document Doc);
+    public delegate void WindowBeforeDoubleClickEventHandler(Selection Sel, ref bool Cancel);
 
     public class Application
     {
@@ -38,6 +39,8 @@ namespace Microsoft.Office.Interop.Word
         public bool Visible { get; set; }
         public event DocumentOpenEventHandler DocumentOpen;
         internal void RaiseDocumentOpen(Document d) => DocumentOpen?.Invoke(d);
+        public event WindowBeforeDoubleClickEventHandler WindowBeforeDoubleClick;
+        internal void RaiseDoubleClick() { var cancel = false; WindowBeforeDoubleClick?.Invoke(Selection, ref cancel); }
         public void Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument) => Documents.Items.Clear();
     }
 
@@ -132,7 +135,7 @@ namespace Microsoft.Office.Interop.Word
         {
             ((DocumentProperties)CustomDocumentProperties).SaveCustom(Package, Package.AddCustomFilePropertiesPart);
             Package.Save();
-            using (var fs = new FileStream(FullName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+            using (var fs = new FileStream(FullName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite))
                 Package.Clone(fs).Dispose();
             Saved = true;
         }
@@ -271,7 +274,7 @@ namespace Microsoft.Office.Interop.Word
             var list = elements.ToList();
             foreach (var el in list)
                 if (before == null) parent.AppendChild(el); else parent.InsertBefore(el, before);
-            Doc.Selection.Shifted(this, p, list.Sum(el => new Story(Doc, new W.Paragraph(el.CloneNode(true))).Length - 1));
+            Doc.Selection.Shifted(this, p, list.Sum(el => new Story(Doc, new W.Body(el.CloneNode(true))).Length));
         }
 
         internal void Delete(int start, int end)
@@ -656,8 +659,8 @@ namespace Microsoft.Office.Interop.Word
         {
             var r = Range as Range ?? doc.Selection.Range;
             var id = (Starts.Select(b => int.TryParse(b.Id, out var i) ? i : 0).DefaultIfEmpty(0).Max() + 1).ToString();
-            r.Story.Insert(r.End, new[] { new W.BookmarkEnd { Id = id } });
             r.Story.Insert(r.Start, new[] { new W.BookmarkStart { Id = id, Name = Name } });
+            r.Story.Insert(r.End, new[] { new W.BookmarkEnd { Id = id } });
         }
 
         internal string TextOf(string name)
