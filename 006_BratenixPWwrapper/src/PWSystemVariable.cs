@@ -26,7 +26,7 @@ namespace Bratenix.PWwrapper
         /// Resolves one variable for the folder, document and environment given; $EDIT#FIELD$ takes
         /// FIELD's value from slValues. False, with sValue empty, when it cannot be resolved.
         /// </summary>
-        public static bool SystemVariableGet(int iProjId, int iDocId, int iEnvId, string sName, ref string sValue, SortedList<string, string> slValues, bool readFormall)
+        public static bool SystemVariableGet(int iProjId, int iDocId, int iEnvId, string sName, ref string sValue, SortedList<string, string> slValues, bool readFormall = false)
         {
             sValue = "";
             if (!aaApi_IsValidSystemVariableName(sName))

@@ -5,6 +5,7 @@ namespace PWwrapper.FunctionCalls.Forms
     using Bratenix.LanguageResources;
     using Bratenix.NamingConvention.Api;
     using Bratenix.PWwrapper;
+    using DevExpress.Utils.Extensions;
     using DevExpress.XtraEditors;
     using DevExpress.XtraEditors.DXErrorProvider;
     using PWwrapper.FunctionCalls.Classes;
