@@ -62,7 +62,7 @@ namespace Tests.ExcelAddin001
 
         private RibbonButton Button(string name) => (RibbonButton)typeof(RibbonChaosDesktop).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ribbon);
 
-        private Excel.Range Cell(string reference) => ((Excel.Worksheet)app.ActiveSheet).get_Range(reference);
+        private Excel.Range Cell(int row, int column) => (Excel.Range)((Excel.Worksheet)app.ActiveSheet).Cells[row, column];
 
         /// <summary>
         /// Runs the action on the first open form of type T once a modal loop shows it.
@@ -108,7 +108,7 @@ namespace Tests.ExcelAddin001
         [Fact]
         public void InsertLinksTheSelectedCellToTheChosenMetadata()
         {
-            Cell("B2").Select();
+            Cell(2, 2).Select();
             Button("btnInsert").PerformClick();
 
             var form = Application.OpenForms.OfType<FormInsertMetadata>().Single();
@@ -117,16 +117,16 @@ namespace Tests.ExcelAddin001
             typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
             form.Dispose();
 
-            Assert.Equal("=ChaosMetadata_Title", (string)Cell("B2").Formula);
-            Assert.Equal("First book", (string)Cell("B2").Text);
+            Assert.Equal("=ChaosMetadata_Title", (string)Cell(2, 2).Formula);
+            Assert.Equal("First book", (string)Cell(2, 2).Text);
         }
 
         [Fact]
         public void EditOffersTheListOfAListField()
         {
             Button("btnUpdate").PerformClick();
-            Cell("C3").Formula = "=ChaosMetadata_Status";
-            Cell("C3").Select();
+            Cell(3, 3).Formula = "=ChaosMetadata_Status";
+            Cell(3, 3).Select();
             string[] offered = null;
             WhenShown<FormEditMetadata>(f =>
             {
