@@ -19,7 +19,7 @@ namespace Tests.ExcelAddin001
     /// A workbook in a project folder, opened in the Excel stand-in with the add-in loaded as the host loads it;
     /// each test clicks a ribbon button.
     /// </summary>
-    public class ExcelRibbonTests : IDisposable
+    public class ExcelRibbonTests : IClassFixture<Tests.PWwrapper.PWDatasources>, IDisposable
     {
         private readonly string root = Path.Combine(Path.GetTempPath(), "x001-" + Guid.NewGuid().ToString("N"));
         private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture, uiCulture = Thread.CurrentThread.CurrentUICulture;
@@ -28,8 +28,12 @@ namespace Tests.ExcelAddin001
         private readonly RibbonChaosDesktop ribbon;
         private string Book => Path.Combine(root, "DOK", "Book1.xlsx");
 
-        public ExcelRibbonTests()
+        public ExcelRibbonTests(Tests.PWwrapper.PWDatasources datasources)
         {
+            Environment.SetEnvironmentVariable("PW_DIALOG_CHOICE", "anna|secret");
+            File.WriteAllText(Path.Combine(Path.GetTempPath(), "x001-projects.ini"), "[Proj]\nPath=" + root + "\n");
+            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Bratenix\Chaos Desktop\Settings\General"))
+                key.SetValue("LocalProjects", Path.Combine(Path.GetTempPath(), "x001-projects.ini"));
             Directory.CreateDirectory(Path.Combine(root, "DOK"));
             File.WriteAllText(Path.Combine(root, "ChaosDesktop.xml"),
                 "<document><metaTypes version=\"2\">" +
@@ -54,6 +58,7 @@ namespace Tests.ExcelAddin001
 
         public void Dispose()
         {
+            Bratenix.PWwrapper.PWSession.aaApi_LogoutByHandle(Bratenix.PWwrapper.PWConnection.aaApi_GetActiveDatasource());
             addIn.OnShutdown();
             Thread.CurrentThread.CurrentCulture = culture;
             Thread.CurrentThread.CurrentUICulture = uiCulture;
@@ -137,6 +142,39 @@ namespace Tests.ExcelAddin001
             Button("editMetadataButton").PerformClick();
 
             Assert.Equal(new[] { "Draft", "Final" }, offered);
+        }
+    
+        /// <summary>
+        /// Login as a user does it: the project from the shortcut list, then the first datasource.
+        /// </summary>
+        private void Login()
+        {
+            WhenShown<ListAllChaosDesktopProjects.Controls.FormSelectChaosProject2>(f => f.AcceptButton.PerformClick());
+            WhenShown<Bratenix.ProjectWiseIntegration.LoginForm>(f => f.AcceptButton.PerformClick());
+            Button("ProjectWiseLoginButton").PerformClick();
+        }
+
+        [Fact]
+        public void LoginOpensTheProjectAndTheDatasourceAndRecordsBoth()
+        {
+            Login();
+
+            Assert.True(Button("ProjectWiseLogoutButton").Enabled);
+            Assert.False(Button("ProjectWiseLoginButton").Enabled);
+            Assert.Equal(root, ExcelObject.GetCustomDocumentPropertyValue("CD_Project_Path"));
+            Assert.Equal("plain", ExcelObject.GetCustomDocumentPropertyValue("CD_ProjectWise_DB"));
+        }
+
+        [Fact]
+        public void LogoutEndsTheSession()
+        {
+            Login();
+
+            Button("ProjectWiseLogoutButton").PerformClick();
+
+            Assert.Equal(IntPtr.Zero, Bratenix.PWwrapper.PWConnection.aaApi_GetActiveDatasource());
+            Assert.True(Button("ProjectWiseLoginButton").Enabled);
+            Assert.False(Button("ProjectWiseMetadataSyncButton").Enabled);
         }
     }
 }

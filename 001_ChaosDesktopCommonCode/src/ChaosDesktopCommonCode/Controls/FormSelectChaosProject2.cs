@@ -33,6 +33,7 @@ namespace ListAllChaosDesktopProjects.Controls
             buttons.Controls.Add(ok);
             Controls.Add(tabControlProjects);
             Controls.Add(buttons);
+            AcceptButton = ok;
             CancelButton = cancel;
         }
 

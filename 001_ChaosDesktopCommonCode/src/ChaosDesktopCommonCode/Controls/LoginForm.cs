@@ -35,6 +35,7 @@ namespace Bratenix.ProjectWiseIntegration
             buttons.Controls.Add(ok);
             Controls.Add(datasourceSelector);
             Controls.Add(buttons);
+            AcceptButton = ok;
             CancelButton = cancel;
         }
 
