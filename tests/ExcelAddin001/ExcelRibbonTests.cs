@@ -26,6 +26,7 @@ namespace Tests.ExcelAddin001
         private readonly Excel.Application app = new Excel.Application();
         private readonly ThisAddIn addIn;
         private readonly RibbonChaosDesktop ribbon;
+        private readonly Tests.PWwrapper.PWDatasources datasources;
         private string Book => Path.Combine(root, "DOK", "Book1.xlsx");
 
         public ExcelRibbonTests(Tests.PWwrapper.PWDatasources datasources)
@@ -47,9 +48,20 @@ namespace Tests.ExcelAddin001
             {
                 var wb = doc.AddWorkbookPart();
                 var ws = wb.AddNewPart<WorksheetPart>();
-                ws.Worksheet = new S.Worksheet(new S.SheetData());
-                wb.Workbook = new S.Workbook(new S.Sheets(new S.Sheet { Name = "Sheet1", SheetId = 1, Id = wb.GetIdOfPart(ws) }));
+                ws.Worksheet = new S.Worksheet(new S.SheetData(new S.Row(new S.Cell { CellReference = "A1", DataType = S.CellValues.InlineString, InlineString = new S.InlineString(new S.Text("Local title")) }) { RowIndex = 1 }));
+                wb.Workbook = new S.Workbook(new S.Sheets(new S.Sheet { Name = "Sheet1", SheetId = 1, Id = wb.GetIdOfPart(ws) }),
+                    new S.DefinedNames(new S.DefinedName("Sheet1!$A$1") { Name = "Title" }));
+                doc.AddExtendedFilePropertiesPart().Properties = new DocumentFormat.OpenXml.ExtendedProperties.Properties(new DocumentFormat.OpenXml.ExtendedProperties.Template("Book.xltx"));
             }
+            using (var template = SpreadsheetDocument.Create(Path.Combine(root, "Book.xltx"), DocumentFormat.OpenXml.SpreadsheetDocumentType.Template))
+            {
+                template.AddWorkbookPart().Workbook = new S.Workbook();
+                template.AddCustomFilePropertiesPart().Properties = new DocumentFormat.OpenXml.CustomProperties.Properties(
+                    new DocumentFormat.OpenXml.CustomProperties.CustomDocumentProperty(new DocumentFormat.OpenXml.VariantTypes.VTLPWSTR("")) { FormatId = "{D5CDD505-2E9C-101B-9397-08002B2CF9AE}", PropertyId = 2, Name = "Title" },
+                    new DocumentFormat.OpenXml.CustomProperties.CustomDocumentProperty(new DocumentFormat.OpenXml.VariantTypes.VTLPWSTR("")) { FormatId = "{D5CDD505-2E9C-101B-9397-08002B2CF9AE}", PropertyId = 3, Name = "Status" });
+            }
+            this.datasources = datasources;
+            AddInEngine.Project = null;
             app.Workbooks.Open(Book);
             addIn = new ThisAddIn(new Microsoft.Office.Tools.Excel.ApplicationFactory(app), null);
             ribbon = (RibbonChaosDesktop)addIn.CreateRibbons()[0];
@@ -175,6 +187,51 @@ namespace Tests.ExcelAddin001
             Assert.Equal(IntPtr.Zero, Bratenix.PWwrapper.PWConnection.aaApi_GetActiveDatasource());
             Assert.True(Button("ProjectWiseLoginButton").Enabled);
             Assert.False(Button("ProjectWiseMetadataSyncButton").Enabled);
+        }
+    
+        private string MappingFile => Path.Combine(root, "ProjectWiseMetadataMapping.xml");
+
+        private void WriteMapping(string direction, string properties) => File.WriteAllText(MappingFile,
+            "<MetadataLookup><PropertySets><PropertySet Name=\"Plan\" DefaultSyncDirection=\"" + direction + "\"><Properties>" + properties +
+            "</Properties><Lookups /><Templates><Template ID=\"1\" TemplateID=\"Book.xltx\" TemplatePath=\"" + Path.Combine(root, "Book.xltx") +
+            "\" /></Templates></PropertySet></PropertySets></MetadataLookup>");
+
+        private static string Sql(string db, string sql)
+        {
+            var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sqlite3", db + " \"" + sql + "\"") { RedirectStandardOutput = true, UseShellExecute = false });
+            string output = p.StandardOutput.ReadToEnd().Trim();
+            p.WaitForExit();
+            return output;
+        }
+
+        private static object Call(object target, string method, params object[] args) =>
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+
+        private static T Field<T>(object target, string name) =>
+            (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
+
+        /// <summary>
+        /// The workbook stands in ProjectWise as document 'id' of the folder Root, with the given title attribute.
+        /// </summary>
+        private string PutWorkbookInProjectWise(int id, string title)
+        {
+            string db = Path.Combine(datasources.Folder, "plain.db");
+            Sql(db, $"INSERT INTO documents(id,project_id,name,file_name,local_path) VALUES({id},1,'Book1.xlsx','Book1.xlsx','{Book}');" +
+                $"INSERT INTO env_drawings(a_attrno,title) VALUES({id},'{title}'); INSERT INTO links VALUES(1,0,{id},1,{id});");
+            return db;
+        }
+
+        [Fact]
+        public void SyncWritesTheProjectWiseValueIntoTheLinkedCell()
+        {
+            PutWorkbookInProjectWise(100, "PW title");
+            WriteMapping("UpdateDoc", "<Property ID=\"1\" Name=\"Title\" ReadableName=\"Title\" DmsProperty=\"title\" Visible=\"true\" Editable=\"true\" />");
+            Login();
+            WhenShown<ChaosDesktopCommonCode.Forms.FormMetadataExchange>(f => Field<Button>(f, "simpleButton3").PerformClick());
+
+            Button("ProjectWiseMetadataSyncButton").PerformClick();
+
+            Assert.Equal("PW title", (string)Cell(1, 1).Value);
         }
     }
 }
