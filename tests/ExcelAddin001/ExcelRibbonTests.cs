@@ -84,12 +84,12 @@ namespace Tests.ExcelAddin001
         /// <summary>
         /// Runs the action on the first open form of type T once a modal loop shows it.
         /// </summary>
-        private static void WhenShown<T>(Action<T> action) where T : Form
+        private static void WhenShown<T>(Action<T> action, Func<T, bool> which = null) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
                 if (form == null) return;
                 timer.Dispose();
                 action(form);
@@ -232,6 +232,43 @@ namespace Tests.ExcelAddin001
             Button("ProjectWiseMetadataSyncButton").PerformClick();
 
             Assert.Equal("PW title", (string)Cell(1, 1).Value);
+        }
+    
+        [Fact]
+        public void SyncTowardsProjectWiseWritesTheAttribute()
+        {
+            string db = PutWorkbookInProjectWise(101, "PW title");
+            WriteMapping("UpdateDMS", "<Property ID=\"1\" Name=\"Title\" ReadableName=\"Title\" DmsProperty=\"title\" Visible=\"true\" Editable=\"true\" />");
+            Login();
+            WhenShown<ChaosDesktopCommonCode.Forms.FormMetadataExchange>(f => Field<Button>(f, "simpleButton3").PerformClick());
+
+            Button("ProjectWiseMetadataSyncButton").PerformClick();
+
+            Assert.Equal("Local title", Sql(db, "SELECT title FROM env_drawings WHERE a_attrno=101"));
+        }
+
+        [Fact]
+        public void MappingEditorReadsTheTemplatePropertiesAndApplyWritesTheMapping()
+        {
+            WriteMapping("None", "");
+            Login();
+            WhenShown<ChaosDesktopCommonCode.Forms.FormMetadataExchangeSettings>(f =>
+            {
+                var lookup = Field<DevExpress.XtraEditors.LookUpEdit>(f, "lookUpMappingName");
+                lookup.EditValue = f._metadataLookup.PropertySets[0];
+                Call(f, "buttonReadProperties_Click", null, EventArgs.Empty);
+                WhenShown<Form>(input => { input.Controls.OfType<TextBox>().Single().Text = "Second"; input.AcceptButton.PerformClick(); },
+                    input => input.Text == Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_NEW_MAPPING);
+                Call(f, "CreateNewMappingConfig");
+                Field<Button>(f, "buttonApply").PerformClick();
+                f.Close();
+            });
+
+            Button("buttonSettings").PerformClick();
+
+            var mapping = ChaosDesktopCommonCode.Classes.MetadataLookup.LoadFromFile(MappingFile);
+            Assert.Equal(new[] { "Plan", "Second" }, mapping.PropertySets.Select(p => p.Name));
+            Assert.Equal(new[] { "Title", "Status" }, mapping.PropertySets[0].Properties.Select(p => p.Name));
         }
     }
 }
