@@ -270,5 +270,28 @@ namespace Tests.ExcelAddin001
             Assert.Equal(new[] { "Plan", "Second" }, mapping.PropertySets.Select(p => p.Name));
             Assert.Equal(new[] { "Title", "Status" }, mapping.PropertySets[0].Properties.Select(p => p.Name));
         }
+    
+        [Fact]
+        public void MappingSavedIntoProjectWiseLoadsBack()
+        {
+            WriteMapping("UpdateDoc", "");
+            Login();
+            string[] loaded = null;
+            WhenShown<ChaosDesktopCommonCode.Forms.FormMetadataExchangeSettings>(f =>
+            {
+                Environment.SetEnvironmentVariable("PW_DIALOG_CHOICE", "Root");
+                WhenShown<Form>(box => box.Close(), box => box.Text == Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_MESSAGE);
+                Call(f, "buttonSaveToProjectWise_Click", null, EventArgs.Empty);
+                f._metadataLookup.PropertySets[0].Name = "Changed here";
+                WhenShown<Form>(box => box.Close(), box => box.Text == Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_MESSAGE);
+                Call(f, "buttonLoadFromProjectWise_Click", null, EventArgs.Empty);
+                loaded = f._metadataLookup.PropertySets.Select(p => p.Name).ToArray();
+                f.Close();
+            });
+
+            Button("buttonSettings").PerformClick();
+
+            Assert.Equal(new[] { "Plan" }, loaded);
+        }
     }
 }
