@@ -327,7 +327,7 @@ int aaApi_SelectDocument(int p, int d) { return Q(K_DOC, DOC "WHERE " ANY(1, "pr
 int aaApi_SelectDocumentsByProjectId(int p) { return Q(K_DOC, DOC "WHERE project_id=? ORDER BY name", "i", p); }
 int aaApi_SelectDocumentsByNameProp(int p, const wc *file, const wc *name, const wc *desc, const wc *ver)
 {
-	return Q(K_DOC, DOC "WHERE " ANY(1, "project_id") " AND file_name=?2 AND (?3 IS NULL OR name=?3) AND (?4 IS NULL OR description=?4) "
+	return Q(K_DOC, DOC "WHERE " ANY(1, "project_id") " AND (?2 IS NULL OR file_name=?2) AND (?3 IS NULL OR name=?3) AND (?4 IS NULL OR description=?4) "
 		"AND (?5 IS NULL OR version=?5) ORDER BY id", "iwwww", p, file, name, desc, ver);
 }
 int aaApi_SelectDocuments(DocSelect *s, void *cb, int data)
