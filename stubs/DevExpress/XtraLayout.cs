@@ -199,14 +199,14 @@ namespace DevExpress.XtraLayout
             return group.ExpandButtonVisible ? Math.Max(need, group.Size.Height) : Math.Max(group.Size.Height, need);
         }
 
-        // An item's top inside its group once the items wholly above it have grown or shrunk.
+        // An item's top inside its group once the items wholly above it have grown or shrunk: it keeps its gap to the
+        // row of items ending nearest above it (items side by side there move it once, not once each).
         private int Shifted(LayoutControlGroup group, BaseLayoutItem item)
         {
-            int y = item.Location.Y;
-            foreach (var other in group.Items)
-                if (other != item && other.Location.Y + other.Size.Height <= item.Location.Y)
-                    y += (other.IsHidden ? 0 : ActualHeight(other)) - other.Size.Height;
-            return y;
+            var above = group.Items.Where(o => o != item && o.Location.Y + o.Size.Height <= item.Location.Y).ToList();
+            if (above.Count == 0) return item.Location.Y;
+            int bottom = above.Max(o => o.Location.Y + o.Size.Height);
+            return item.Location.Y - bottom + above.Where(o => o.Location.Y + o.Size.Height == bottom).Max(o => Shifted(group, o) + (o.IsHidden ? 0 : ActualHeight(o)));
         }
 
         protected override void OnLayout(LayoutEventArgs levent)

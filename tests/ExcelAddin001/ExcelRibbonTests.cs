@@ -32,10 +32,10 @@ namespace Tests.ExcelAddin001
         public ExcelRibbonTests(Tests.PWwrapper.PWDatasources datasources)
         {
             Environment.SetEnvironmentVariable("PW_DIALOG_CHOICE", "anna|secret");
-            File.WriteAllText(Path.Combine(Path.GetTempPath(), "x001-projects.ini"), "[Proj]\nPath=" + root + "\n");
-            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Bratenix\Chaos Desktop\Settings\General"))
-                key.SetValue("LocalProjects", Path.Combine(Path.GetTempPath(), "x001-projects.ini"));
             Directory.CreateDirectory(Path.Combine(root, "DOK"));
+            File.WriteAllText(Path.Combine(root, "projects.ini"), "[Proj]\nPath=" + root + "\n");
+            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Bratenix\Chaos Desktop\Settings\General"))
+                key.SetValue("LocalProjects", Path.Combine(root, "projects.ini"));
             File.WriteAllText(Path.Combine(root, "ChaosDesktop.xml"),
                 "<document><metaTypes version=\"2\">" +
                 "<metaType><XmlTag>Title</XmlTag><Descr>Book title</Descr><DataType>mdtString</DataType><EditType>mdeFree</EditType></metaType>" +
