@@ -211,20 +211,21 @@ namespace Tests.ExcelAddin001
             (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
 
         /// <summary>
-        /// The workbook stands in ProjectWise as document 'id' of the folder Root, with the given title attribute.
+        /// The workbook stands in ProjectWise as a document of a folder 'id' under Root, with the given title attribute.
         /// </summary>
         private string PutWorkbookInProjectWise(int id, string title)
         {
             string db = Path.Combine(datasources.Folder, "plain.db");
-            Sql(db, $"INSERT INTO documents(id,project_id,name,file_name,local_path) VALUES({id},1,'Book1.xlsx','Book1.xlsx','{Book}');" +
-                $"INSERT INTO env_drawings(a_attrno,title) VALUES({id},'{title}'); INSERT INTO links VALUES(1,0,{id},1,{id});");
+            Sql(db, $"INSERT INTO projects(id,name,env_id,parent_id) VALUES({id},'F{id}',1,1);" +
+                $"INSERT INTO documents(project_id,name,file_name,local_path) VALUES({id},'Book1.xlsx','Book1.xlsx','{Book}');" +
+                $"INSERT INTO env_drawings(a_attrno,title) VALUES({id},'{title}'); INSERT INTO links SELECT 1,0,{id},{id},id FROM documents WHERE project_id={id};");
             return db;
         }
 
         [Fact]
         public void SyncWritesTheProjectWiseValueIntoTheLinkedCell()
         {
-            PutWorkbookInProjectWise(100, "PW title");
+            PutWorkbookInProjectWise(1100, "PW title");
             WriteMapping("UpdateDoc", "<Property ID=\"1\" Name=\"Title\" ReadableName=\"Title\" DmsProperty=\"title\" Visible=\"true\" Editable=\"true\" />");
             Login();
             WhenShown<ChaosDesktopCommonCode.Forms.FormMetadataExchange>(f => Field<Button>(f, "simpleButton3").PerformClick());
@@ -237,14 +238,14 @@ namespace Tests.ExcelAddin001
         [Fact]
         public void SyncTowardsProjectWiseWritesTheAttribute()
         {
-            string db = PutWorkbookInProjectWise(101, "PW title");
+            string db = PutWorkbookInProjectWise(1101, "PW title");
             WriteMapping("UpdateDMS", "<Property ID=\"1\" Name=\"Title\" ReadableName=\"Title\" DmsProperty=\"title\" Visible=\"true\" Editable=\"true\" />");
             Login();
             WhenShown<ChaosDesktopCommonCode.Forms.FormMetadataExchange>(f => Field<Button>(f, "simpleButton3").PerformClick());
 
             Button("ProjectWiseMetadataSyncButton").PerformClick();
 
-            Assert.Equal("Local title", Sql(db, "SELECT title FROM env_drawings WHERE a_attrno=101"));
+            Assert.Equal("Local title", Sql(db, "SELECT title FROM env_drawings WHERE a_attrno=1101"));
         }
 
         [Fact]
@@ -292,6 +293,52 @@ namespace Tests.ExcelAddin001
             Button("buttonSettings").PerformClick();
 
             Assert.Equal(new[] { "Plan" }, loaded);
+        }
+    
+        [Fact]
+        public void EditOffersADatePickerForADateField()
+        {
+            Button("btnUpdate").PerformClick();
+            Cell(3, 3).Formula = "=ChaosMetadata_Issued";
+            Cell(3, 3).Select();
+            DateTime? picked = null;
+            WhenShown<FormEditMetadata>(f =>
+            {
+                if (f.EnableDateCheckBox.Visible && f.EnableDateCheckBox.Checked)
+                    picked = f.Controls.OfType<DateTimePicker>().Single().Value;
+                f.Close();
+            });
+
+            Button("editMetadataButton").PerformClick();
+
+            Assert.Equal(new DateTime(2024, 5, 2), picked);
+        }
+
+        [Fact]
+        public void SyncAppliesTheLookupReplacement()
+        {
+            PutWorkbookInProjectWise(1102, "PW title");
+            WriteMapping("UpdateDoc", "<Property ID=\"1\" Name=\"Title\" ReadableName=\"Title\" DmsProperty=\"title\" Visible=\"true\" Editable=\"true\" />");
+            File.WriteAllText(MappingFile, File.ReadAllText(MappingFile).Replace("<Lookups />",
+                "<Lookups><Lookup LookupProperty=\"Title\" LookupValue=\"PW\" ReplacementValue=\"Project\" ValueContains=\"true\" /></Lookups>"));
+            Login();
+            WhenShown<ChaosDesktopCommonCode.Forms.FormMetadataExchange>(f => Field<Button>(f, "simpleButton3").PerformClick());
+
+            Button("ProjectWiseMetadataSyncButton").PerformClick();
+
+            Assert.Equal("Project title", (string)Cell(1, 1).Value);
+        }
+
+        [Fact]
+        public void SyncWithoutLoginOnlyWarns()
+        {
+            string warning = null;
+            WhenShown<Form>(box => { warning = box.Text; box.Close(); }, box => box.Text == Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_MESSAGE);
+
+            Button("ProjectWiseMetadataSyncButton").PerformClick();
+
+            Assert.NotNull(warning);
+            Assert.Equal("Local title", (string)Cell(1, 1).Value);
         }
     }
 }
