@@ -340,5 +340,26 @@ namespace Tests.ExcelAddin001
             Assert.NotNull(warning);
             Assert.Equal("Local title", (string)Cell(1, 1).Value);
         }
+    
+        [Fact]
+        public void MappingEditorListsTheAttributesOfTheFolderEnvironment()
+        {
+            WriteMapping("None", "");
+            Login();
+            string[] attributes = null;
+            WhenShown<ChaosDesktopCommonCode.Forms.FormMetadataExchangeSettings>(f =>
+            {
+                Environment.SetEnvironmentVariable("PW_DIALOG_CHOICE", "Root");
+                WhenShown<global::PWwrapper.FunctionCalls.Forms.FormPwInterfaces>(i => { i.listInterfaces.SelectedItem = "Default"; i.AcceptButton.PerformClick(); });
+                Call(f, "buttonReadPWAttributes_Click", null, EventArgs.Empty);
+                var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(f, "gvPwAttributes");
+                attributes = Enumerable.Range(0, view.DataRowCount).Select(r => (string)view.GetRowCellValue(r, "FieldName")).ToArray();
+                f.Close();
+            });
+
+            Button("buttonSettings").PerformClick();
+
+            Assert.Equal(new[] { "status", "title" }, attributes.OrderBy(a => a));
+        }
     }
 }
