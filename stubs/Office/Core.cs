@@ -18,29 +18,23 @@ namespace Microsoft.Office.Core
 
     public class DocumentProperty
     {
-        internal DocumentProperties Owner;
         public string Name { get; set; }
         public object Value { get; set; }
         public MsoDocProperties Type { get; set; }
         public bool LinkToContent { get; set; }
         public string LinkSource { get; set; }
-        public void Delete() => Owner.Items.Remove(this);
     }
 
     public class DocumentProperties : IEnumerable
     {
         internal readonly List<DocumentProperty> Items = new List<DocumentProperty>();
-        public int Count => Items.Count;
-        public DocumentProperty this[object Index] => Index is string s
-            ? Items.FirstOrDefault(p => string.Equals(p.Name, s, StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("No property " + s)
-            : Items[Convert.ToInt32(Index) - 1];
         public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
 
         public DocumentProperty Add(string Name, bool LinkToContent, object Type = null, object Value = null, object LinkSource = null)
         {
             if (Items.Any(p => string.Equals(p.Name, Name, StringComparison.OrdinalIgnoreCase)))
                 throw new ArgumentException("Property exists: " + Name);
-            var p = new DocumentProperty { Owner = this, Name = Name, LinkToContent = LinkToContent, Value = Value,
+            var p = new DocumentProperty { Name = Name, LinkToContent = LinkToContent, Value = Value,
                 Type = Type is MsoDocProperties t ? t : MsoDocProperties.msoPropertyTypeString, LinkSource = LinkSource as string };
             Items.Add(p);
             return p;
@@ -60,7 +54,7 @@ namespace Microsoft.Office.Core
                     else if (v is VTInt32 || v is VTInteger) { value = int.Parse(v.InnerText); type = MsoDocProperties.msoPropertyTypeNumber; }
                     else if (v is VTDouble) { value = double.Parse(v.InnerText, System.Globalization.CultureInfo.InvariantCulture); type = MsoDocProperties.msoPropertyTypeFloat; }
                     else if (v is VTFileTime) { value = DateTime.Parse(v.InnerText, System.Globalization.CultureInfo.InvariantCulture).ToLocalTime(); type = MsoDocProperties.msoPropertyTypeDate; }
-                    props.Items.Add(new DocumentProperty { Owner = props, Name = p.Name, Value = value, Type = type,
+                    props.Items.Add(new DocumentProperty { Name = p.Name, Value = value, Type = type,
                         LinkToContent = p.LinkTarget != null, LinkSource = p.LinkTarget?.Value });
                 }
             return props;
@@ -93,7 +87,7 @@ namespace Microsoft.Office.Core
         {
             var props = new DocumentProperties();
             var core = package.PackageProperties;
-            void add(string name, object value) => props.Items.Add(new DocumentProperty { Owner = props, Name = name, Value = value });
+            void add(string name, object value) => props.Items.Add(new DocumentProperty { Name = name, Value = value });
             add("Title", core.Title); add("Subject", core.Subject); add("Author", core.Creator); add("Keywords", core.Keywords);
             add("Comments", core.Description); add("Category", core.Category); add("Last author", core.LastModifiedBy);
             var ext = package.GetPartsOfType<ExtendedFilePropertiesPart>().FirstOrDefault()?.Properties;

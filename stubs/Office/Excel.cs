@@ -3,8 +3,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Dynamic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using DocumentFormat.OpenXml.Packaging;
 using Microsoft.Office.Core;
@@ -25,13 +27,11 @@ namespace Microsoft.Office.Interop.Excel
         public Names Names => ActiveWorkbook.Names;
     }
 
-    public class Workbooks : IEnumerable
+    public class Workbooks
     {
         private readonly Application app;
         internal readonly List<Workbook> Items = new List<Workbook>();
         internal Workbooks(Application app) { this.app = app; }
-        public int Count => Items.Count;
-        public IEnumerator GetEnumerator() => Items.GetEnumerator();
 
         public Workbook Open(string Filename)
         {
@@ -65,7 +65,6 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public string FullName { get; }
-        public string Name => System.IO.Path.GetFileName(FullName);
         public string Path => System.IO.Path.GetDirectoryName(FullName);
         public List<Worksheet> Worksheets { get; } = new List<Worksheet>();
         public dynamic ActiveSheet { get; internal set; }
@@ -84,7 +83,7 @@ namespace Microsoft.Office.Interop.Excel
                 foreach (X.Sheet s in wbPart.Workbook.Sheets.Elements<X.Sheet>())
                     Worksheets.First(w => w.Name == s.Name).SaveTo(((WorksheetPart)wbPart.GetPartById(s.Id)).Worksheet);
                 wbPart.Workbook.DefinedNames?.Remove();
-                if (Names.Count > 0)
+                if (Names.Items.Count > 0)
                     wbPart.Workbook.InsertAfter(new X.DefinedNames(Names.Items.Select(n => new X.DefinedName(n.RefersTo.Substring(1)) { Name = n.Name })),
                         wbPart.Workbook.Sheets);
                 if (wbPart.CalculationChainPart != null) wbPart.DeletePart(wbPart.CalculationChainPart);
@@ -132,7 +131,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public Workbook Workbook { get; }
         public string Name { get; set; }
-        public Application Application => Workbook.App;
         public bool ProtectContents { get; private set; }
         public Protection Protection { get; }
         public Range Cells => new Range(this, 1, 1, 1048576, 16384);
@@ -190,12 +188,11 @@ namespace Microsoft.Office.Interop.Excel
         public AllowEditRanges AllowEditRanges { get; } = new AllowEditRanges();
     }
 
-    public class AllowEditRanges : IEnumerable
+    public class AllowEditRanges
     {
         internal readonly List<AllowEditRange> Items = new List<AllowEditRange>();
         public int Count => Items.Count;
         public AllowEditRange this[object Index] => Items[Convert.ToInt32(Index) - 1];
-        public IEnumerator GetEnumerator() => Items.GetEnumerator();
     }
 
     public class AllowEditRange
@@ -210,7 +207,6 @@ namespace Microsoft.Office.Interop.Excel
         private readonly Workbook workbook;
         internal readonly List<Name> Items = new List<Name>();
         internal Names(Workbook workbook) { this.workbook = workbook; }
-        public int Count => Items.Count;
         public IEnumerator GetEnumerator() => Items.ToList().GetEnumerator();
 
         public Name Add(object Name, object RefersTo)
@@ -232,7 +228,6 @@ namespace Microsoft.Office.Interop.Excel
         string Name { get; set; }
         string RefersTo { get; set; }
         Range RefersToRange { get; }
-        void Delete();
     }
 
     internal class DefinedName : Name
@@ -242,11 +237,25 @@ namespace Microsoft.Office.Interop.Excel
         public string Name { get; set; }
         public string RefersTo { get; set; }
         public Range RefersToRange => Range.Parse(workbook, RefersTo.TrimStart('=')) ?? throw new InvalidOperationException("Name " + Name + " refers to no range");
-        public void Delete() => workbook.Names.Items.Remove(this);
     }
 
-    public class Range : IEnumerable
+    public class Range : DynamicObject
     {
+        // Late-bound member names reach the cell range in any case, as through COM's IDispatch (e.g. Columns[n].hidden).
+        public override bool TryGetMember(GetMemberBinder binder, out object result)
+        {
+            var p = GetType().GetProperty(binder.Name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+            result = p?.GetValue(this);
+            return p != null;
+        }
+
+        public override bool TrySetMember(SetMemberBinder binder, object value)
+        {
+            var p = GetType().GetProperty(binder.Name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+            p?.SetValue(this, value);
+            return p != null;
+        }
+
         private readonly bool columns;
         internal Range(Worksheet ws, int r1, int c1, int r2, int c2, bool columns = false)
         {
@@ -254,7 +263,7 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public Worksheet Worksheet { get; }
-        public Application Application => Worksheet.Application;
+        public Application Application => Worksheet.Workbook.App;
         public int Row { get; }
         public int Column { get; }
         internal int LastRow, LastColumn;
@@ -275,13 +284,6 @@ namespace Microsoft.Office.Interop.Excel
                 int r = Row + Convert.ToInt32(RowIndex) - 1, c = Column + Convert.ToInt32(ColumnIndex) - 1;
                 return new Range(Worksheet, r, c, r, c);
             }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            for (var r = Row; r <= LastRow; r++)
-                for (var c = Column; c <= LastColumn; c++)
-                    yield return new Range(Worksheet, r, c, r, c);
         }
 
         private IEnumerable<(int, int)> Keys()
@@ -363,7 +365,7 @@ namespace Microsoft.Office.Interop.Excel
             return true;
         }
 
-        public string Address(bool external = false)
+        internal string Address(bool external = false)
         {
             var a = "$" + ColumnName(Column) + "$" + Row + (Count > 1 ? ":$" + ColumnName(LastColumn) + "$" + LastRow : "");
             return external ? "'" + Worksheet.Name.Replace("'", "''") + "'!" + a : a;

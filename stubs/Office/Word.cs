@@ -14,13 +14,13 @@ using W = DocumentFormat.OpenXml.Wordprocessing;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public enum WdFieldType { wdFieldEmpty = -1, wdFieldRef = 3, wdFieldSet = 6, wdFieldMergeField = 59, wdFieldDocProperty = 85, wdFieldHyperlink = 88 }
+    public enum WdFieldType { wdFieldEmpty = -1, wdFieldRef = 3, wdFieldSet = 6, wdFieldDocProperty = 85 }
     public enum WdHeaderFooterIndex { wdHeaderFooterPrimary = 1, wdHeaderFooterFirstPage = 2, wdHeaderFooterEvenPages = 3 }
     public enum WdCollapseDirection { wdCollapseEnd = 0, wdCollapseStart = 1 }
     public enum WdLineStyle { wdLineStyleNone = 0, wdLineStyleSingle = 1 }
     public enum WdSaveOptions { wdPromptToSaveChanges = -2, wdSaveChanges = -1, wdDoNotSaveChanges = 0 }
     public enum WdReplace { wdReplaceNone = 0, wdReplaceOne = 1, wdReplaceAll = 2 }
-    public enum WdUnits { wdCharacter = 1, wdParagraph = 4 }
+    public enum WdUnits { wdCharacter = 1 }
     public enum WdSelectionType { wdSelectionIP = 1, wdSelectionNormal = 2 }
 
     public delegate void DocumentOpenEventHandler(Document Doc);
@@ -36,7 +36,6 @@ namespace Microsoft.Office.Interop.Word
         public Template NormalTemplate { get; } = new Template();
         public Selection Selection => ActiveDocument?.Selection;
         public bool ScreenUpdating { get; set; } = true;
-        public bool Visible { get; set; }
         public event DocumentOpenEventHandler DocumentOpen;
         internal void RaiseDocumentOpen(Document d) => DocumentOpen?.Invoke(d);
         public event WindowBeforeDoubleClickEventHandler WindowBeforeDoubleClick;
@@ -54,7 +53,6 @@ namespace Microsoft.Office.Interop.Word
         internal readonly List<Document> Items = new List<Document>();
         internal Documents(Application app) { this.app = app; }
         public int Count => Items.Count;
-        public Document this[object Index] => Items[Convert.ToInt32(Index) - 1];
         public IEnumerator GetEnumerator() => Items.GetEnumerator();
 
         public Document Open(string FileName)
@@ -99,7 +97,6 @@ namespace Microsoft.Office.Interop.Word
 
         public Application Application { get; }
         public string FullName { get; }
-        public string Name => System.IO.Path.GetFileName(FullName);
         public string Path => System.IO.Path.GetDirectoryName(FullName);
         public bool Saved { get; set; } = true;
         public Window ActiveWindow { get; }
@@ -107,7 +104,6 @@ namespace Microsoft.Office.Interop.Word
         public dynamic CustomDocumentProperties { get; }
         public dynamic BuiltInDocumentProperties { get; }
         public Range Content => new Range(Body, 0, Body.Length);
-        public Range Range(int Start, int End) => new Range(Body, Start, End);
         public Fields Fields => new Fields(Content);
         public Bookmarks Bookmarks => new Bookmarks(this);
         public MailMerge MailMerge => new MailMerge(this);
@@ -138,12 +134,6 @@ namespace Microsoft.Office.Interop.Word
             using (var fs = new FileStream(FullName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite))
                 Package.Clone(fs).Dispose();
             Saved = true;
-        }
-
-        public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
-        {
-            Application.Documents.Items.Remove(this);
-            Package.Dispose();
         }
     }
 
@@ -351,8 +341,6 @@ namespace Microsoft.Office.Interop.Word
         public Font Font => new Font(this);
         public Fields Fields => new Fields(this);
         public Find Find => new Find(this);
-        public Tables Tables => new Tables(Story.Doc, this);
-        public Sections Sections => Story.Doc.Sections;
 
         public string Text
         {
@@ -482,7 +470,6 @@ namespace Microsoft.Office.Interop.Word
         public WdSelectionType Type => Start == End ? WdSelectionType.wdSelectionIP : WdSelectionType.wdSelectionNormal;
         public Fields Fields => Range.Fields;
         public Sections Sections => Document.Sections;
-        public string Text => Range.Text;
         public void Collapse(ref object Direction)
         {
             if (Direction is WdCollapseDirection d && d == WdCollapseDirection.wdCollapseEnd) Start = End; else End = Start;
@@ -514,8 +501,7 @@ namespace Microsoft.Office.Interop.Word
         public Field Add(Range Range, ref object Type, ref object Text, ref object PreserveFormatting)
         {
             var type = Type is WdFieldType t ? t : WdFieldType.wdFieldEmpty;
-            var keyword = type == WdFieldType.wdFieldRef ? "REF" : type == WdFieldType.wdFieldSet ? "SET" : type == WdFieldType.wdFieldDocProperty ? "DOCPROPERTY"
-                : type == WdFieldType.wdFieldMergeField ? "MERGEFIELD" : type == WdFieldType.wdFieldHyperlink ? "HYPERLINK" : null;
+            var keyword = type == WdFieldType.wdFieldRef ? "REF" : type == WdFieldType.wdFieldSet ? "SET" : type == WdFieldType.wdFieldDocProperty ? "DOCPROPERTY" : null;
             var text = Text as string ?? "";
             var code = keyword == null ? text : " " + keyword + "  " + text + " ";
             var story = Range.Story;
@@ -564,8 +550,7 @@ namespace Microsoft.Office.Interop.Word
             get
             {
                 var word = CodeText.Trim().Split(' ').FirstOrDefault()?.ToUpperInvariant();
-                return word == "REF" ? WdFieldType.wdFieldRef : word == "SET" ? WdFieldType.wdFieldSet : word == "DOCPROPERTY" ? WdFieldType.wdFieldDocProperty
-                    : word == "MERGEFIELD" ? WdFieldType.wdFieldMergeField : word == "HYPERLINK" ? WdFieldType.wdFieldHyperlink : WdFieldType.wdFieldEmpty;
+                return word == "REF" ? WdFieldType.wdFieldRef : word == "SET" ? WdFieldType.wdFieldSet : word == "DOCPROPERTY" ? WdFieldType.wdFieldDocProperty : WdFieldType.wdFieldEmpty;
             }
         }
 
@@ -636,7 +621,7 @@ namespace Microsoft.Office.Interop.Word
     {
         private readonly Document doc;
         internal MailMergeFields(Document doc) { this.doc = doc; }
-        public IEnumerator GetEnumerator() => doc.Body.FieldsIn(0, int.MaxValue).Where(f => f.Type == WdFieldType.wdFieldSet || f.Type == WdFieldType.wdFieldMergeField)
+        public IEnumerator GetEnumerator() => doc.Body.FieldsIn(0, int.MaxValue).Where(f => f.Type == WdFieldType.wdFieldSet)
             .Select(f => new MailMergeField(f.Story, f.Begin)).ToList().GetEnumerator();
 
         public MailMergeField AddSet(Range Range, string Name, object ValueText = null, object AutoText = null)
@@ -652,7 +637,6 @@ namespace Microsoft.Office.Interop.Word
         private readonly Document doc;
         internal Bookmarks(Document doc) { this.doc = doc; }
         private IEnumerable<W.BookmarkStart> Starts => doc.Body.Root.Descendants<W.BookmarkStart>();
-        public int Count => Starts.Count();
         public bool Exists(string Name) => Starts.Any(b => string.Equals(b.Name, Name, StringComparison.OrdinalIgnoreCase));
 
         public void Add(string Name, object Range = null)
@@ -676,7 +660,6 @@ namespace Microsoft.Office.Interop.Word
     {
         private readonly Document doc;
         internal Hyperlinks(Document doc) { this.doc = doc; }
-        public int Count => doc.Body.Root.Descendants<W.Hyperlink>().Count();
 
         public object Add(object Anchor, object Address = null, object SubAddress = null, object ScreenTip = null, object TextToDisplay = null, object Target = null)
         {
@@ -744,7 +727,6 @@ namespace Microsoft.Office.Interop.Word
         }
         public int Count => items.Count;
         public Section First => items[0];
-        public Section this[int Index] => items[Index - 1];
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
@@ -773,7 +755,6 @@ namespace Microsoft.Office.Interop.Word
     {
         private readonly Story story;
         internal HeaderFooter(Story story) { this.story = story; }
-        public bool Exists => story.Root != null;
         public Range Range => story.All;
         public Shapes Shapes => new Shapes(story);
     }
@@ -786,7 +767,6 @@ namespace Microsoft.Office.Interop.Word
             items = (story.Root?.Descendants<W.TextBoxContent>() ?? Enumerable.Empty<W.TextBoxContent>())
                 .Where(t => !t.Ancestors<AlternateContentFallback>().Any()).Select(t => new Shape(new Story(story.Doc, t))).ToList();
         }
-        public int Count => items.Count;
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
@@ -801,24 +781,14 @@ namespace Microsoft.Office.Interop.Word
     {
         private readonly Story story;
         internal TextFrame(Story story) { this.story = story; }
-        public bool HasText => story.Length > 0;
         public Range TextRange => story.All;
     }
 
     public class Tables : IEnumerable
     {
         private readonly Document doc;
-        private readonly Range within;
-        internal Tables(Document doc, Range within = null) { this.doc = doc; this.within = within; }
-
-        private List<Table> Items
-        {
-            get
-            {
-                var list = doc.Body.Root.Elements<W.Table>().Select(t => new Table(doc, t)).ToList();
-                return within == null ? list : list.Where(t => { var r = t.Range; return r.Start < within.End && r.End > within.Start; }).ToList();
-            }
-        }
+        internal Tables(Document doc) { this.doc = doc; }
+        private List<Table> Items => doc.Body.Root.Elements<W.Table>().Select(t => new Table(doc, t)).ToList();
 
         public int Count => Items.Count;
         public Table this[int Index] => Items[Index - 1];
@@ -878,8 +848,7 @@ namespace Microsoft.Office.Interop.Word
     {
         private readonly Table table;
         internal Rows(Table table) { this.table = table; }
-        private List<Row> Items => table.El.Elements<W.TableRow>().Select((r, i) => new Row(table, r, i + 1)).ToList();
-        public int Count => Items.Count;
+        private List<Row> Items => table.El.Elements<W.TableRow>().Select(r => new Row(table, r)).ToList();
         public Row this[int Index] => Items[Index - 1];
         public IEnumerator GetEnumerator() => Items.GetEnumerator();
     }
@@ -887,10 +856,8 @@ namespace Microsoft.Office.Interop.Word
     public class Row
     {
         private readonly Table table; private readonly W.TableRow row;
-        internal Row(Table table, W.TableRow row, int index) { this.table = table; this.row = row; Index = index; }
-        public int Index { get; }
-        public Range Range => table.RangeOf(row);
-        public Cells Cells => new Cells(row.Elements<W.TableCell>().Select((c, i) => new Cell(table, c, Index, i + 1)).ToList());
+        internal Row(Table table, W.TableRow row) { this.table = table; this.row = row; }
+        public Cells Cells => new Cells(row.Elements<W.TableCell>().Select((c, i) => new Cell(table, c, i + 1)).ToList());
     }
 
     public class Cells : IEnumerable
@@ -905,8 +872,7 @@ namespace Microsoft.Office.Interop.Word
     public class Cell
     {
         private readonly Table table; private readonly W.TableCell cell;
-        internal Cell(Table table, W.TableCell cell, int row, int column) { this.table = table; this.cell = cell; RowIndex = row; ColumnIndex = column; }
-        public int RowIndex { get; }
+        internal Cell(Table table, W.TableCell cell, int column) { this.table = table; this.cell = cell; ColumnIndex = column; }
         public int ColumnIndex { get; }
         public Range Range => table.RangeOf(cell);
     }

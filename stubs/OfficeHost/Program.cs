@@ -210,21 +210,21 @@ namespace OfficeHost
         }
 
         /// <summary>Shows the body one character per position, so the cursor index is the document position:
-        /// fields as { code | result }, hidden text grey, cell ends as ¦ and row ends as line breaks.</summary>
+        /// fields as { code | result } (code blue, result green), hidden text grey, cell ends as ¦ and row ends as line breaks.</summary>
         private void RenderText()
         {
             rendering = true;
             var chars = document.Body.Chars();
-            var rtf = new System.Text.StringBuilder(@"{\rtf1\ansi{\colortbl;\red0\green0\blue0;\red0\green0\blue255;\red139\green0\blue0;\red170\green170\blue170;\red0\green100\blue0;}");
+            var rtf = new System.Text.StringBuilder(@"{\rtf1\ansi{\colortbl;\red0\green0\blue0;\red0\green0\blue255;\red170\green170\blue170;\red0\green100\blue0;}");
             var depth = 0;
             foreach (var run in Runs(chars))
             {
                 var first = run[0];
                 if (first.K == Word.Kind.FieldBegin) depth++;
-                rtf.Append(first.K == Word.Kind.FieldCode ? @"\cf2 " : first.K == Word.Kind.FieldBegin || first.K == Word.Kind.FieldSep || first.K == Word.Kind.FieldEnd
-                    ? @"\cf3 " : first.Hidden ? @"\cf4 " : depth > 0 ? @"\cf5 " : @"\cf1 ");
+                rtf.Append(first.K == Word.Kind.FieldCode || first.K == Word.Kind.FieldBegin || first.K == Word.Kind.FieldSep ? @"{\cf2 " : first.Hidden ? @"{\cf3 " : depth > 0 ? @"{\cf4 " : @"{\cf1 ");
                 foreach (var c in run.Select(Glyph))
                     rtf.Append(c == '\n' ? @"\par " : c == '\\' || c == '{' || c == '}' ? @"\" + c : c > 126 ? @"\u" + (int)c + "?" : c.ToString());
+                rtf.Append("}");
                 if (first.K == Word.Kind.FieldEnd) depth--;
             }
             text.Rtf = rtf.Append("}").ToString();
