@@ -30,8 +30,9 @@ namespace AeroWizard
     public class WizardControl : UserControl, ISupportInitialize
     {
         private readonly Label title = new Label { Dock = DockStyle.Top, Height = 36, Font = new System.Drawing.Font("Segoe UI", 12F) };
+        private readonly Label heading = new Label { Dock = DockStyle.Top, Height = 28, Font = new System.Drawing.Font("Segoe UI", 10F, System.Drawing.FontStyle.Bold) };
         private readonly Panel content = new Panel { Dock = DockStyle.Fill };
-        private readonly Button back = new Button { Text = "< Back", Width = 80 }, next = new Button { Width = 80 }, cancel = new Button { Width = 80 };
+        private readonly Button back = new Button { Text = "< Back", Width = 80 }, next = new Button { Width = 80 }, cancel = new Button { Text = "Cancel", Width = 80 };
         private readonly Stack<WizardPage> history = new Stack<WizardPage>();
         private WizardPage current;
 
@@ -41,6 +42,7 @@ namespace AeroWizard
             buttons.Controls.AddRange(new Control[] { cancel, next, back });
             Controls.Add(content);
             Controls.Add(buttons);
+            Controls.Add(heading);
             Controls.Add(title);
             back.Click += (s, e) => Show(history.Pop(), false);
             next.Click += (s, e) => Next();
@@ -70,6 +72,7 @@ namespace AeroWizard
             page.Dock = DockStyle.Fill;
             content.Controls.Add(page);
             current = page;
+            heading.Text = page.Text;
             UpdateButtons();
             page.OnEntered();
         }

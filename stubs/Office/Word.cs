@@ -355,7 +355,8 @@ namespace Microsoft.Office.Interop.Word
             {
                 Story.Delete(Start, End);
                 if (!string.IsNullOrEmpty(value))
-                    Story.Insert(Start, new[] { new W.Run(new W.Text(value) { Space = SpaceProcessingModeValues.Preserve }) });
+                    Story.Insert(Start, new[] { new W.Run(IncludeFieldCodes ? new W.FieldCode(value) { Space = SpaceProcessingModeValues.Preserve }
+                        : (OpenXmlElement)new W.Text(value) { Space = SpaceProcessingModeValues.Preserve }) });
                 End = Start + (value ?? "").Length;
             }
         }
@@ -388,7 +389,8 @@ namespace Microsoft.Office.Interop.Word
                 .Where(b => b != null).Distinct().ToList();
         }
 
-        /// <summary>The range's paragraphs and tables as a flat package (one part per element).</summary>
+        /// <summary>The range's paragraphs and tables as a flat package: the package relationship and the main part.
+        /// Hyperlink ids stay those of this document.</summary>
         public string WordOpenXML
         {
             get
@@ -396,28 +398,12 @@ namespace Microsoft.Office.Interop.Word
                 XNamespace pkg = "http://schemas.microsoft.com/office/2006/xmlPackage";
                 XElement part(string name, string type, string xml) => new XElement(pkg + "part", new XAttribute(pkg + "name", name), new XAttribute(pkg + "contentType", type),
                     new XElement(pkg + "xmlData", XElement.Parse(xml)));
-                var main = Story.Doc.Package.MainDocumentPart;
                 var body = new W.Body(Blocks().Select(b => b.CloneNode(true)));
                 body.AppendChild(new W.Paragraph());
-                var rels = new XElement(XName.Get("Relationships", "http://schemas.openxmlformats.org/package/2006/relationships"));
-                void rel(string id, string type, string target, bool external) => rels.Add(new XElement(rels.Name.Namespace + "Relationship", new XAttribute("Id", id),
-                    new XAttribute("Type", type), new XAttribute("Target", target), external ? new XAttribute("TargetMode", "External") : null));
-                foreach (var h in main.HyperlinkRelationships.Where(h => body.Descendants<W.Hyperlink>().Any(l => l.Id == h.Id)))
-                    rel(h.Id, h.RelationshipType, h.Uri.ToString(), true);
-                var parts = new List<XElement>
-                {
+                return new XDocument(new XElement(pkg + "package", new XAttribute(XNamespace.Xmlns + "pkg", pkg),
                     part("/_rels/.rels", "application/vnd.openxmlformats-package.relationships+xml",
                         "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument\" Target=\"word/document.xml\"/></Relationships>"),
-                    part("/word/document.xml", "application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml", new W.Document(body).OuterXml),
-                };
-                if (main.StyleDefinitionsPart != null)
-                {
-                    rel("rIdStyles", "http://schemas.openxmlformats.org/officeDocument/2006/relationships/styles", "styles.xml", false);
-                    parts.Add(part("/word/styles.xml", "application/vnd.openxmlformats-officedocument.wordprocessingml.styles+xml", main.StyleDefinitionsPart.Styles.OuterXml));
-                }
-                parts.Add(new XElement(pkg + "part", new XAttribute(pkg + "name", "/word/_rels/document.xml.rels"),
-                    new XAttribute(pkg + "contentType", "application/vnd.openxmlformats-package.relationships+xml"), new XElement(pkg + "xmlData", rels)));
-                return new XDocument(new XElement(pkg + "package", new XAttribute(XNamespace.Xmlns + "pkg", pkg), parts)).ToString();
+                    part("/word/document.xml", "application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml", new W.Document(body).OuterXml))).ToString();
             }
         }
 
