@@ -377,11 +377,6 @@ namespace Microsoft.Office.Interop.Word
             return End - old;
         }
 
-        public void Collapse(ref object Direction)
-        {
-            if (Direction is WdCollapseDirection d && d == WdCollapseDirection.wdCollapseEnd) Start = End; else End = Start;
-        }
-
         private List<OpenXmlElement> Blocks()
         {
             var chars = Story.Chars();

@@ -86,7 +86,7 @@ namespace OfficeHost
             else
             {
                 document = word.Documents.Open(file);
-                view = text = new RichTextBox { Dock = DockStyle.Fill, ReadOnly = true, HideSelection = false, Font = new Font(FontFamily.GenericSansSerif, 11F), WordWrap = true };
+                view = text = new RichTextBox { Dock = DockStyle.Fill, ReadOnly = true, BackColor = Color.White, HideSelection = false, Font = new Font(FontFamily.GenericSansSerif, 11F), WordWrap = true };
                 text.SelectionChanged += (s, e) => { if (!rendering) { document.Selection.Start = text.SelectionStart; document.Selection.End = text.SelectionStart + text.SelectionLength; } };
                 text.DoubleClick += (s, e) => { word.RaiseDoubleClick(); RenderText(); };
             }
@@ -210,18 +210,18 @@ namespace OfficeHost
         }
 
         /// <summary>Shows the body one character per position, so the cursor index is the document position:
-        /// fields as { code | result } (code blue, result green), hidden text grey, cell ends as ¦ and row ends as line breaks.</summary>
+        /// fields as { code | result } (code blue, result green), hidden text grey or, while hidden text is not shown, blank, cell ends as ¦ and row ends as line breaks.</summary>
         private void RenderText()
         {
             rendering = true;
             var chars = document.Body.Chars();
-            var rtf = new System.Text.StringBuilder(@"{\rtf1\ansi{\colortbl;\red0\green0\blue0;\red0\green0\blue255;\red170\green170\blue170;\red0\green100\blue0;}");
+            var rtf = new System.Text.StringBuilder(@"{\rtf1\ansi{\colortbl;\red0\green0\blue0;\red0\green0\blue255;\red170\green170\blue170;\red0\green100\blue0;\red255\green255\blue255;}");
             var depth = 0;
             foreach (var run in Runs(chars))
             {
                 var first = run[0];
                 if (first.K == Word.Kind.FieldBegin) depth++;
-                rtf.Append(first.K == Word.Kind.FieldCode || first.K == Word.Kind.FieldBegin || first.K == Word.Kind.FieldSep ? @"{\cf2 " : first.Hidden ? @"{\cf3 " : depth > 0 ? @"{\cf4 " : @"{\cf1 ");
+                rtf.Append(first.K == Word.Kind.FieldCode || first.K == Word.Kind.FieldBegin || first.K == Word.Kind.FieldSep ? @"{\cf2 " : first.Hidden ? (document.ActiveWindow.View.ShowHiddenText ? @"{\cf3 " : @"{\cf5 ") : depth > 0 ? @"{\cf4 " : @"{\cf1 ");
                 foreach (var c in run.Select(Glyph))
                     rtf.Append(c == '\n' ? @"\par " : c == '\\' || c == '{' || c == '}' ? @"\" + c : c > 126 ? @"\u" + (int)c + "?" : c.ToString());
                 rtf.Append("}");
