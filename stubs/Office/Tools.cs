@@ -96,7 +96,6 @@ namespace Microsoft.Office.Tools.Ribbon
     public class RibbonTab : RibbonComponent
     {
         public string Label { get; set; }
-        public string ControlId { get; set; }
         public IList<RibbonGroup> Groups { get; } = new List<RibbonGroup>();
     }
 
