@@ -12,7 +12,7 @@ static class Program
             Text = "Chaos Desktop",
             Width = 600,
             Height = 200,
-            Controls = { new TextBox { Multiline = true, ReadOnly = true, Dock = DockStyle.Fill, Text = "Arguments:\r\n" + string.Join("\r\n", args) } }
+            Controls = { new Label { Dock = DockStyle.Fill, Padding = new Padding(8), Text = "Arguments:\r\n" + string.Join("\r\n", args) } }
         });
     }
 }
