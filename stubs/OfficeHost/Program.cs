@@ -137,6 +137,9 @@ namespace OfficeHost
                         control = check;
                         break;
                     case RibbonDropDown d:
+                        var caption = new Label { Width = 220, Height = 16 };
+                        syncs.Add(() => { caption.Text = d.Label; caption.Visible = d.Visible; });
+                        items.Controls.Add(caption);
                         var combo = new ComboBox { Width = 220, DropDownStyle = ComboBoxStyle.DropDownList };
                         combo.SelectionChangeCommitted += (s, e) => { d.SelectedItemIndex = combo.SelectedIndex; d.PerformSelectionChanged(); Render(); };
                         syncs.Add(() =>
