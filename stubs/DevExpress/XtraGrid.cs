@@ -119,7 +119,8 @@ namespace DevExpress.XtraGrid.Columns
         private ColumnFilterInfo _filter;
         public DevExpress.Data.UnboundColumnType UnboundType { get; set; }
         public ShowButtonModeEnum ShowButtonMode { get; set; }
-        public DevExpress.XtraGrid.Views.BandedGrid.GridBand OwnerBand { get; set; }
+        private DevExpress.XtraGrid.Views.BandedGrid.GridBand _band;
+        public DevExpress.XtraGrid.Views.BandedGrid.GridBand OwnerBand { get => _band; set { _band = value; View?.SyncColumns(); } }
         public ColumnView View { get; internal set; }
         internal PropertyDescriptor Property;
 

@@ -137,6 +137,7 @@ namespace DevExpress.XtraGrid.Views.Base
             Columns = new GridColumnCollection(this);
             Grid.CellValueNeeded += (s, e) => e.Value = GetRowCellValue(e.RowIndex, ColumnAt(e.ColumnIndex));
             Grid.CellValuePushed += (s, e) => { if (Convert.ToString(e.Value) != Convert.ToString(GetRowCellValue(e.RowIndex, ColumnAt(e.ColumnIndex)))) SetRowCellValue(e.RowIndex, ColumnAt(e.ColumnIndex), e.Value); };
+            Grid.CurrentCellDirtyStateChanged += (s, e) => { if (Grid.CurrentCell is DataGridViewCheckBoxCell) Grid.CommitEdit(DataGridViewDataErrorContexts.Commit); };
             Grid.CurrentCellChanged += (s, e) => { if (!_loading && !Grid.Rebinding && Grid.CurrentCell != null) ChangeFocus(Grid.CurrentCell.RowIndex); };
             Grid.Restore = () => { bool loading = _loading; _loading = true; if (_focused >= 0) FocusedRowHandle = _focused; _loading = loading; };
             Grid.SelectionChanged += (s, e) => { if (!_loading) SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs(FocusedRowHandle)); };
@@ -344,7 +345,8 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 var type = Nullable.GetUnderlyingType(column.Property.PropertyType) ?? column.Property.PropertyType;
                 if (value is string s && type != typeof(string) && type != typeof(object))
-                    value = s.Length == 0 ? null : TypeDescriptor.GetConverter(type).ConvertFromString(s);
+                    try { value = s.Length == 0 ? null : TypeDescriptor.GetConverter(type).ConvertFromString(s); }
+                    catch (Exception) { RefreshRow(rowHandle); return; }
                 column.Property.SetValue(List[index], value == DBNull.Value ? null : value);
             }
             else if (IsSimpleList && column.FieldName == "Column") List[index] = value;
