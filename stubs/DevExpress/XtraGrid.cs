@@ -101,7 +101,6 @@ namespace DevExpress.XtraGrid.Columns
     {
         private int _width = 75;
         internal DataGridViewColumn Shown;
-        public GridColumn() { }
         public string FieldName { get; set; }
         private string _caption;
         private bool _visible = true;
@@ -153,8 +152,8 @@ namespace DevExpress.XtraGrid.Columns
 
     public class ColumnFilterInfo
     {
+        private readonly string FilterString;
         public ColumnFilterInfo(string filterString) { FilterString = filterString; }
-        public string FilterString { get; }
 
         // "Field = value": keeps the rows whose field shows that value.
         internal bool Fits(object value)
@@ -171,8 +170,6 @@ namespace DevExpress.Data
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
     public class SelectionChangedEventArgs : EventArgs
     {
-        public SelectionChangedEventArgs(int controllerRow) { ControllerRow = controllerRow; }
-        public int ControllerRow { get; }
     }
 }
 

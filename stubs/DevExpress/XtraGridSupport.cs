@@ -35,8 +35,8 @@ namespace DevExpress.Utils.Menu
     {
         private readonly EventHandler _click;
         public DXMenuItem(string caption, EventHandler click, Image image) { Caption = caption; _click = click; Image = image; }
-        public string Caption { get; set; }
-        public Image Image { get; set; }
+        public string Caption { get; }
+        public Image Image { get; }
         public bool Enabled { get; set; } = true;
         internal void PerformClick() => _click?.Invoke(this, EventArgs.Empty);
     }

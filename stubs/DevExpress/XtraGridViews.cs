@@ -64,8 +64,7 @@ namespace DevExpress.XtraGrid.Views.Base
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
     public class FocusedRowChangedEventArgs : EventArgs
     {
-        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { PrevFocusedRowHandle = prevFocusedRowHandle; FocusedRowHandle = focusedRowHandle; }
-        public int PrevFocusedRowHandle { get; }
+        public FocusedRowChangedEventArgs(int focusedRowHandle) { FocusedRowHandle = focusedRowHandle; }
         public int FocusedRowHandle { get; }
     }
 
@@ -82,7 +81,6 @@ namespace DevExpress.XtraGrid.Views.Base
     public class CustomColumnDisplayTextEventArgs : EventArgs
     {
         public GridColumn Column { get; internal set; }
-        public object Value { get; internal set; }
         public string DisplayText { get; set; }
         public int ListSourceRowIndex { get; internal set; }
     }
@@ -90,11 +88,7 @@ namespace DevExpress.XtraGrid.Views.Base
     public delegate void CustomColumnDataEventHandler(object sender, CustomColumnDataEventArgs e);
     public class CustomColumnDataEventArgs : EventArgs
     {
-        public GridColumn Column { get; internal set; }
-        public int ListSourceRowIndex { get; internal set; }
         public object Row { get; internal set; }
-        public bool IsGetData { get; internal set; }
-        public bool IsSetData => !IsGetData;
         public object Value { get; set; }
     }
 
@@ -115,16 +109,13 @@ namespace DevExpress.XtraGrid.Views.Base
     public delegate void RowObjectCustomDrawEventHandler(object sender, RowObjectCustomDrawEventArgs e);
     public class RowObjectCustomDrawEventArgs : EventArgs
     {
-        public int RowHandle { get; internal set; }
         public Graphics Graphics { get; internal set; }
         public Rectangle Bounds { get; internal set; }
-        public AppearanceObject Appearance { get; internal set; }
         public bool Handled { get; set; }
     }
 
     public class ColumnView : BaseView
     {
-        private object _dataSource;
         internal IList List;
         private PropertyDescriptorCollection _props;
         internal List<int> Rows = new List<int>();
@@ -140,7 +131,7 @@ namespace DevExpress.XtraGrid.Views.Base
             Grid.CurrentCellDirtyStateChanged += (s, e) => { if (Grid.CurrentCell is DataGridViewCheckBoxCell) Grid.CommitEdit(DataGridViewDataErrorContexts.Commit); };
             Grid.CurrentCellChanged += (s, e) => { if (!_loading && !Grid.Rebinding && Grid.CurrentCell != null) ChangeFocus(Grid.CurrentCell.RowIndex); };
             Grid.Restore = () => { bool loading = _loading; _loading = true; if (_focused >= 0) FocusedRowHandle = _focused; _loading = loading; };
-            Grid.SelectionChanged += (s, e) => { if (!_loading) SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs(FocusedRowHandle)); };
+            Grid.SelectionChanged += (s, e) => { if (!_loading) SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs()); };
             Grid.Enter += (s, e) => { if (GridControl != null) GridControl.FocusedView = this; };
             Grid.Click += (s, e) => Click?.Invoke(this, e);
             Grid.DoubleClick += (s, e) => DoubleClick?.Invoke(this, e);
@@ -163,7 +154,6 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         public GridColumnCollection Columns { get; }
-        public object DataSource => _dataSource;
         public int DataRowCount => Rows.Count;
         public int SelectedRowsCount => GetSelectedRows().Length;
         protected virtual bool Editable => true;
@@ -186,7 +176,6 @@ namespace DevExpress.XtraGrid.Views.Base
         internal override void SetDataSource(object dataSource)
         {
             if (List is IBindingList old) old.ListChanged -= OnListChanged;
-            _dataSource = dataSource;
             List = dataSource == null ? null : ListBindingHelper.GetList(dataSource) as IList;
             _props = List == null ? null : ListBindingHelper.GetListItemProperties(List);
             if (List is IBindingList bl) bl.ListChanged += OnListChanged;
@@ -305,10 +294,9 @@ namespace DevExpress.XtraGrid.Views.Base
 
         private void ChangeFocus(int rowHandle, int? prev = null)
         {
-            if (prev == null && rowHandle == _focused || prev == rowHandle) return;
-            prev = prev ?? _focused;
+            if ((prev ?? _focused) == rowHandle) return;
             _focused = rowHandle;
-            if (!_loading) FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev.Value, rowHandle));
+            if (!_loading) FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(rowHandle));
         }
 
         public GridColumn FocusedColumn => Grid.CurrentCell == null ? null : ColumnAt(Grid.CurrentCell.ColumnIndex);
@@ -321,7 +309,7 @@ namespace DevExpress.XtraGrid.Views.Base
             object row = List[listIndex];
             if (column.Property != null) return column.Property.GetValue(row);
             if (IsSimpleList && column.FieldName == "Column") return row;
-            var e = new CustomColumnDataEventArgs { Column = column, ListSourceRowIndex = listIndex, Row = row, IsGetData = true };
+            var e = new CustomColumnDataEventArgs { Row = row };
             CustomUnboundColumnData?.Invoke(this, e);
             return e.Value;
         }
@@ -332,7 +320,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public string GetRowCellDisplayText(int rowHandle, GridColumn column)
         {
             object value = GetRowCellValue(rowHandle, column);
-            var e = new CustomColumnDisplayTextEventArgs { Column = column, Value = value, DisplayText = column?.ColumnEdit?.GetDisplayText(value) ?? Convert.ToString(value), ListSourceRowIndex = GetDataSourceRowIndex(rowHandle) };
+            var e = new CustomColumnDisplayTextEventArgs { Column = column, DisplayText = column?.ColumnEdit?.GetDisplayText(value) ?? Convert.ToString(value), ListSourceRowIndex = GetDataSourceRowIndex(rowHandle) };
             CustomColumnDisplayText?.Invoke(this, e);
             return e.DisplayText;
         }
@@ -350,12 +338,11 @@ namespace DevExpress.XtraGrid.Views.Base
                 column.Property.SetValue(List[index], value == DBNull.Value ? null : value);
             }
             else if (IsSimpleList && column.FieldName == "Column") List[index] = value;
-            else CustomUnboundColumnData?.Invoke(this, new CustomColumnDataEventArgs { Column = column, ListSourceRowIndex = index, Row = List[index], Value = value });
+            else return;
             RefreshRow(rowHandle);
             CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
         }
 
-        public void SetRowCellValue(int rowHandle, string fieldName, object value) => SetRowCellValue(rowHandle, Columns[fieldName], value);
         public void SetFocusedRowCellValue(GridColumn column, object value) => SetRowCellValue(FocusedRowHandle, column, value);
 
         public int LocateByValue(string fieldName, object value)
@@ -436,14 +423,12 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int RowHandle { get; internal set; }
         public GridColumn Column { get; internal set; }
         public AppearanceObject Appearance { get; internal set; }
-        public object CellValue { get; internal set; }
     }
 
     public delegate void MasterRowCanExpandEventHandler(object sender, MasterRowCanExpandEventArgs e);
     public class MasterRowCanExpandEventArgs : CustomMasterRowEventArgs
     {
         public MasterRowCanExpandEventArgs(int rowHandle, int relationIndex) : base(rowHandle, relationIndex) { }
-        public bool Allow { get; set; } = true;
     }
 
     public delegate void CustomMasterRowEventHandler(object sender, CustomMasterRowEventArgs e);
@@ -473,7 +458,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public GridHitInfo HitInfo { get; internal set; }
         public DXPopupMenu Menu { get; internal set; }
-        public bool Allow { get; set; } = true;
     }
 
     public class GridView : ColumnView
@@ -547,7 +531,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             var appearance = new AppearanceObject { BackColor = cellLook.BackColor.IsEmpty ? e.CellStyle.BackColor : cellLook.BackColor, ForeColor = cellLook.ForeColor.IsEmpty ? e.CellStyle.ForeColor : cellLook.ForeColor, Font = e.CellStyle.Font ?? Grid.Font };
             if (cellLook.TextOptions.HAlignment == HorzAlignment.Center) e.CellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
             else if (cellLook.TextOptions.HAlignment == HorzAlignment.Far) e.CellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
-            RowCellStyle?.Invoke(this, new RowCellStyleEventArgs { RowHandle = e.RowIndex, Column = column, Appearance = appearance, CellValue = GetRowCellValue(e.RowIndex, column) });
+            RowCellStyle?.Invoke(this, new RowCellStyleEventArgs { RowHandle = e.RowIndex, Column = column, Appearance = appearance });
             e.CellStyle.BackColor = appearance.BackColor;
             e.CellStyle.ForeColor = appearance.ForeColor;
             e.CellStyle.Font = appearance.Font;
@@ -581,18 +565,16 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         internal void DrawFooter(Graphics g, Rectangle bounds)
         {
-            var args = new RowObjectCustomDrawEventArgs { RowHandle = GridControl.InvalidRowHandle, Graphics = g, Bounds = bounds, Appearance = new AppearanceObject { BackColor = SystemColors.Control, ForeColor = SystemColors.ControlText, Font = Grid.Font } };
+            var args = new RowObjectCustomDrawEventArgs { Graphics = g, Bounds = bounds };
             CustomDrawFooter?.Invoke(this, args);
-            if (args.Handled) return;
-            using (var back = new SolidBrush(args.Appearance.BackColor)) g.FillRectangle(back, bounds);
-            TextRenderer.DrawText(g, ViewCaption ?? "", args.Appearance.Font, bounds, args.Appearance.ForeColor, TextFormatFlags.VerticalCenter);
+            if (!args.Handled) TextRenderer.DrawText(g, ViewCaption ?? "", Grid.Font, bounds, SystemColors.ControlText, TextFormatFlags.VerticalCenter);
         }
 
         private void ShowMenu(Point p)
         {
             var args = new PopupMenuShowingEventArgs { HitInfo = CalcHitInfo(p), Menu = new DXPopupMenu() };
             PopupMenuShowing(this, args);
-            if (!args.Allow || args.Menu.Items.Count == 0) return;
+            if (args.Menu.Items.Count == 0) return;
             var menu = new ContextMenuStrip();
             foreach (var item in args.Menu.Items)
             {
@@ -643,9 +625,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             var relation = Relations(rowHandle).ElementAtOrDefault(relationIndex);
             if (relation == null || GetDetailView(rowHandle, relationIndex) != null) return;
-            var can = new MasterRowCanExpandEventArgs(rowHandle, relationIndex);
-            MasterRowExpanding?.Invoke(this, can);
-            if (!can.Allow) return;
+            MasterRowExpanding?.Invoke(this, new MasterRowCanExpandEventArgs(rowHandle, relationIndex));
             if (OptionsDetail.AllowOnlyOneMasterRowExpanded || _details.ContainsKey(rowHandle))
                 foreach (int h in _details.Keys.ToList()) CollapseMasterRow(h);
             var detail = new GridView { IsDetailView = true, LevelName = relation.Name, SourceRow = GetRow(rowHandle), GridControl = GridControl, Name = relation.Name };
@@ -699,7 +679,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 
     public class GridRowInfo
     {
-        public int RowHandle { get; internal set; }
         public Rectangle Bounds { get; internal set; }
     }
 
@@ -732,7 +711,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public GridRowInfo GetGridRowInfo(int rowHandle)
         {
             if (rowHandle < 0 || rowHandle >= _view.Grid.RowCount || !_view.Grid.Rows[rowHandle].Displayed) return null;
-            return new GridRowInfo { RowHandle = rowHandle, Bounds = _view.Grid.GetRowDisplayRectangle(rowHandle, false) };
+            return new GridRowInfo { Bounds = _view.Grid.GetRowDisplayRectangle(rowHandle, false) };
         }
     }
 }

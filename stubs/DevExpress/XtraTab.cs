@@ -12,10 +12,7 @@ namespace DevExpress.XtraTab
     {
         private readonly TabControl _owner;
         internal XtraTabPageCollection(TabControl owner) { _owner = owner; }
-        public int Count => _owner.TabPages.Count;
-        public XtraTabPage this[int index] => (XtraTabPage)_owner.TabPages[index];
         public void Add(XtraTabPage page) => _owner.TabPages.Add(page);
-        public void Remove(XtraTabPage page) => _owner.TabPages.Remove(page);
         public void Clear() => _owner.TabPages.Clear();
         public IEnumerator<XtraTabPage> GetEnumerator() => _owner.TabPages.OfType<XtraTabPage>().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
