@@ -103,12 +103,11 @@ namespace DevExpress.XtraGrid.Columns
         internal DataGridViewColumn Shown;
         public string FieldName { get; set; }
         private string _caption;
-        private bool _visible = true;
         private int _visibleIndex;
         public string Caption { get => _caption; set { _caption = value; View?.SyncColumns(); } }
         public string Name { get; set; }
-        public bool Visible { get => _visible; set { _visible = value; View?.SyncColumns(); } }
-        public int VisibleIndex { get => _visibleIndex; set { _visibleIndex = value; View?.SyncColumns(); } }
+        public bool Visible { get => _visibleIndex >= 0; set { if (value != Visible) VisibleIndex = value ? int.MaxValue : -1; } }
+        public int VisibleIndex { get => _visibleIndex; set { _visibleIndex = value; View?.MoveColumn(this); } }
         public int Width { get => Shown?.Width ?? _width; set { _width = value; if (Shown != null) Shown.Width = value; } }
         public RepositoryItem ColumnEdit { get; set; }
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
@@ -123,6 +122,7 @@ namespace DevExpress.XtraGrid.Columns
         public ColumnView View { get; internal set; }
         internal PropertyDescriptor Property;
 
+        internal void SetVisibleIndex(int index) => _visibleIndex = index;
         public void ClearFilter() => FilterInfo = null;
         public int GetBestWidth() => Shown?.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true) ?? _width;
         public void BestFit() => Width = GetBestWidth();
@@ -142,7 +142,7 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
         public GridColumn AddField(string fieldName)
         {
-            var column = new GridColumn { FieldName = fieldName, Caption = fieldName };
+            var column = new GridColumn { FieldName = fieldName, Caption = fieldName, VisibleIndex = -1 };
             Add(column);
             return column;
         }

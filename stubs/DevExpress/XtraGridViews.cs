@@ -24,7 +24,7 @@ namespace DevExpress.XtraGrid.Views.Base
         internal readonly ViewGrid Grid = new ViewGrid
         {
             VirtualMode = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, Dock = DockStyle.Fill,
-            AutoGenerateColumns = false, RowHeadersWidth = 24, EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2
+            AutoGenerateColumns = false, RowHeadersWidth = 36, EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2
         };
         public GridControl GridControl { get; set; }
         public string Name { get; set; }
@@ -227,7 +227,7 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             foreach (var dc in Grid.Columns.Cast<DataGridViewColumn>().Where(dc => !Columns.Contains(dc.Tag as GridColumn)).ToList())
                 Grid.Columns.Remove(dc);
-            var shown = Columns.Where(c => c.Visible && c.VisibleIndex >= 0).OrderBy(BandIndex).ThenBy(c => c.VisibleIndex).ToList();
+            var shown = Columns.Where(c => c.VisibleIndex >= 0).OrderBy(BandIndex).ThenBy(c => c.VisibleIndex).ToList();
             foreach (var c in Columns)
             {
                 c.Property = _props?.Find(c.FieldName ?? "", false);
@@ -245,6 +245,15 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         internal virtual int BandIndex(GridColumn column) => 0;
+
+        // A column given a visible index takes that place; the columns after it move one on.
+        internal void MoveColumn(GridColumn column)
+        {
+            var shown = Columns.Where(c => c != column && c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex).ToList();
+            if (column.VisibleIndex >= 0) shown.Insert(Math.Min(column.VisibleIndex, shown.Count), column);
+            for (int i = 0; i < shown.Count; i++) shown[i].SetVisibleIndex(i);
+            SyncColumns();
+        }
 
         public override void RefreshData() => Reload();
         public void RefreshRow(int rowHandle) { if (rowHandle >= 0 && rowHandle < Grid.RowCount) Grid.InvalidateRow(rowHandle); }
@@ -479,7 +488,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             Grid.RowPostPaint += (s, e) =>
             {
                 if (OptionsView.ShowDetailButtons && Relations(e.RowIndex).Count > 0)
-                    TextRenderer.DrawText(e.Graphics, GetMasterRowExpanded(e.RowIndex) ? "-" : "+", Grid.Font, new Rectangle(e.RowBounds.X, e.RowBounds.Y, Grid.RowHeadersWidth, e.RowBounds.Height), Color.Black);
+                    TextRenderer.DrawText(e.Graphics, GetMasterRowExpanded(e.RowIndex) ? "-" : "+", Grid.Font, new Rectangle(e.RowBounds.X + Grid.RowHeadersWidth - 14, e.RowBounds.Y, 12, e.RowBounds.Height), Color.Black);
             };
         }
 
@@ -655,7 +664,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             var doc = new PrintDocument();
             doc.PrintPage += (s, e) =>
             {
-                var shown = Columns.Where(c => c.Visible && c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex).ToList();
+                var shown = Columns.Where(c => c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex).ToList();
                 var lines = new[] { string.Join("\t", shown) }.Concat(Enumerable.Range(0, DataRowCount).Select(h => string.Join("\t", shown.Select(c => GetRowCellDisplayText(h, c)))));
                 e.Graphics.DrawString(string.Join(Environment.NewLine, lines), Grid.Font, Brushes.Black, e.MarginBounds);
             };
