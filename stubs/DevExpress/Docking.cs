@@ -42,8 +42,12 @@ namespace DevExpress.XtraBars.Docking
             base.OnPaint(e);
             foreach (Control c in Controls)
                 if (c is DockPanel panel && !panel.Expanded)
-                    using (var format = new StringFormat(StringFormatFlags.DirectionVertical))
-                        e.Graphics.DrawString(panel.Text, Font, SystemBrushes.ControlText, 2, 4, format);
+                {
+                    e.Graphics.TranslateTransform(Width - 3, 4);
+                    e.Graphics.RotateTransform(90);
+                    e.Graphics.DrawString(panel.Text, Font, SystemBrushes.ControlText, 0, 0);
+                    e.Graphics.ResetTransform();
+                }
         }
     }
 
