@@ -94,9 +94,10 @@ namespace DevExpress.Utils.DragDrop
             int source = _view.FocusedRowHandle;
             if (target < 0 || source < 0 || target == source) return;
             var list = _view.List;
-            object item = list[_view.Rows[source]];
-            list.RemoveAt(_view.Rows[source]);
-            list.Insert(_view.Rows[target], item);
+            int from = _view.Rows[source], to = _view.Rows[target];
+            object item = list[from];
+            list.RemoveAt(from);
+            list.Insert(to, item);
             _view.Reload();
             _view.FocusedRowHandle = target;
         }
