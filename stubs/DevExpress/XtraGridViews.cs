@@ -208,6 +208,8 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             _loading = true;
             int focused = _focused;
+            if (_editor != null) Grid.Controls.Remove(_editor);
+            _editor = null;
             Grid.CancelEdit();
             Grid.RowCount = 0;
             SyncColumns();
@@ -514,6 +516,12 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event CustomMasterRowEventHandler MasterRowCollapsed;
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
+
+        internal override void SetDataSource(object dataSource)
+        {
+            CollapseAllDetails();
+            base.SetDataSource(dataSource);
+        }
 
         internal override void Reload()
         {
