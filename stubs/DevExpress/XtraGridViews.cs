@@ -561,6 +561,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             bool selected = (e.State & DataGridViewElementStates.Selected) != 0;
             var appearance = new AppearanceObject { BackColor = selected ? e.CellStyle.SelectionBackColor : e.CellStyle.BackColor, ForeColor = selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor, Font = e.CellStyle.Font };
             var cell = _viewInfo.NewCell(e.RowIndex, column, e.CellBounds);
+            string shown = cell.ViewInfo.DisplayText;
             var args = new RowCellCustomDrawEventArgs { RowHandle = e.RowIndex, Column = column, Graphics = e.Graphics, Bounds = e.CellBounds, Appearance = appearance, CellValue = e.Value, DisplayText = Convert.ToString(e.FormattedValue), Cell = cell };
             CustomDrawCell(this, args);
             e.Handled = true;
@@ -575,7 +576,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 text.Width -= text.Height;
             }
             if (!(e.Value is bool))
-                TextRenderer.DrawText(e.Graphics, vi.DisplayText ?? args.DisplayText, appearance.Font ?? Grid.Font, text, appearance.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis
+                TextRenderer.DrawText(e.Graphics, vi.DisplayText != shown ? vi.DisplayText : args.DisplayText, appearance.Font ?? Grid.Font, text, appearance.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis
                     | (e.CellStyle.Alignment == DataGridViewContentAlignment.MiddleCenter ? TextFormatFlags.HorizontalCenter : e.CellStyle.Alignment == DataGridViewContentAlignment.MiddleRight ? TextFormatFlags.Right : TextFormatFlags.Left));
             else e.Paint(e.CellBounds, DataGridViewPaintParts.ContentForeground);
         }
