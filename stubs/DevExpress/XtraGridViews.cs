@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Printing;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -668,16 +667,22 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public void CollapseAllDetails() { foreach (int h in _details.Keys.ToList()) CollapseMasterRow(h); }
 
+        // The rows as a printed page would show them, in a window (no printer is needed).
         public void ShowPrintPreview()
         {
-            var doc = new PrintDocument();
-            doc.PrintPage += (s, e) =>
+            var shown = Columns.Where(c => c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex).ToList();
+            var lines = new[] { string.Join("\t", shown) }.Concat(Enumerable.Range(0, DataRowCount).Select(h => string.Join("\t", shown.Select(c => GetRowCellDisplayText(h, c)))));
+            var page = new Bitmap(827, 1169);
+            using (var g = Graphics.FromImage(page))
             {
-                var shown = Columns.Where(c => c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex).ToList();
-                var lines = new[] { string.Join("\t", shown) }.Concat(Enumerable.Range(0, DataRowCount).Select(h => string.Join("\t", shown.Select(c => GetRowCellDisplayText(h, c)))));
-                e.Graphics.DrawString(string.Join(Environment.NewLine, lines), Grid.Font, Brushes.Black, e.MarginBounds);
-            };
-            using (var dialog = new PrintPreviewDialog { Document = doc }) dialog.ShowDialog(GridControl?.FindForm());
+                g.Clear(Color.White);
+                g.DrawString(string.Join(Environment.NewLine, lines), Grid.Font, Brushes.Black, new RectangleF(50, 50, 727, 1069));
+            }
+            using (var preview = new Form { Text = ViewCaption ?? Name, Size = new Size(870, 900), AutoScroll = true })
+            {
+                preview.Controls.Add(new PictureBox { Image = page, SizeMode = PictureBoxSizeMode.AutoSize });
+                preview.ShowDialog(GridControl?.FindForm());
+            }
         }
     }
 }
