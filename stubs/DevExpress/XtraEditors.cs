@@ -110,8 +110,11 @@ namespace DevExpress.XtraEditors
             if (!showing) EditValue = value;
         }
         private bool showing;
+        protected bool Showing { get { return showing; } }
         protected virtual void ShowEditValue(bool inner) { }
-        private void ShowEditValue() { showing = true; try { ShowEditValue(true); } finally { showing = false; } }
+        private void ShowEditValue() { Quietly(() => ShowEditValue(true)); }
+        // Changes the inner control without taking its value as the user's.
+        protected void Quietly(Action change) { bool was = showing; showing = true; try { change(); } finally { showing = was; } }
 
         public void RefreshEditValue() { ShowEditValue(); }
         public virtual bool DoValidate() { return true; }
@@ -225,7 +228,7 @@ namespace DevExpress.XtraEditors
     {
         public ComboBoxEdit()
         {
-            ((ComboBox)inner).SelectedIndexChanged += (s, e) => { UserChanged(InnerValue()); Properties.RaiseSelectedChanged(this, e); };
+            ((ComboBox)inner).SelectedIndexChanged += (s, e) => { UserChanged(InnerValue()); if (!Showing) Properties.RaiseSelectedChanged(this, e); };
             ((ComboBox)inner).DropDown += (s, e) => FillItems();
             Properties.Items.Changed += FillItems;
         }
@@ -241,9 +244,7 @@ namespace DevExpress.XtraEditors
         private void FillItems()
         {
             var box = (ComboBox)inner;
-            box.Items.Clear();
-            box.Items.AddRange(Properties.Items.ToArray());
-            ShowEditValue(true);
+            Quietly(() => { box.Items.Clear(); box.Items.AddRange(Properties.Items.ToArray()); ShowEditValue(true); });
         }
         protected override object InnerValue() { var box = (ComboBox)inner; return box.SelectedItem ?? box.Text; }
         protected override void ShowEditValue(bool inner)
@@ -274,7 +275,7 @@ namespace DevExpress.XtraEditors
             var box = (ComboBox)inner;
             box.DropDownStyle = ComboBoxStyle.DropDownList;
             box.Format += (s, e) => e.Value = Properties.GetDisplayText(Properties.GetKeyValue(e.ListItem));
-            box.SelectionChangeCommitted += (s, e) => UserChanged(Properties.GetKeyValue(box.SelectedItem));
+            box.SelectedIndexChanged += (s, e) => UserChanged(Properties.GetKeyValue(box.SelectedItem));
             box.DropDown += (s, e) => { FillRows(); Properties.RaisePopup(this); };
             Properties.DataSourceChanged += (s, e) => FillRows();
         }
@@ -289,9 +290,7 @@ namespace DevExpress.XtraEditors
         private void FillRows()
         {
             var box = (ComboBox)inner;
-            box.Items.Clear();
-            box.Items.AddRange(Properties.Rows().ToArray());
-            ShowEditValue(true);
+            Quietly(() => { box.Items.Clear(); box.Items.AddRange(Properties.Rows().ToArray()); ShowEditValue(true); });
         }
         protected override void ShowEditValue(bool inner)
         {

@@ -239,7 +239,7 @@ namespace DevExpress.XtraLayout
             foreach (var item in group.Items)
             {
                 bool shown = open && !item.IsHidden;
-                var rect = new Rectangle((int)(origin.X + item.Location.X * sx), (int)(origin.Y + Shifted(group, item) * sy), (int)(item.Size.Width * sx), (int)(ActualHeight(item) * sy));
+                var rect = new Rectangle((int)(origin.X + item.Location.X * sx), (int)(origin.Y + Shifted(group, item) * sy), (int)(item.Size.Width * sx), (int)(ActualHeight(item) * (item is LayoutControlGroup g && g.ExpandButtonVisible && !g.Expanded ? 1 : sy)));
                 if (item is LayoutControlGroup sub)
                 {
                     PlaceCaption(sub, shown && sub.HasCaption, new Rectangle(rect.X + 4, rect.Y + 2, rect.Width - 8, CaptionHeight - 4), (sub.ExpandButtonVisible ? (sub.Expanded ? "- " : "+ ") : "") + sub.Text, sub.AppearanceGroup);
