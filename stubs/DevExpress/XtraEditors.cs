@@ -348,28 +348,13 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class ListBoxControl : ListBox
+    public class ListBoxControl : ListBox, ISupportInitialize
     {
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public IStyleController StyleController { get; set; }
-        public new ListBoxItemCollection Items { get { return new ListBoxItemCollection(base.Items); } }
-    }
-
-    public class ListBoxItemCollection
-    {
-        private readonly ListBox.ObjectCollection items;
-        internal ListBoxItemCollection(ListBox.ObjectCollection items) { this.items = items; }
-        public int Count { get { return items.Count; } }
-        public object this[int index] { get { return items[index]; } set { items[index] = value; } }
-        public int Add(object item) { return items.Add(item); }
-        public void AddRange(object[] list) { items.AddRange(list); }
-        public void Clear() { items.Clear(); }
-        public void Remove(object item) { items.Remove(item); }
-        public void RemoveAt(int index) { items.RemoveAt(index); }
-        public void Insert(int index, object item) { items.Insert(index, item); }
-        public bool Contains(object item) { return items.Contains(item); }
-        public int IndexOf(object item) { return items.IndexOf(item); }
-        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+        protected override void OnCreateControl() { base.OnCreateControl(); Appearance.ApplyTo(this); }
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
     }
 
     public static class XtraMessageBox
