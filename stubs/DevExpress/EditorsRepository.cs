@@ -324,7 +324,14 @@ namespace DevExpress.XtraEditors.Repository
         protected override Type EditorType { get { return typeof(LookUpEdit); } }
 
         public void ForceInitialize() { }
-        public void BestFit() { }
+        // Widens each column to its widest caption or value; returns the columns' total width.
+        public int BestFit()
+        {
+            foreach (var c in Columns)
+                c.Width = Rows().Select(r => Convert.ToString(Member(r, c.FieldName))).Append(c.Caption)
+                    .Max(t => System.Windows.Forms.TextRenderer.MeasureText(t ?? "", SystemFonts.DefaultFont).Width) + 8;
+            return Columns.Sum(c => c.Width);
+        }
         public void PopulateColumns()
         {
             Columns.Clear();

@@ -2,6 +2,6 @@
 namespace DevExpress.XtraBars { internal static class NamespaceMarker { } }
 namespace DevExpress.XtraDialogs { internal static class NamespaceMarker { } }
 namespace DevExpress.XtraSplashScreen { internal static class NamespaceMarker { } }
-namespace DevExpress.Utils.Win { internal static class NamespaceMarker { } }
+namespace DevExpress.Utils.Win { public interface IPopupControl { System.Windows.Forms.Control PopupWindow { get; } } }
 namespace DevExpress.Utils.Extensions { internal static class NamespaceMarker { } }
 namespace DevExpress.XtraLayout.Customization { internal static class NamespaceMarker { } }

@@ -21,6 +21,15 @@ namespace DevExpress.XtraEditors
     public class XtraForm : Form
     {
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
+        public FormIconOptions IconOptions { get; }
+        public XtraForm() { IconOptions = new FormIconOptions(this); }
+    }
+
+    public class FormIconOptions : ImageOptions
+    {
+        private readonly Form form;
+        internal FormIconOptions(Form form) { this.form = form; }
+        public Icon Icon { get { return form.Icon; } set { form.Icon = value; } }
     }
 
     public class XtraUserControl : UserControl
@@ -268,8 +277,10 @@ namespace DevExpress.XtraEditors
     }
 
     // A combo box over the rows of Properties.DataSource: it shows DisplayMember, EditValue is the ValueMember of the chosen row (the row itself without one).
-    public class LookUpEdit : ButtonEdit
+    public class LookUpEdit : ButtonEdit, DevExpress.Utils.Win.IPopupControl
     {
+        // The drop-down list is no control of its own: buttons added to the popup go into the editor.
+        public Control PopupWindow { get { return this; } }
         public LookUpEdit()
         {
             var box = (ComboBox)inner;
