@@ -189,6 +189,7 @@ namespace DevExpress.XtraEditors.Repository
         {
             var edit = (BaseEdit)Activator.CreateInstance(EditorType);
             edit.Properties.Assign(this);
+            edit.InCell = true;
             return edit;
         }
         protected virtual Type EditorType { get { return typeof(TextEdit); } }

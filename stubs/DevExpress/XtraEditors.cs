@@ -90,6 +90,8 @@ namespace DevExpress.XtraEditors
         protected virtual RepositoryItem CreateRepositoryItem() { return new RepositoryItem(); }
 
         public RepositoryItem Properties { get { return properties; } }
+        // A grid cell's editor: the cell's value it opens with is no change of the user's.
+        internal bool InCell;
         public UserLookAndFeel LookAndFeel { get { return properties.LookAndFeel; } }
         public IStyleController StyleController { get; set; }
         public bool ReadOnly { get { return properties.ReadOnly; } set { properties.ReadOnly = value; } }
@@ -104,12 +106,14 @@ namespace DevExpress.XtraEditors
             set
             {
                 if (Equals(editValue, value)) return;
+                if (InCell && !IsHandleCreated) { editValue = value; ShowEditValue(); return; }
                 var args = new ChangingEventArgs(editValue, value);
                 properties.RaiseEditValueChanging(this, args);
                 if (args.Cancel) { ShowEditValue(); return; }
                 editValue = value;
                 ShowEditValue();
                 properties.RaiseEditValueChanged(this, EventArgs.Empty);
+                OnEditValueChanged();
             }
         }
 
@@ -121,6 +125,7 @@ namespace DevExpress.XtraEditors
         private bool showing;
         protected bool Showing { get { return showing; } }
         protected virtual void ShowEditValue(bool inner) { }
+        protected virtual void OnEditValueChanged() { }
         private void ShowEditValue() { Quietly(() => ShowEditValue(true)); }
         // Changes the inner control without taking its value as the user's.
         protected void Quietly(Action change) { bool was = showing; showing = true; try { change(); } finally { showing = was; } }
@@ -139,14 +144,15 @@ namespace DevExpress.XtraEditors
         {
             base.EditValue = false;
             Controls.Add(box);
-            box.CheckStateChanged += (s, e) => { UserChanged(box.Checked); CheckedChanged?.Invoke(this, e); };
+            box.CheckedChanged += (s, e) => UserChanged(box.Checked);
             Properties.CaptionChanged += (s, e) => box.Text = Properties.Caption;
             Size = new Size(100, 20);
         }
         protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemCheckEdit(); }
         public new RepositoryItemCheckEdit Properties { get { return (RepositoryItemCheckEdit)properties; } }
-        public bool Checked { get { return box.Checked; } set { box.Checked = value; } }
-        public CheckState CheckState { get { return box.CheckState; } set { box.CheckState = value; } }
+        public bool Checked { get { return EditValue is bool b && b; } set { EditValue = value; } }
+        public CheckState CheckState { get { return Checked ? CheckState.Checked : CheckState.Unchecked; } set { Checked = value != CheckState.Unchecked; } }
+        protected override void OnEditValueChanged() { CheckedChanged?.Invoke(this, EventArgs.Empty); }
         public override string Text { get { return Properties.Caption; } set { Properties.Caption = value; } }
         public event EventHandler CheckedChanged;
         protected override void ShowEditValue(bool inner) { box.Checked = EditValue is bool b && b; }
