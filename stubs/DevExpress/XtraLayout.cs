@@ -160,7 +160,7 @@ namespace DevExpress.XtraLayout
     // and, when they can, expand and collapse on a click of the caption; a collapsed group hides its items and the items below move up.
     public class LayoutControl : ScrollableControl, ISupportInitialize, IStyleController
     {
-        private const int CaptionHeight = 22, Indent = 10;
+        private const int CaptionHeight = 22;
         private LayoutControlGroup root;
         private readonly Dictionary<BaseLayoutItem, Label> captions = new Dictionary<BaseLayoutItem, Label>();
         private readonly List<Rectangle> frames = new List<Rectangle>();
@@ -188,25 +188,39 @@ namespace DevExpress.XtraLayout
             Relayout();
         }
 
+        private readonly Dictionary<BaseLayoutItem, int> heights = new Dictionary<BaseLayoutItem, int>(), tops = new Dictionary<BaseLayoutItem, int>();
+
+        // Space between a group's frame and its items, from the design sizes (the caption band on top).
+        private static Point Inset(LayoutControlGroup group)
+        {
+            int w = group.Items.Select(i => i.Location.X + i.Size.Width).DefaultIfEmpty(0).Max();
+            int h = group.Items.Select(i => i.Location.Y + i.Size.Height).DefaultIfEmpty(0).Max();
+            int x = Math.Max(0, (group.Size.Width - w) / 2);
+            return group.HasCaption ? new Point(x, Math.Min(40, Math.Max(CaptionHeight, group.Size.Height - h - x))) : new Point(x, Math.Max(0, (group.Size.Height - h) / 2));
+        }
+
         // Height the item takes now (a group grows to hold its items when expanded, shrinks to its caption when collapsed).
         private int ActualHeight(BaseLayoutItem item)
         {
             var group = item as LayoutControlGroup;
             if (group == null) return item.Size.Height;
             if (group.ExpandButtonVisible && !group.Expanded) return CaptionHeight + 4;
-            int content = group.Items.Where(i => !i.IsHidden).Select(i => Shifted(group, i) + ActualHeight(i)).DefaultIfEmpty(0).Max();
-            int need = content + (group.HasCaption ? CaptionHeight + Indent : 0);
-            return group.ExpandButtonVisible ? Math.Max(need, group.Size.Height) : Math.Max(group.Size.Height, need);
+            if (heights.TryGetValue(group, out int known)) return known;
+            Point inset = Inset(group);
+            int content = group.Items.Where(i => !i.IsHidden).Select(i => Top(group, i) + ActualHeight(i)).DefaultIfEmpty(0).Max();
+            return heights[group] = Math.Max(group.Size.Height, content + inset.Y + (group.HasCaption ? inset.X : inset.Y));
         }
 
-        // An item's top inside its group once the items wholly above it have grown or shrunk.
-        private int Shifted(LayoutControlGroup group, BaseLayoutItem item)
+        // An item's top inside its group: pushed down as far as the grown items above it that share its columns (never up).
+        private int Top(LayoutControlGroup group, BaseLayoutItem item)
         {
-            int y = item.Location.Y;
+            if (tops.TryGetValue(item, out int known)) return known;
+            int delta = 0;
             foreach (var other in group.Items)
-                if (other != item && other.Location.Y + other.Size.Height <= item.Location.Y)
-                    y += (other.IsHidden ? 0 : ActualHeight(other)) - other.Size.Height;
-            return y;
+                if (other != item && !other.IsHidden && other.Location.Y + other.Size.Height <= item.Location.Y
+                    && other.Location.X < item.Location.X + item.Size.Width && item.Location.X < other.Location.X + other.Size.Width)
+                    delta = Math.Max(delta, Top(group, other) - other.Location.Y + ActualHeight(other) - other.Size.Height);
+            return tops[item] = item.Location.Y + delta;
         }
 
         protected override void OnLayout(LayoutEventArgs levent)
@@ -214,11 +228,14 @@ namespace DevExpress.XtraLayout
             base.OnLayout(levent);
             if (root == null || initializing || Width == 0) return;
             frames.Clear();
+            heights.Clear();
+            tops.Clear();
             int designWidth = root.Size.Width > 0 ? root.Size.Width : root.Items.Select(i => i.Location.X + i.Size.Width).DefaultIfEmpty(Width).Max();
             int height = ActualHeight(root);
             float sx = (float)Width / designWidth, sy = Math.Max(1f, (float)Height / Math.Max(1, height));
             AutoScrollMinSize = new Size(0, sy > 1 ? 0 : height);
-            PlaceGroup(root, PointF.Empty, sx, sy, true);
+            Point inset = Inset(root);
+            PlaceGroup(root, new PointF(inset.X * sx, inset.Y * sy), sx, sy, true);
         }
 
         private Label Caption(BaseLayoutItem item)
@@ -239,12 +256,13 @@ namespace DevExpress.XtraLayout
             foreach (var item in group.Items)
             {
                 bool shown = open && !item.IsHidden;
-                var rect = new Rectangle((int)(origin.X + item.Location.X * sx), (int)(origin.Y + Shifted(group, item) * sy), (int)(item.Size.Width * sx), (int)(ActualHeight(item) * (item is LayoutControlGroup g && g.ExpandButtonVisible && !g.Expanded ? 1 : sy)));
+                var rect = new Rectangle((int)(origin.X + item.Location.X * sx), (int)(origin.Y + Top(group, item) * sy), (int)(item.Size.Width * sx), (int)(ActualHeight(item) * (item is LayoutControlGroup g && g.ExpandButtonVisible && !g.Expanded ? 1 : sy)));
                 if (item is LayoutControlGroup sub)
                 {
                     PlaceCaption(sub, shown && sub.HasCaption, new Rectangle(rect.X + 4, rect.Y + 2, rect.Width - 8, CaptionHeight - 4), (sub.ExpandButtonVisible ? (sub.Expanded ? "- " : "+ ") : "") + sub.Text, sub.AppearanceGroup);
                     if (shown && sub.HasCaption) frames.Add(rect);
-                    PointF inner = sub.HasCaption ? new PointF(rect.X + Indent, rect.Y + CaptionHeight) : new PointF(rect.X, rect.Y);
+                    Point inset = Inset(sub);
+                    var inner = new PointF(rect.X + inset.X * sx, rect.Y + inset.Y * (sub.HasCaption ? 1 : sy));
                     PlaceGroup(sub, inner, sx, sy, shown);
                     continue;
                 }
