@@ -32,15 +32,13 @@ namespace DevExpress.XtraEditors.Controls
             KeyShortcut shortcut, SerializableAppearanceObject appearance, SerializableAppearanceObject appearanceHovered, SerializableAppearanceObject appearancePressed,
             SerializableAppearanceObject appearanceDisabled, string toolTip, object tag, SuperToolTip superTip, ToolTipAnchor toolTipAnchor)
         {
-            Kind = kind; this.caption = caption; Width = width; this.enabled = enabled; this.visible = visible; IsLeft = isLeft;
-            ImageOptions = imageOptions ?? new EditorButtonImageOptions(); Shortcut = shortcut; Appearance = appearance ?? new SerializableAppearanceObject();
+            Kind = kind; this.caption = caption; Width = width; this.enabled = enabled; this.visible = visible;
+            ImageOptions = imageOptions ?? new EditorButtonImageOptions(); Appearance = appearance ?? new SerializableAppearanceObject();
             this.toolTip = toolTip; Tag = tag; SuperTip = superTip ?? new SuperToolTip();
         }
         public ButtonPredefines Kind { get; set; }
         public int Width { get; set; } = -1;
-        public bool IsLeft { get; set; }
         public object Tag { get; set; }
-        public KeyShortcut Shortcut { get; set; }
         public EditorButtonImageOptions ImageOptions { get; } = new EditorButtonImageOptions();
         public SerializableAppearanceObject Appearance { get; } = new SerializableAppearanceObject();
         public SuperToolTip SuperTip { get; set; } = new SuperToolTip();
@@ -147,15 +145,6 @@ namespace DevExpress.XtraEditors.Controls
         public void AddRange(RadioGroupItem[] items) { base.AddRange(items); }
     }
 
-    public class ImageComboBoxItem
-    {
-        public ImageComboBoxItem() { }
-        public ImageComboBoxItem(string description, object value, int imageIndex) { Description = description; Value = value; ImageIndex = imageIndex; }
-        public string Description { get; set; }
-        public object Value { get; set; }
-        public int ImageIndex { get; set; } = -1;
-        public override string ToString() { return Description; }
-    }
 }
 
 namespace DevExpress.XtraEditors.Repository
@@ -172,7 +161,6 @@ namespace DevExpress.XtraEditors.Repository
         internal event EventHandler ReadOnlyChanged;
         public string NullText { get; set; } = "";
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
         public List<SimpleContextButton> ContextButtons { get; } = new List<SimpleContextButton>();
 
@@ -209,11 +197,6 @@ namespace DevExpress.XtraEditors.Repository
         public string Mask { get; set; }
     }
 
-    public class RepositoryItemMemoEdit : RepositoryItemTextEdit
-    {
-        protected override Type EditorType { get { return typeof(MemoEdit); } }
-    }
-
     public class RepositoryItemCheckEdit : RepositoryItem
     {
         private string caption;
@@ -224,11 +207,6 @@ namespace DevExpress.XtraEditors.Repository
         public override void Assign(RepositoryItem item) { base.Assign(item); if (item is RepositoryItemCheckEdit c) Caption = c.Caption; }
     }
 
-    public class RepositoryItemDateEdit : RepositoryItemTextEdit
-    {
-        protected override Type EditorType { get { return typeof(DateEdit); } }
-    }
-
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
     {
         private TextEditStyles textEditStyle;
@@ -236,14 +214,13 @@ namespace DevExpress.XtraEditors.Repository
         public TextEditStyles TextEditStyle { get { return textEditStyle; } set { textEditStyle = value; TextEditStyleChanged?.Invoke(this, EventArgs.Empty); } }
         internal event EventHandler TextEditStyleChanged;
         public event ButtonPressedEventHandler ButtonClick;
-        public event ButtonPressedEventHandler ButtonPressed;
-        internal void RaiseButtonClick(object sender, ButtonPressedEventArgs e) { ButtonPressed?.Invoke(sender, e); ButtonClick?.Invoke(sender, e); }
+        internal void RaiseButtonClick(object sender, ButtonPressedEventArgs e) { ButtonClick?.Invoke(sender, e); }
         protected override Type EditorType { get { return typeof(ButtonEdit); } }
         public override void Assign(RepositoryItem item)
         {
             base.Assign(item);
             if (!(item is RepositoryItemButtonEdit b)) return;
-            TextEditStyle = b.TextEditStyle; ButtonClick = b.ButtonClick; ButtonPressed = b.ButtonPressed;
+            TextEditStyle = b.TextEditStyle; ButtonClick = b.ButtonClick;
             Buttons.Clear(); Buttons.AddRange(b.Buttons.ToArray());
         }
     }
@@ -251,18 +228,16 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemPopupBase : RepositoryItemButtonEdit
     {
         public event EventHandler Popup;
-        public event CancelEventHandler QueryPopUp;
         public event EventHandler BeforePopup;
         internal void RaisePopup(object sender)
         {
             BeforePopup?.Invoke(sender, EventArgs.Empty);
-            QueryPopUp?.Invoke(sender, new CancelEventArgs());
             Popup?.Invoke(sender, EventArgs.Empty);
         }
         public override void Assign(RepositoryItem item)
         {
             base.Assign(item);
-            if (item is RepositoryItemPopupBase p) { Popup = p.Popup; QueryPopUp = p.QueryPopUp; BeforePopup = p.BeforePopup; }
+            if (item is RepositoryItemPopupBase p) { Popup = p.Popup; BeforePopup = p.BeforePopup; }
         }
     }
 
@@ -284,11 +259,6 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemImageComboBox : RepositoryItemComboBox
     {
         protected override Type EditorType { get { return typeof(ImageComboBoxEdit); } }
-        public override string GetDisplayText(object editValue)
-        {
-            var item = Items.OfType<ImageComboBoxItem>().FirstOrDefault(i => Equals(i.Value, editValue));
-            return item != null ? item.Description : base.GetDisplayText(editValue);
-        }
     }
 
     public class RepositoryItemRadioGroup : RepositoryItem
@@ -313,15 +283,11 @@ namespace DevExpress.XtraEditors.Repository
         public string DisplayMember { get; set; } = "";
         public LookUpColumnInfoCollection Columns { get; } = new LookUpColumnInfoCollection();
         public AppearanceObject AppearanceDropDown { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceDropDownHeader { get; } = new AppearanceObject();
         public int AutoSearchColumnIndex { get; set; }
         public SearchMode SearchMode { get; set; }
         public int PopupWidth { get; set; }
         public PopupWidthMode PopupWidthMode { get; set; }
-        public int DropDownRows { get; set; } = 7;
-        public bool ShowHeader { get; set; } = true;
         public bool ShowFooter { get; set; } = true;
-        public bool ShowLines { get; set; } = true;
         protected override Type EditorType { get { return typeof(LookUpEdit); } }
 
         public void ForceInitialize() { }
@@ -362,11 +328,6 @@ namespace DevExpress.XtraEditors.Repository
         {
             if (keyValue == null) return null;
             return Rows().FirstOrDefault(r => Equals(GetKeyValue(r), keyValue));
-        }
-        public object GetDataSourceValue(string fieldName, int rowIndex)
-        {
-            var rows = Rows();
-            return rowIndex >= 0 && rowIndex < rows.Count ? Member(rows[rowIndex], fieldName) : null;
         }
         public override string GetDisplayText(object editValue)
         {

@@ -17,7 +17,6 @@ namespace DevExpress.LookAndFeel
         public UserLookAndFeel ActiveLookAndFeel { get { return UseDefaultLookAndFeel && this != Default ? Default : this; } }
         public string ActiveSkinName { get { return ActiveLookAndFeel.SkinName; } }
         public event EventHandler StyleChanged;
-        public void SetSkinStyle(string name) { SkinName = name; }
         public void UpdateStyleSettings() { StyleChanged?.Invoke(this, EventArgs.Empty); }
     }
 }
@@ -33,9 +32,6 @@ namespace DevExpress.Skins
         public const string DisabledControl = "DisabledControl";
         public const string HighlightText = "HighlightText";
         public const string Highlight = "Highlight";
-        public const string Window = "Window";
-        public const string WindowText = "WindowText";
-        public const string Control = "Control";
     }
 
     public class SkinColors
@@ -52,9 +48,6 @@ namespace DevExpress.Skins
                     case CommonColors.DisabledControl: return SystemColors.Control;
                     case CommonColors.HighlightText: return SystemColors.HighlightText;
                     case CommonColors.Highlight: return SystemColors.Highlight;
-                    case CommonColors.Window: return SystemColors.Window;
-                    case CommonColors.WindowText: return SystemColors.WindowText;
-                    case CommonColors.Control: return SystemColors.Control;
                     default: return Color.Empty;
                 }
             }

@@ -8,7 +8,6 @@ namespace DevExpress.Utils
 {
     public enum DefaultBoolean { Default, True, False }
     public enum HorzAlignment { Default, Near, Center, Far }
-    public enum VertAlignment { Default, Top, Center, Bottom }
     public enum Locations { Default, Left, Top, Right, Bottom }
     public enum ToolTipAnchor { Default, Object, Cursor }
     public enum ContextItemPosition { Default, Left, Right, Center }
@@ -27,7 +26,6 @@ namespace DevExpress.Utils
     public class TextOptions
     {
         public HorzAlignment HAlignment { get; set; }
-        public VertAlignment VAlignment { get; set; }
     }
 
     public class AppearanceObject
@@ -64,7 +62,6 @@ namespace DevExpress.Utils
     {
         public Image Image { get; set; }
         public Svg.SvgImage SvgImage { get; set; }
-        public Size SvgImageSize { get; set; }
     }
 
     public class ToolTipItem

@@ -59,25 +59,10 @@ namespace DevExpress.XtraEditors
         public ImageLocation Location { get; set; }
     }
 
-    public class LabelControl : Label
-    {
-        public LabelControl() { AutoSize = true; }
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public ImageOptions ImageOptions { get; } = new ImageOptions();
-        public IStyleController StyleController { get; set; }
-        protected override void OnPaint(PaintEventArgs e)
-        {
-            if (ImageOptions.Image != null && Image != ImageOptions.Image) { Image = ImageOptions.Image; ImageAlign = ContentAlignment.MiddleLeft; }
-            base.OnPaint(e);
-        }
-    }
-
     public class PanelControl : Panel
     {
         public AppearanceObject Appearance { get; } = new AppearanceObject();
     }
-
-    public class GroupControl : GroupBox { }
 
     // An editor: a plain control inside, Properties with its settings and events, EditValue.
     public class BaseEdit : Control, ISupportInitialize
@@ -131,7 +116,6 @@ namespace DevExpress.XtraEditors
         protected void Quietly(Action change) { bool was = showing; showing = true; try { change(); } finally { showing = was; } }
 
         public void RefreshEditValue() { ShowEditValue(); }
-        public virtual bool DoValidate() { return true; }
         protected override void OnCreateControl() { base.OnCreateControl(); properties.Appearance.ApplyTo(this); }
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
@@ -180,15 +164,9 @@ namespace DevExpress.XtraEditors
         protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemTextEdit(); }
         public new RepositoryItemTextEdit Properties { get { return (RepositoryItemTextEdit)properties; } }
         public override string Text { get { return inner.Text; } set { inner.Text = value; } }
-        protected override void ShowEditValue(bool inner) { this.inner.Text = properties.GetDisplayText(EditValue); }
+        protected override void ShowEditValue(bool inner) { this.inner.Text = EditValue == null ? "" : properties.GetDisplayText(EditValue); }
         public void SelectAll() { (inner as TextBoxBase)?.SelectAll(); }
         public new bool Focus() { return inner.Focus(); }
-    }
-
-    public class MemoEdit : TextEdit
-    {
-        protected override Control CreateInner() { return new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical }; }
-        protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemMemoEdit(); }
     }
 
     // A text box with the buttons of Properties.Buttons beside it; a click raises ButtonClick.
@@ -232,7 +210,7 @@ namespace DevExpress.XtraEditors
                     button.Appearance.ApplyTo(c);
                 };
                 button.Changed();
-                c.Click += (s, e) => { if (!ButtonProperties.ReadOnly || button.Kind != ButtonPredefines.Delete) ButtonProperties.RaiseButtonClick(this, new ButtonPressedEventArgs(button)); };
+                c.Click += (s, e) => ButtonProperties.RaiseButtonClick(this, new ButtonPressedEventArgs(button));
                 buttonPanel.Controls.Add(c);
             }
         }
@@ -268,7 +246,7 @@ namespace DevExpress.XtraEditors
             int index = Properties.Items.IndexOf(EditValue);
             if (box.Items.Count != Properties.Items.Count) { box.Items.Clear(); box.Items.AddRange(Properties.Items.ToArray()); }
             box.SelectedIndex = index;
-            if (index < 0 && box.DropDownStyle == ComboBoxStyle.DropDown) box.Text = properties.GetDisplayText(EditValue);
+            if (index < 0 && box.DropDownStyle == ComboBoxStyle.DropDown) box.Text = EditValue == null ? "" : properties.GetDisplayText(EditValue);
         }
         public int SelectedIndex { get { return ((ComboBox)inner).SelectedIndex; } set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value] : null; } }
         public object SelectedItem { get { return EditValue; } set { EditValue = value; } }
@@ -301,9 +279,7 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemLookUpEdit Properties { get { return (RepositoryItemLookUpEdit)properties; } }
         protected override bool ShowsButton(EditorButton b) { return b.Kind != ButtonPredefines.Combo; }
         protected override void SetInnerReadOnly(bool value) { inner.Enabled = !value; }
-        public object GetSelectedDataRow() { return Properties.GetDataSourceRowByKeyValue(EditValue); }
-        public override string Text { get { return Properties.GetDisplayText(EditValue); } set { } }
-        public int ItemIndex { get { return Properties.Rows().IndexOf(GetSelectedDataRow()); } set { var rows = Properties.Rows(); EditValue = value >= 0 && value < rows.Count ? Properties.GetKeyValue(rows[value]) : null; } }
+        public override string Text { get { return EditValue == null ? "" : Properties.GetDisplayText(EditValue); } set { } }
         private void FillRows()
         {
             var box = (ComboBox)inner;
@@ -315,15 +291,6 @@ namespace DevExpress.XtraEditors
             if (box.Items.Count != Properties.Rows().Count) { box.Items.Clear(); box.Items.AddRange(Properties.Rows().ToArray()); }
             box.SelectedItem = Properties.GetDataSourceRowByKeyValue(EditValue);
         }
-    }
-
-    public class DateEdit : TextEdit
-    {
-        protected override Control CreateInner() { return new DateTimePicker { Format = DateTimePickerFormat.Short }; }
-        protected override object InnerValue() { return ((DateTimePicker)inner).Value; }
-        protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemDateEdit(); }
-        protected override void ShowEditValue(bool inner) { if (EditValue is DateTime d) ((DateTimePicker)this.inner).Value = d; }
-        public DateTime DateTime { get { return EditValue is DateTime d ? d : DateTime.MinValue; } set { EditValue = value; } }
     }
 
     // Radio buttons, one per Properties.Items entry; EditValue is the chosen item's Value.
@@ -391,7 +358,7 @@ namespace DevExpress.XtraEditors
             MessageBoxButtons buttons = args.Buttons.Contains(DialogResult.Yes) ? (args.Buttons.Contains(DialogResult.Cancel) ? MessageBoxButtons.YesNoCancel : MessageBoxButtons.YesNo)
                 : args.Buttons.Contains(DialogResult.Cancel) ? MessageBoxButtons.OKCancel : MessageBoxButtons.OK;
             MessageBoxIcon icon = args.Icon == SystemIcons.Warning ? MessageBoxIcon.Warning : args.Icon == SystemIcons.Error ? MessageBoxIcon.Error : args.Icon == null ? MessageBoxIcon.None : MessageBoxIcon.Information;
-            return MessageBox.Show(args.Owner, args.Text, args.Caption, buttons, icon);
+            return MessageBox.Show(args.Owner, args.Text, args.Caption, buttons, icon, (MessageBoxDefaultButton)(args.DefaultButtonIndex * 256));
         }
     }
 
@@ -434,12 +401,9 @@ namespace DevExpress.XtraEditors
         public string Filter { get { return dialog.Filter; } set { dialog.Filter = value; } }
         public int FilterIndex { get { return dialog.FilterIndex; } set { dialog.FilterIndex = value; } }
         public string FileName { get { return dialog.FileName; } set { dialog.FileName = value; } }
-        public string[] FileNames { get { return dialog.FileNames; } }
         public string Title { get { return dialog.Title; } set { dialog.Title = value; } }
         public string InitialDirectory { get { return dialog.InitialDirectory; } set { dialog.InitialDirectory = value; } }
-        public string DefaultExt { get { return dialog.DefaultExt; } set { dialog.DefaultExt = value; } }
         public bool Multiselect { get { return dialog.Multiselect; } set { dialog.Multiselect = value; } }
-        public bool CheckFileExists { get { return dialog.CheckFileExists; } set { dialog.CheckFileExists = value; } }
         public bool RestoreDirectory { get { return dialog.RestoreDirectory; } set { dialog.RestoreDirectory = value; } }
         public DialogResult ShowDialog() { return dialog.ShowDialog(); }
         public DialogResult ShowDialog(IWin32Window owner) { return dialog.ShowDialog(owner); }
@@ -454,8 +418,6 @@ namespace DevExpress.XtraEditors
         public string FileName { get { return dialog.FileName; } set { dialog.FileName = value; } }
         public string Title { get { return dialog.Title; } set { dialog.Title = value; } }
         public string InitialDirectory { get { return dialog.InitialDirectory; } set { dialog.InitialDirectory = value; } }
-        public string DefaultExt { get { return dialog.DefaultExt; } set { dialog.DefaultExt = value; } }
-        public bool OverwritePrompt { get { return dialog.OverwritePrompt; } set { dialog.OverwritePrompt = value; } }
         public bool RestoreDirectory { get { return dialog.RestoreDirectory; } set { dialog.RestoreDirectory = value; } }
         public DialogResult ShowDialog() { return dialog.ShowDialog(); }
         public DialogResult ShowDialog(IWin32Window owner) { return dialog.ShowDialog(owner); }
@@ -468,7 +430,6 @@ namespace DevExpress.XtraEditors
         public string SelectedPath { get { return dialog.SelectedPath; } set { dialog.SelectedPath = value; } }
         public string Description { get { return dialog.Description; } set { dialog.Description = value; } }
         public string Title { get { return dialog.Description; } set { dialog.Description = value; } }
-        public bool ShowNewFolderButton { get { return dialog.ShowNewFolderButton; } set { dialog.ShowNewFolderButton = value; } }
         public DialogResult ShowDialog() { return dialog.ShowDialog(); }
         public DialogResult ShowDialog(IWin32Window owner) { return dialog.ShowDialog(owner); }
         protected override void Dispose(bool disposing) { if (disposing) dialog.Dispose(); base.Dispose(disposing); }

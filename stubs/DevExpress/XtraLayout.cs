@@ -134,13 +134,6 @@ namespace DevExpress.XtraLayout
         internal override LayoutControl Owner { get { return RootOwner ?? base.Owner; } }
         internal bool HasCaption { get { return GroupBordersVisible && TextVisible; } }
         internal void RaiseClick() { Click?.Invoke(this, EventArgs.Empty); }
-        public LayoutControlItem AddItem(string text, Control control)
-        {
-            var item = new LayoutControlItem { Text = text, Location = new Point(0, Items.Count == 0 ? 0 : Items.Max(i => i.Location.Y + i.Size.Height)), Size = new Size(Size.Width, control.Height + 4) };
-            Items.Add(item);
-            item.Control = control;
-            return item;
-        }
     }
 
     public class OptionsCustomizationForm
