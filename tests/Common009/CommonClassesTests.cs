@@ -18,17 +18,27 @@ namespace Tests.Common009
     {
         private readonly string home = Path.Combine(Path.GetTempPath(), "home-" + Guid.NewGuid().ToString("N"));
 
+        private readonly Dictionary<string, string> saved = new Dictionary<string, string>();
+
         public CommonClassesTests(PWDatasources ds)
         {
             // The folders a Windows client names by %AppData%, %UserProfile%, %ProgramData% and %Temp%.
-            Environment.SetEnvironmentVariable("UserProfile", home);
-            Environment.SetEnvironmentVariable("AppData", Path.Combine(home, "AppData", "Roaming"));
-            Environment.SetEnvironmentVariable("Temp", Path.Combine(home, "AppData", "Local", "Temp"));
-            Environment.SetEnvironmentVariable("ProgramData", Path.Combine(Path.GetTempPath(), "ProgramData"));
+            SetVariable("UserProfile", home);
+            SetVariable("AppData", Path.Combine(home, "AppData", "Roaming"));
+            SetVariable("Temp", Path.Combine(home, "AppData", "Local", "Temp"));
+            SetVariable("ProgramData", Path.Combine(Path.GetTempPath(), "ProgramData"));
+        }
+
+        private void SetVariable(string name, string value)
+        {
+            saved[name] = Environment.GetEnvironmentVariable(name);
+            Environment.SetEnvironmentVariable(name, value);
         }
 
         public void Dispose()
         {
+            foreach (var variable in saved)
+                Environment.SetEnvironmentVariable(variable.Key, variable.Value);
             PWSession.aaApi_LogoutByHandle(PWConnection.aaApi_GetActiveDatasource());
         }
 
