@@ -49,6 +49,11 @@ namespace DevExpress.XtraEditors
         public SuperToolTip SuperTip { get; set; } = new SuperToolTip();
         public string ToolTip { get { return toolTip; } set { toolTip = value; tip.SetToolTip(this, value); } }
         protected override void OnCreateControl() { base.OnCreateControl(); Appearance.ApplyTo(this); }
+        protected override void OnMouseEnter(EventArgs e)
+        {
+            if (string.IsNullOrEmpty(toolTip) && SuperTip != null && SuperTip.Items.Count > 0) tip.SetToolTip(this, SuperTip.ToString());
+            base.OnMouseEnter(e);
+        }
     }
 
     public class SimpleButtonImageOptions : ImageOptions
