@@ -333,7 +333,7 @@ namespace DevExpress.XtraEditors.Repository
         {
             object row = GetDataSourceRowByKeyValue(editValue);
             if (row == null) return base.GetDisplayText(editValue);
-            return Convert.ToString(Member(row, DisplayMember));
+            return Convert.ToString(Member(row, string.IsNullOrEmpty(DisplayMember) ? ValueMember : DisplayMember));
         }
         public override void Assign(RepositoryItem item)
         {
