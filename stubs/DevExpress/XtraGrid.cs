@@ -28,11 +28,14 @@ namespace DevExpress.XtraGrid
         private BaseView _mainView;
         private object _dataSource;
         internal readonly Panel DetailPanel = new Panel { Dock = DockStyle.Bottom, Visible = false };
+        internal readonly Panel Footer = new Panel { Dock = DockStyle.Bottom, Height = 22, Visible = false };
 
         public GridControl()
         {
             Size = new Size(400, 200);
             Controls.Add(DetailPanel);
+            Controls.Add(Footer);
+            Footer.Paint += (s, e) => (MainView as GridView)?.DrawFooter(e.Graphics, Footer.ClientRectangle);
         }
 
         public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
@@ -53,6 +56,7 @@ namespace DevExpress.XtraGrid
                 FocusedView = value;
                 if (value == null) return;
                 value.GridControl = this;
+                value.Grid.AllowDrop = AllowDrop;
                 Controls.Add(value.Grid);
                 value.Grid.BringToFront();
                 value.Grid.Paint += (s, e) => OnPaint(e);
@@ -97,12 +101,13 @@ namespace DevExpress.XtraGrid.Columns
     {
         private int _width = 75;
         internal DataGridViewColumn Shown;
-        public GridColumn() { }
         public string FieldName { get; set; }
-        public string Caption { get; set; }
+        private string _caption;
+        private int _visibleIndex;
+        public string Caption { get => _caption; set { _caption = value; View?.SyncColumns(); } }
         public string Name { get; set; }
-        public bool Visible { get; set; } = true;
-        public int VisibleIndex { get; set; }
+        public bool Visible { get => _visibleIndex >= 0; set { if (value != Visible) VisibleIndex = value ? int.MaxValue : -1; } }
+        public int VisibleIndex { get => _visibleIndex; set { _visibleIndex = value; View?.MoveColumn(this); } }
         public int Width { get => Shown?.Width ?? _width; set { _width = value; if (Shown != null) Shown.Width = value; } }
         public RepositoryItem ColumnEdit { get; set; }
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
@@ -112,10 +117,12 @@ namespace DevExpress.XtraGrid.Columns
         private ColumnFilterInfo _filter;
         public DevExpress.Data.UnboundColumnType UnboundType { get; set; }
         public ShowButtonModeEnum ShowButtonMode { get; set; }
-        public DevExpress.XtraGrid.Views.BandedGrid.GridBand OwnerBand { get; set; }
+        private DevExpress.XtraGrid.Views.BandedGrid.GridBand _band;
+        public DevExpress.XtraGrid.Views.BandedGrid.GridBand OwnerBand { get => _band; set { _band = value; View?.SyncColumns(); } }
         public ColumnView View { get; internal set; }
         internal PropertyDescriptor Property;
 
+        internal void SetVisibleIndex(int index) => _visibleIndex = index;
         public void ClearFilter() => FilterInfo = null;
         public int GetBestWidth() => Shown?.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true) ?? _width;
         public void BestFit() => Width = GetBestWidth();
@@ -135,7 +142,7 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
         public GridColumn AddField(string fieldName)
         {
-            var column = new GridColumn { FieldName = fieldName, Caption = fieldName };
+            var column = new GridColumn { FieldName = fieldName, Caption = fieldName, VisibleIndex = -1 };
             Add(column);
             return column;
         }
@@ -145,8 +152,8 @@ namespace DevExpress.XtraGrid.Columns
 
     public class ColumnFilterInfo
     {
+        private readonly string FilterString;
         public ColumnFilterInfo(string filterString) { FilterString = filterString; }
-        public string FilterString { get; }
 
         // "Field = value": keeps the rows whose field shows that value.
         internal bool Fits(object value)
@@ -163,8 +170,6 @@ namespace DevExpress.Data
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
     public class SelectionChangedEventArgs : EventArgs
     {
-        public SelectionChangedEventArgs(int controllerRow) { ControllerRow = controllerRow; }
-        public int ControllerRow { get; }
     }
 }
 
