@@ -49,6 +49,11 @@ namespace DevExpress.XtraEditors
         public SuperToolTip SuperTip { get; set; } = new SuperToolTip();
         public string ToolTip { get { return toolTip; } set { toolTip = value; tip.SetToolTip(this, value); } }
         protected override void OnCreateControl() { base.OnCreateControl(); Appearance.ApplyTo(this); }
+        protected override void OnMouseEnter(EventArgs e)
+        {
+            if (string.IsNullOrEmpty(toolTip) && SuperTip != null && SuperTip.Items.Count > 0) tip.SetToolTip(this, SuperTip.ToString());
+            base.OnMouseEnter(e);
+        }
     }
 
     public class SimpleButtonImageOptions : ImageOptions
@@ -59,25 +64,10 @@ namespace DevExpress.XtraEditors
         public ImageLocation Location { get; set; }
     }
 
-    public class LabelControl : Label
-    {
-        public LabelControl() { AutoSize = true; }
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public ImageOptions ImageOptions { get; } = new ImageOptions();
-        public IStyleController StyleController { get; set; }
-        protected override void OnPaint(PaintEventArgs e)
-        {
-            if (ImageOptions.Image != null && Image != ImageOptions.Image) { Image = ImageOptions.Image; ImageAlign = ContentAlignment.MiddleLeft; }
-            base.OnPaint(e);
-        }
-    }
-
     public class PanelControl : Panel
     {
         public AppearanceObject Appearance { get; } = new AppearanceObject();
     }
-
-    public class GroupControl : GroupBox { }
 
     // An editor: a plain control inside, Properties with its settings and events, EditValue.
     public class BaseEdit : Control, ISupportInitialize
@@ -90,6 +80,8 @@ namespace DevExpress.XtraEditors
         protected virtual RepositoryItem CreateRepositoryItem() { return new RepositoryItem(); }
 
         public RepositoryItem Properties { get { return properties; } }
+        // A grid cell's editor: the cell's value it opens with is no change of the user's.
+        internal bool InCell;
         public UserLookAndFeel LookAndFeel { get { return properties.LookAndFeel; } }
         public IStyleController StyleController { get; set; }
         public bool ReadOnly { get { return properties.ReadOnly; } set { properties.ReadOnly = value; } }
@@ -104,12 +96,14 @@ namespace DevExpress.XtraEditors
             set
             {
                 if (Equals(editValue, value)) return;
+                if (InCell && !IsHandleCreated) { editValue = value; ShowEditValue(); return; }
                 var args = new ChangingEventArgs(editValue, value);
                 properties.RaiseEditValueChanging(this, args);
                 if (args.Cancel) { ShowEditValue(); return; }
                 editValue = value;
                 ShowEditValue();
                 properties.RaiseEditValueChanged(this, EventArgs.Empty);
+                OnEditValueChanged();
             }
         }
 
@@ -119,11 +113,14 @@ namespace DevExpress.XtraEditors
             if (!showing) EditValue = value;
         }
         private bool showing;
+        protected bool Showing { get { return showing; } }
         protected virtual void ShowEditValue(bool inner) { }
-        private void ShowEditValue() { showing = true; try { ShowEditValue(true); } finally { showing = false; } }
+        protected virtual void OnEditValueChanged() { }
+        private void ShowEditValue() { Quietly(() => ShowEditValue(true)); }
+        // Changes the inner control without taking its value as the user's.
+        protected void Quietly(Action change) { bool was = showing; showing = true; try { change(); } finally { showing = was; } }
 
         public void RefreshEditValue() { ShowEditValue(); }
-        public virtual bool DoValidate() { return true; }
         protected override void OnCreateControl() { base.OnCreateControl(); properties.Appearance.ApplyTo(this); }
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
@@ -136,14 +133,15 @@ namespace DevExpress.XtraEditors
         {
             base.EditValue = false;
             Controls.Add(box);
-            box.CheckStateChanged += (s, e) => { UserChanged(box.Checked); CheckedChanged?.Invoke(this, e); };
+            box.CheckedChanged += (s, e) => UserChanged(box.Checked);
             Properties.CaptionChanged += (s, e) => box.Text = Properties.Caption;
             Size = new Size(100, 20);
         }
         protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemCheckEdit(); }
         public new RepositoryItemCheckEdit Properties { get { return (RepositoryItemCheckEdit)properties; } }
-        public bool Checked { get { return box.Checked; } set { box.Checked = value; } }
-        public CheckState CheckState { get { return box.CheckState; } set { box.CheckState = value; } }
+        public bool Checked { get { return EditValue is bool b && b; } set { EditValue = value; } }
+        public CheckState CheckState { get { return Checked ? CheckState.Checked : CheckState.Unchecked; } set { Checked = value != CheckState.Unchecked; } }
+        protected override void OnEditValueChanged() { CheckedChanged?.Invoke(this, EventArgs.Empty); }
         public override string Text { get { return Properties.Caption; } set { Properties.Caption = value; } }
         public event EventHandler CheckedChanged;
         protected override void ShowEditValue(bool inner) { box.Checked = EditValue is bool b && b; }
@@ -171,15 +169,9 @@ namespace DevExpress.XtraEditors
         protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemTextEdit(); }
         public new RepositoryItemTextEdit Properties { get { return (RepositoryItemTextEdit)properties; } }
         public override string Text { get { return inner.Text; } set { inner.Text = value; } }
-        protected override void ShowEditValue(bool inner) { this.inner.Text = properties.GetDisplayText(EditValue); }
+        protected override void ShowEditValue(bool inner) { this.inner.Text = EditValue == null ? "" : properties.GetDisplayText(EditValue); }
         public void SelectAll() { (inner as TextBoxBase)?.SelectAll(); }
         public new bool Focus() { return inner.Focus(); }
-    }
-
-    public class MemoEdit : TextEdit
-    {
-        protected override Control CreateInner() { return new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical }; }
-        protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemMemoEdit(); }
     }
 
     // A text box with the buttons of Properties.Buttons beside it; a click raises ButtonClick.
@@ -223,7 +215,7 @@ namespace DevExpress.XtraEditors
                     button.Appearance.ApplyTo(c);
                 };
                 button.Changed();
-                c.Click += (s, e) => { if (!ButtonProperties.ReadOnly || button.Kind != ButtonPredefines.Delete) ButtonProperties.RaiseButtonClick(this, new ButtonPressedEventArgs(button)); };
+                c.Click += (s, e) => ButtonProperties.RaiseButtonClick(this, new ButtonPressedEventArgs(button));
                 buttonPanel.Controls.Add(c);
             }
         }
@@ -234,7 +226,7 @@ namespace DevExpress.XtraEditors
     {
         public ComboBoxEdit()
         {
-            ((ComboBox)inner).SelectedIndexChanged += (s, e) => { UserChanged(InnerValue()); Properties.RaiseSelectedChanged(this, e); };
+            ((ComboBox)inner).SelectedIndexChanged += (s, e) => { UserChanged(InnerValue()); if (!Showing) Properties.RaiseSelectedChanged(this, e); };
             ((ComboBox)inner).DropDown += (s, e) => FillItems();
             Properties.Items.Changed += FillItems;
         }
@@ -250,9 +242,7 @@ namespace DevExpress.XtraEditors
         private void FillItems()
         {
             var box = (ComboBox)inner;
-            box.Items.Clear();
-            box.Items.AddRange(Properties.Items.ToArray());
-            ShowEditValue(true);
+            Quietly(() => { box.Items.Clear(); box.Items.AddRange(Properties.Items.ToArray()); ShowEditValue(true); });
         }
         protected override object InnerValue() { var box = (ComboBox)inner; return box.SelectedItem ?? box.Text; }
         protected override void ShowEditValue(bool inner)
@@ -261,7 +251,7 @@ namespace DevExpress.XtraEditors
             int index = Properties.Items.IndexOf(EditValue);
             if (box.Items.Count != Properties.Items.Count) { box.Items.Clear(); box.Items.AddRange(Properties.Items.ToArray()); }
             box.SelectedIndex = index;
-            if (index < 0 && box.DropDownStyle == ComboBoxStyle.DropDown) box.Text = properties.GetDisplayText(EditValue);
+            if (index < 0 && box.DropDownStyle == ComboBoxStyle.DropDown) box.Text = EditValue == null ? "" : properties.GetDisplayText(EditValue);
         }
         public int SelectedIndex { get { return ((ComboBox)inner).SelectedIndex; } set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value] : null; } }
         public object SelectedItem { get { return EditValue; } set { EditValue = value; } }
@@ -285,7 +275,7 @@ namespace DevExpress.XtraEditors
             var box = (ComboBox)inner;
             box.DropDownStyle = ComboBoxStyle.DropDownList;
             box.Format += (s, e) => e.Value = Properties.GetDisplayText(Properties.GetKeyValue(e.ListItem));
-            box.SelectionChangeCommitted += (s, e) => UserChanged(Properties.GetKeyValue(box.SelectedItem));
+            box.SelectedIndexChanged += (s, e) => UserChanged(Properties.GetKeyValue(box.SelectedItem));
             box.DropDown += (s, e) => { FillRows(); Properties.RaisePopup(this); };
             Properties.DataSourceChanged += (s, e) => FillRows();
         }
@@ -294,15 +284,11 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemLookUpEdit Properties { get { return (RepositoryItemLookUpEdit)properties; } }
         protected override bool ShowsButton(EditorButton b) { return b.Kind != ButtonPredefines.Combo; }
         protected override void SetInnerReadOnly(bool value) { inner.Enabled = !value; }
-        public object GetSelectedDataRow() { return Properties.GetDataSourceRowByKeyValue(EditValue); }
-        public override string Text { get { return Properties.GetDisplayText(EditValue); } set { } }
-        public int ItemIndex { get { return Properties.Rows().IndexOf(GetSelectedDataRow()); } set { var rows = Properties.Rows(); EditValue = value >= 0 && value < rows.Count ? Properties.GetKeyValue(rows[value]) : null; } }
+        public override string Text { get { return EditValue == null ? "" : Properties.GetDisplayText(EditValue); } set { } }
         private void FillRows()
         {
             var box = (ComboBox)inner;
-            box.Items.Clear();
-            box.Items.AddRange(Properties.Rows().ToArray());
-            ShowEditValue(true);
+            Quietly(() => { box.Items.Clear(); box.Items.AddRange(Properties.Rows().ToArray()); ShowEditValue(true); });
         }
         protected override void ShowEditValue(bool inner)
         {
@@ -310,15 +296,6 @@ namespace DevExpress.XtraEditors
             if (box.Items.Count != Properties.Rows().Count) { box.Items.Clear(); box.Items.AddRange(Properties.Rows().ToArray()); }
             box.SelectedItem = Properties.GetDataSourceRowByKeyValue(EditValue);
         }
-    }
-
-    public class DateEdit : TextEdit
-    {
-        protected override Control CreateInner() { return new DateTimePicker { Format = DateTimePickerFormat.Short }; }
-        protected override object InnerValue() { return ((DateTimePicker)inner).Value; }
-        protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemDateEdit(); }
-        protected override void ShowEditValue(bool inner) { if (EditValue is DateTime d) ((DateTimePicker)this.inner).Value = d; }
-        public DateTime DateTime { get { return EditValue is DateTime d ? d : DateTime.MinValue; } set { EditValue = value; } }
     }
 
     // Radio buttons, one per Properties.Items entry; EditValue is the chosen item's Value.
@@ -360,28 +337,13 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class ListBoxControl : ListBox
+    public class ListBoxControl : ListBox, ISupportInitialize
     {
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public IStyleController StyleController { get; set; }
-        public new ListBoxItemCollection Items { get { return new ListBoxItemCollection(base.Items); } }
-    }
-
-    public class ListBoxItemCollection
-    {
-        private readonly ListBox.ObjectCollection items;
-        internal ListBoxItemCollection(ListBox.ObjectCollection items) { this.items = items; }
-        public int Count { get { return items.Count; } }
-        public object this[int index] { get { return items[index]; } set { items[index] = value; } }
-        public int Add(object item) { return items.Add(item); }
-        public void AddRange(object[] list) { items.AddRange(list); }
-        public void Clear() { items.Clear(); }
-        public void Remove(object item) { items.Remove(item); }
-        public void RemoveAt(int index) { items.RemoveAt(index); }
-        public void Insert(int index, object item) { items.Insert(index, item); }
-        public bool Contains(object item) { return items.Contains(item); }
-        public int IndexOf(object item) { return items.IndexOf(item); }
-        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+        protected override void OnCreateControl() { base.OnCreateControl(); Appearance.ApplyTo(this); }
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
     }
 
     public static class XtraMessageBox
@@ -401,7 +363,7 @@ namespace DevExpress.XtraEditors
             MessageBoxButtons buttons = args.Buttons.Contains(DialogResult.Yes) ? (args.Buttons.Contains(DialogResult.Cancel) ? MessageBoxButtons.YesNoCancel : MessageBoxButtons.YesNo)
                 : args.Buttons.Contains(DialogResult.Cancel) ? MessageBoxButtons.OKCancel : MessageBoxButtons.OK;
             MessageBoxIcon icon = args.Icon == SystemIcons.Warning ? MessageBoxIcon.Warning : args.Icon == SystemIcons.Error ? MessageBoxIcon.Error : args.Icon == null ? MessageBoxIcon.None : MessageBoxIcon.Information;
-            return MessageBox.Show(args.Owner, args.Text, args.Caption, buttons, icon);
+            return MessageBox.Show(args.Owner, args.Text, args.Caption, buttons, icon, (MessageBoxDefaultButton)(args.DefaultButtonIndex * 256));
         }
     }
 
@@ -444,12 +406,9 @@ namespace DevExpress.XtraEditors
         public string Filter { get { return dialog.Filter; } set { dialog.Filter = value; } }
         public int FilterIndex { get { return dialog.FilterIndex; } set { dialog.FilterIndex = value; } }
         public string FileName { get { return dialog.FileName; } set { dialog.FileName = value; } }
-        public string[] FileNames { get { return dialog.FileNames; } }
         public string Title { get { return dialog.Title; } set { dialog.Title = value; } }
         public string InitialDirectory { get { return dialog.InitialDirectory; } set { dialog.InitialDirectory = value; } }
-        public string DefaultExt { get { return dialog.DefaultExt; } set { dialog.DefaultExt = value; } }
         public bool Multiselect { get { return dialog.Multiselect; } set { dialog.Multiselect = value; } }
-        public bool CheckFileExists { get { return dialog.CheckFileExists; } set { dialog.CheckFileExists = value; } }
         public bool RestoreDirectory { get { return dialog.RestoreDirectory; } set { dialog.RestoreDirectory = value; } }
         public DialogResult ShowDialog() { return dialog.ShowDialog(); }
         public DialogResult ShowDialog(IWin32Window owner) { return dialog.ShowDialog(owner); }
@@ -464,8 +423,6 @@ namespace DevExpress.XtraEditors
         public string FileName { get { return dialog.FileName; } set { dialog.FileName = value; } }
         public string Title { get { return dialog.Title; } set { dialog.Title = value; } }
         public string InitialDirectory { get { return dialog.InitialDirectory; } set { dialog.InitialDirectory = value; } }
-        public string DefaultExt { get { return dialog.DefaultExt; } set { dialog.DefaultExt = value; } }
-        public bool OverwritePrompt { get { return dialog.OverwritePrompt; } set { dialog.OverwritePrompt = value; } }
         public bool RestoreDirectory { get { return dialog.RestoreDirectory; } set { dialog.RestoreDirectory = value; } }
         public DialogResult ShowDialog() { return dialog.ShowDialog(); }
         public DialogResult ShowDialog(IWin32Window owner) { return dialog.ShowDialog(owner); }
@@ -478,7 +435,6 @@ namespace DevExpress.XtraEditors
         public string SelectedPath { get { return dialog.SelectedPath; } set { dialog.SelectedPath = value; } }
         public string Description { get { return dialog.Description; } set { dialog.Description = value; } }
         public string Title { get { return dialog.Description; } set { dialog.Description = value; } }
-        public bool ShowNewFolderButton { get { return dialog.ShowNewFolderButton; } set { dialog.ShowNewFolderButton = value; } }
         public DialogResult ShowDialog() { return dialog.ShowDialog(); }
         public DialogResult ShowDialog(IWin32Window owner) { return dialog.ShowDialog(owner); }
         protected override void Dispose(bool disposing) { if (disposing) dialog.Dispose(); base.Dispose(disposing); }

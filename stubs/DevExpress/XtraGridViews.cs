@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Printing;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -24,7 +23,7 @@ namespace DevExpress.XtraGrid.Views.Base
         internal readonly ViewGrid Grid = new ViewGrid
         {
             VirtualMode = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, Dock = DockStyle.Fill,
-            AutoGenerateColumns = false, RowHeadersWidth = 24, EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2
+            AutoGenerateColumns = false, RowHeadersWidth = 36, EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2
         };
         public GridControl GridControl { get; set; }
         public string Name { get; set; }
@@ -64,8 +63,7 @@ namespace DevExpress.XtraGrid.Views.Base
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
     public class FocusedRowChangedEventArgs : EventArgs
     {
-        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { PrevFocusedRowHandle = prevFocusedRowHandle; FocusedRowHandle = focusedRowHandle; }
-        public int PrevFocusedRowHandle { get; }
+        public FocusedRowChangedEventArgs(int focusedRowHandle) { FocusedRowHandle = focusedRowHandle; }
         public int FocusedRowHandle { get; }
     }
 
@@ -82,7 +80,6 @@ namespace DevExpress.XtraGrid.Views.Base
     public class CustomColumnDisplayTextEventArgs : EventArgs
     {
         public GridColumn Column { get; internal set; }
-        public object Value { get; internal set; }
         public string DisplayText { get; set; }
         public int ListSourceRowIndex { get; internal set; }
     }
@@ -90,11 +87,7 @@ namespace DevExpress.XtraGrid.Views.Base
     public delegate void CustomColumnDataEventHandler(object sender, CustomColumnDataEventArgs e);
     public class CustomColumnDataEventArgs : EventArgs
     {
-        public GridColumn Column { get; internal set; }
-        public int ListSourceRowIndex { get; internal set; }
         public object Row { get; internal set; }
-        public bool IsGetData { get; internal set; }
-        public bool IsSetData => !IsGetData;
         public object Value { get; set; }
     }
 
@@ -115,16 +108,13 @@ namespace DevExpress.XtraGrid.Views.Base
     public delegate void RowObjectCustomDrawEventHandler(object sender, RowObjectCustomDrawEventArgs e);
     public class RowObjectCustomDrawEventArgs : EventArgs
     {
-        public int RowHandle { get; internal set; }
         public Graphics Graphics { get; internal set; }
         public Rectangle Bounds { get; internal set; }
-        public AppearanceObject Appearance { get; internal set; }
         public bool Handled { get; set; }
     }
 
     public class ColumnView : BaseView
     {
-        private object _dataSource;
         internal IList List;
         private PropertyDescriptorCollection _props;
         internal List<int> Rows = new List<int>();
@@ -137,9 +127,10 @@ namespace DevExpress.XtraGrid.Views.Base
             Columns = new GridColumnCollection(this);
             Grid.CellValueNeeded += (s, e) => e.Value = GetRowCellValue(e.RowIndex, ColumnAt(e.ColumnIndex));
             Grid.CellValuePushed += (s, e) => { if (Convert.ToString(e.Value) != Convert.ToString(GetRowCellValue(e.RowIndex, ColumnAt(e.ColumnIndex)))) SetRowCellValue(e.RowIndex, ColumnAt(e.ColumnIndex), e.Value); };
+            Grid.CurrentCellDirtyStateChanged += (s, e) => { if (Grid.CurrentCell is DataGridViewCheckBoxCell) Grid.CommitEdit(DataGridViewDataErrorContexts.Commit); };
             Grid.CurrentCellChanged += (s, e) => { if (!_loading && !Grid.Rebinding && Grid.CurrentCell != null) ChangeFocus(Grid.CurrentCell.RowIndex); };
             Grid.Restore = () => { bool loading = _loading; _loading = true; if (_focused >= 0) FocusedRowHandle = _focused; _loading = loading; };
-            Grid.SelectionChanged += (s, e) => { if (!_loading) SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs(FocusedRowHandle)); };
+            Grid.SelectionChanged += (s, e) => { if (!_loading) SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs()); };
             Grid.Enter += (s, e) => { if (GridControl != null) GridControl.FocusedView = this; };
             Grid.Click += (s, e) => Click?.Invoke(this, e);
             Grid.DoubleClick += (s, e) => DoubleClick?.Invoke(this, e);
@@ -162,7 +153,6 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         public GridColumnCollection Columns { get; }
-        public object DataSource => _dataSource;
         public int DataRowCount => Rows.Count;
         public int SelectedRowsCount => GetSelectedRows().Length;
         protected virtual bool Editable => true;
@@ -185,7 +175,6 @@ namespace DevExpress.XtraGrid.Views.Base
         internal override void SetDataSource(object dataSource)
         {
             if (List is IBindingList old) old.ListChanged -= OnListChanged;
-            _dataSource = dataSource;
             List = dataSource == null ? null : ListBindingHelper.GetList(dataSource) as IList;
             _props = List == null ? null : ListBindingHelper.GetListItemProperties(List);
             if (List is IBindingList bl) bl.ListChanged += OnListChanged;
@@ -218,6 +207,8 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             _loading = true;
             int focused = _focused;
+            if (_editor != null) Grid.Controls.Remove(_editor);
+            _editor = null;
             Grid.CancelEdit();
             Grid.RowCount = 0;
             SyncColumns();
@@ -237,7 +228,7 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             foreach (var dc in Grid.Columns.Cast<DataGridViewColumn>().Where(dc => !Columns.Contains(dc.Tag as GridColumn)).ToList())
                 Grid.Columns.Remove(dc);
-            var shown = Columns.Where(c => c.Visible && c.VisibleIndex >= 0).OrderBy(BandIndex).ThenBy(c => c.VisibleIndex).ToList();
+            var shown = Columns.Where(c => c.VisibleIndex >= 0).OrderBy(BandIndex).ThenBy(c => c.VisibleIndex).ToList();
             foreach (var c in Columns)
             {
                 c.Property = _props?.Find(c.FieldName ?? "", false);
@@ -255,6 +246,15 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         internal virtual int BandIndex(GridColumn column) => 0;
+
+        // A column given a visible index takes that place; the columns after it move one on.
+        internal void MoveColumn(GridColumn column)
+        {
+            var shown = Columns.Where(c => c != column && c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex).ToList();
+            if (column.VisibleIndex >= 0) shown.Insert(Math.Min(column.VisibleIndex, shown.Count), column);
+            for (int i = 0; i < shown.Count; i++) shown[i].SetVisibleIndex(i);
+            SyncColumns();
+        }
 
         public override void RefreshData() => Reload();
         public void RefreshRow(int rowHandle) { if (rowHandle >= 0 && rowHandle < Grid.RowCount) Grid.InvalidateRow(rowHandle); }
@@ -304,10 +304,9 @@ namespace DevExpress.XtraGrid.Views.Base
 
         private void ChangeFocus(int rowHandle, int? prev = null)
         {
-            if (prev == null && rowHandle == _focused || prev == rowHandle) return;
-            prev = prev ?? _focused;
+            if ((prev ?? _focused) == rowHandle) return;
             _focused = rowHandle;
-            if (!_loading) FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev.Value, rowHandle));
+            if (!_loading) FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(rowHandle));
         }
 
         public GridColumn FocusedColumn => Grid.CurrentCell == null ? null : ColumnAt(Grid.CurrentCell.ColumnIndex);
@@ -320,7 +319,7 @@ namespace DevExpress.XtraGrid.Views.Base
             object row = List[listIndex];
             if (column.Property != null) return column.Property.GetValue(row);
             if (IsSimpleList && column.FieldName == "Column") return row;
-            var e = new CustomColumnDataEventArgs { Column = column, ListSourceRowIndex = listIndex, Row = row, IsGetData = true };
+            var e = new CustomColumnDataEventArgs { Row = row };
             CustomUnboundColumnData?.Invoke(this, e);
             return e.Value;
         }
@@ -331,7 +330,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public string GetRowCellDisplayText(int rowHandle, GridColumn column)
         {
             object value = GetRowCellValue(rowHandle, column);
-            var e = new CustomColumnDisplayTextEventArgs { Column = column, Value = value, DisplayText = column?.ColumnEdit?.GetDisplayText(value) ?? Convert.ToString(value), ListSourceRowIndex = GetDataSourceRowIndex(rowHandle) };
+            var e = new CustomColumnDisplayTextEventArgs { Column = column, DisplayText = column?.ColumnEdit?.GetDisplayText(value) ?? Convert.ToString(value), ListSourceRowIndex = GetDataSourceRowIndex(rowHandle) };
             CustomColumnDisplayText?.Invoke(this, e);
             return e.DisplayText;
         }
@@ -344,16 +343,16 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 var type = Nullable.GetUnderlyingType(column.Property.PropertyType) ?? column.Property.PropertyType;
                 if (value is string s && type != typeof(string) && type != typeof(object))
-                    value = s.Length == 0 ? null : TypeDescriptor.GetConverter(type).ConvertFromString(s);
+                    try { value = s.Length == 0 ? null : TypeDescriptor.GetConverter(type).ConvertFromString(s); }
+                    catch (Exception) { RefreshRow(rowHandle); return; }
                 column.Property.SetValue(List[index], value == DBNull.Value ? null : value);
             }
             else if (IsSimpleList && column.FieldName == "Column") List[index] = value;
-            else CustomUnboundColumnData?.Invoke(this, new CustomColumnDataEventArgs { Column = column, ListSourceRowIndex = index, Row = List[index], Value = value });
+            else return;
             RefreshRow(rowHandle);
             CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
         }
 
-        public void SetRowCellValue(int rowHandle, string fieldName, object value) => SetRowCellValue(rowHandle, Columns[fieldName], value);
         public void SetFocusedRowCellValue(GridColumn column, object value) => SetRowCellValue(FocusedRowHandle, column, value);
 
         public int LocateByValue(string fieldName, object value)
@@ -434,14 +433,12 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int RowHandle { get; internal set; }
         public GridColumn Column { get; internal set; }
         public AppearanceObject Appearance { get; internal set; }
-        public object CellValue { get; internal set; }
     }
 
     public delegate void MasterRowCanExpandEventHandler(object sender, MasterRowCanExpandEventArgs e);
     public class MasterRowCanExpandEventArgs : CustomMasterRowEventArgs
     {
         public MasterRowCanExpandEventArgs(int rowHandle, int relationIndex) : base(rowHandle, relationIndex) { }
-        public bool Allow { get; set; } = true;
     }
 
     public delegate void CustomMasterRowEventHandler(object sender, CustomMasterRowEventArgs e);
@@ -471,7 +468,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public GridHitInfo HitInfo { get; internal set; }
         public DXPopupMenu Menu { get; internal set; }
-        public bool Allow { get; set; } = true;
     }
 
     public class GridView : ColumnView
@@ -493,7 +489,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             Grid.RowPostPaint += (s, e) =>
             {
                 if (OptionsView.ShowDetailButtons && Relations(e.RowIndex).Count > 0)
-                    TextRenderer.DrawText(e.Graphics, GetMasterRowExpanded(e.RowIndex) ? "-" : "+", Grid.Font, new Rectangle(e.RowBounds.X, e.RowBounds.Y, Grid.RowHeadersWidth, e.RowBounds.Height), Color.Black);
+                    TextRenderer.DrawText(e.Graphics, GetMasterRowExpanded(e.RowIndex) ? "-" : "+", Grid.Font, new Rectangle(e.RowBounds.X + Grid.RowHeadersWidth - 14, e.RowBounds.Y, 12, e.RowBounds.Height), Color.Black);
             };
         }
 
@@ -520,6 +516,12 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
 
+        internal override void SetDataSource(object dataSource)
+        {
+            CollapseAllDetails();
+            base.SetDataSource(dataSource);
+        }
+
         internal override void Reload()
         {
             Grid.ReadOnly = !Editable;
@@ -545,7 +547,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             var appearance = new AppearanceObject { BackColor = cellLook.BackColor.IsEmpty ? e.CellStyle.BackColor : cellLook.BackColor, ForeColor = cellLook.ForeColor.IsEmpty ? e.CellStyle.ForeColor : cellLook.ForeColor, Font = e.CellStyle.Font ?? Grid.Font };
             if (cellLook.TextOptions.HAlignment == HorzAlignment.Center) e.CellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
             else if (cellLook.TextOptions.HAlignment == HorzAlignment.Far) e.CellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
-            RowCellStyle?.Invoke(this, new RowCellStyleEventArgs { RowHandle = e.RowIndex, Column = column, Appearance = appearance, CellValue = GetRowCellValue(e.RowIndex, column) });
+            RowCellStyle?.Invoke(this, new RowCellStyleEventArgs { RowHandle = e.RowIndex, Column = column, Appearance = appearance });
             e.CellStyle.BackColor = appearance.BackColor;
             e.CellStyle.ForeColor = appearance.ForeColor;
             e.CellStyle.Font = appearance.Font;
@@ -558,6 +560,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             bool selected = (e.State & DataGridViewElementStates.Selected) != 0;
             var appearance = new AppearanceObject { BackColor = selected ? e.CellStyle.SelectionBackColor : e.CellStyle.BackColor, ForeColor = selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor, Font = e.CellStyle.Font };
             var cell = _viewInfo.NewCell(e.RowIndex, column, e.CellBounds);
+            string shown = cell.ViewInfo.DisplayText;
             var args = new RowCellCustomDrawEventArgs { RowHandle = e.RowIndex, Column = column, Graphics = e.Graphics, Bounds = e.CellBounds, Appearance = appearance, CellValue = e.Value, DisplayText = Convert.ToString(e.FormattedValue), Cell = cell };
             CustomDrawCell(this, args);
             e.Handled = true;
@@ -572,25 +575,23 @@ namespace DevExpress.XtraGrid.Views.Grid
                 text.Width -= text.Height;
             }
             if (!(e.Value is bool))
-                TextRenderer.DrawText(e.Graphics, vi.DisplayText ?? args.DisplayText, appearance.Font ?? Grid.Font, text, appearance.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis
+                TextRenderer.DrawText(e.Graphics, vi.DisplayText != shown ? vi.DisplayText : args.DisplayText, appearance.Font ?? Grid.Font, text, appearance.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis
                     | (e.CellStyle.Alignment == DataGridViewContentAlignment.MiddleCenter ? TextFormatFlags.HorizontalCenter : e.CellStyle.Alignment == DataGridViewContentAlignment.MiddleRight ? TextFormatFlags.Right : TextFormatFlags.Left));
             else e.Paint(e.CellBounds, DataGridViewPaintParts.ContentForeground);
         }
 
         internal void DrawFooter(Graphics g, Rectangle bounds)
         {
-            var args = new RowObjectCustomDrawEventArgs { RowHandle = GridControl.InvalidRowHandle, Graphics = g, Bounds = bounds, Appearance = new AppearanceObject { BackColor = SystemColors.Control, ForeColor = SystemColors.ControlText, Font = Grid.Font } };
+            var args = new RowObjectCustomDrawEventArgs { Graphics = g, Bounds = bounds };
             CustomDrawFooter?.Invoke(this, args);
-            if (args.Handled) return;
-            using (var back = new SolidBrush(args.Appearance.BackColor)) g.FillRectangle(back, bounds);
-            TextRenderer.DrawText(g, ViewCaption ?? "", args.Appearance.Font, bounds, args.Appearance.ForeColor, TextFormatFlags.VerticalCenter);
+            if (!args.Handled) TextRenderer.DrawText(g, ViewCaption ?? "", Grid.Font, bounds, SystemColors.ControlText, TextFormatFlags.VerticalCenter);
         }
 
         private void ShowMenu(Point p)
         {
             var args = new PopupMenuShowingEventArgs { HitInfo = CalcHitInfo(p), Menu = new DXPopupMenu() };
             PopupMenuShowing(this, args);
-            if (!args.Allow || args.Menu.Items.Count == 0) return;
+            if (args.Menu.Items.Count == 0) return;
             var menu = new ContextMenuStrip();
             foreach (var item in args.Menu.Items)
             {
@@ -641,9 +642,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             var relation = Relations(rowHandle).ElementAtOrDefault(relationIndex);
             if (relation == null || GetDetailView(rowHandle, relationIndex) != null) return;
-            var can = new MasterRowCanExpandEventArgs(rowHandle, relationIndex);
-            MasterRowExpanding?.Invoke(this, can);
-            if (!can.Allow) return;
+            MasterRowExpanding?.Invoke(this, new MasterRowCanExpandEventArgs(rowHandle, relationIndex));
             if (OptionsDetail.AllowOnlyOneMasterRowExpanded || _details.ContainsKey(rowHandle))
                 foreach (int h in _details.Keys.ToList()) CollapseMasterRow(h);
             var detail = new GridView { IsDetailView = true, LevelName = relation.Name, SourceRow = GetRow(rowHandle), GridControl = GridControl, Name = relation.Name };
@@ -668,16 +667,22 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public void CollapseAllDetails() { foreach (int h in _details.Keys.ToList()) CollapseMasterRow(h); }
 
+        // The rows as a printed page would show them, in a window (no printer is needed).
         public void ShowPrintPreview()
         {
-            var doc = new PrintDocument();
-            doc.PrintPage += (s, e) =>
+            var shown = Columns.Where(c => c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex).ToList();
+            var lines = new[] { string.Join("\t", shown) }.Concat(Enumerable.Range(0, DataRowCount).Select(h => string.Join("\t", shown.Select(c => GetRowCellDisplayText(h, c)))));
+            var page = new Bitmap(827, 1169);
+            using (var g = Graphics.FromImage(page))
             {
-                var shown = Columns.Where(c => c.Visible && c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex).ToList();
-                var lines = new[] { string.Join("\t", shown) }.Concat(Enumerable.Range(0, DataRowCount).Select(h => string.Join("\t", shown.Select(c => GetRowCellDisplayText(h, c)))));
-                e.Graphics.DrawString(string.Join(Environment.NewLine, lines), Grid.Font, Brushes.Black, e.MarginBounds);
-            };
-            using (var dialog = new PrintPreviewDialog { Document = doc }) dialog.ShowDialog(GridControl?.FindForm());
+                g.Clear(Color.White);
+                g.DrawString(string.Join(Environment.NewLine, lines), Grid.Font, Brushes.Black, new RectangleF(50, 50, 727, 1069));
+            }
+            using (var preview = new Form { Text = ViewCaption ?? Name, Size = new Size(870, 900), AutoScroll = true })
+            {
+                preview.Controls.Add(new PictureBox { Image = page, SizeMode = PictureBoxSizeMode.AutoSize });
+                preview.ShowDialog(GridControl?.FindForm());
+            }
         }
     }
 }
@@ -697,7 +702,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 
     public class GridRowInfo
     {
-        public int RowHandle { get; internal set; }
         public Rectangle Bounds { get; internal set; }
     }
 
@@ -730,7 +734,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public GridRowInfo GetGridRowInfo(int rowHandle)
         {
             if (rowHandle < 0 || rowHandle >= _view.Grid.RowCount || !_view.Grid.Rows[rowHandle].Displayed) return null;
-            return new GridRowInfo { RowHandle = rowHandle, Bounds = _view.Grid.GetRowDisplayRectangle(rowHandle, false) };
+            return new GridRowInfo { Bounds = _view.Grid.GetRowDisplayRectangle(rowHandle, false) };
         }
     }
 }
