@@ -115,8 +115,8 @@ namespace Microsoft.Office.Interop.Excel
             {
                 var (r, col) = Range.ParseCell(c.CellReference);
                 var text = c.CellValue?.Text;
-                object value = text == null ? null : (object)double.Parse(text, CultureInfo.InvariantCulture);
                 var t = c.DataType?.Value;
+                object value = text == null || (t != null && t != X.CellValues.Number) ? text : (object)double.Parse(text, CultureInfo.InvariantCulture);
                 if (t == X.CellValues.SharedString) value = strings[int.Parse(text)];
                 else if (t == X.CellValues.InlineString) value = c.InlineString?.InnerText;
                 else if (t == X.CellValues.Boolean) value = text == "1";

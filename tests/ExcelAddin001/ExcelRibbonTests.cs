@@ -105,9 +105,12 @@ namespace Tests.ExcelAddin001
             File.WriteAllText(exe, "#!/bin/sh\necho \"$@\" > '" + args + "'\n");
             System.Diagnostics.Process.Start("chmod", "+x " + exe).WaitForExit();
             using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Bratenix\Chaos Desktop"))
+            {
+                object installed = key.GetValue("ExePath");
                 key.SetValue("ExePath", exe);
-
-            Button("btnStartChaosDesktop").PerformClick();
+                Button("btnStartChaosDesktop").PerformClick();
+                if (installed != null) key.SetValue("ExePath", installed); else key.DeleteValue("ExePath");
+            }
 
             for (int i = 0; i < 50 && !File.Exists(args); i++) Thread.Sleep(100);
             Assert.Equal("/useexisting /open " + Path.Combine(root, "DOK"), File.ReadAllText(args).Trim());
