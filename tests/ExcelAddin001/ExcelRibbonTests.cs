@@ -364,5 +364,33 @@ namespace Tests.ExcelAddin001
 
             Assert.Equal(new[] { "status", "title" }, attributes.OrderBy(a => a));
         }
+    
+        [Fact]
+        public void LookupEditedInTheEditorIsKept()
+        {
+            WriteMapping("None", "<Property ID=\"1\" Name=\"Title\" ReadableName=\"Title\" DmsProperty=\"title\" Visible=\"true\" Editable=\"true\" />");
+            File.WriteAllText(MappingFile, File.ReadAllText(MappingFile).Replace("<Lookups />",
+                "<Lookups><Lookup LookupProperty=\"Title\" LookupValue=\"A\" ReplacementValue=\"B\" /></Lookups>"));
+            Login();
+            ChaosDesktopCommonCode.Classes.PropertySet set = null;
+            WhenShown<ChaosDesktopCommonCode.Forms.FormMetadataExchangeSettings>(f =>
+            {
+                set = f._metadataLookup.PropertySets[0];
+                Field<DevExpress.XtraEditors.LookUpEdit>(f, "lookUpMappingName").EditValue = set;
+                WhenShown<global::PWwrapper.FunctionCalls.Forms.LookupsForm>(l =>
+                {
+                    var lookups = (System.ComponentModel.IBindingList)l.Controls.OfType<DataGridView>().Single().DataSource;
+                    ((ChaosDesktopCommonCode.Classes.Lookup)lookups[0]).ReplacementValue = "C";
+                    l.AcceptButton.PerformClick();
+                });
+                Field<Button>(f, "buttonLookups").PerformClick();
+                f.Close();
+            });
+
+            Button("buttonSettings").PerformClick();
+
+            Assert.Equal("C", set.Lookups.Single().ReplacementValue);
+            Assert.True(set.Properties.Single().HasLookups);
+        }
     }
 }
