@@ -11,6 +11,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using ChaosProjectKernal = Bratenix.ChaosProjectKernal;
+using GenericHelperFunctions = Bratenix.Common.Classes.GenericHelperFunctions;
 
 namespace PWwrapper.FunctionCalls.Forms
 {
@@ -106,7 +107,7 @@ namespace PWwrapper.FunctionCalls.Forms
                     {
                         // Data sources are matched by name; with duplicate names only the first
                         // XML entry is used.
-                        var xmlDatasource = projectWiseSettingsXML.Datasources.Where(i => i.DataSourceName == dataSource.DatasourceName)
+                        var xmlDatasource = projectWiseSettingsXML.Datasources.Where(i => i.DatasourceName == dataSource.DatasourceName)
                                                                               .FirstOrDefault();
                         dsws.XMLDatasource = xmlDatasource;
                     }
