@@ -20,7 +20,7 @@ namespace PWwrapper.FunctionCalls
         private string _docType;
         private string _ncname;
 
-        public List<CodeCheckPart> codeCheckParts;
+        public List<CodeCheckPart> codeCheckParts = new List<CodeCheckPart>();
 
         public string FileName { get => _filename; set => _filename = value; }
         public string FilePath { get => _filepath; set => _filepath = value; }

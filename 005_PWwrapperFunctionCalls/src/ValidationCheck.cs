@@ -134,7 +134,7 @@ namespace PWwrapper.FunctionCalls
                             }
 
                             INcNamePartWithValue namePartPartitionWithValues = null;
-                            if (nameParts.Count > part.Id - 1)
+                            if (nameParts.Count > part.Id)
                             {
                                 namePartPartitionWithValues = nameParts[part.Id];
 

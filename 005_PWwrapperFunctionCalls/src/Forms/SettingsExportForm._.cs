@@ -355,12 +355,7 @@ namespace PWwrapper.FunctionCalls.Forms
                     viewProjectWiseSettingsXML.Columns["ChaosDocType"].ColumnEdit = repositoryItemLookUpEditChaosDocType;
 
 
-                    // The handle string is copied to an unmanaged UTF-16 buffer for the native
-                    // call and freed immediately after. The buffer must not be used after
-                    // FreeHGlobal.
-                    var nativePtrDatasourceName = Marshal.StringToHGlobalUni(datasourceWithSettings.XMLDatasource.DataSourceHandle);
-                    var api_result = PWConnection.aaApi_ActivateDatasourceByHandle(nativePtrDatasourceName);
-                    Marshal.FreeHGlobal(nativePtrDatasourceName);
+                    var api_result = PWConnection.aaApi_ActivateDatasourceByHandle(_PWSession?.DataSourceHandle ?? IntPtr.Zero);
 
                     // Environments can be added only when activating the data source returns a
                     // non-zero pointer.

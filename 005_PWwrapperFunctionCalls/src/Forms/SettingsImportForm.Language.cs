@@ -241,12 +241,8 @@ namespace PWwrapper.FunctionCalls.Forms
                     // The column named "PWEnvironment" must exist on the document type class, or
                     // this lookup fails.
                     viewProjectWiseSettingsXML.Columns["PWEnvironment"].ColumnEdit = repositoryItemLookUpEditPWEnvironment;
-                    // The data source handle is marshalled to unmanaged UTF-16 memory for the
-                    // native call and freed right after, whatever the result; the returned pointer
-                    // is only compared with zero and never dereferenced.
-                    IntPtr hDatasource = System.Runtime.InteropServices.Marshal.StringToHGlobalUni(datasourceWithSettings.XMLDatasource.DataSourceHandle);
-                    IntPtr workareaPtr = PWConnection.aaApi_ActivateDatasourceByHandle(hDatasource);
-                    System.Runtime.InteropServices.Marshal.FreeHGlobal(hDatasource);
+                    // The returned pointer is only compared with zero and never dereferenced.
+                    IntPtr workareaPtr = PWConnection.aaApi_ActivateDatasourceByHandle(_PWSession?.DataSourceHandle ?? IntPtr.Zero);
                     // Adding document types is enabled only when the data source could be
                     // activated; a zero pointer leaves the item disabled from the start of this
                     // handler.
