@@ -861,7 +861,7 @@ namespace PWwrapper.FunctionCalls
                     var cfFolders = folder.Split(new[] { "\\" }, StringSplitOptions.RemoveEmptyEntries);
                     // Matching uses only the last segment of each path. A configured "X\\Drawings"
                     // matches any folder ending in "Drawings", whatever the parent.
-                    var subRootFolders = fi.SubRootFolder.Split(new[] { "\\" }, StringSplitOptions.RemoveEmptyEntries);
+                    var subRootFolders = fi.SubRootFolder.Split(new[] { "\\", "/" }, StringSplitOptions.RemoveEmptyEntries);
 
                     // For a document set, when the folder's own last segment does not match, each
                     // file's path is tried instead.
@@ -878,7 +878,7 @@ namespace PWwrapper.FunctionCalls
                         {
                             foreach (MainFile mf in fi.Files)
                             {
-                                subRootFolders = mf.Path.Split(new[] { "\\" }, StringSplitOptions.RemoveEmptyEntries);
+                                subRootFolders = mf.Path.Split(new[] { "\\", "/" }, StringSplitOptions.RemoveEmptyEntries);
 
                                 if (cfFolders.Last() == subRootFolders.Last() && foundIds.Contains(environment.ID) == false)
                                 {
@@ -1017,7 +1017,7 @@ namespace PWwrapper.FunctionCalls
                     }
 
 
-                    var foldersplit = foldertoprocess.Split(new String[] { "\\" }, StringSplitOptions.RemoveEmptyEntries);
+                    var foldersplit = foldertoprocess.Split(new String[] { "\\", "/" }, StringSplitOptions.RemoveEmptyEntries);
 
                     FolderInfo fullfolder = new FolderInfo(projectroot, files[k]);
                     // Example: foldertoprocess "C:\\Data\\Proj" and file folder

@@ -355,7 +355,7 @@ namespace PWwrapper.FunctionCalls.Forms
                     viewProjectWiseSettingsXML.Columns["ChaosDocType"].ColumnEdit = repositoryItemLookUpEditChaosDocType;
 
 
-                    var api_result = PWConnection.aaApi_ActivateDatasourceByHandle(_PWSession?.DataSourceHandle ?? IntPtr.Zero);
+                    var api_result = PWConnection.aaApi_ActivateDatasourceByHandle(_PWSession.DataSourceHandle);
 
                     // Environments can be added only when activating the data source returns a
                     // non-zero pointer.

@@ -241,8 +241,7 @@ namespace PWwrapper.FunctionCalls.Forms
                     // The column named "PWEnvironment" must exist on the document type class, or
                     // this lookup fails.
                     viewProjectWiseSettingsXML.Columns["PWEnvironment"].ColumnEdit = repositoryItemLookUpEditPWEnvironment;
-                    // The returned pointer is only compared with zero and never dereferenced.
-                    IntPtr workareaPtr = PWConnection.aaApi_ActivateDatasourceByHandle(_PWSession?.DataSourceHandle ?? IntPtr.Zero);
+                    IntPtr workareaPtr = PWConnection.aaApi_ActivateDatasourceByHandle(_PWSession.DataSourceHandle);
                     // Adding document types is enabled only when the data source could be
                     // activated; a zero pointer leaves the item disabled from the start of this
                     // handler.
