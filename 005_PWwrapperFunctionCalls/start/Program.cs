@@ -92,11 +92,12 @@ namespace PWwrapper.FunctionCalls.Start
             var folders = Methods.CollectFoldersAndFiles(project, project.Path, new List<string> { project.Path }, out var files, true, progress, null);
             var extensions = Methods.GetUniqueFileExtensions(files);
             var datasourceWithSettings = new SettingsExportForm.DatasourceWithSettings(session.DatasourceName, session.ActiveDataSource.ToString()) { XMLDatasource = xmlDatasource };
+            var cancel = new System.Threading.CancellationTokenSource();
 
             Methods.CheckFolderPermissionsPW(xmlDatasource, folders, targetId, session.User, true);
             ValidationCheck.Verify(session, project, folders, datasourceWithSettings, extensions, targetId, true, progress, progress, null);
-            ValidationCheck.CheckFilesIfExistsAndCheckoutState(session, project, folders, targetId, extensions, progress, progress, null);
-            ValidationCheck.CheckIfPWFoldersExists(session, project, folders, targetId, extensions, progress, progress, null).GetAwaiter().GetResult();
+            ValidationCheck.CheckFilesIfExistsAndCheckoutState(session, project, folders, targetId, extensions, progress, progress, cancel);
+            ValidationCheck.CheckIfPWFoldersExists(session, project, folders, targetId, extensions, progress, progress, cancel).GetAwaiter().GetResult();
             Methods.BuildPWPathRecursively(session.DataSourceHandle, true, folders, targetId, session.User, xmlDatasource, progress, null);
             foreach (var folder in folders)
             {
