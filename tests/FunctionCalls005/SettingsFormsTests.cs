@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Bratenix.ChaosProjectKernal;
+using Bratenix.PWwrapper;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using PWwrapper.FunctionCalls;
+using PWwrapper.FunctionCalls.Forms;
+using PWwrapper.FunctionCalls.Start;
+using Xunit;
+
+namespace Tests.FunctionCalls005
+{
+    /// <summary>
+    /// A datasource "demo" of the ProjectWise stand-in (environment Drawings: title, status from a SQL value list;
+    /// interfaces Default and Review; folder Root) and project folders with ChaosDesktop.xml (type Ritning: TITLE, STATUS).
+    /// </summary>
+    public class Pw005 : IDisposable
+    {
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "pw005-" + Guid.NewGuid().ToString("N"));
+
+        public Pw005()
+        {
+            Directory.CreateDirectory(Folder);
+            string schema = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(PWSession).Assembly.Location), "pwschema.sql"));
+            var p = Process.Start(new ProcessStartInfo("sqlite3", Path.Combine(Folder, "demo.db")) { RedirectStandardInput = true, UseShellExecute = false });
+            p.StandardInput.Write(schema + @"
+INSERT INTO users(id,name,password,admin) VALUES(1,'anna','secret',1);
+INSERT INTO storages VALUES(1,'Storage');
+INSERT INTO tables VALUES(1,'env_drawings');
+CREATE TABLE env_drawings(a_attrno INTEGER PRIMARY KEY, title TEXT, status TEXT);
+CREATE TABLE statuses(code TEXT, name TEXT);
+INSERT INTO statuses VALUES('A','Approved'),('P','Preliminary');
+INSERT INTO environments VALUES(1,'Drawings','Drawing documents',1,0,0);
+INSERT INTO guis VALUES(1,'Default'),(2,'Review');
+INSERT INTO guidefs VALUES(1,1,2,'Title','Document title',1,0),(1,1,3,'Status','Status',1,0);
+INSERT INTO attrdefs(env_id,table_id,column_id,field_flags,field_length,valuelist_type,valuelist_source)
+  VALUES(1,1,2,2,40,0,NULL),(1,1,3,0,10,1,'SELECT code, name FROM statuses');
+INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
+            p.StandardInput.Close();
+            p.WaitForExit();
+        }
+
+        /// <summary>A project folder with DOK/a.pdf (Ritning, TITLE Hello, STATUS A); its settings file is named in the registry.</summary>
+        public Project NewProject(string settingsXml = null)
+        {
+            var dir = Path.Combine(Folder, "P" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            Directory.CreateDirectory(Path.Combine(dir, "DOK"));
+            File.WriteAllText(Path.Combine(dir, "ChaosDesktop.xml"), "<document><docTypes><docType><name>Ritning</name><docMetaTypes><docMetaType><tag>TITLE</tag></docMetaType><docMetaType><tag>STATUS</tag></docMetaType></docMetaTypes></docType></docTypes>" +
+                "<metaTypes><metaType><tag>TITLE</tag><description>Title</description></metaType><metaType><tag>STATUS</tag><description>Status</description></metaType></metaTypes></document>");
+            File.WriteAllText(Path.Combine(dir, "DOK", "a.pdf"), "plan");
+            File.WriteAllText(Path.Combine(dir, "DOK", "a.pdf.md"), "[Document]\nDocType=Ritning\n\n[Metadata]\nTITLE=Hello\nSTATUS=A\n");
+            var settings = Path.Combine(dir, "ProjectWiseSettings.xml");
+            if (settingsXml != null) File.WriteAllText(settings, settingsXml);
+            WindowsRegistry.SetCurrentUserRegistryValue(@"Bratenix\ProjectWise\Settings\", Path.GetFileName(dir) + ".XmlFile", settings);
+            return new Project(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Folder, true);
+        }
+    }
+
+    public class SettingsFormsTests : IClassFixture<Pw005>, IDisposable
+    {
+        protected readonly Pw005 pw;
+        protected readonly List<DataSourceInfo> dataSources;
+        protected readonly PWSession session;
+
+        public SettingsFormsTests(Pw005 pw)
+        {
+            this.pw = pw;
+            Environment.SetEnvironmentVariable("PW_DATASOURCES", pw.Folder);
+            Environment.SetEnvironmentVariable("PW_DIALOG_CHOICE", "cancel");
+            dataSources = ProjectWiseConnection.LoadProjectWiseDataSources(out _);
+            session = Program.Login(dataSources, "demo", "anna", "secret");
+        }
+
+        public void Dispose()
+        {
+            PWSession.aaApi_LogoutByHandle(PWConnection.aaApi_GetActiveDatasource());
+        }
+
+        /// <summary>Answers the next modal dialog of type T: act on it, then OK.</summary>
+        protected static void Answer<T>(Action<T> act) where T : Form
+        {
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Modal && f.Visible);
+                if (dialog == null) return;
+                Application.Idle -= idle;
+                act(dialog);
+                dialog.DialogResult = DialogResult.OK;
+            };
+            Application.Idle += idle;
+        }
+
+        protected static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
+
+        protected static GridView Grid(Control form) => (GridView)Find<GridControl>(form, "gridProjectWiseSettingsXML").MainView;
+
+        [Fact]
+        public void P1_UploadSettingsAddAnEnvironmentWithItsAttributesAndApplyWritesTheFile()
+        {
+            var project = pw.NewProject();
+            using (var form = Program.SettingsUploadForm(session, project, dataSources))
+            {
+                form.Show();
+                Application.DoEvents();
+                Answer<FormPwInterfaces>(f => f.listInterfaces.SelectedItem = "Default");
+                Answer<EnvironmentAddForm>(f => Assert.Equal("Drawings", f.SelectedEnvironment));
+                Find<Button>(form, "simpleButtonAddEvironment").PerformClick();
+                Grid(form).SetRowCellValue(0, Grid(form).Columns["ChaosDocType"], "Ritning");
+                var environment = (XMLEnvironment)Grid(form).GetRow(0);
+                environment.Mappings.Single(m => m.FieldName == "title").Value = "TITLE";
+                Find<Button>(form, "simpleButtonApply").PerformClick();
+            }
+
+            var saved = ProjectWiseSettingsXML.LoadFromFile(Path.Combine(project.Path, "ProjectWiseSettings.xml")).Datasources.Single();
+            Assert.Equal(("demo", "demo"), (saved.Name, saved.DatasourceName));
+            var env = saved.Environments.Single();
+            Assert.Equal((1, "Drawings", "Ritning"), (env.ID, env.Name, env.ChaosDocType));
+            Assert.Equal(new[] { "status:Status:", "title:Title:TITLE" }, env.Mappings.Select(m => m.FieldName + ":" + m.Label + ":" + m.Value));
+        }
+
+        [Fact]
+        public void P2_DownloadSettingsAddADocumentTypeAndApplyWritesTheFile()
+        {
+            var project = pw.NewProject();
+            using (var form = Program.SettingsDownloadForm(session, project, dataSources))
+            {
+                form.Show();
+                Application.DoEvents();
+                Answer<FormPwInterfaces>(f => { });
+                Answer<DocumentTypeAddForm>(f => Assert.Equal("Ritning", f.SelectedDocumentType));
+                Find<Button>(form, "simpleButtonAddDocumentType").PerformClick();
+                Grid(form).SetRowCellValue(0, Grid(form).Columns["PWEnvironment"], "Drawings");
+                var type = (XMLDocumentType)Grid(form).GetRow(0);
+                type.Mappings.Single(m => m.Tag == "TITLE").Value = "title";
+                Find<Button>(form, "simpleButtonApply").PerformClick();
+            }
+
+            var saved = ProjectWiseSettingsXML.LoadFromFile(Path.Combine(project.Path, "ProjectWiseSettings.xml")).Datasources.Single();
+            var documentType = saved.DocumentTypes.Single();
+            Assert.Equal(("Ritning", "Drawings"), (documentType.Name, documentType.PWEnvironment));
+            Assert.Equal(new[] { "TITLE:title", "STATUS:" }, documentType.Mappings.Select(m => m.Tag + ":" + m.Value));
+        }
+
+        [Fact]
+        public void P6_SetTheActiveInterface()
+        {
+            PWInterface.aaApi_SetActiveInterface(1);
+            Answer<FormPwInterfaces>(f =>
+            {
+                Assert.Equal(new[] { "Default", "Review" }, f.listInterfaces.Items.Cast<string>());
+                Assert.Equal("Default", f.listInterfaces.SelectedItem);
+                f.listInterfaces.SelectedItem = "Review";
+            });
+            InterfaceFunctions.SetProjectWiseInterface();
+            Assert.Equal("Review", PWInterface.GetInterfaceNameById(PWInterface.aaApi_GetActiveInterface()));
+        }
+    }
+}
