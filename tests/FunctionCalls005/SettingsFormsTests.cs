@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -50,7 +51,7 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
         {
             var dir = Path.Combine(Folder, "P" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(Path.Combine(dir, "DOK"));
-            File.WriteAllText(Path.Combine(dir, "ChaosDesktop.xml"), "<document><docTypes><docType><name>Ritning</name><docMetaTypes><docMetaType><tag>TITLE</tag></docMetaType><docMetaType><tag>STATUS</tag></docMetaType></docMetaTypes></docType></docTypes>" +
+            File.WriteAllText(Path.Combine(dir, "ChaosDesktop.xml"), "<document><docTypes><docType><name>Ritning</name><docMetaTypes><docMetaType><tag>TITLE</tag></docMetaType><docMetaType><tag>STATUS</tag></docMetaType></docMetaTypes><docNameRule><docNameRuleParts><docNameRulePart><pos>1</pos><part>TITLE</part></docNameRulePart></docNameRuleParts></docNameRule></docType></docTypes>" +
                 "<metaTypes><metaType><tag>TITLE</tag><description>Title</description></metaType><metaType><tag>STATUS</tag><description>Status</description></metaType></metaTypes></document>");
             File.WriteAllText(Path.Combine(dir, "DOK", "a.pdf"), "plan");
             File.WriteAllText(Path.Combine(dir, "DOK", "a.pdf.md"), "[Document]\nDocType=Ritning\n\n[Metadata]\nTITLE=Hello\nSTATUS=A\n");
@@ -60,19 +61,40 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             return new Project(dir);
         }
 
+        /// <summary>Settings as P1 and P2 write them: environment Drawings for type Ritning and folder DOK, both ways mapped.</summary>
+        public static string Settings(string headersFile = null)
+        {
+            var environment = new XMLEnvironment { ID = 1, Name = "Drawings", ChaosDocType = "Ritning", Folders = new BindingList<string> { "DOK" } };
+            environment.Mappings.Add(new PWAttribute { FieldName = "title", Label = "Title", Value = "TITLE" });
+            environment.Mappings.Add(new PWAttribute { FieldName = "status", Label = "Status", Value = "STATUS" });
+            var type = new XMLDocumentType { Name = "Ritning", PWEnvironment = "Drawings", Export = new BindingList<ExportHeadersSettings> { new ExportHeadersSettings { ChaosDesktopDocumentType = "Ritning", SettingsFile = headersFile } } };
+            type.Mappings.Add(new MetaTypeMapping { Tag = "TITLE", Value = "title" });
+            type.Mappings.Add(new MetaTypeMapping { Tag = "STATUS", Value = "status" });
+            var datasource = new XMLDatasource { Name = "demo", DatasourceName = "demo", Environments = new BindingList<XMLEnvironment> { environment }, DocumentTypes = new BindingList<XMLDocumentType> { type } };
+            return new ProjectWiseSettingsXML { Datasources = new BindingList<XMLDatasource> { datasource } }.Serialize();
+        }
+
+        public string Sql(string query)
+        {
+            var p = Process.Start(new ProcessStartInfo("sqlite3", Path.Combine(Folder, "demo.db") + " \"" + query + "\"") { RedirectStandardOutput = true, UseShellExecute = false });
+            var output = p.StandardOutput.ReadToEnd().Trim();
+            p.WaitForExit();
+            return output;
+        }
+
         public void Dispose()
         {
             Directory.Delete(Folder, true);
         }
     }
 
-    public class SettingsFormsTests : IClassFixture<Pw005>, IDisposable
+    public abstract class Pw005Tests : IClassFixture<Pw005>, IDisposable
     {
         protected readonly Pw005 pw;
         protected readonly List<DataSourceInfo> dataSources;
         protected readonly PWSession session;
 
-        public SettingsFormsTests(Pw005 pw)
+        protected Pw005Tests(Pw005 pw)
         {
             this.pw = pw;
             Environment.SetEnvironmentVariable("PW_DATASOURCES", pw.Folder);
@@ -104,6 +126,11 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
         protected static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
         protected static GridView Grid(Control form) => (GridView)Find<GridControl>(form, "gridProjectWiseSettingsXML").MainView;
+    }
+
+    public class SettingsFormsTests : Pw005Tests
+    {
+        public SettingsFormsTests(Pw005 pw) : base(pw) { }
 
         [Fact]
         public void P1_UploadSettingsAddAnEnvironmentWithItsAttributesAndApplyWritesTheFile()
