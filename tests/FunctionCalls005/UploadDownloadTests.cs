@@ -54,9 +54,10 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
-        public void P5_DownloadWritesTheFilesWithTheirMdSideFiles()
+        public void P5_DownloadWritesTheFilesWithTheirMdAndXrSideFiles()
         {
             var (_, dok) = Upload();
+            pw.Sql($"INSERT INTO documents(project_id,name,file_name,file) VALUES({dok.DmsVaultID},'b','b.dgn','model'); INSERT INTO refs VALUES({dok.Files[0].PWdocumentID},last_insert_rowid())");
             var target = pw.NewProject(Pw005.Settings());
 
             Program.Download(session, target, dok.DmsVaultID, null);
@@ -64,6 +65,8 @@ namespace Tests.FunctionCalls005
             Assert.Equal("plan", File.ReadAllText(Path.Combine(target.Path, "DOK", "a.pdf")));
             var md = new IniFile(Path.Combine(target.Path, "DOK", "a.pdf.md"));
             Assert.Equal(("Ritning", "Hello", "A"), (md.IniReadValue("Document", "DocType"), md.IniReadValue("Metadata", "TITLE"), md.IniReadValue("Metadata", "STATUS")));
+            Assert.Equal("model", File.ReadAllText(Path.Combine(target.Path, "DOK", "b.dgn")));
+            Assert.StartsWith("(\"MSPACE\" \"b.dgn\" (0.000000 0.000000 0.000000)", File.ReadAllText(Path.Combine(target.Path, "DOK", "a.pdf.xr")));
         }
 
         [Fact]
