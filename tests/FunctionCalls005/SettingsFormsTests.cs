@@ -4,11 +4,13 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Bratenix.ChaosProjectKernal;
 using Bratenix.PWwrapper;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraLayout;
 using PWwrapper.FunctionCalls;
 using PWwrapper.FunctionCalls.Forms;
 using PWwrapper.FunctionCalls.Start;
@@ -154,6 +156,42 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             var env = saved.Environments.Single();
             Assert.Equal((1, "Drawings", "Ritning"), (env.ID, env.Name, env.ChaosDocType));
             Assert.Equal(new[] { "status:Status:", "title:Title:TITLE" }, env.Mappings.Select(m => m.FieldName + ":" + m.Label + ":" + m.Value));
+        }
+
+        /// <summary>The form's collapsed group of the global settings buttons, which the user expands.</summary>
+        static LayoutControlGroup StorageSettings(SettingsExportForm form) => (LayoutControlGroup)typeof(SettingsExportForm).GetField("layoutGroupSettingsFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        [Fact]
+        public void P1_SettingsAreSavedToProjectWiseAndLoadedBack()
+        {
+            var project = pw.NewProject(Pw005.Settings());
+            var folderName = Path.GetFileName(project.Path);
+            BratenixFolder.CreatePWFolder(folderName, 1, 1, "anna", 1, out int folder);
+            Environment.SetEnvironmentVariable("PW_DIALOG_CHOICE", "Root\\" + folderName);
+            using (var form = Program.SettingsUploadForm(session, project, dataSources))
+            {
+                form.Show();
+                Application.DoEvents();
+                Find<Button>(form, "simpleButtonApply").PerformClick();
+                StorageSettings(form).Expanded = true;
+                Answer<Form>(message => { });
+                Find<Button>(form, "buttonSaveToProjectWise").PerformClick();
+            }
+            var file = Path.Combine(project.Path, "ProjectWiseSettings.xml");
+            var stored = ProjectWiseSettingsXML.LoadFromFile(file);
+            Assert.Equal(folder, stored.StorageGlobalSettings.ProjectID);
+            Assert.Equal("ProjectWiseSettings.xml", pw.Sql($"SELECT file_name FROM documents WHERE id={stored.StorageGlobalSettings.DocumentID}"));
+
+            stored.Datasources[0].Environments.Clear();
+            stored.Save(file);
+            using (var form = Program.SettingsUploadForm(session, new Project(project.Path), dataSources))
+            {
+                form.Show();
+                Application.DoEvents();
+                StorageSettings(form).Expanded = true;
+                Find<Button>(form, "buttonLoadFromProjectWise").PerformClick();
+            }
+            Assert.Equal("Drawings", ProjectWiseSettingsXML.LoadFromFile(file).Datasources[0].Environments.Single().Name);
         }
 
         [Fact]
