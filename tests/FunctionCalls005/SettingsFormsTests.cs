@@ -19,7 +19,7 @@ using Xunit;
 namespace Tests.FunctionCalls005
 {
     /// <summary>
-    /// A datasource "demo" of the ProjectWise stand-in (environment Drawings: title, status from a SQL value list;
+    /// A datasource "demo" of the ProjectWise stand-in (environment Drawings: title as its document code, status from a SQL value list;
     /// interfaces Default and Review; folder Root) and project folders with ChaosDesktop.xml (type Ritning: TITLE, STATUS).
     /// </summary>
     public class Pw005 : IDisposable
@@ -43,6 +43,7 @@ INSERT INTO guis VALUES(1,'Default'),(2,'Review');
 INSERT INTO guidefs VALUES(1,1,2,'Title','Document title',1,0),(1,1,3,'Status','Status',1,0);
 INSERT INTO attrdefs(env_id,table_id,column_id,field_flags,field_length,valuelist_type,valuelist_source)
   VALUES(1,1,2,2,40,0,NULL),(1,1,3,0,10,1,'SELECT code, name FROM statuses');
+INSERT INTO codedefs(env_id,table_id,column_id,order_no) VALUES(1,1,2,1);
 INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             p.StandardInput.Close();
             p.WaitForExit();
@@ -53,7 +54,7 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
         {
             var dir = Path.Combine(Folder, "P" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(Path.Combine(dir, "DOK"));
-            File.WriteAllText(Path.Combine(dir, "ChaosDesktop.xml"), "<document><docTypes><docType><name>Ritning</name><docMetaTypes><docMetaType><tag>TITLE</tag></docMetaType><docMetaType><tag>STATUS</tag></docMetaType></docMetaTypes><docNameRule><docNameRuleParts><docNameRulePart><pos>1</pos><part>TITLE</part></docNameRulePart></docNameRuleParts></docNameRule></docType></docTypes>" +
+            File.WriteAllText(Path.Combine(dir, "ChaosDesktop.xml"), "<document><docTypes><docType><name>Ritning</name><docMetaTypes><docMetaType><tag>TITLE</tag></docMetaType><docMetaType><tag>STATUS</tag></docMetaType></docMetaTypes><docNameRule><docNameRuleParts><docNameRulePart><pos>0</pos><part>TITLE</part></docNameRulePart></docNameRuleParts></docNameRule></docType></docTypes><docNameParts><docNamePart><name>TITLE</name><length>1</length><sequence>1</sequence></docNamePart></docNameParts>" +
                 "<metaTypes><metaType><tag>TITLE</tag><description>Title</description></metaType><metaType><tag>STATUS</tag><description>Status</description></metaType></metaTypes></document>");
             File.WriteAllText(Path.Combine(dir, "DOK", "a.pdf"), "plan");
             File.WriteAllText(Path.Combine(dir, "DOK", "a.pdf.md"), "[Document]\nDocType=Ritning\n\n[Metadata]\nTITLE=Hello\nSTATUS=A\n");

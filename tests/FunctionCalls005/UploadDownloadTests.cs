@@ -35,7 +35,9 @@ namespace Tests.FunctionCalls005
             Assert.Equal("a.pdf|plan", pw.Sql($"SELECT file_name||'|'||CAST(file AS TEXT) FROM documents WHERE id={file.PWdocumentID} AND project_id={dok.DmsVaultID}"));
             Assert.Equal("Hello|A", pw.Sql($"SELECT title||'|'||status FROM env_drawings JOIN links ON attr_no=a_attrno WHERE document_id={file.PWdocumentID}"));
             Assert.Equal(file.PWdocumentID.ToString(), pw.Sql($"SELECT m.document_id FROM setmembers m JOIN documents s ON s.id=m.set_id WHERE s.name='Set{Path.GetFileName(project.Path)}'"));
-            Assert.DoesNotContain(dok.LogResults, r => r.Message.Result == FunctionResult.FAILED || r.Message.Result == FunctionResult.WARNING);
+            Assert.DoesNotContain(dok.LogResults, r => r.Message.Result == FunctionResult.FAILED);
+            // The document code (title) against the file name's part by the naming convention (NK1: the first letter)
+            Assert.Contains(dok.LogResults, r => r.Message.Result == FunctionResult.WARNING && r.Message.Message == "Attribute values 'title = 'a'' is not a valid document code");
         }
 
         [Fact]
