@@ -136,7 +136,7 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
         public SettingsFormsTests(Pw005 pw) : base(pw) { }
 
         [Fact]
-        public void P1_UploadSettingsAddAnEnvironmentWithItsAttributesAndApplyWritesTheFile()
+        public void P1_UploadSettingsAddAnEnvironmentPreviewAValueListAndApplyWritesTheFile()
         {
             var project = pw.NewProject();
             using (var form = Program.SettingsUploadForm(session, project, dataSources))
@@ -150,6 +150,16 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
                 var environment = (XMLEnvironment)Grid(form).GetRow(0);
                 environment.Mappings.Single(m => m.FieldName == "title").Value = "TITLE";
                 Find<Button>(form, "simpleButtonApply").PerformClick();
+
+                // the value list preview of the status attribute
+                Grid(form).ExpandMasterRow(0);
+                var mappings = (GridView)Grid(form).GetDetailView(0, 0);
+                mappings.FocusedRowHandle = environment.Mappings.IndexOf(environment.Mappings.Single(m => m.FieldName == "status"));
+                mappings.SelectRow(mappings.FocusedRowHandle);
+                string[] shown = null;
+                Answer<PWValueListForm>(f => shown = f.Controls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + " " + r.Cells[1].Value).ToArray());
+                Find<Button>(form, "simpleButtonShowPWValueList").PerformClick();
+                Assert.Equal(new[] { "A Approved", "P Preliminary" }, shown);
             }
 
             var saved = ProjectWiseSettingsXML.LoadFromFile(Path.Combine(project.Path, "ProjectWiseSettings.xml")).Datasources.Single();
