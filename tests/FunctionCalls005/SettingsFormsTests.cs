@@ -206,7 +206,7 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
         }
 
         [Fact]
-        public void P2_DownloadSettingsAddADocumentTypeAndApplyWritesTheFile()
+        public void P2_DownloadSettingsAddADocumentTypeWithALookupAndApplyWritesTheFile()
         {
             var project = pw.NewProject();
             using (var form = Program.SettingsDownloadForm(session, project, dataSources))
@@ -219,6 +219,10 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
                 Grid(form).SetRowCellValue(0, Grid(form).Columns["PWEnvironment"], "Drawings");
                 var type = (XMLDocumentType)Grid(form).GetRow(0);
                 type.Mappings.Single(m => m.Tag == "TITLE").Value = "title";
+                Grid(form).ExpandMasterRow(0);
+                type.Lookups = new BindingList<Lookup> { new Lookup { LookupProperty = "TITLE", LookupValue = "Hello" } };
+                Answer<LookupsForm>(f => f.Controls.OfType<DataGridView>().Single().Rows[0].Cells["ReplacementValue"].Value = "Hi");
+                Find<Button>(form, "simpleButtonLookups").PerformClick();
                 Find<Button>(form, "simpleButtonApply").PerformClick();
             }
 
@@ -226,6 +230,7 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             var documentType = saved.DocumentTypes.Single();
             Assert.Equal(("Ritning", "Drawings"), (documentType.Name, documentType.PWEnvironment));
             Assert.Equal(new[] { "TITLE:title", "STATUS:" }, documentType.Mappings.Select(m => m.Tag + ":" + m.Value));
+            Assert.Equal("TITLE Hello>Hi", documentType.Lookups.Select(l => l.LookupProperty + " " + l.LookupValue + ">" + l.ReplacementValue).Single());
         }
 
         [Fact]

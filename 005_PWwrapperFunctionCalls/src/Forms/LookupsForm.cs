@@ -15,7 +15,6 @@ namespace PWwrapper.FunctionCalls.Forms
             Text = "Lookups - " + mapping?.Tag;
             StartPosition = FormStartPosition.CenterParent;
             Size = new System.Drawing.Size(640, 400);
-            lookups.AllowNew = true;
             var grid = new DataGridView { Dock = DockStyle.Fill, DataSource = lookups };
             var ok = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
             Controls.Add(grid);
