@@ -392,5 +392,27 @@ namespace Tests.ExcelAddin001
             Assert.Equal("C", set.Lookups.Single().ReplacementValue);
             Assert.True(set.Properties.Single().HasLookups);
         }
+    
+        [Fact]
+        public void MappingEditorMovesARowDownAndStoresTheDefaultDirection()
+        {
+            WriteMapping("None", "<Property ID=\"1\" Name=\"Title\" /><Property ID=\"2\" Name=\"Status\" />");
+            Login();
+            WhenShown<ChaosDesktopCommonCode.Forms.FormMetadataExchangeSettings>(f =>
+            {
+                Field<DevExpress.XtraEditors.LookUpEdit>(f, "lookUpMappingName").EditValue = f._metadataLookup.PropertySets[0];
+                Field<DevExpress.XtraGrid.Views.Grid.GridView>(f, "gvMetadataExchangeSettings").FocusedRowHandle = 0;
+                Field<Button>(f, "buttonDown").PerformClick();
+                Field<DevExpress.XtraEditors.ComboBoxEdit>(f, "comboBoxMainSyncDirection").Controls.OfType<ComboBox>().Single().SelectedIndex = 2;
+                Field<Button>(f, "buttonApply").PerformClick();
+                f.Close();
+            });
+
+            Button("buttonSettings").PerformClick();
+
+            var set = ChaosDesktopCommonCode.Classes.MetadataLookup.LoadFromFile(MappingFile).PropertySets.Single();
+            Assert.Equal(new[] { "Status", "Title" }, set.Properties.Select(p => p.Name));
+            Assert.Equal("UpdateDMS", set.DefaultSyncDirection);
+        }
     }
 }
