@@ -102,7 +102,7 @@ namespace Tests.ExcelAddin001
         {
             var args = Path.Combine(root, "args.txt");
             var exe = Path.Combine(root, "chaosdesktop");
-            File.WriteAllText(exe, "#!/bin/sh\necho \"$@\" > '" + args + "'\n");
+            File.WriteAllText(exe, "#!/bin/sh\necho \"$@\" > '" + args + ".tmp' && mv '" + args + ".tmp' '" + args + "'\n");
             System.Diagnostics.Process.Start("chmod", "+x " + exe).WaitForExit();
             using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Bratenix\Chaos Desktop"))
             {
