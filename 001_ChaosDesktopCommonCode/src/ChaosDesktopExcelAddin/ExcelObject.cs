@@ -549,15 +549,15 @@ namespace ChaosDesktopExcelAddin
                 finally
                 {
                     // Only the references held at the end of the loop are released here.
-                    if (objName != null)
+                    if (objName != null && System.Runtime.InteropServices.Marshal.IsComObject(objName))
                     {
                         System.Runtime.InteropServices.Marshal.ReleaseComObject(objName);
                     }
-                    if (oColRange != null)
+                    if (oColRange != null && System.Runtime.InteropServices.Marshal.IsComObject(oColRange))
                     {
                         System.Runtime.InteropServices.Marshal.ReleaseComObject(oColRange);
                     }
-                    if (objsheet != null)
+                    if (objsheet != null && System.Runtime.InteropServices.Marshal.IsComObject(objsheet))
                     {
                         System.Runtime.InteropServices.Marshal.ReleaseComObject(objsheet);
                     }
