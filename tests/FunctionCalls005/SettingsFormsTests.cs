@@ -169,6 +169,29 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             Assert.Equal(new[] { "status:Status:", "title:Title:TITLE" }, env.Mappings.Select(m => m.FieldName + ":" + m.Label + ":" + m.Value));
         }
 
+        [Fact]
+        public void P1_MappingsAreImportedFromAnotherEnvironment()
+        {
+            var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
+            var reports = new XMLEnvironment { ID = 2, Name = "Reports", ChaosDocType = "Ritning" };
+            reports.Mappings.Add(new PWAttribute { FieldName = "title", Label = "Title" });
+            settings.Datasources[0].Environments.Add(reports);
+            var project = pw.NewProject(settings.Serialize());
+            using (var form = Program.SettingsUploadForm(session, project, dataSources))
+            {
+                form.Show();
+                Application.DoEvents();
+                Grid(form).FocusedRowHandle = 1;
+                Grid(form).ExpandMasterRow(1);
+                Answer<Form>(message => { });
+                Answer<ImportMetaTypesForm>(f => Assert.Equal("Drawings", f.SelectedEnvironment.Name));
+                Find<Button>(form, "buttonImport").PerformClick();
+                Find<Button>(form, "simpleButtonApply").PerformClick();
+            }
+            var saved = ProjectWiseSettingsXML.LoadFromFile(Path.Combine(project.Path, "ProjectWiseSettings.xml"));
+            Assert.Equal("TITLE", saved.Datasources[0].Environments.Single(e => e.Name == "Reports").Mappings.Single().Value);
+        }
+
         /// <summary>The form's collapsed group of the global settings buttons, which the user expands.</summary>
         static LayoutControlGroup StorageSettings(SettingsExportForm form) => (LayoutControlGroup)typeof(SettingsExportForm).GetField("layoutGroupSettingsFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 
