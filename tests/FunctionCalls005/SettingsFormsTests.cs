@@ -106,13 +106,16 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             session = Program.Login(dataSources, "demo", "anna", "secret");
         }
 
+        private readonly List<EventHandler> answers = new List<EventHandler>();
+
         public void Dispose()
         {
+            answers.ForEach(a => Application.Idle -= a);
             PWSession.aaApi_LogoutByHandle(PWConnection.aaApi_GetActiveDatasource());
         }
 
         /// <summary>Answers the next modal dialog of type T: act on it, then OK.</summary>
-        protected static void Answer<T>(Action<T> act) where T : Form
+        protected void Answer<T>(Action<T> act) where T : Form
         {
             EventHandler idle = null;
             idle = (s, e) =>
@@ -123,6 +126,7 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
                 act(dialog);
                 dialog.DialogResult = DialogResult.OK;
             };
+            answers.Add(idle);
             Application.Idle += idle;
         }
 
