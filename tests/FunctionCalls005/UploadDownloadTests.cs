@@ -46,7 +46,7 @@ namespace Tests.FunctionCalls005
             var project = pw.NewProject(Pw005.Settings());
             File.WriteAllText(Path.Combine(project.Path, "DOK", "b.txt"), "notes");
             File.WriteAllText(Path.Combine(project.Path, "DOK", "b.txt.md"), "[Document]\nDocType=Beskrivning\n");
-            Answer<DocSetInputBox>(b => b.DialogResult = System.Windows.Forms.DialogResult.Cancel);
+            Answer<DocSetInputBox>(b => { }); // then no folder is chosen for the set (PW_DIALOG_CHOICE "cancel")
 
             BratenixFolder.CreatePWFolder(Path.GetFileName(project.Path), 1, 1, "anna", 1, out int target);
             var dok = Program.Upload(session, project, target, null).Single(f => f.Name == "DOK");
