@@ -28,9 +28,9 @@ namespace PWwrapper.FunctionCalls.Forms
             CancelButton = cancel;
         }
 
-        public bool NewDocSet { get => radioNew.Checked; set => radioExisting.Checked = !(radioNew.Checked = value); }
+        public bool NewDocSet => radioNew.Checked;
         public string InputValue { get => textName.Text; set => textName.Text = value; }
         public string InputValueDescription { get => textDescription.Text; set => textDescription.Text = value; }
-        public int InputExistingDocSetID { get => (int)numberExisting.Value; set => numberExisting.Value = value; }
+        public int InputExistingDocSetID => (int)numberExisting.Value;
     }
 }
