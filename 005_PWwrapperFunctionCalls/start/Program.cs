@@ -61,9 +61,9 @@ namespace PWwrapper.FunctionCalls.Start
             return new PWSession(info, user, password, false);
         }
 
-        static BindingList<FolderInfo> CollectFiles(Project project, IProgress<TaskProgress> progress = null)
+        static BindingList<FolderInfo> CollectFiles(Project project)
         {
-            return Methods.CollectFoldersAndFiles(project, project.Path, new List<string> { project.Path }, out _, true, progress, null);
+            return Methods.CollectFoldersAndFiles(project, project.Path, Directory.GetDirectories(project.Path).ToList(), out _, true, null, null);
         }
 
         public static SettingsExportForm SettingsUploadForm(PWSession session, Project project, List<DataSourceInfo> dataSources)

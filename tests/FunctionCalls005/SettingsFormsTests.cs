@@ -196,6 +196,33 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             Assert.Equal("TITLE", saved.Datasources[0].Environments.Single(e => e.Name == "Reports").Mappings.Single().Value);
         }
 
+        [Fact]
+        public void P1_AFolderOfTheLoadedFilesIsAddedToTheEnvironment()
+        {
+            var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
+            settings.Datasources[0].Environments[0].Folders.Clear();
+            var project = pw.NewProject(settings.Serialize());
+            using (var form = Program.SettingsUploadForm(session, project, dataSources))
+            {
+                form.Show();
+                Application.DoEvents();
+                Grid(form).FocusedRowHandle = 0;
+                Grid(form).ExpandMasterRow(0, "Folders");
+                Answer<FoldersAddForm>(f =>
+                {
+                    Find<Button>(f, "simpleButtonLoadedFiles").PerformClick();
+                    var cells = Find<GridControl>(f, "gridControlFolders").Controls.OfType<DataGridView>().Single();
+                    cells.ClearSelection();
+                    cells.Rows[0].Cells[0].Selected = true;
+                    Find<Button>(f, "simpleButtonOK").PerformClick();
+                });
+                Find<Button>(form, "simpleButtonFolders").PerformClick();
+                Find<Button>(form, "simpleButtonApply").PerformClick();
+            }
+            var saved = ProjectWiseSettingsXML.LoadFromFile(Path.Combine(project.Path, "ProjectWiseSettings.xml"));
+            Assert.Equal(new[] { "DOK\\" }, saved.Datasources[0].Environments[0].Folders);
+        }
+
         /// <summary>The form's collapsed group of the global settings buttons, which the user expands.</summary>
         static LayoutControlGroup StorageSettings(SettingsExportForm form) => (LayoutControlGroup)typeof(SettingsExportForm).GetField("layoutGroupSettingsFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 
