@@ -288,6 +288,29 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
         }
 
         [Fact]
+        public void P2_MappingsAreCopiedFromATypeOfAnotherEnvironment()
+        {
+            var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
+            var other = new XMLDocumentType { Name = "Ritning", PWEnvironment = "Reports" };
+            other.Mappings.Add(new MetaTypeMapping { Tag = "TITLE", Value = "title", FromDocSet = true });
+            settings.Datasources[0].DocumentTypes.Add(other);
+            var project = pw.NewProject(settings.Serialize());
+            using (var form = Program.SettingsDownloadForm(session, project, dataSources))
+            {
+                form.Show();
+                Application.DoEvents();
+                Grid(form).FocusedRowHandle = 0;
+                Grid(form).ExpandMasterRow(0);
+                Answer<Form>(message => { });
+                Answer<ImportMetaTypesForm>(f => Assert.Equal("Reports", f.SelectedDocumentType.PWEnvironment));
+                Find<Button>(form, "simpleButtonImport").PerformClick();
+                Find<Button>(form, "simpleButtonApply").PerformClick();
+            }
+            var saved = ProjectWiseSettingsXML.LoadFromFile(Path.Combine(project.Path, "ProjectWiseSettings.xml"));
+            Assert.True(saved.Datasources[0].DocumentTypes.Single(t => t.PWEnvironment == "Drawings").Mappings.Single(m => m.Tag == "TITLE").FromDocSet);
+        }
+
+        [Fact]
         public void P6_SetTheActiveInterface()
         {
             PWInterface.aaApi_SetActiveInterface(1);
