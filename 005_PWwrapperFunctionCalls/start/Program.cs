@@ -21,7 +21,7 @@ namespace PWwrapper.FunctionCalls.Start
         const string Usage = @"PWwrapper.FunctionCalls.Start <command> <project folder> [ProjectWise id] [folder] [-d datasource] [-u user] [-p password]
   settings-upload              the upload settings form
   settings-download            the download settings form
-  upload <folder id>           uploads the project folder into a ProjectWise folder
+  upload <folder id>           uploads the project folder (or the folder in it named) into a ProjectWise folder
   download <folder id>         downloads a ProjectWise folder into the project folder
   export-packages <folder id> <download folder>  the export packages form over the folder's document sets, then the packages
   interface                    chooses the active interface";
@@ -46,7 +46,7 @@ namespace PWwrapper.FunctionCalls.Start
             {
                 case "settings-upload": Application.Run(SettingsUploadForm(session, project, dataSources)); break;
                 case "settings-download": Application.Run(SettingsDownloadForm(session, project, dataSources)); break;
-                case "upload": Upload(session, project, id, progress); break;
+                case "upload": Upload(session, project, id, progress, Path.GetFullPath(positional[1]).TrimEnd(Path.DirectorySeparatorChar)); break;
                 case "download": Download(session, project, id, progress); break;
                 case "export-packages": ExportPackages(session, project, id, positional[3]); break;
                 case "interface": InterfaceFunctions.SetProjectWiseInterface(); break;
@@ -86,10 +86,10 @@ namespace PWwrapper.FunctionCalls.Start
         /// Uploads the project folder into ProjectWise folder targetId, the steps in the order their code expects;
         /// returns the folders with their log.
         /// </summary>
-        public static BindingList<FolderInfo> Upload(PWSession session, Project project, int targetId, IProgress<TaskProgress> progress)
+        public static BindingList<FolderInfo> Upload(PWSession session, Project project, int targetId, IProgress<TaskProgress> progress, string localFolder = null)
         {
             var xmlDatasource = Settings(session, project);
-            var folders = Methods.CollectFoldersAndFiles(project, project.Path, new List<string> { project.Path }, out var files, true, progress, null);
+            var folders = Methods.CollectFoldersAndFiles(project, project.Path, new List<string> { localFolder ?? project.Path }, out var files, true, progress, null);
             var extensions = Methods.GetUniqueFileExtensions(files);
             var datasourceWithSettings = new SettingsExportForm.DatasourceWithSettings(session.DatasourceName, session.ActiveDataSource.ToString()) { XMLDatasource = xmlDatasource };
             var cancel = new System.Threading.CancellationTokenSource();
@@ -116,8 +116,15 @@ namespace PWwrapper.FunctionCalls.Start
                 }
             }
             var first = folders.SelectMany(f => f.Files.Select(file => (f, file))).FirstOrDefault(x => x.file.PWdocumentID > 0);
-            if (first.file != null)
-                Methods.CreateFlatSet(session, ref targetId, first.f.DmsVaultID, first.file.PWdocumentID, folders);
+            try
+            {
+                if (first.file != null)
+                    Methods.CreateFlatSet(session, ref targetId, first.f.DmsVaultID, first.file.PWdocumentID, folders);
+            }
+            catch (Win32Exception e)
+            {
+                Console.WriteLine(e.Message); // no program here opens a ProjectWise address
+            }
             WriteLog(folders);
             return folders;
         }
