@@ -1,13 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Bratenix.ChaosProjectKernal;
 using Bratenix.PWwrapper;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraLayout;
 using PWwrapper.FunctionCalls;
 using PWwrapper.FunctionCalls.Forms;
 using PWwrapper.FunctionCalls.Start;
@@ -16,7 +19,7 @@ using Xunit;
 namespace Tests.FunctionCalls005
 {
     /// <summary>
-    /// A datasource "demo" of the ProjectWise stand-in (environment Drawings: title, status from a SQL value list;
+    /// A datasource "demo" of the ProjectWise stand-in (environment Drawings: title as its document code, status from a SQL value list;
     /// interfaces Default and Review; folder Root) and project folders with ChaosDesktop.xml (type Ritning: TITLE, STATUS).
     /// </summary>
     public class Pw005 : IDisposable
@@ -40,6 +43,7 @@ INSERT INTO guis VALUES(1,'Default'),(2,'Review');
 INSERT INTO guidefs VALUES(1,1,2,'Title','Document title',1,0),(1,1,3,'Status','Status',1,0);
 INSERT INTO attrdefs(env_id,table_id,column_id,field_flags,field_length,valuelist_type,valuelist_source)
   VALUES(1,1,2,2,40,0,NULL),(1,1,3,0,10,1,'SELECT code, name FROM statuses');
+INSERT INTO codedefs(env_id,table_id,column_id,order_no) VALUES(1,1,2,1);
 INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             p.StandardInput.Close();
             p.WaitForExit();
@@ -50,7 +54,7 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
         {
             var dir = Path.Combine(Folder, "P" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(Path.Combine(dir, "DOK"));
-            File.WriteAllText(Path.Combine(dir, "ChaosDesktop.xml"), "<document><docTypes><docType><name>Ritning</name><docMetaTypes><docMetaType><tag>TITLE</tag></docMetaType><docMetaType><tag>STATUS</tag></docMetaType></docMetaTypes></docType></docTypes>" +
+            File.WriteAllText(Path.Combine(dir, "ChaosDesktop.xml"), "<document><docTypes><docType><name>Ritning</name><docMetaTypes><docMetaType><tag>TITLE</tag></docMetaType><docMetaType><tag>STATUS</tag></docMetaType></docMetaTypes><docNameRule><docNameRuleParts><docNameRulePart><pos>0</pos><part>TITLE</part></docNameRulePart></docNameRuleParts></docNameRule></docType></docTypes><docNameParts><docNamePart><name>TITLE</name><length>1</length><sequence>1</sequence></docNamePart></docNameParts>" +
                 "<metaTypes><metaType><tag>TITLE</tag><description>Title</description></metaType><metaType><tag>STATUS</tag><description>Status</description></metaType></metaTypes></document>");
             File.WriteAllText(Path.Combine(dir, "DOK", "a.pdf"), "plan");
             File.WriteAllText(Path.Combine(dir, "DOK", "a.pdf.md"), "[Document]\nDocType=Ritning\n\n[Metadata]\nTITLE=Hello\nSTATUS=A\n");
@@ -60,19 +64,40 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             return new Project(dir);
         }
 
+        /// <summary>Settings as P1 and P2 write them: environment Drawings for type Ritning and folder DOK, both ways mapped.</summary>
+        public static string Settings(string headersFile = null)
+        {
+            var environment = new XMLEnvironment { ID = 1, Name = "Drawings", ChaosDocType = "Ritning", Folders = new BindingList<string> { "DOK" } };
+            environment.Mappings.Add(new PWAttribute { FieldName = "title", Label = "Title", Value = "TITLE" });
+            environment.Mappings.Add(new PWAttribute { FieldName = "status", Label = "Status", Value = "STATUS" });
+            var type = new XMLDocumentType { Name = "Ritning", PWEnvironment = "Drawings", Export = new BindingList<ExportHeadersSettings> { new ExportHeadersSettings { ChaosDesktopDocumentType = "Ritning", SettingsFile = headersFile } } };
+            type.Mappings.Add(new MetaTypeMapping { Tag = "TITLE", Value = "title" });
+            type.Mappings.Add(new MetaTypeMapping { Tag = "STATUS", Value = "status" });
+            var datasource = new XMLDatasource { Name = "demo", DatasourceName = "demo", Environments = new BindingList<XMLEnvironment> { environment }, DocumentTypes = new BindingList<XMLDocumentType> { type } };
+            return new ProjectWiseSettingsXML { Datasources = new BindingList<XMLDatasource> { datasource } }.Serialize();
+        }
+
+        public string Sql(string query)
+        {
+            var p = Process.Start(new ProcessStartInfo("sqlite3", Path.Combine(Folder, "demo.db") + " \"" + query + "\"") { RedirectStandardOutput = true, UseShellExecute = false });
+            var output = p.StandardOutput.ReadToEnd().Trim();
+            p.WaitForExit();
+            return output;
+        }
+
         public void Dispose()
         {
             Directory.Delete(Folder, true);
         }
     }
 
-    public class SettingsFormsTests : IClassFixture<Pw005>, IDisposable
+    public abstract class Pw005Tests : IClassFixture<Pw005>, IDisposable
     {
         protected readonly Pw005 pw;
         protected readonly List<DataSourceInfo> dataSources;
         protected readonly PWSession session;
 
-        public SettingsFormsTests(Pw005 pw)
+        protected Pw005Tests(Pw005 pw)
         {
             this.pw = pw;
             Environment.SetEnvironmentVariable("PW_DATASOURCES", pw.Folder);
@@ -104,9 +129,14 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
         protected static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
         protected static GridView Grid(Control form) => (GridView)Find<GridControl>(form, "gridProjectWiseSettingsXML").MainView;
+    }
+
+    public class SettingsFormsTests : Pw005Tests
+    {
+        public SettingsFormsTests(Pw005 pw) : base(pw) { }
 
         [Fact]
-        public void P1_UploadSettingsAddAnEnvironmentWithItsAttributesAndApplyWritesTheFile()
+        public void P1_UploadSettingsAddAnEnvironmentPreviewAValueListAndApplyWritesTheFile()
         {
             var project = pw.NewProject();
             using (var form = Program.SettingsUploadForm(session, project, dataSources))
@@ -120,6 +150,16 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
                 var environment = (XMLEnvironment)Grid(form).GetRow(0);
                 environment.Mappings.Single(m => m.FieldName == "title").Value = "TITLE";
                 Find<Button>(form, "simpleButtonApply").PerformClick();
+
+                // the value list preview of the status attribute
+                Grid(form).ExpandMasterRow(0);
+                var mappings = (GridView)Grid(form).GetDetailView(0, 0);
+                mappings.FocusedRowHandle = environment.Mappings.IndexOf(environment.Mappings.Single(m => m.FieldName == "status"));
+                mappings.SelectRow(mappings.FocusedRowHandle);
+                string[] shown = null;
+                Answer<PWValueListForm>(f => shown = f.Controls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + " " + r.Cells[1].Value).ToArray());
+                Find<Button>(form, "simpleButtonShowPWValueList").PerformClick();
+                Assert.Equal(new[] { "A Approved", "P Preliminary" }, shown);
             }
 
             var saved = ProjectWiseSettingsXML.LoadFromFile(Path.Combine(project.Path, "ProjectWiseSettings.xml")).Datasources.Single();
@@ -129,8 +169,44 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             Assert.Equal(new[] { "status:Status:", "title:Title:TITLE" }, env.Mappings.Select(m => m.FieldName + ":" + m.Label + ":" + m.Value));
         }
 
+        /// <summary>The form's collapsed group of the global settings buttons, which the user expands.</summary>
+        static LayoutControlGroup StorageSettings(SettingsExportForm form) => (LayoutControlGroup)typeof(SettingsExportForm).GetField("layoutGroupSettingsFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
         [Fact]
-        public void P2_DownloadSettingsAddADocumentTypeAndApplyWritesTheFile()
+        public void P1_SettingsAreSavedToProjectWiseAndLoadedBack()
+        {
+            var project = pw.NewProject(Pw005.Settings());
+            var folderName = Path.GetFileName(project.Path);
+            BratenixFolder.CreatePWFolder(folderName, 1, 1, "anna", 1, out int folder);
+            Environment.SetEnvironmentVariable("PW_DIALOG_CHOICE", "Root\\" + folderName);
+            using (var form = Program.SettingsUploadForm(session, project, dataSources))
+            {
+                form.Show();
+                Application.DoEvents();
+                Find<Button>(form, "simpleButtonApply").PerformClick();
+                StorageSettings(form).Expanded = true;
+                Answer<Form>(message => { });
+                Find<Button>(form, "buttonSaveToProjectWise").PerformClick();
+            }
+            var file = Path.Combine(project.Path, "ProjectWiseSettings.xml");
+            var stored = ProjectWiseSettingsXML.LoadFromFile(file);
+            Assert.Equal(folder, stored.StorageGlobalSettings.ProjectID);
+            Assert.Equal("ProjectWiseSettings.xml", pw.Sql($"SELECT file_name FROM documents WHERE id={stored.StorageGlobalSettings.DocumentID}"));
+
+            stored.Datasources[0].Environments.Clear();
+            stored.Save(file);
+            using (var form = Program.SettingsUploadForm(session, new Project(project.Path), dataSources))
+            {
+                form.Show();
+                Application.DoEvents();
+                StorageSettings(form).Expanded = true;
+                Find<Button>(form, "buttonLoadFromProjectWise").PerformClick();
+            }
+            Assert.Equal("Drawings", ProjectWiseSettingsXML.LoadFromFile(file).Datasources[0].Environments.Single().Name);
+        }
+
+        [Fact]
+        public void P2_DownloadSettingsAddADocumentTypeWithALookupAndApplyWritesTheFile()
         {
             var project = pw.NewProject();
             using (var form = Program.SettingsDownloadForm(session, project, dataSources))
@@ -143,6 +219,10 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
                 Grid(form).SetRowCellValue(0, Grid(form).Columns["PWEnvironment"], "Drawings");
                 var type = (XMLDocumentType)Grid(form).GetRow(0);
                 type.Mappings.Single(m => m.Tag == "TITLE").Value = "title";
+                Grid(form).ExpandMasterRow(0);
+                type.Lookups = new BindingList<Lookup> { new Lookup { LookupProperty = "TITLE", LookupValue = "Hello" } };
+                Answer<LookupsForm>(f => f.Controls.OfType<DataGridView>().Single().Rows[0].Cells["ReplacementValue"].Value = "Hi");
+                Find<Button>(form, "simpleButtonLookups").PerformClick();
                 Find<Button>(form, "simpleButtonApply").PerformClick();
             }
 
@@ -150,6 +230,7 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             var documentType = saved.DocumentTypes.Single();
             Assert.Equal(("Ritning", "Drawings"), (documentType.Name, documentType.PWEnvironment));
             Assert.Equal(new[] { "TITLE:title", "STATUS:" }, documentType.Mappings.Select(m => m.Tag + ":" + m.Value));
+            Assert.Equal("TITLE Hello>Hi", documentType.Lookups.Select(l => l.LookupProperty + " " + l.LookupValue + ">" + l.ReplacementValue).Single());
         }
 
         [Fact]
