@@ -124,7 +124,15 @@ namespace DevExpress.XtraGrid.Columns
 
         internal void SetVisibleIndex(int index) => _visibleIndex = index;
         public void ClearFilter() => FilterInfo = null;
-        public int GetBestWidth() => Shown?.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true) ?? _width;
+        public int GetBestWidth()
+        {
+            if (Shown?.DataGridView == null) return _width;
+            int width = Shown.Width; // Mono's GetPreferredWidth gives 5 whatever the cells hold: measure by auto-resizing
+            Shown.DataGridView.AutoResizeColumn(Shown.Index, DataGridViewAutoSizeColumnMode.AllCells);
+            int best = Shown.Width;
+            Shown.Width = width;
+            return best;
+        }
         public void BestFit() => Width = GetBestWidth();
         public override string ToString() => string.IsNullOrEmpty(Caption) ? FieldName : Caption;
     }
