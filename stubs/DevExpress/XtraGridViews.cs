@@ -268,11 +268,11 @@ namespace DevExpress.XtraGrid.Views.Base
             PostEditor();
             var editor = item.CreateEditor();
             editor.EditValue = GetRowCellValue(rowHandle, column);
-            editor.Bounds = Grid.GetCellDisplayRectangle(column.Shown.Index, rowHandle, false);
             editor.EditValueChanged += (s, e) => { if (_editor == editor) SetRowCellValue(rowHandle, column, editor.EditValue); };
             editor.Leave += (s, e) => PostEditor();
             _editor = editor;
-            Grid.Controls.Add(editor);
+            Grid.Controls.Add(editor); // may lay the columns out anew (auto width), so the cell's bounds are taken after
+            editor.Bounds = Grid.GetCellDisplayRectangle(column.Shown.Index, rowHandle, false);
             editor.Focus();
         }
 
