@@ -1,8 +1,10 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Bratenix.ChaosProjectKernal;
 using Bratenix.PWwrapper;
 using PWwrapper.FunctionCalls.Forms;
 using PWwrapper.FunctionCalls.Start;
@@ -52,6 +54,27 @@ namespace Tests.FunctionCalls005
             Program.ExportPackages(session, project, folder, project.Path);
 
             Assert.EndsWith("\n\nIn PW Document Set: [ Set1  ]\nEnvironment: [ Drawings ] for document: a\n", message);
+        }
+
+        [Fact]
+        public void SaveSettingsWritesTheHeadersFileChosenForEachDocumentType()
+        {
+            var project = pw.NewProject(Pw005.Settings());
+            var headers = Path.Combine(project.Path, "headers.txt");
+            File.WriteAllText(headers, "TITLE\n");
+            var target = Directory.CreateDirectory(Path.Combine(project.Path, "export")).FullName;
+
+            Answer<ExportPackagesForm>(f =>
+            {
+                f.textTargetDirZIP.Text = target;
+                ((BindingList<ExportHeadersSettings>)f.gridSettingsFiles.DataSource).Single().SettingsFile = headers;
+                Find<Button>(f, "buttonSave").PerformClick();
+                f.checkCreateZip.Checked = f.checkCreateExcelFile.Checked = false;
+            });
+            Program.ExportPackages(session, project, 1, project.Path);
+
+            var saved = ProjectWiseSettingsXML.LoadFromFile(Path.Combine(project.Path, "ProjectWiseSettings.xml")).Datasources.Single().DocumentTypes.Single();
+            Assert.Equal(("Ritning", headers), (saved.Export.Single().ChaosDesktopDocumentType, saved.Export.Single().SettingsFile));
         }
     }
 }
