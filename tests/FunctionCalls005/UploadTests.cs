@@ -42,6 +42,19 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
+        public void AFileCheckedOutInProjectWiseIsReported()
+        {
+            var project = pw.NewProject(Pw005.Settings());
+            int target = NewFolder(project);
+            int document = Upload(project, target).Files.Single().PWdocumentID;
+            pw.Sql($"UPDATE documents SET checked_out_by=1 WHERE id={document}");
+
+            var dok = Upload(project, target);
+
+            Assert.Contains(dok.LogResults, r => r.Message.Action == "IsDocumentCheckedOut" && r.Message.Result == FunctionResult.CHECKEDOUT && r.Message.Detail == "A new version of file cannot be uploaded");
+        }
+
+        [Fact]
         public void WithNamingConventionsVersion2TheDocumentCodeComesFromTheFileNamesPart()
         {
             var project = pw.NewProject(Pw005.Settings());
