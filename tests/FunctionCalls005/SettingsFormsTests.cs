@@ -106,13 +106,16 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             session = Program.Login(dataSources, "demo", "anna", "secret");
         }
 
+        private readonly List<EventHandler> answers = new List<EventHandler>();
+
         public void Dispose()
         {
+            answers.ForEach(a => Application.Idle -= a);
             PWSession.aaApi_LogoutByHandle(PWConnection.aaApi_GetActiveDatasource());
         }
 
         /// <summary>Answers the next modal dialog of type T: act on it, then OK.</summary>
-        protected static void Answer<T>(Action<T> act) where T : Form
+        protected void Answer<T>(Action<T> act) where T : Form
         {
             EventHandler idle = null;
             idle = (s, e) =>
@@ -123,6 +126,7 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
                 act(dialog);
                 dialog.DialogResult = DialogResult.OK;
             };
+            answers.Add(idle);
             Application.Idle += idle;
         }
 
@@ -167,6 +171,56 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             var env = saved.Environments.Single();
             Assert.Equal((1, "Drawings", "Ritning"), (env.ID, env.Name, env.ChaosDocType));
             Assert.Equal(new[] { "status:Status:", "title:Title:TITLE" }, env.Mappings.Select(m => m.FieldName + ":" + m.Label + ":" + m.Value));
+        }
+
+        [Fact]
+        public void P1_MappingsAreImportedFromAnotherEnvironment()
+        {
+            var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
+            var reports = new XMLEnvironment { ID = 2, Name = "Reports", ChaosDocType = "Ritning" };
+            reports.Mappings.Add(new PWAttribute { FieldName = "title", Label = "Title" });
+            settings.Datasources[0].Environments.Add(reports);
+            var project = pw.NewProject(settings.Serialize());
+            using (var form = Program.SettingsUploadForm(session, project, dataSources))
+            {
+                form.Show();
+                Application.DoEvents();
+                Grid(form).FocusedRowHandle = 1;
+                Grid(form).ExpandMasterRow(1);
+                Answer<Form>(message => { });
+                Answer<ImportMetaTypesForm>(f => Assert.Equal("Drawings", f.SelectedEnvironment.Name));
+                Find<Button>(form, "buttonImport").PerformClick();
+                Find<Button>(form, "simpleButtonApply").PerformClick();
+            }
+            var saved = ProjectWiseSettingsXML.LoadFromFile(Path.Combine(project.Path, "ProjectWiseSettings.xml"));
+            Assert.Equal("TITLE", saved.Datasources[0].Environments.Single(e => e.Name == "Reports").Mappings.Single().Value);
+        }
+
+        [Fact]
+        public void P1_AFolderOfTheLoadedFilesIsAddedToTheEnvironment()
+        {
+            var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
+            settings.Datasources[0].Environments[0].Folders.Clear();
+            var project = pw.NewProject(settings.Serialize());
+            using (var form = Program.SettingsUploadForm(session, project, dataSources))
+            {
+                form.Show();
+                Application.DoEvents();
+                Grid(form).FocusedRowHandle = 0;
+                Grid(form).ExpandMasterRow(0, "Folders");
+                Answer<FoldersAddForm>(f =>
+                {
+                    Find<Button>(f, "simpleButtonLoadedFiles").PerformClick();
+                    var cells = Find<GridControl>(f, "gridControlFolders").Controls.OfType<DataGridView>().Single();
+                    cells.ClearSelection();
+                    cells.Rows[0].Cells[0].Selected = true;
+                    Find<Button>(f, "simpleButtonOK").PerformClick();
+                });
+                Find<Button>(form, "simpleButtonFolders").PerformClick();
+                Find<Button>(form, "simpleButtonApply").PerformClick();
+            }
+            var saved = ProjectWiseSettingsXML.LoadFromFile(Path.Combine(project.Path, "ProjectWiseSettings.xml"));
+            Assert.Equal(new[] { "DOK\\" }, saved.Datasources[0].Environments[0].Folders);
         }
 
         /// <summary>The form's collapsed group of the global settings buttons, which the user expands.</summary>
@@ -231,6 +285,29 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             Assert.Equal(("Ritning", "Drawings"), (documentType.Name, documentType.PWEnvironment));
             Assert.Equal(new[] { "TITLE:title", "STATUS:" }, documentType.Mappings.Select(m => m.Tag + ":" + m.Value));
             Assert.Equal("TITLE Hello>Hi", documentType.Lookups.Select(l => l.LookupProperty + " " + l.LookupValue + ">" + l.ReplacementValue).Single());
+        }
+
+        [Fact]
+        public void P2_MappingsAreCopiedFromATypeOfAnotherEnvironment()
+        {
+            var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
+            var other = new XMLDocumentType { Name = "Ritning", PWEnvironment = "Reports" };
+            other.Mappings.Add(new MetaTypeMapping { Tag = "TITLE", Value = "title", FromDocSet = true });
+            settings.Datasources[0].DocumentTypes.Add(other);
+            var project = pw.NewProject(settings.Serialize());
+            using (var form = Program.SettingsDownloadForm(session, project, dataSources))
+            {
+                form.Show();
+                Application.DoEvents();
+                Grid(form).FocusedRowHandle = 0;
+                Grid(form).ExpandMasterRow(0);
+                Answer<Form>(message => { });
+                Answer<ImportMetaTypesForm>(f => Assert.Equal("Reports", f.SelectedDocumentType.PWEnvironment));
+                Find<Button>(form, "simpleButtonImport").PerformClick();
+                Find<Button>(form, "simpleButtonApply").PerformClick();
+            }
+            var saved = ProjectWiseSettingsXML.LoadFromFile(Path.Combine(project.Path, "ProjectWiseSettings.xml"));
+            Assert.True(saved.Datasources[0].DocumentTypes.Single(t => t.PWEnvironment == "Drawings").Mappings.Single(m => m.Tag == "TITLE").FromDocSet);
         }
 
         [Fact]
