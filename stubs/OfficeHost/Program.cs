@@ -90,6 +90,7 @@ namespace OfficeHost
                 text.SelectionChanged += (s, e) => { if (!rendering) { document.Selection.Start = text.SelectionStart; document.Selection.End = text.SelectionStart + text.SelectionLength; } };
                 text.DoubleClick += (s, e) => { word.RaiseDoubleClick(); RenderText(); };
             }
+            view.Enter += (s, e) => Render(); // what a non-modal form of the add-in changed shows once the view has the focus again
             Controls.Add(view);
             Controls.Add(ribbonPanel);
             foreach (var ribbon in ribbons.OfType<RibbonBase>())
