@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using Bratenix.NamingConvention.V13.Api.ClassLibrary;
 using DevExpress.XtraGrid.Views.Grid;
 using Bratenix.PWwrapper;
 using PWwrapper.FunctionCalls.Classes;
 
-using Bratenix.NamingConvention.Api.Common.Code;
 
 using Bratenix.LanguageResources;
 using PWwrapper.FunctionCalls.Forms;
@@ -22,7 +20,7 @@ namespace PWwrapper.FunctionCalls
         private string _docType;
         private string _ncname;
 
-        public List<CodeCheckPart> codeCheckParts;
+        public List<CodeCheckPart> codeCheckParts = new List<CodeCheckPart>();
 
         public string FileName { get => _filename; set => _filename = value; }
         public string FilePath { get => _filepath; set => _filepath = value; }

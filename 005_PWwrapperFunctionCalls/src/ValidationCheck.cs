@@ -134,7 +134,7 @@ namespace PWwrapper.FunctionCalls
                             }
 
                             INcNamePartWithValue namePartPartitionWithValues = null;
-                            if (nameParts.Count > part.Id - 1)
+                            if (nameParts.Count > part.Id)
                             {
                                 namePartPartitionWithValues = nameParts[part.Id];
 
@@ -184,7 +184,7 @@ namespace PWwrapper.FunctionCalls
             }
 
             List<PWDocCodeCheckCDNamingConvention> docCheckListCDNamingConvetion = new List<PWDocCodeCheckCDNamingConvention>();
-            if (project.IsNamingConvention == Project.NamingConvention.version2)
+            if (project.IsNamingConvention == Project.NamingConvention.NK2)
             {
                 docCheckListCDNamingConvetion = DocumentCodeVsNamingConvention.CheckNK2(project, XMLDSList, project.NamingConventionConfiguration, folderAndFilesToProcess, selectedFileExtensions);
             }
@@ -221,7 +221,7 @@ namespace PWwrapper.FunctionCalls
                     iResult.Message = new LogMessage
                     {
                         Action = "Environment",
-                        Result = FunctionResult.warning,
+                        Result = FunctionResult.WARNING,
                         Path = folder.SubRootFolder,
                         Message = "The Folder '" + folder.Name + "' does not match the environment in configuration",
                         Detail = "Folder - Environment",
@@ -243,7 +243,7 @@ namespace PWwrapper.FunctionCalls
                         iResult.Message = new LogMessage
                         {
                             Action = "Environment",
-                            Result = FunctionResult.warning,
+                            Result = FunctionResult.WARNING,
                             Path = folder.SubRootFolder,
                             Message = "Folder '" + folder.Name + "' is configured with the environment [" + selectedEnvName + "] but the destination folder has the environment [" + projectCurrentEnvName + "]",
                             Detail = "Folder - Environment",
@@ -318,7 +318,7 @@ namespace PWwrapper.FunctionCalls
                             iResult.Message = new LogMessage
                             {
                                 Action = "Environment",
-                                Result = FunctionResult.warning,
+                                Result = FunctionResult.WARNING,
                                 Path = file.Path,
                                 Message = "The DocumentType '" + file.DocumentType + "' does not match the environment in configuration",
                                 Detail = "DocumentType - Environment",
@@ -355,7 +355,7 @@ namespace PWwrapper.FunctionCalls
                                 iResult.Message = new LogMessage
                                 {
                                     Action = "Metadata",
-                                    Result = FunctionResult.warning,
+                                    Result = FunctionResult.WARNING,
                                     Path = file.Path,
                                     Message = "The file has no metadata",
                                     Detail = "Requires metadata",
@@ -448,7 +448,7 @@ namespace PWwrapper.FunctionCalls
                                         iResult.Message = new LogMessage
                                         {
                                             Action = "DocumentCode",
-                                            Result = FunctionResult.success,
+                                            Result = FunctionResult.SUCCESS,
                                             Path = file.Path,
                                             Message = "",
                                             Detail = "Document Code attribute",
@@ -462,7 +462,7 @@ namespace PWwrapper.FunctionCalls
                                         iResult.Message = new LogMessage
                                         {
                                             Action = "DocumentCode",
-                                            Result = FunctionResult.warning,
+                                            Result = FunctionResult.WARNING,
                                             Path = file.Path,
                                             Message = "Attribute values '" + strKeyValue + "' is not a valid document code",
                                             Detail = "Document Code attribute",
@@ -509,7 +509,7 @@ namespace PWwrapper.FunctionCalls
                                             iResult.Message = new LogMessage
                                             {
                                                 Action = "Metadata",
-                                                Result = FunctionResult.warning,
+                                                Result = FunctionResult.WARNING,
                                                 Path = file.Path,
                                                 Message = "The attribute '" + aAttribute.FieldName + "' requires a value",
                                                 Detail = "Required attribute",
@@ -531,7 +531,7 @@ namespace PWwrapper.FunctionCalls
                                                 iResult.Message = new LogMessage
                                                 {
                                                     Action = "Metadata",
-                                                    Result = FunctionResult.warning,
+                                                    Result = FunctionResult.WARNING,
                                                     Path = file.Path,
                                                     Message = "'" + meta.ChaosFieldName + "' value = '" + meta.Value + "' does not match the system variable '" + retVal + "' for the Read-Only attribute '" + aAttribute.FieldName + "'",
                                                     Detail = "Read-Only attribute",
@@ -545,7 +545,7 @@ namespace PWwrapper.FunctionCalls
                                                 iResult.Message = new LogMessage
                                                 {
                                                     Action = "Metadata",
-                                                    Result = FunctionResult.error,
+                                                    Result = FunctionResult.FAILED,
                                                     Path = file.Path,
                                                     Message = "'" + meta.ChaosFieldName + "' value = '" + meta.Value + "' does not match the system variable '" + aAttribute.PWValueList.DefaultValueSource + " = " + retVal + "' for the attribute '" + aAttribute.FieldName + "'",
                                                     Detail = "System Variable attribute",
@@ -560,7 +560,7 @@ namespace PWwrapper.FunctionCalls
                                             iResult.Message = new LogMessage
                                             {
                                                 Action = "Metadata",
-                                                Result = FunctionResult.error,
+                                                Result = FunctionResult.FAILED,
                                                 Path = file.Path,
                                                 Message = "Could not interpret the system variable '" + aAttribute.PWValueList.DefaultValueSource + "'",
                                             };
@@ -579,7 +579,7 @@ namespace PWwrapper.FunctionCalls
                                                 iResult.Message = new LogMessage
                                                 {
                                                     Action = "DocumentCode",
-                                                    Result = FunctionResult.warning,
+                                                    Result = FunctionResult.WARNING,
                                                     Path = file.Path,
                                                     Message = "The attribute '" + aAttribute.FieldName + "' is Document Code and most have a value. '" + meta.ChaosFieldName + "' value: '" + meta.Value + "'",
                                                     Detail = "Document Code attribute",
@@ -620,7 +620,7 @@ namespace PWwrapper.FunctionCalls
                                             iResult1.Message = new LogMessage
                                             {
                                                 Action = "DocumentCode",
-                                                Result = FunctionResult.warning,
+                                                Result = FunctionResult.WARNING,
                                                 Path = file.Path,
                                                 Message = "'" + meta.ChaosFieldName + "' value: '" + meta.Value + "' does not match the value list for the attribute '" + aAttribute.FieldName + "'",
                                                 Detail = "Document Code attribute",
@@ -643,7 +643,7 @@ namespace PWwrapper.FunctionCalls
                                                     iResult1.Message = new LogMessage
                                                     {
                                                         Action = "Metadata",
-                                                        Result = FunctionResult.error,
+                                                        Result = FunctionResult.FAILED,
                                                         Path = file.Path,
                                                         Message = "'" + meta.ChaosFieldName + "' value: '" + meta.Value + "' does not match the value list for the attribute '" + aAttribute.FieldName + "'",
                                                         Detail = "Fixed List attribute",
@@ -685,7 +685,7 @@ namespace PWwrapper.FunctionCalls
                                                     iResult1.Message = new LogMessage
                                                     {
                                                         Action = "Metadata",
-                                                        Result = FunctionResult.error,
+                                                        Result = FunctionResult.FAILED,
                                                         Path = file.Path,
                                                         Message = "'" + meta.ChaosFieldName + "' value = '" + meta.Value + "' does not match the SQL Statement '" + aAttribute?.PWValueList?.ValueListSource + "' for the attribute '" + aAttribute.FieldName + "'",
                                                         Detail = "SQL Statement",
@@ -734,11 +734,11 @@ namespace PWwrapper.FunctionCalls
             {
                 //Log message
                 LogResult iResult = new LogResult(0);
-                iResult.Item = new LogItem("Database", ItemType.Database);
+                iResult.Item = new LogItem("Database", ItemType.Datasource);
                 iResult.Message = new LogMessage
                 {
                     Action = "Connection",
-                    Result = FunctionResult.warning,
+                    Result = FunctionResult.WARNING,
                     Path = pwSession.ActiveDataSource.ToString(),
                     Message = "'No configuration matches the datasource '" + pwSession.ActiveDataSource.ToString() + "'",
                 };
@@ -815,7 +815,7 @@ namespace PWwrapper.FunctionCalls
                             iResult4.Message = new LogMessage
                             {
                                 Action = "ExistsDocumentVersion",
-                                Result = FunctionResult.missing,
+                                Result = FunctionResult.MISSING,
                                 Path = file.Path,
                                 Message = "'The file is missing in the target'",
                             };
@@ -832,7 +832,7 @@ namespace PWwrapper.FunctionCalls
                             iResult4.Message = new LogMessage
                             {
                                 Action = "ExistsDocumentVersion",
-                                Result = FunctionResult.exists,
+                                Result = FunctionResult.EXISTS,
                                 Path = file.Path,
                                 Message = "'The file exists in the target'",
                             };
@@ -844,7 +844,7 @@ namespace PWwrapper.FunctionCalls
                                 iResult5.Message = new LogMessage
                                 {
                                     Action = "RulesEngine",
-                                    Result = FunctionResult.warning,
+                                    Result = FunctionResult.WARNING,
                                     Path = file.Path,
                                     Message = "The file exists and folder environment is controlled by Rules Engine",
                                     Detail = "Manual version creation not allowed in the data source for selected folders"
@@ -858,7 +858,7 @@ namespace PWwrapper.FunctionCalls
                             iResult6.Message = new LogMessage
                             {
                                 Action = "IsDocumentCheckedOut",
-                                Result = isCheckedOut ? FunctionResult.checkedOut : FunctionResult.checkedIn,
+                                Result = isCheckedOut ? FunctionResult.CHECKEDOUT : FunctionResult.CHECKEDIN,
                                 Path = file.Path,
                                 Message = isCheckedOut ? "The file is checked out" : "The file is checked in",
                                 Detail = isCheckedOut ? "A new version of file cannot be uploaded" : "",
@@ -891,11 +891,11 @@ namespace PWwrapper.FunctionCalls
             {
                 //Log message
                 LogResult iResult = new LogResult(0);
-                iResult.Item = new LogItem("Database", ItemType.Database);
+                iResult.Item = new LogItem("Database", ItemType.Datasource);
                 iResult.Message = new LogMessage
                 {
                     Action = "Connection",
-                    Result = FunctionResult.warning,
+                    Result = FunctionResult.WARNING,
                     Path = pwSession.ActiveDataSource.ToString(),
                     Message = "'No configuration matches the datasource '" + pwSession.ActiveDataSource.ToString() + "'",
                 };
@@ -1001,7 +1001,7 @@ namespace PWwrapper.FunctionCalls
                             iResult4.Message = new LogMessage
                             {
                                 Action = "ExistsDocumentVersion",
-                                Result = FunctionResult.missing,
+                                Result = FunctionResult.MISSING,
                                 Path = file.Path,
                                 Message = "'The file is missing in the target'",
                             };
@@ -1017,7 +1017,7 @@ namespace PWwrapper.FunctionCalls
                             iResult4.Message = new LogMessage
                             {
                                 Action = "ExistsDocumentVersion",
-                                Result = FunctionResult.exists,
+                                Result = FunctionResult.EXISTS,
                                 Path = file.Path,
                                 Message = "'The file exists in the target'",
                             };
@@ -1029,7 +1029,7 @@ namespace PWwrapper.FunctionCalls
                                 iResult5.Message = new LogMessage
                                 {
                                     Action = "RulesEngine",
-                                    Result = FunctionResult.warning,
+                                    Result = FunctionResult.WARNING,
                                     Path = file.Path,
                                     Message = "The file exists and folder environment is controlled by Rules Engine",
                                     Detail = "Manual version creation not allowed in the data source for selected folders"
@@ -1043,7 +1043,7 @@ namespace PWwrapper.FunctionCalls
                             iResult6.Message = new LogMessage
                             {
                                 Action = "IsDocumentCheckedOut",
-                                Result = isCheckedOut ? FunctionResult.checkedOut : FunctionResult.checkedIn,
+                                Result = isCheckedOut ? FunctionResult.CHECKEDOUT : FunctionResult.CHECKEDIN,
                                 Path = file.Path,
                                 Message = isCheckedOut ? "The file is checked out" : "The file is checked in",
                                 Detail = isCheckedOut ? "A new version of file cannot be uploaded" : "",
@@ -1240,7 +1240,7 @@ namespace PWwrapper.FunctionCalls
                     iResult1.Message = new LogMessage
                     {
                         Action = "Metadata",
-                        Result = FunctionResult.warning,
+                        Result = FunctionResult.WARNING,
                         Path = file.Path,
                         Message = "'" + meta.ChaosFieldName + "' value = '" + meta.Value + "' does not match the SQL Statement '" + aAttribute?.PWValueList?.ValueListSource + "' for the attribute '" + aAttribute.FieldName + "'",
                         Detail = "SQL Statement",
