@@ -1429,7 +1429,7 @@ namespace ChaosDesktopWordAddin
             using (WordprocessingDocument wordDocument = WordprocessingDocument.Open(stream, false))
             {
                 //Let's look at the descendants of our main document body
-                foreach (TableProperties tableProperties in wordDocument.MainDocumentPart.Document.Body.Descendants<TableProperties>().Where(t => t.TableCaption.Val.Value.Equals(tableId)))
+                foreach (TableProperties tableProperties in wordDocument.MainDocumentPart.Document.Body.Descendants<TableProperties>().Where(t => t.TableCaption?.Val?.Value == tableId))
                 {
                     DocumentFormat.OpenXml.OpenXmlElement table = tableProperties.Parent;
                     // The table properties element is a direct child of its table, so its parent
