@@ -55,8 +55,8 @@ namespace ChaosDesktopWordAddin
             // Starts empty and is filled only when the last page commits.
             this.SelectedMetatypes = new List<Bratenix.ChaosKernel.Api.IMetaType>();
 
-            this.lbAvailableMetatypes.DisplayMember = "DisplayName";
-            this.lbSelectedMetatypes.DisplayMember = "DisplayName";
+            this.lbAvailableMetatypes.DisplayMember = "Description";
+            this.lbSelectedMetatypes.DisplayMember = "Description";
 
             if (metadata != null)
             {
