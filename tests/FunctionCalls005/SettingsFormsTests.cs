@@ -29,9 +29,7 @@ namespace Tests.FunctionCalls005
         public Pw005()
         {
             Directory.CreateDirectory(Folder);
-            string schema = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(PWSession).Assembly.Location), "pwschema.sql"));
-            var p = Process.Start(new ProcessStartInfo("sqlite3", Path.Combine(Folder, "demo.db")) { RedirectStandardInput = true, UseShellExecute = false });
-            p.StandardInput.Write(schema + @"
+            Tests.PWwrapper.PWDatasources.CreateDatabase(Path.Combine(Folder, "demo.db"), @"
 INSERT INTO users(id,name,password,admin) VALUES(1,'anna','secret',1);
 INSERT INTO storages VALUES(1,'Storage');
 INSERT INTO tables VALUES(1,'env_drawings');
@@ -45,8 +43,6 @@ INSERT INTO attrdefs(env_id,table_id,column_id,field_flags,field_length,valuelis
   VALUES(1,1,2,2,40,0,NULL),(1,1,3,0,10,1,'SELECT code, name FROM statuses');
 INSERT INTO codedefs(env_id,table_id,column_id,order_no) VALUES(1,1,2,1);
 INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
-            p.StandardInput.Close();
-            p.WaitForExit();
         }
 
         /// <summary>A project folder with DOK/a.pdf (Ritning, TITLE Hello, STATUS A); its settings file is named in the registry.</summary>

@@ -26,9 +26,7 @@ namespace Tests.PWwrapper
 
         private void Create(string name, string ssoUser)
         {
-            string schema = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(PWSession).Assembly.Location), "pwschema.sql"));
-            var p = Process.Start(new ProcessStartInfo("sqlite3", Path.Combine(Folder, name + ".db")) { RedirectStandardInput = true, UseShellExecute = false });
-            p.StandardInput.Write(schema + $@"
+            CreateDatabase(Path.Combine(Folder, name + ".db"), $@"
 INSERT INTO users(id,name,description,email,password,admin,sso) VALUES(1,'anna','Designer','anna@example.org','secret',1,'{ssoUser}');
 INSERT INTO tables VALUES(1,'env_drawings');
 CREATE TABLE env_drawings(a_attrno INTEGER PRIMARY KEY, title TEXT, status TEXT);
@@ -40,6 +38,14 @@ INSERT INTO guidefs VALUES(1,1,2,'Title','Document title',1,0),(1,1,3,'Status','
 INSERT INTO attrdefs(env_id,table_id,column_id,field_flags,field_length,valuelist_type,valuelist_source)
   VALUES(1,1,2,2,40,0,NULL),(1,1,3,0,10,1,'SELECT code, name FROM statuses');
 INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
+        }
+
+        /// <summary>A datasource file: the stand-in's schema, then the given SQL, through the sqlite3 command.</summary>
+        public static void CreateDatabase(string file, string sql)
+        {
+            string schema = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(PWSession).Assembly.Location), "pwschema.sql"));
+            var p = Process.Start(new ProcessStartInfo("sqlite3", file) { RedirectStandardInput = true, UseShellExecute = false });
+            p.StandardInput.Write(schema + sql);
             p.StandardInput.Close();
             p.WaitForExit();
         }
