@@ -29,20 +29,8 @@ namespace Tests.FunctionCalls005
         public Pw005()
         {
             Directory.CreateDirectory(Folder);
-            Tests.PWwrapper.PWDatasources.CreateDatabase(Path.Combine(Folder, "demo.db"), @"
-INSERT INTO users(id,name,password,admin) VALUES(1,'anna','secret',1);
-INSERT INTO storages VALUES(1,'Storage');
-INSERT INTO tables VALUES(1,'env_drawings');
-CREATE TABLE env_drawings(a_attrno INTEGER PRIMARY KEY, title TEXT, status TEXT);
-CREATE TABLE statuses(code TEXT, name TEXT);
-INSERT INTO statuses VALUES('A','Approved'),('P','Preliminary');
-INSERT INTO environments VALUES(1,'Drawings','Drawing documents',1,0,0);
-INSERT INTO guis VALUES(1,'Default'),(2,'Review');
-INSERT INTO guidefs VALUES(1,1,2,'Title','Document title',1,0),(1,1,3,'Status','Status',1,0);
-INSERT INTO attrdefs(env_id,table_id,column_id,field_flags,field_length,valuelist_type,valuelist_source)
-  VALUES(1,1,2,2,40,0,NULL),(1,1,3,0,10,1,'SELECT code, name FROM statuses');
-INSERT INTO codedefs(env_id,table_id,column_id,order_no) VALUES(1,1,2,1);
-INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
+            Tests.PWwrapper.PWDatasources.CreateDatabase(Path.Combine(Folder, "demo.db"), "INSERT INTO users(id,name,password,admin) VALUES(1,'anna','secret',1);" +
+                Tests.PWwrapper.PWDatasources.Drawings + "INSERT INTO codedefs(env_id,table_id,column_id,order_no) VALUES(1,1,2,1);");
         }
 
         /// <summary>A project folder with DOK/a.pdf (Ritning, TITLE Hello, STATUS A); its settings file is named in the registry.</summary>
@@ -73,13 +61,7 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             return new ProjectWiseSettingsXML { Datasources = new BindingList<XMLDatasource> { datasource } }.Serialize();
         }
 
-        public string Sql(string query)
-        {
-            var p = Process.Start(new ProcessStartInfo("sqlite3", Path.Combine(Folder, "demo.db") + " \"" + query + "\"") { RedirectStandardOutput = true, UseShellExecute = false });
-            var output = p.StandardOutput.ReadToEnd().Trim();
-            p.WaitForExit();
-            return output;
-        }
+        public string Sql(string query, params object[] values) => Tests.PWwrapper.PWDatasources.Sql(Path.Combine(Folder, "demo.db"), query, values);
 
         public void Dispose()
         {

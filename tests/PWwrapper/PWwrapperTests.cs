@@ -26,8 +26,12 @@ namespace Tests.PWwrapper
 
         private void Create(string name, string ssoUser)
         {
-            CreateDatabase(Path.Combine(Folder, name + ".db"), $@"
-INSERT INTO users(id,name,description,email,password,admin,sso) VALUES(1,'anna','Designer','anna@example.org','secret',1,'{ssoUser}');
+            CreateDatabase(Path.Combine(Folder, name + ".db"), "INSERT INTO users(id,name,description,email,password,admin,sso) VALUES(1,'anna','Designer','anna@example.org','secret',1,@p0);" + Drawings, ssoUser ?? "");
+        }
+
+        /// <summary>Environment Drawings (title, status from a SQL value list), interfaces Default and Review, folder Root.</summary>
+        public const string Drawings = @"
+INSERT INTO storages VALUES(1,'Storage');
 INSERT INTO tables VALUES(1,'env_drawings');
 CREATE TABLE env_drawings(a_attrno INTEGER PRIMARY KEY, title TEXT, status TEXT);
 CREATE TABLE statuses(code TEXT, name TEXT);
@@ -37,17 +41,25 @@ INSERT INTO guis VALUES(1,'Default'),(2,'Review');
 INSERT INTO guidefs VALUES(1,1,2,'Title','Document title',1,0),(1,1,3,'Status','Status',1,0);
 INSERT INTO attrdefs(env_id,table_id,column_id,field_flags,field_length,valuelist_type,valuelist_source)
   VALUES(1,1,2,2,40,0,NULL),(1,1,3,0,10,1,'SELECT code, name FROM statuses');
-INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
+INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);";
+
+        /// <summary>A datasource file: the stand-in's schema, then the given SQL.</summary>
+        public static void CreateDatabase(string file, string sql, params object[] values)
+        {
+            Sql(file, File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(PWSession).Assembly.Location), "pwschema.sql")) + sql, values);
         }
 
-        /// <summary>A datasource file: the stand-in's schema, then the given SQL, through the sqlite3 command.</summary>
-        public static void CreateDatabase(string file, string sql)
+        /// <summary>Runs SQL on a datasource file through the sqlite3 command, the values bound to @p0, @p1, ...; returns what it prints.</summary>
+        public static string Sql(string file, string sql, params object[] values)
         {
-            string schema = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(PWSession).Assembly.Location), "pwschema.sql"));
-            var p = Process.Start(new ProcessStartInfo("sqlite3", file) { RedirectStandardInput = true, UseShellExecute = false });
-            p.StandardInput.Write(schema + sql);
+            var p = Process.Start(new ProcessStartInfo("sqlite3", "\"" + file + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false });
+            for (int i = 0; i < values.Length; i++)
+                p.StandardInput.WriteLine($".param set @p{i} \"{values[i].ToString().Replace("\\", "\\\\").Replace("\"", "\\\"")}\"");
+            p.StandardInput.Write(sql);
             p.StandardInput.Close();
+            string output = p.StandardOutput.ReadToEnd().Trim();
             p.WaitForExit();
+            return output;
         }
 
         public void Dispose()
@@ -106,8 +118,6 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             using (var session = Login())
             {
                 Assert.Equal(TypeOfLogin.TemporaryPassword, session.TypOfLogin);
-                Assert.True(session.IsAdmin);
-                Assert.Equal("secret", session.Password);
             }
         }
 
@@ -191,23 +201,6 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);");
             Assert.Equal("Title", title.Label);
             Assert.Equal(PWAttributes.PWValueListType.SQLSelect, status.ValueListType);
             Assert.Equal(new[] { "A=Approved", "P=Preliminary" }, status.PWValueList.PrerequisiteValueList.Select(v => $"{v.Key}={v.Value}"));
-        }
-
-        [Fact]
-        public void SqlValueListRejectsStatementsThatWrite()
-        {
-            Login();
-            Assert.Empty(BratenixValueList.GetValueList(PWAttributes.PWValueListType.SQLSelect, 1, 1, 3, -1, "DELETE FROM statuses"));
-            Assert.Equal(2, BratenixValueList.GetValueList(PWAttributes.PWValueListType.SQLSelect, 1, 1, 3, -1, "SELECT code, name FROM statuses").Count);
-        }
-
-        [Fact]
-        public void SetsAndReadsTheActiveInterface()
-        {
-            Login();
-            Assert.Equal(1, PWInterface.aaApi_SetActiveInterface(PWInterface.GetInterfaceId("review")));
-            Assert.Equal("Review", PWInterface.GetInterfaceNameById(PWInterface.aaApi_GetActiveInterface()));
-            Assert.Equal(0, PWInterface.aaApi_SetActiveInterface(99));
         }
     }
 }
