@@ -47,8 +47,8 @@ namespace Bratenix.PWwrapper
         {
             ID = 1, DOCUMENTID = 1, aaDOC_ID = 1,
             ProjectID = 2, PROJECTID2 = 2, aaDOC_PROJECT_ID = 2,
-            Name = 3, DOCUMENTNAME = 3, DOC_PROP_NAME = 3, ATTR_pdmNAME = 3, aaDOC_NAME = 3, DM_PROP_DESC = 3, DOC_PROP_USER_FILENAME = 3,
-            Desc = 4,
+            Name = 3, DOCUMENTNAME = 3, DOC_PROP_NAME = 3, ATTR_pdmNAME = 3, aaDOC_NAME = 3, DOC_PROP_USER_FILENAME = 3,
+            Desc = 4, DM_PROP_DESC = 4,
             FileName = 5, FILENAME = 5, DOC_PROP_FILENAME = 5, DOC_PROP_FILE_NAME = 5, ATTR_pdmFILE = 5, aaDOC_FILE_NAME = 5, DM_PROP_ACTUAL_FILENAME = 5,
             Version = 6, VERSIONNAME = 6, VersionNumber = 7,
             OriginalNumber = 8, DOCUMENTROOT = 8, aaDOC_MASTERFILE_ID = 8,

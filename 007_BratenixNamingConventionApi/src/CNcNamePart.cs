@@ -267,7 +267,7 @@ namespace Bratenix.NamingConvention.Api
         /// <returns>True if this NamePart or any of its list has changes not commited yet.</returns>
         public bool HasChanges()
         {
-            // Any state other than ctUnChanged counts, including states beyond the three checked
+            // Any state other than ctNoChange counts, including states beyond the three checked
             // for the lists.
             if (ChangeType != NcChangeType.ctNoChange)
             {

@@ -379,7 +379,7 @@ namespace Bratenix.ChaosKernel.Api
 		public IDocumentType BuiltIn(DocClassType docType)
 		{
 			CheckParent();
-			// classNone has no built-in counterpart and is rejected.
+			// classUserDefined has no built-in counterpart and is rejected.
 			if (docType == DocClassType.classUserDefined)
 			{
 				throw new COMException(string.Format(Resources.Text52(), EncodedStrings.Get(1804501291)));

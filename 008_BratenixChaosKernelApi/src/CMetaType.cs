@@ -338,7 +338,7 @@ namespace Bratenix.ChaosKernel.Api
 
 		private bool LCheckEditType(MdEditType value)
 		{
-			// The valid range runs from mdeInput to mdeAutoReferencingEntity inclusive. This
+			// The valid range runs from mdeFree to mdeAutoDocNamePart inclusive. This
 			// depends on the order of the enum values.
 			return ((int)value >= (int)MdEditType.mdeFree && ((int)value <= (int)MdEditType.mdeAutoDocNamePart));
 		}

@@ -74,9 +74,9 @@ namespace Bratenix.ChaosKernel.Api
 
     internal sealed partial class Resources
     {
-        internal const string Generic_InvalidState = "The object is in an invalid state.";
-        internal const string MetaTaxonomyTerms_Exception_InvalidState = "The taxonomy terms are in an invalid state.";
-        internal const string MetadataItem_Exception_ErrorSettingValue = "Error setting the value of {0} on {1}: {2}";
-        internal const string MetadataTaxonomyTerms_Exception_Add_AlreadyExistsWithSameItemId = "A term with the same id already exists.";
+        internal static string Generic_InvalidState => GetResourceManager().GetString(nameof(Generic_InvalidState), resourceCulture);
+        internal static string MetaTaxonomyTerms_Exception_InvalidState => GetResourceManager().GetString(nameof(MetaTaxonomyTerms_Exception_InvalidState), resourceCulture);
+        internal static string MetadataItem_Exception_ErrorSettingValue => GetResourceManager().GetString(nameof(MetadataItem_Exception_ErrorSettingValue), resourceCulture);
+        internal static string MetadataTaxonomyTerms_Exception_Add_AlreadyExistsWithSameItemId => GetResourceManager().GetString(nameof(MetadataTaxonomyTerms_Exception_Add_AlreadyExistsWithSameItemId), resourceCulture);
     }
 }

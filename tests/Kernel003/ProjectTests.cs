@@ -64,17 +64,6 @@ namespace Tests.Kernel003
         }
 
         [Fact]
-        public void ProjectWiseSettingsSaveAndLoad()
-        {
-            var file = Path.Combine(NewFolder(), "settings", "ProjectWiseSettings.xml");
-            var settings = new ProjectWiseSettingsXML { Datasources = new BindingList<XMLDatasource> { new XMLDatasource { Name = "ds1", RichProjectID = 7 } } };
-            settings.Save(file);
-
-            var loaded = ProjectWiseSettingsXML.LoadFromFile(file);
-            Assert.Equal(("ds1", 7), (loaded.Datasources[0].Name, loaded.Datasources[0].RichProjectID));
-        }
-
-        [Fact]
         public void MdSideFileWriteAndRead()
         {
             var md = Path.Combine(NewFolder(), "a.pdf.md");

@@ -116,16 +116,26 @@ namespace Tests.NamingConvention
         public void LanguageComesFromTheInstalledProgramsLocale()
         {
             const string program = @"HKEY_LOCAL_MACHINE\Software\Bratenix\Chaos Desktop", locales = @"HKEY_CURRENT_USER\Software\Embarcadero\Locales";
-            var exe = (string)Registry.GetValue(program, "Exepath", null) ?? "/opt/chaosdesktop/ChaosDesktop.exe";
+            string set = (string)Registry.GetValue(program, "Exepath", null), exe = set ?? "/opt/chaosdesktop/ChaosDesktop.exe";
+            var culture = CultureInfo.CurrentUICulture;
             Registry.SetValue(program, "Exepath", exe);
+            try
+            {
+                Registry.SetValue(locales, exe, "SVE");
+                new CNcConfig();
+                Assert.Equal("sv-SE", CultureInfo.CurrentUICulture.Name);
 
-            Registry.SetValue(locales, exe, "SVE");
-            new CNcConfig();
-            Assert.Equal("sv-SE", CultureInfo.CurrentUICulture.Name);
-
-            Registry.SetValue(locales, exe, "ENU");
-            new CNcConfig();
-            Assert.Equal(CultureInfo.InvariantCulture, CultureInfo.CurrentUICulture);
+                Registry.SetValue(locales, exe, "ENU");
+                new CNcConfig();
+                Assert.Equal(CultureInfo.InvariantCulture, CultureInfo.CurrentUICulture);
+            }
+            finally
+            {
+                CultureInfo.CurrentUICulture = culture;
+                using (var key = Registry.CurrentUser.OpenSubKey(@"Software\Embarcadero\Locales", true)) key.DeleteValue(exe, false);
+                if (set == null)
+                    using (var key = Registry.LocalMachine.OpenSubKey(@"Software\Bratenix\Chaos Desktop", true)) key.DeleteValue("Exepath", false);
+            }
         }
     }
 }
