@@ -816,16 +816,25 @@ namespace ChaosDesktopWordAddin
         }
 
         /// <summary>
-        /// Shows the job documents table options of the wizard for the document's job and updates the table with them.
+        /// Shows the job documents table wizard for the document's job and makes the job's table anew in its place with the
+        /// chosen columns, as Create does.
         /// </summary>
         public static void JobDocumentTableSettings()
         {
             try
             {
                 FormCreateJobDocumentsTableWizard f = new FormCreateJobDocumentsTableWizard(WordObject.GetJob(), WordObject.GetMetadata());
-                if (f.ShowDialog() == DialogResult.OK && f.UpdateTable)
+                if (f.ShowDialog() == DialogResult.OK)
                 {
-                    UpdateJobDocumentsTable2(false, f.IncludeSubJobs, f.IncludeEmptyParent);
+                    Word.Table table = Globals.ThisAddIn.Application.ActiveDocument.Tables.Cast<Word.Table>().FirstOrDefault(t => t.Title == f.SelectedJob.Name + CDJOBDOCUMENTTABLESUFFIX);
+                    if (table != null)
+                    {
+                        table.Range.Select();
+                        table.Delete();
+                    }
+                    CreateJobDocumentsTable(f.SelectedJob, f.SelectedMetatypes);
+                    if (f.UpdateTable)
+                        UpdateJobDocumentsTable2(false, f.IncludeSubJobs, f.IncludeEmptyParent);
                 }
             }
             catch (Exception e)

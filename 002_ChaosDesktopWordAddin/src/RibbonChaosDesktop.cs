@@ -187,7 +187,7 @@ namespace ChaosDesktopWordAddin
 
             if (AddInEngine.Project != null)
             {
-                string filename = Path.Combine(AddInEngine.Project.Path, AddInEngine.Project.Name + ".metex");
+                string filename = Path.Combine(AddInEngine.Project.Path, PWMethods.PWMetadataMappingXML);
                 if (File.Exists(filename))
                 {
                     try
@@ -270,7 +270,11 @@ namespace ChaosDesktopWordAddin
                 }
             }
 
-            FormMetadataExchangeSettings frm = new FormMetadataExchangeSettings(AddInEngine.Project, projectSettings, propertySet, template);
+            FormMetadataExchangeSettings frm = new FormMetadataExchangeSettings(AddInEngine.Project, projectSettings, propertySet, template)
+            {
+                GetTemplateName = WordObject.GetTemplateName, GetCustomProperties = WordObject.GetCustomProperties, TemplateExtension = ".dotx",
+                TemplateTitle = Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_SELECT_TEMPLATE_WORD, TemplateFilter = "Word template files (*.dotx)|*.dotx"
+            };
             frm.ShowDialog();
         }
 

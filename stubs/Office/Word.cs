@@ -807,6 +807,13 @@ namespace Microsoft.Office.Interop.Word
 
         public Range Range => RangeOf(El);
         public Rows Rows => new Rows(this);
+
+        public void Delete()
+        {
+            var range = Range;
+            El.Remove();
+            doc.Selection.Shifted(doc.Body, range.Start, range.Start - range.End);
+        }
         public Columns Columns => new Columns(El.Elements<W.TableRow>().Select(r => r.Elements<W.TableCell>().Count()).DefaultIfEmpty(0).Max());
         public Cell Cell(int Row, int Column) => Rows[Row].Cells[Column];
         public Borders Borders => new Borders(El);

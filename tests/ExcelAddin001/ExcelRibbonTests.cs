@@ -16,26 +16,108 @@ using S = DocumentFormat.OpenXml.Spreadsheet;
 namespace Tests.ExcelAddin001
 {
     /// <summary>
+    /// What the ribbon tests of both add-ins share: a project folder of their own, the hook on modal forms, and putting back
+    /// what a test changes outside that folder (the session, cultures, environment and registry values).
+    /// </summary>
+    public abstract class RibbonTests : IDisposable
+    {
+        protected readonly string root = Path.Combine(Path.GetTempPath(), "ribbon-" + Guid.NewGuid().ToString("N"));
+        protected Microsoft.Office.Tools.AddInBase addIn;
+        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture, uiCulture = Thread.CurrentThread.CurrentUICulture;
+        private readonly System.Collections.Generic.List<Action> putBack = new System.Collections.Generic.List<Action>();
+
+        /// <summary>The account the datasource selector stores at login.</summary>
+        protected RibbonTests()
+        {
+            Keep(@"SOFTWARE\Bratenix\ProjectWise", "Account");
+            Keep(@"SOFTWARE\Bratenix\ProjectWise", "TempPassword");
+        }
+
+        /// <summary>Dispose puts back the HKCU value as it is now (or its key's absence).</summary>
+        protected void Keep(string key, string name)
+        {
+            using (var k = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key))
+            {
+                object value = k?.GetValue(name);
+                putBack.Add(() =>
+                {
+                    if (k == null) { Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(key, false); return; }
+                    using (var now = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key))
+                        if (value != null) now.SetValue(name, value); else now.DeleteValue(name, false);
+                });
+            }
+        }
+
+        protected void SetRegistry(string key, string name, object value)
+        {
+            Keep(key, name);
+            using (var k = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key))
+                k.SetValue(name, value);
+        }
+
+        protected void SetEnvironment(string name, string value)
+        {
+            string old = Environment.GetEnvironmentVariable(name);
+            putBack.Add(() => Environment.SetEnvironmentVariable(name, old));
+            Environment.SetEnvironmentVariable(name, value);
+        }
+
+        public void Dispose()
+        {
+            Bratenix.PWwrapper.PWSession.aaApi_LogoutByHandle(Bratenix.PWwrapper.PWConnection.aaApi_GetActiveDatasource());
+            addIn.OnShutdown();
+            Thread.CurrentThread.CurrentCulture = culture;
+            Thread.CurrentThread.CurrentUICulture = uiCulture;
+            for (int i = putBack.Count - 1; i >= 0; i--) putBack[i]();
+            Directory.Delete(root, true);
+        }
+
+        /// <summary>
+        /// Runs the action on the first open form of type T once a modal loop shows it.
+        /// </summary>
+        public static void WhenShown<T>(Action<T> action, Func<T, bool> which = null) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
+                if (form == null) return;
+                timer.Dispose();
+                action(form);
+            };
+            timer.Start();
+        }
+
+        public static void ClickButton(Control parent, string text) =>
+            AllControls(parent).OfType<Button>().First(b => b.Text == text && b.Enabled).PerformClick();
+
+        public static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+
+        public static object Call(object target, string method, params object[] args) =>
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+
+        public static T Field<T>(object target, string name) =>
+            (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
+    }
+
+    /// <summary>
     /// A workbook in a project folder, opened in the Excel stand-in with the add-in loaded as the host loads it;
     /// each test clicks a ribbon button.
     /// </summary>
-    public class ExcelRibbonTests : IClassFixture<Tests.PWwrapper.PWDatasources>, IDisposable
+    public class ExcelRibbonTests : RibbonTests, IClassFixture<Tests.PWwrapper.PWDatasources>
     {
-        private readonly string root = Path.Combine(Path.GetTempPath(), "x001-" + Guid.NewGuid().ToString("N"));
-        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture, uiCulture = Thread.CurrentThread.CurrentUICulture;
         private readonly Excel.Application app = new Excel.Application();
-        private readonly ThisAddIn addIn;
         private readonly RibbonChaosDesktop ribbon;
         private readonly Tests.PWwrapper.PWDatasources datasources;
         private string Book => Path.Combine(root, "DOK", "Book1.xlsx");
 
         public ExcelRibbonTests(Tests.PWwrapper.PWDatasources datasources)
         {
-            Environment.SetEnvironmentVariable("PW_DIALOG_CHOICE", "anna|secret");
+            SetEnvironment("PW_DIALOG_CHOICE", "anna|secret");
             Directory.CreateDirectory(Path.Combine(root, "DOK"));
             File.WriteAllText(Path.Combine(root, "projects.ini"), "[Proj]\nPath=" + root + "\n");
-            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Bratenix\Chaos Desktop\Settings\General"))
-                key.SetValue("LocalProjects", Path.Combine(root, "projects.ini"));
+            SetRegistry(@"SOFTWARE\Bratenix\Chaos Desktop\Settings\General", "LocalProjects", Path.Combine(root, "projects.ini"));
             File.WriteAllText(Path.Combine(root, "ChaosDesktop.xml"),
                 "<document><metaTypes version=\"2\">" +
                 "<metaType><XmlTag>Title</XmlTag><Descr>Book title</Descr><DataType>mdtString</DataType><EditType>mdeFree</EditType></metaType>" +
@@ -68,34 +150,9 @@ namespace Tests.ExcelAddin001
             addIn.OnStartup();
         }
 
-        public void Dispose()
-        {
-            Bratenix.PWwrapper.PWSession.aaApi_LogoutByHandle(Bratenix.PWwrapper.PWConnection.aaApi_GetActiveDatasource());
-            addIn.OnShutdown();
-            Thread.CurrentThread.CurrentCulture = culture;
-            Thread.CurrentThread.CurrentUICulture = uiCulture;
-            Directory.Delete(root, true);
-        }
-
         private RibbonButton Button(string name) => (RibbonButton)typeof(RibbonChaosDesktop).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ribbon);
 
         private Excel.Range Cell(int row, int column) => (Excel.Range)((Excel.Worksheet)app.ActiveSheet).Cells[row, column];
-
-        /// <summary>
-        /// Runs the action on the first open form of type T once a modal loop shows it.
-        /// </summary>
-        private static void WhenShown<T>(Action<T> action, Func<T, bool> which = null) where T : Form
-        {
-            var timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
-                if (form == null) return;
-                timer.Dispose();
-                action(form);
-            };
-            timer.Start();
-        }
 
         [Fact]
         public void StartProgramOpensTheWorkbookFolderInChaosDesktop()
@@ -104,13 +161,8 @@ namespace Tests.ExcelAddin001
             var exe = Path.Combine(root, "chaosdesktop");
             File.WriteAllText(exe, "#!/bin/sh\necho \"$@\" > '" + args + ".tmp' && mv '" + args + ".tmp' '" + args + "'\n");
             System.Diagnostics.Process.Start("chmod", "+x " + exe).WaitForExit();
-            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Bratenix\Chaos Desktop"))
-            {
-                object installed = key.GetValue("ExePath");
-                key.SetValue("ExePath", exe);
-                Button("btnStartChaosDesktop").PerformClick();
-                if (installed != null) key.SetValue("ExePath", installed); else key.DeleteValue("ExePath");
-            }
+            SetRegistry(@"SOFTWARE\Bratenix\Chaos Desktop", "ExePath", exe);
+            Button("btnStartChaosDesktop").PerformClick();
 
             for (int i = 0; i < 50 && !File.Exists(args); i++) Thread.Sleep(100);
             Assert.Equal("/useexisting /open " + Path.Combine(root, "DOK"), File.ReadAllText(args).Trim());
@@ -165,7 +217,7 @@ namespace Tests.ExcelAddin001
         private void Login()
         {
             WhenShown<ListAllChaosDesktopProjects.Controls.FormSelectChaosProject2>(f => f.AcceptButton.PerformClick());
-            WhenShown<Bratenix.ProjectWiseIntegration.LoginForm>(f => f.AcceptButton.PerformClick());
+            WhenShown<Bratenix.ProjectWiseIntegration.LoginForm>(f => ClickButton(f, "Log In"));
             Button("ProjectWiseLoginButton").PerformClick();
         }
 
@@ -199,29 +251,15 @@ namespace Tests.ExcelAddin001
             "</Properties><Lookups /><Templates><Template ID=\"1\" TemplateID=\"Book.xltx\" TemplatePath=\"" + Path.Combine(root, "Book.xltx") +
             "\" /></Templates></PropertySet></PropertySets></MetadataLookup>");
 
-        private static string Sql(string db, string sql)
-        {
-            var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sqlite3", db + " \"" + sql + "\"") { RedirectStandardOutput = true, UseShellExecute = false });
-            string output = p.StandardOutput.ReadToEnd().Trim();
-            p.WaitForExit();
-            return output;
-        }
-
-        private static object Call(object target, string method, params object[] args) =>
-            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
-
-        private static T Field<T>(object target, string name) =>
-            (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
-
         /// <summary>
         /// The workbook stands in ProjectWise as a document of a folder 'id' under Root, with the given title attribute.
         /// </summary>
         private string PutWorkbookInProjectWise(int id, string title)
         {
             string db = Path.Combine(datasources.Folder, "plain.db");
-            Sql(db, $"INSERT INTO projects(id,name,env_id,parent_id) VALUES({id},'F{id}',1,1);" +
-                $"INSERT INTO documents(project_id,name,file_name,local_path) VALUES({id},'Book1.xlsx','Book1.xlsx','{Book}');" +
-                $"INSERT INTO env_drawings(a_attrno,title) VALUES({id},'{title}'); INSERT INTO links SELECT 1,0,{id},{id},id FROM documents WHERE project_id={id};");
+            Tests.PWwrapper.PWDatasources.Sql(db, "INSERT INTO projects(id,name,env_id,parent_id) VALUES(@p0,'F'||@p0,1,1);" +
+                "INSERT INTO documents(project_id,name,file_name,local_path) VALUES(@p0,'Book1.xlsx','Book1.xlsx',@p1);" +
+                "INSERT INTO env_drawings(a_attrno,title) VALUES(@p0,@p2); INSERT INTO links SELECT 1,0,@p0,@p0,id FROM documents WHERE project_id=@p0;", id, Book, title);
             return db;
         }
 
@@ -248,7 +286,7 @@ namespace Tests.ExcelAddin001
 
             Button("ProjectWiseMetadataSyncButton").PerformClick();
 
-            Assert.Equal("Local title", Sql(db, "SELECT title FROM env_drawings WHERE a_attrno=1101"));
+            Assert.Equal("Local title", Tests.PWwrapper.PWDatasources.Sql(db, "SELECT title FROM env_drawings WHERE a_attrno=@p0;", 1101));
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -16,12 +15,9 @@ namespace Tests.WordAddin002
     /// A job's Word document in a project folder, opened in the Word stand-in with the add-in loaded as the host loads it;
     /// each test clicks a ribbon button.
     /// </summary>
-    public class WordRibbonTests : IDisposable
+    public class WordRibbonTests : Tests.ExcelAddin001.RibbonTests
     {
-        private readonly string root = Path.Combine(Path.GetTempPath(), "w002-" + Guid.NewGuid().ToString("N"));
-        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture, uiCulture = Thread.CurrentThread.CurrentUICulture;
         private readonly Word.Application app = new Word.Application();
-        private readonly ThisAddIn addIn;
         private readonly RibbonChaosDesktop ribbon;
         private string Doc => Path.Combine(root, "JOB", "Delivery.docx");
         private Word.Document Document => app.ActiveDocument;
@@ -50,15 +46,6 @@ namespace Tests.WordAddin002
             ribbon.OnLoad();
         }
 
-        public void Dispose()
-        {
-            Bratenix.PWwrapper.PWSession.aaApi_LogoutByHandle(Bratenix.PWwrapper.PWConnection.aaApi_GetActiveDatasource());
-            addIn.OnShutdown();
-            Thread.CurrentThread.CurrentCulture = culture;
-            Thread.CurrentThread.CurrentUICulture = uiCulture;
-            Directory.Delete(root, true);
-        }
-
         private static void CreateDocx(string path, string text)
         {
             using (var doc = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Create(path, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
@@ -76,28 +63,6 @@ namespace Tests.WordAddin002
         private T Control<T>(string name) => (T)typeof(RibbonChaosDesktop).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ribbon);
 
         private void Click(string name) => Control<RibbonButton>(name).PerformClick();
-
-        /// <summary>
-        /// Runs the action on the first open form of type T once a modal loop shows it.
-        /// </summary>
-        private static void WhenShown<T>(Action<T> action) where T : Form
-        {
-            var timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (form == null) return;
-                timer.Dispose();
-                action(form);
-            };
-            timer.Start();
-        }
-
-        private static void ClickButton(Control parent, string text) =>
-            AllControls(parent).OfType<Button>().First(b => b.Text == text && b.Enabled).PerformClick();
-
-        private static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent) =>
-            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
 
         private void SelectMetaType(string label)
         {
@@ -165,8 +130,7 @@ namespace Tests.WordAddin002
             var exe = Path.Combine(root, "chaosdesktop");
             File.WriteAllText(exe, "#!/bin/sh\necho \"$@\" > '" + args + "'\n");
             System.Diagnostics.Process.Start("chmod", "+x " + exe).WaitForExit();
-            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ChaosDesktop"))
-                key.SetValue("KernelExePath", exe);
+            SetRegistry(@"SOFTWARE\ChaosDesktop", "KernelExePath", exe);
 
             Click("buttonMetaData");
 
@@ -299,15 +263,17 @@ namespace Tests.WordAddin002
         }
 
         [Fact]
-        public void TableSettingsUpdateTheTableWithTheChosenOptions()
+        public void TableSettingsMakeTheTableWithTheChosenColumns()
         {
             CreateTable("Title");
-            AddThirdReport();
-            WhenShown<FormCreateJobDocumentsTableWizard>(f => ChooseInWizard(f, new[] { "Title" }));
+            Thread worker = null;
+            WhenShown<FormCreateJobDocumentsTableWizard>(f => f.Invoke((Action)(() => { worker = Thread.CurrentThread; ChooseInWizard(f, new[] { "Title", "Status" }); })));
 
-            AddInEngine.JobDocumentTableSettings();
+            Click("buttonJobDocumentTableSettings");
 
-            Assert.Equal(5, Document.Tables[1].Rows.Cast<object>().Count());
+            WaitFor(() => worker != null && !worker.IsAlive);
+            Assert.Equal(1, Document.Tables.Count);
+            Assert.Equal("Draft\a", Document.Tables[1].Cell(4, 2).Range.Text);
         }
 
         [Fact]
@@ -339,16 +305,9 @@ namespace Tests.WordAddin002
         [Fact]
         public void HyperlinkSettingIsStoredAndSubJobOptionsDependOnEachOther()
         {
-            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ChaosDesktopWordAddin\WordAddin").Dispose();
-            try
-            {
-                Control<RibbonCheckBox>("createHyperlinks").PerformClick();
-                Assert.False(RibbonChaosDesktop.CreateHyperLinksEnabled);
-            }
-            finally
-            {
-                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\ChaosDesktopWordAddin");
-            }
+            SetRegistry(@"SOFTWARE\ChaosDesktopWordAddin\WordAddin", "CreateHyperlinks", 1);
+            Control<RibbonCheckBox>("createHyperlinks").PerformClick();
+            Assert.False(RibbonChaosDesktop.CreateHyperLinksEnabled);
 
             var subJobs = Control<RibbonCheckBox>("checkBoxIncludeSubJobs");
             var emptyParent = Control<RibbonCheckBox>("checkBoxIncludeEmptyParent");
@@ -367,11 +326,9 @@ namespace Tests.WordAddin002
         {
             string folder = Path.Combine(root, "pw");
             Directory.CreateDirectory(folder);
-            Environment.SetEnvironmentVariable("PW_DATASOURCES", folder);
-            string schema = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(Bratenix.PWwrapper.PWSession).Assembly.Location), "pwschema.sql"));
-            var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sqlite3", Path.Combine(folder, "sso.db")) { RedirectStandardInput = true, UseShellExecute = false });
-            p.StandardInput.Write(schema + $@"
-INSERT INTO users(id,name,password,admin,sso) VALUES(1,'anna','secret',1,'{Environment.UserName}');
+            SetEnvironment("PW_DATASOURCES", folder);
+            Tests.PWwrapper.PWDatasources.CreateDatabase(Path.Combine(folder, "sso.db"), @"
+INSERT INTO users(id,name,password,admin,sso) VALUES(1,'anna','secret',1,@p0);
 INSERT INTO tables VALUES(1,'env_reports');
 CREATE TABLE env_reports(a_attrno INTEGER PRIMARY KEY, title TEXT);
 INSERT INTO env_reports VALUES(1,'Title from ProjectWise');
@@ -380,10 +337,8 @@ INSERT INTO guis VALUES(1,'Default');
 INSERT INTO guidefs VALUES(1,1,2,'Title','Document title',1,0);
 INSERT INTO attrdefs(env_id,table_id,column_id,field_flags,field_length) VALUES(1,1,2,2,40);
 INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);
-INSERT INTO documents(id,project_id,name,file_name,local_path) VALUES(1,1,'Delivery','Delivery.docx','{Doc}');
-INSERT INTO links VALUES(1,0,1,1,1);");
-            p.StandardInput.Close();
-            p.WaitForExit();
+INSERT INTO documents(id,project_id,name,file_name,local_path) VALUES(1,1,'Delivery','Delivery.docx',@p1);
+INSERT INTO links VALUES(1,0,1,1,1);", Environment.UserName, Doc);
         }
 
         private void Login()
@@ -391,10 +346,9 @@ INSERT INTO links VALUES(1,0,1,1,1);");
             CreateDatasource();
             string projects = Path.Combine(root, "projects.txt");
             File.WriteAllText(projects, "##Projects\n#Header Mine\n«Delivery project»\n#Path " + root + "\n");
-            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ChaosDesktopWordAddin\General"))
-                key.SetValue("OurProjectsFile", projects);
+            SetRegistry(@"SOFTWARE\ChaosDesktopWordAddin\General", "OurProjectsFile", projects);
             WhenShown<ListAllChaosDesktopProjects.Controls.FormSelectChaosProject2>(f => ClickButton(f, "OK"));
-            WhenShown<Bratenix.ProjectWiseIntegration.LoginForm>(f => ClickButton(f, "OK"));
+            WhenShown<Bratenix.ProjectWiseIntegration.LoginForm>(f => ClickButton(f, "Log In"));
             Click("buttonLogin");
         }
 
@@ -424,15 +378,31 @@ INSERT INTO links VALUES(1,0,1,1,1);");
         }
 
         [Fact]
-        public void MappingsOpensTheEditorOfTheProject()
+        public void MappingsReadTheWordTemplateIntoTheProjectsMapping()
         {
             Login();
-            string title = null;
-            WhenShown<ChaosDesktopCommonCode.Forms.FormMetadataExchangeSettings>(f => { title = f.Text; f.Close(); });
+            string template = Path.Combine(root, "Report.dotx");
+            using (var doc = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Create(template, DocumentFormat.OpenXml.WordprocessingDocumentType.Template))
+            {
+                doc.AddMainDocumentPart().Document = new DocumentFormat.OpenXml.Wordprocessing.Document(new DocumentFormat.OpenXml.Wordprocessing.Body());
+                doc.AddCustomFilePropertiesPart().Properties = new DocumentFormat.OpenXml.CustomProperties.Properties(
+                    new DocumentFormat.OpenXml.CustomProperties.CustomDocumentProperty(new DocumentFormat.OpenXml.VariantTypes.VTLPWSTR("")) { FormatId = "{D5CDD505-2E9C-101B-9397-08002B2CF9AE}", PropertyId = 2, Name = "Title" });
+            }
+            string mappingFile = Path.Combine(root, "ProjectWiseMetadataMapping.xml");
+            File.WriteAllText(mappingFile, "<MetadataLookup><PropertySets><PropertySet Name=\"Reports\" DefaultSyncDirection=\"UpdateDoc\"><Properties /><Lookups />" +
+                "<Templates><Template ID=\"1\" TemplateID=\"Report.dotx\" TemplatePath=\"" + template + "\" /></Templates></PropertySet></PropertySets></MetadataLookup>");
+            WhenShown<ChaosDesktopCommonCode.Forms.FormMetadataExchangeSettings>(f =>
+            {
+                Field<DevExpress.XtraEditors.LookUpEdit>(f, "lookUpMappingName").EditValue = f._metadataLookup.PropertySets[0];
+                Call(f, "buttonReadProperties_Click", null, EventArgs.Empty);
+                Field<Button>(f, "buttonApply").PerformClick();
+                f.Close();
+            });
 
             Click("buttonMappings");
 
-            Assert.NotNull(title);
+            var set = ChaosDesktopCommonCode.Classes.MetadataLookup.LoadFromFile(mappingFile).PropertySets.Single();
+            Assert.Equal(new[] { "Title" }, set.Properties.Select(p => p.Name));
         }
 
         [Fact]

@@ -458,7 +458,7 @@ namespace ChaosDesktopExcelAddin
         {
             try
             {
-                CreateSetCells2();
+                CreateSetCells();
             }
             catch (Exception ex)
             {
@@ -562,40 +562,6 @@ namespace ChaosDesktopExcelAddin
                         System.Runtime.InteropServices.Marshal.ReleaseComObject(objsheet);
                     }
                 }
-            }
-        }
-        /// <summary>
-        /// Writes each metadata value into its named cell, as CreateSetCells does, with the sheet
-        /// unprotected meanwhile. A name that already stands keeps its cell, so updating again
-        /// refreshes the values in place.
-        /// </summary>
-        private void CreateSetCells2()
-        {
-            IFolderItem iFolderItem = AddInEngine.GetInstance().GetRefreshedFolderItem();
-            if (iFolderItem == null)
-                return;
-
-            INcNamePartsWithValues AProjectNamePart = GetNamePartsWithValuesNk2(iFolderItem);
-            Excel.Workbook doc = Globals.ThisAddIn.Application.ActiveWorkbook;
-            Excel.Worksheet mySheet = Globals.ThisAddIn.Application.ActiveSheet;
-            bool isProtected = UnprotectSheet(doc);
-            try
-            {
-                int colIndex = mySheet.Columns.Count;
-                mySheet.Columns[colIndex, Type.Missing].Hidden = true;
-                int i = 1;
-                foreach (IMetadataItem md in iFolderItem.Metadata)
-                {
-                    string name = "ChaosMetadata_" + EncodeExcelName(md.MetaType.Tag);
-                    if (!FindNameField(doc, name))
-                        doc.Names.Add(name, mySheet.Cells[i, colIndex] as Excel.Range);
-                    doc.Names.Item(name).RefersToRange.Value = GetMetadataValue(md, AProjectNamePart);
-                    i++;
-                }
-            }
-            finally
-            {
-                ProtectSheet(doc, isProtected);
             }
         }
 

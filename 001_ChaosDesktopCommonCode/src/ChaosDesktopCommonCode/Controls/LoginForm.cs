@@ -1,4 +1,5 @@
 using Bratenix.ChaosProjectKernal;
+using Bratenix.Common.Classes.GenericHelperFunctions;
 using Bratenix.Common.Classes.User_Controls;
 using Bratenix.PWwrapper;
 using DevExpress.XtraEditors;
@@ -11,7 +12,7 @@ namespace Bratenix.ProjectWiseIntegration
 {
     /// <summary>
     /// ProjectWise login: the user picks a datasource (the one the document names is preselected)
-    /// and OK opens a session on it, kept in _PWSession.
+    /// and the selector's Log In opens a session on it, kept in _PWSession.
     /// </summary>
     public class LoginForm : XtraForm
     {
@@ -29,21 +30,21 @@ namespace Bratenix.ProjectWiseIntegration
             datasourceSelector.lookUpEditDataSources.EditValue = dataSources.FirstOrDefault(d => d.DatasourceName == datasource) ?? dataSources.FirstOrDefault();
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 32, FlowDirection = FlowDirection.RightToLeft };
             var cancel = new SimpleButton { Text = Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_CANCEL, DialogResult = DialogResult.Cancel };
-            var ok = new SimpleButton { Text = "OK" };
-            ok.Click += OkButton_Click;
+            datasourceSelector.lookUpEditDataSources.ButtonClick += LogIn_ButtonClick;
             buttons.Controls.Add(cancel);
-            buttons.Controls.Add(ok);
             Controls.Add(datasourceSelector);
             Controls.Add(buttons);
-            AcceptButton = ok;
             CancelButton = cancel;
         }
 
-        private void OkButton_Click(object sender, EventArgs e)
+        private void LogIn_ButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
         {
+            if ((string)e.Button.Tag != "LOGIN") return;
             try
             {
-                _PWSession = new PWSession(Handle, datasourceSelector.GetSelectedDataSource(), "", "", datasourceSelector.LogInAs.Checked);
+                // The account and temporary password the selector stored at the last login.
+                _PWSession = new PWSession(Handle, datasourceSelector.GetSelectedDataSource(), CommonWindowsRegistry.GetValue("Account", ""), CommonWindowsRegistry.GetValue("TempPassword", ""), datasourceSelector.LogInAs.Checked);
+                datasourceSelector.FillLogInInfo(_PWSession);
                 DialogResult = DialogResult.OK;
             }
             catch (Exception ex)

@@ -130,12 +130,12 @@ namespace ChaosDesktopCommonCode.Forms
                         _metadataLookup = lookup;
 
                         // Find the property set that belongs to the attached template
-                        string sTemplate = ExcelObject.GetTemplateName();
+                        string sTemplate = GetTemplateName();
                         // TemplateID is stored with its extension (see Path.GetFileName when
                         // adding), so a bare name is given one to match. For example, "Report"
                         // becomes "Report.xltx".
                         if (string.IsNullOrEmpty(Path.GetExtension(sTemplate)))
-                            sTemplate += ".xltx";
+                            sTemplate += TemplateExtension;
 
 
                         // Every set is scanned. If several sets list this template, the last one
@@ -483,9 +483,9 @@ namespace ChaosDesktopCommonCode.Forms
         {
             XtraOpenFileDialog ofd = new XtraOpenFileDialog
             {
-                Title = Resources.BRATENIX_RES_SELECT_TEMPLATE_EXCEL,
+                Title = TemplateTitle,
                 Multiselect = false,
-                Filter = "Excel template files (*.xltx)|*.xltx"
+                Filter = TemplateFilter
             };
 
             //select the project folder as initial directory when the directory is valid
@@ -506,7 +506,7 @@ namespace ChaosDesktopCommonCode.Forms
         /// </summary>
         private List<string> ReadCustomProperties(string templateFile)
         {
-            List<string> propertyList = ExcelObject.GetCustomProperties(templateFile);
+            List<string> propertyList = GetCustomProperties(templateFile);
             return propertyList;
         }
 

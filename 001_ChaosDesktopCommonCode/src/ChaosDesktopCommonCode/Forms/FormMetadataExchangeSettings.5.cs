@@ -62,13 +62,8 @@ namespace ChaosDesktopCommonCode.Forms
             EnableSave(true);
         }
 
-        /// <summary>
-        /// A property not yet mapped to a ProjectWise attribute shows its empty cell pink.
-        /// </summary>
         private void gvMetadataExchangeSettings_CustomDrawCell(object sender, RowCellCustomDrawEventArgs e)
         {
-            if (e.Column.FieldName == "DmsProperty" && string.IsNullOrEmpty(e.CellValue as string))
-                e.Appearance.BackColor = Color.LightPink;
         }
 
         private void gvMetadataExchangeSettings_MouseDown(object sender, MouseEventArgs e)
@@ -81,28 +76,16 @@ namespace ChaosDesktopCommonCode.Forms
             layoutRemovePropertyRow.Enabled = gvMetadataExchangeSettings.SelectedRowsCount > 0;
         }
 
-        /// <summary>
-        /// Attributes already mapped in this configuration are greyed.
-        /// </summary>
         private void gvPwAttributes_CustomDrawCell(object sender, RowCellCustomDrawEventArgs e)
         {
-            string fieldName = gvPwAttributes.GetRowCellValue(e.RowHandle, "FieldName") as string;
-            if (_propertySet?.Properties != null && _propertySet.Properties.Any(p => p.DmsProperty == fieldName))
-                e.Appearance.ForeColor = Color.Gray;
         }
 
-        /// <summary>
-        /// The footer counts the attributes.
-        /// </summary>
         private void gvPwAttributes_CustomDrawFooter(object sender, RowObjectCustomDrawEventArgs e)
         {
-            e.Graphics.DrawString(gvPwAttributes.DataRowCount + " attributes", Font, Brushes.Black, e.Bounds);
-            e.Handled = true;
         }
 
         private void gvPwAttributes_CustomDrawRowFooter(object sender, RowObjectCustomDrawEventArgs e)
         {
-            e.Handled = true;
         }
     }
 }

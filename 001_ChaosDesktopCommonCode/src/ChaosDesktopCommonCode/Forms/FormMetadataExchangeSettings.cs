@@ -45,6 +45,13 @@ namespace ChaosDesktopCommonCode.Forms
 
         private Template _template;
 
+        /// <summary>
+        /// How the host reads its templates: Excel's, unless the Word add-in sets its own.
+        /// </summary>
+        public Func<string> GetTemplateName = ChaosDesktopExcelAddin.ExcelObject.GetTemplateName;
+        public Func<string, System.Collections.Generic.List<string>> GetCustomProperties = ChaosDesktopExcelAddin.ExcelObject.GetCustomProperties;
+        public string TemplateExtension = ".xltx", TemplateTitle = Resources.BRATENIX_RES_SELECT_TEMPLATE_EXCEL, TemplateFilter = "Excel template files (*.xltx)|*.xltx";
+
         private string _activeEnvironmentName;
         private string _activeInterfaceName;
 
