@@ -39,12 +39,12 @@ namespace PWwrapper.FunctionCalls
                     if (doctype != null && doctype.docNameRule.docNameRuleParts.Length == 0)
                         return items;
                     // The attribute definitions are cached in static fields across calls and
-                    // folders, and are reloaded only when the vault changes or the cache is empty.
+                    // folders, and are reloaded only when the vault or environment changes or the cache is empty.
                     // Because the cache is shared static state, two overlapping runs would
                     // overwrite each other's definitions.
-                    if (folder.DmsVaultID != _ProjID || PW_AttributeDefinitions.Count == 0)
+                    if (folder.DmsVaultID != _ProjID || lEnvId != _EnvID || PW_AttributeDefinitions.Count == 0)
                     {
-                        _ProjID = folder.DmsVaultID;
+                        _ProjID = folder.DmsVaultID; _EnvID = lEnvId;
                         PW_AttributeDefinitions = PWAttributes.GetAttributeColumnNamesFromEnvironment(_ProjID, -1, lEnvId);
                     }
                     // Only code parts with an order number above zero take part in the code check;
@@ -111,17 +111,17 @@ namespace PWwrapper.FunctionCalls
                                     // part can collect values from both sources.
                                     switch (pwAttrib.ValueListType)
                                     {
-                                        case PWAttributes.PWValueListType.SQLStatement:
+                                        case PWAttributes.PWValueListType.SQLSelect:
                                             SortedList<string, string> candidates = ValidationCheck.GetValueFromSQLStatement(lEnvId, pwAttrib, folder.DmsVaultID, file.PWdocumentID, PW_AttributeDefinitions, preFilledList);
                                             part.PWCodePossibleValues = candidates.Select(x => x.Key).ToList();
                                             break;
-                                        case PWAttributes.PWValueListType.PW_ValueListGlobal:
-                                            SortedList<string, string> candidates2 = BratenixValueList.GetValueList(PWAttributes.PWValueListType.PW_ValueListGlobal, lEnvId, pwAttrib.PWTableID, pwAttrib.PWColumnID, attrId: -1);
+                                        case PWAttributes.PWValueListType.FixedList:
+                                            SortedList<string, string> candidates2 = BratenixValueList.GetValueList(PWAttributes.PWValueListType.FixedList, lEnvId, pwAttrib.PWTableID, pwAttrib.PWColumnID, attrId: -1);
                                             part.PWCodePossibleValues = candidates2.Select(x => x.Key).ToList();
                                             break;
-                                        case PWAttributes.PWValueListType.NoValueList:
+                                        case PWAttributes.PWValueListType.None:
                                             break;
-                                        case PWAttributes.PWValueListType.CustomValueList:
+                                        case PWAttributes.PWValueListType.DLLFunction:
                                             break;
                                     }
                                     switch (pwAttrib.DefaultValueType)
@@ -138,7 +138,7 @@ namespace PWwrapper.FunctionCalls
                                                 part.PWCodePossibleValues.AddRange(sortedList.Select(x => x.Key).ToList());
                                             break;
                                         case PWConstants.AttributeDefaultValueTypes.ListValue:
-                                            SortedList<string, string> candidates2 = BratenixValueList.GetValueList(PWAttributes.PWValueListType.PW_ValueListGlobal, lEnvId, pwAttrib.PWTableID, pwAttrib.PWColumnID, attrId: -1);
+                                            SortedList<string, string> candidates2 = BratenixValueList.GetValueList(PWAttributes.PWValueListType.FixedList, lEnvId, pwAttrib.PWTableID, pwAttrib.PWColumnID, attrId: -1);
                                             if (part.PWCodePossibleValues.Count == 0)
                                                 part.PWCodePossibleValues = candidates2.Select(x => x.Key).ToList();
                                             else
@@ -185,7 +185,7 @@ namespace PWwrapper.FunctionCalls
         /// These fields form a cache shared by every CheckNK1 call for the life of the process. -1
         /// means no vault has been loaded yet.
         /// </summary>
-        static private int _ProjID = -1;
+        static private int _ProjID = -1, _EnvID = -1;
         static List<BratenixAttribute> PW_AttributeDefinitions = new List<BratenixAttribute>();
 
 
@@ -304,17 +304,17 @@ namespace PWwrapper.FunctionCalls
                                 {
                                     switch (pwAttrib.ValueListType)
                                     {
-                                        case PWAttributes.PWValueListType.SQLStatement:
+                                        case PWAttributes.PWValueListType.SQLSelect:
                                             SortedList<string, string> candidates = ValidationCheck.GetValueFromSQLStatement(lEnvId, pwAttrib, folder.DmsVaultID, file.PWdocumentID, pwAttributes, preFilledList);
                                             part.PWCodePossibleValues = candidates.Select(x => x.Key).ToList();
                                             break;
-                                        case PWAttributes.PWValueListType.PW_ValueListGlobal:
-                                            SortedList<string, string> candidates2 = BratenixValueList.GetValueList(PWAttributes.PWValueListType.PW_ValueListGlobal, lEnvId, pwAttrib.PWTableID, pwAttrib.PWColumnID, attrId: -1);
+                                        case PWAttributes.PWValueListType.FixedList:
+                                            SortedList<string, string> candidates2 = BratenixValueList.GetValueList(PWAttributes.PWValueListType.FixedList, lEnvId, pwAttrib.PWTableID, pwAttrib.PWColumnID, attrId: -1);
                                             part.PWCodePossibleValues = candidates2.Select(x => x.Key).ToList();
                                             break;
-                                        case PWAttributes.PWValueListType.NoValueList:
+                                        case PWAttributes.PWValueListType.None:
                                             break;
-                                        case PWAttributes.PWValueListType.CustomValueList:
+                                        case PWAttributes.PWValueListType.DLLFunction:
                                             break;
                                     }
                                     switch (pwAttrib.DefaultValueType)
@@ -330,7 +330,7 @@ namespace PWwrapper.FunctionCalls
                                             part.PWCodePossibleValues = sortedList.Select(x => x.Key).ToList();
                                             break;
                                         case PWConstants.AttributeDefaultValueTypes.ListValue:
-                                            SortedList<string, string> candidates2 = BratenixValueList.GetValueList(PWAttributes.PWValueListType.PW_ValueListGlobal, lEnvId, pwAttrib.PWTableID, pwAttrib.PWColumnID, attrId: -1);
+                                            SortedList<string, string> candidates2 = BratenixValueList.GetValueList(PWAttributes.PWValueListType.FixedList, lEnvId, pwAttrib.PWTableID, pwAttrib.PWColumnID, attrId: -1);
                                             part.PWCodePossibleValues = candidates2.Select(x => x.Key).ToList();
                                             break;
                                         case PWConstants.AttributeDefaultValueTypes.SystemValue:

@@ -88,7 +88,7 @@ namespace PWwrapper.FunctionCalls
                 // Ta med en ev. Rich Project Parent Folder i FolderPath
                 int richProjectFolderId = BratenixFolder.GetRichProjectId(targetVaultID);
                 // An environment is required unless the target is itself the rich project folder;
-                // a missing one there is logged as NOK.
+                // a missing one there is logged as FAILED.
                 if (mostCommonDocTyeEnvId == -1 && richProjectFolderId != targetVaultID)
                 {
                     folderInfo.LogResults.Add(new LogResult(ItemType.Folder)
@@ -631,7 +631,7 @@ namespace PWwrapper.FunctionCalls
                                     }
 
                                     // User error code FIRST + 12 also marks the folder as
-                                    // existing, but its result stays NOK unless the id is also
+                                    // existing, but its result stays FAILED unless the id is also
                                     // 58065.
                                     if (err["Id"] == (PWConstants.AAERR_USERERROR_FIRST + 12).ToString())
                                     {
@@ -1211,7 +1211,7 @@ namespace PWwrapper.FunctionCalls
             {
                 var strError = PWMessage.ShowPWError().Where(x => x.Key == "Id").First().Value;
 
-                // Error id 58040 is reported as NOPERMISSION; every other failure becomes NOK.
+                // Error id 58040 is reported as NOWRITEACCESS; every other failure becomes FAILED.
                 if (strError == "58040")
                 {
                     return FunctionResult.NOWRITEACCESS;
@@ -1442,7 +1442,7 @@ namespace PWwrapper.FunctionCalls
                             }
                         }
 
-                        var valueList = BratenixValueList.GetValueList(PWAttributes.PWValueListType.VALUELISTSETTING, iEnvId, dmsAttributeAndDescription1.PWTableID, dmsAttributeAndDescription1.PWColumnID, -1, dmsAttributeAndDescription1?.PWValueList?.DefaultValueSource);
+                        var valueList = BratenixValueList.GetValueList(PWAttributes.PWValueListType.SQLSelect, iEnvId, dmsAttributeAndDescription1.PWTableID, dmsAttributeAndDescription1.PWColumnID, -1, dmsAttributeAndDescription1?.PWValueList?.DefaultValueSource);
                         if (valueList.Count > 0)
                         {
                             // The first entry of the resolved value list becomes the default.
@@ -1702,7 +1702,7 @@ namespace PWwrapper.FunctionCalls
 
             int linkageResult = 0;
             // Writing the linkage can succeed while invalid code values still exist; they are
-            // logged as NOK after the write.
+            // logged as FAILED after the write.
             if (PWAttributes.CreateEnvironmentAttributes(lAppId, envAttrLinkage, ref linkageResult))
             {
                 if (warnings != "")

@@ -193,7 +193,7 @@ namespace PWwrapper.FunctionCalls
                 docCheckListCDNamingConvetion = DocumentCodeVsNamingConvention.CheckNK1(project, XMLDSList, folderAndFilesToProcess, selectedFileExtensions);
             }
 
-            int dep = -1;
+            int dep = -1, depEnv = -1;
             string strKeyValue;
             CodeCheckPart foundPart;
             int ii = 0;
@@ -279,14 +279,14 @@ namespace PWwrapper.FunctionCalls
                     return;
                 }
 
-                if (dep != folder.DmsVaultID)
+                if (dep != folder.DmsVaultID || depEnv != lEnvId)
                 {
                     aAttributes = PWAttributes.GetAttributeColumnNamesFromEnvironment(folder.DmsVaultID, -1, lEnvId);
                     if (aAttributes.Count == 0)
                     {
                         PWMessage.ShowPWError();
                     }
-                    dep = folder.DmsVaultID;
+                    dep = folder.DmsVaultID; depEnv = lEnvId;
                 }
                 if (folder.DmsEnvironmentID < 1 && folder.EnvironmentName == "")
                 {
@@ -632,7 +632,7 @@ namespace PWwrapper.FunctionCalls
 
                                     if (aAttribute.ValueListType != PWValueListType.None)
                                     {
-                                        if (aAttribute.ValueListType == PWValueListType.PrerequisiteList)
+                                        if (aAttribute.ValueListType == PWValueListType.FixedList)
                                         {
                                             if (aAttribute.PWValueList != null && aAttribute.PWValueList.PrerequisiteValueList != null)
                                             {
@@ -652,7 +652,7 @@ namespace PWwrapper.FunctionCalls
                                                 }
                                             }
                                         }
-                                        else if (aAttribute.ValueListType == PWValueListType.SQLStatement && aAttribute.PWValueList != null)
+                                        else if (aAttribute.ValueListType == PWValueListType.SQLSelect && aAttribute.PWValueList != null)
                                         {
                                             string strsql = aAttribute.PWValueList?.ValueListSource;
                                             if (strsql != null && strsql.Contains("$"))
@@ -678,7 +678,7 @@ namespace PWwrapper.FunctionCalls
                                                         }
                                                     }
                                                 }
-                                                if (BratenixValueList.GetValueList(PWValueListType.SQLStatement, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.ValueListSource).ContainsKey(meta.Value) == false)
+                                                if (BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.ValueListSource).ContainsKey(meta.Value) == false)
                                                 {
                                                     LogResult iResult1 = new LogResult(0);
                                                     iResult1.Item = new LogItem(file.Name, ItemType.Metadata);
@@ -1080,7 +1080,7 @@ namespace PWwrapper.FunctionCalls
                             var attribute = aAttributesAndDescriptions.Where(x => x.FieldName == strAttributeName).FirstOrDefault();
                             if (attribute != null)
                             {
-                                if (attribute.ValueListType == PWValueListType.PrerequisiteList)
+                                if (attribute.ValueListType == PWValueListType.FixedList)
                                 {
                                     otherPrerequisiteValues.Add(attribute.PWValueList.PrerequisiteValueList);
                                 }
@@ -1105,24 +1105,24 @@ namespace PWwrapper.FunctionCalls
                             }
                         }
                     }
-                    slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLStatement, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.ValueListSource);
+                    slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.ValueListSource);
                     if (slValueSource.Count == 0 && aAttribute != null)
                     {
 
                         if (aAttribute.PWValueList?.DefaultValueSource != null)
                         {
-                            slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLStatement, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.DefaultValueSource);
+                            slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.DefaultValueSource);
                         }
                     }
                 }
                 else
                 {
-                    slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLStatement, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.ValueListSource);
+                    slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.ValueListSource);
                     if (slValueSource.Count == 0 && aAttribute != null)
                     {
                         if (aAttribute.PWValueList?.DefaultValueSource != null)
                         {
-                            slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLStatement, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.DefaultValueSource);
+                            slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.DefaultValueSource);
                         }
                     }
                 }
@@ -1154,7 +1154,7 @@ namespace PWwrapper.FunctionCalls
                             var attribute = aAttributesAndDescriptions.Where(x => x.FieldName == strAttributeName).FirstOrDefault();
                             if (attribute != null)
                             {
-                                if (attribute.ValueListType == PWValueListType.PrerequisiteList)
+                                if (attribute.ValueListType == PWValueListType.FixedList)
                                 {
                                     otherPrerequisiteValues.Add(attribute.PWValueList.PrerequisiteValueList);
                                 }
@@ -1179,7 +1179,7 @@ namespace PWwrapper.FunctionCalls
                     {
                         if (aAttribute.PWValueList?.DefaultValueSource != null)
                         {
-                            slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLStatement, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.DefaultValueSource);
+                            slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.DefaultValueSource);
                         }
                     }
                 }
@@ -1189,7 +1189,7 @@ namespace PWwrapper.FunctionCalls
                     {
                         if (aAttribute.PWValueList?.DefaultValueSource != null)
                         {
-                            slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLStatement, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.DefaultValueSource);
+                            slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.DefaultValueSource);
                         }
                     }
                 }
@@ -1212,7 +1212,7 @@ namespace PWwrapper.FunctionCalls
                         var attribute = aAttributesAndDescriptions.Where(x => x.FieldName == strAttributeName).FirstOrDefault();
                         if (attribute != null)
                         {
-                            if (attribute.ValueListType == PWValueListType.PrerequisiteList)
+                            if (attribute.ValueListType == PWValueListType.FixedList)
                             {
                                 otherPrerequisiteValues.Add(attribute.PWValueList.PrerequisiteValueList);
                             }
@@ -1233,7 +1233,7 @@ namespace PWwrapper.FunctionCalls
                         }
                     }
                 }
-                if (BratenixValueList.GetValueList(PWValueListType.SQLStatement, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.ValueListSource).ContainsKey(meta.Value) == false)
+                if (BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.ValueListSource).ContainsKey(meta.Value) == false)
                 {
                     LogResult iResult1 = new LogResult(0);
                     iResult1.Item = new LogItem(file.Name, ItemType.Metadata);

@@ -44,8 +44,8 @@ namespace PWwrapper.FunctionCalls.Start
             IProgress<TaskProgress> progress = new ConsoleProgress();
             switch (positional[0])
             {
-                case "settings-upload": Application.Run(SettingsUploadForm(session, project, dataSources)); break;
-                case "settings-download": Application.Run(SettingsDownloadForm(session, project, dataSources)); break;
+                case "settings-upload": SettingsUploadForm(session, project, dataSources).ShowDialog(); break;
+                case "settings-download": SettingsDownloadForm(session, project, dataSources).ShowDialog(); break;
                 case "upload": Upload(session, project, id, progress); break;
                 case "download": Download(session, project, id, progress); break;
                 case "export-packages": ExportPackages(session, project, id, positional[3]); break;
@@ -101,6 +101,7 @@ namespace PWwrapper.FunctionCalls.Start
             Methods.BuildPWPathRecursively(session.DataSourceHandle, true, folders, targetId, session.User, xmlDatasource, progress, null);
             foreach (var folder in folders)
             {
+                var existing = folder.Files.Where(f => f.PWdocumentID > 0).ToList(); // found by CheckFilesIfExistsAndCheckoutState
                 Methods.BatchUploadFiles(session.DataSourceHandle, project.Configuration, folder, xmlDatasource, true, false, progress, null);
                 var environment = xmlDatasource.Environments.FirstOrDefault(x => x.ID == folder.DmsEnvironmentID);
                 foreach (var file in folder.Files.Where(f => f.PWdocumentID > 0 && environment != null))
@@ -111,7 +112,8 @@ namespace PWwrapper.FunctionCalls.Start
                         var metadata = file.Metadatas.FirstOrDefault(m => m.ChaosFieldName == mapping.Value);
                         if (metadata != null) values[mapping.FieldName] = metadata.Value;
                     }
-                    Methods.SetAttributeDocumentCodeAndRequirements(folder.DmsVaultID, file, folder, environment, values);
+                    if (!existing.Contains(file)) // a new document's attribute record; an updated one keeps its record
+                        Methods.SetAttributeDocumentCodeAndRequirements(folder.DmsVaultID, file, folder, environment, values);
                     Methods.SetAttributeValues(session.DataSourceHandle, folder.DmsVaultID, folder, file, values, false, progress, null);
                 }
             }

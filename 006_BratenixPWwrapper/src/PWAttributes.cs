@@ -106,7 +106,6 @@ namespace Bratenix.PWwrapper
         public enum PWValueListType
         {
             None = 0,    SQLSelect = 1,   DLLFunction = 2,   FixedList = 3,   DocCodePlaceHolder = 4,
-            NoValueList = None, SQLStatement = SQLSelect, VALUELISTSETTING = SQLSelect, CustomValueList = DLLFunction, PW_ValueListGlobal = FixedList, PrerequisiteList = FixedList,
         }
 
         [DllImport(DmsLibrary, CharSet = CharSet.Unicode, EntryPoint = "aaApi_SetLinkDataColumnValue")]

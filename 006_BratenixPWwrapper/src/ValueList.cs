@@ -11,6 +11,6 @@ namespace Bratenix.PWwrapper
         public string FieldFormat { get; set; }
         public string DefaultValueSource { get; set; }
         public string ValueListSource { get; set; }
-        public SortedList<string, string> PrerequisiteValueList { get; set; } = new SortedList<string, string>();
+        public SortedList<string, string> PrerequisiteValueList { get; set; }
     }
 }

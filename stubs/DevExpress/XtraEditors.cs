@@ -274,6 +274,7 @@ namespace DevExpress.XtraEditors
         {
             var box = (ComboBox)inner;
             box.DropDownStyle = ComboBoxStyle.DropDownList;
+            box.FormattingEnabled = true;
             box.Format += (s, e) => e.Value = Properties.GetDisplayText(Properties.GetKeyValue(e.ListItem));
             box.SelectedIndexChanged += (s, e) => UserChanged(Properties.GetKeyValue(box.SelectedItem));
             box.DropDown += (s, e) => { FillRows(); Properties.RaisePopup(this); };

@@ -195,7 +195,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public void PopulateColumns()
         {
             Columns.Clear();
-            if (List != null && IsSimpleList) Columns.AddField("Column");
+            if (List != null && IsSimpleList) Columns.AddField("Column").Visible = true;
             else if (_props != null)
                 foreach (PropertyDescriptor p in _props)
                     if (!IsRelation(p) && p.IsBrowsable)
@@ -485,7 +485,11 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (e.RowIndex >= 0) RowClick?.Invoke(this, new RowClickEventArgs(new MouseEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta), e.RowIndex));
                 if (e.Button == MouseButtons.Right && PopupMenuShowing != null) ShowMenu(Grid.PointToClient(Cursor.Position));
             };
-            Grid.RowHeaderMouseClick += (s, e) => { if (OptionsView.ShowDetailButtons && Relations(e.RowIndex).Count > 0) { if (GetMasterRowExpanded(e.RowIndex)) CollapseMasterRow(e.RowIndex); else ExpandMasterRow(e.RowIndex); } };
+            Grid.MouseClick += (s, e) => // Mono's DataGridView raises no RowHeaderMouseClick
+            {
+                var hit = Grid.HitTest(e.X, e.Y);
+                if (hit.Type == DataGridViewHitTestType.RowHeader && OptionsView.ShowDetailButtons && Relations(hit.RowIndex).Count > 0) { if (GetMasterRowExpanded(hit.RowIndex)) CollapseMasterRow(hit.RowIndex); else ExpandMasterRow(hit.RowIndex); }
+            };
             Grid.RowPostPaint += (s, e) =>
             {
                 if (OptionsView.ShowDetailButtons && Relations(e.RowIndex).Count > 0)

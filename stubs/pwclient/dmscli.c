@@ -19,7 +19,7 @@ enum { K_USER, K_PROJ, K_DOC, K_ENV, K_GUIDEF, K_ATTRDEF, K_COL, K_CODEDEF, K_GU
 #define UID (cur ? cur->uid : 0)
 #define ANY(n, col) "(?" #n "<=0 OR " col "=?" #n ")"
 
-typedef struct { sqlite3 *db; char *ds, *user, *pwd; int uid, gui, sso; } Ses;
+typedef struct { sqlite3 *db; char *ds, *user, *pwd; int uid, sso; } Ses;
 typedef struct { int n; uint8_t (*g)[16]; } GuidList;
 typedef struct { int t, c; char *v; } Staged;
 typedef struct { void *lpProject; const wc *file; } DocSelect;
@@ -196,7 +196,7 @@ int aaApi_Login(int type, const wc *ds, const wc *user, const wc *pwd, const wc 
 	}
 	sqlite3_busy_timeout(db, 5000);
 	Ses *s = ses[slot] = calloc(1, sizeof(Ses));
-	*s = (Ses){ db, d, NULL, p ? p : strdup(""), uid, 0, !u };
+	*s = (Ses){ db, d, NULL, p ? p : strdup(""), uid, !u };
 	cur = s;
 	s->user = TXT("SELECT name FROM users WHERE id=?", "i", uid);
 	free(u);
@@ -555,12 +555,12 @@ GETS(K_CODEDEF, EnvCodeDef)
 int aaApi_SelectAllGuis(void) { return Q(K_GUI, "SELECT * FROM guis ORDER BY id", NULL); }
 int aaApi_GetGuiId(int i) { return num(&sel[K_GUI], 1, i); }
 GETS(K_GUI, Gui)
-int aaApi_GetActiveInterface(void) { return cur ? cur->gui : 0; }
+/* The active interface is kept per user (users.gui), as the client keeps it between logins. */
+int aaApi_GetActiveInterface(void) { return cur ? ONE("SELECT gui FROM users WHERE id=?", "i", cur->uid) : 0; }
 int aaApi_SetActiveInterface(int id)
 {
 	if (ONE("SELECT count(*) FROM guis WHERE id=?", "i", id) != 1) { pw_error(58003, "No such interface", NULL); return 0; }
-	cur->gui = id;
-	return 1;
+	return exec("UPDATE users SET gui=? WHERE id=?", "ii", id, cur->uid) == 1;
 }
 
 int aaApi_SelectTable(int t) { return Q(K_TABLE, "SELECT * FROM tables WHERE id=?", "i", t); }
@@ -634,12 +634,13 @@ static int store(Staged *s, int n, int t, int rec)
 		sqlite3_str_appendf(vals, "%s?", k++ ? "," : "");
 	}
 	char *v = sqlite3_str_finish(vals), *sql;
-	if (rec) sqlite3_str_appendf(q, " WHERE rowid=%d", rec);
+	if (rec) sqlite3_str_appendf(q, " WHERE rowid=?");
 	else sqlite3_str_appendf(q, ") VALUES(%s)", v);
 	sql = sqlite3_str_finish(q);
 	sqlite3_stmt *st = tn && k ? prep(sql, NULL) : NULL;
 	for (int i = 0, j = 1; st && i < n; i++)
 		if (s[i].t == t && Q(K_TMP, COLS " WHERE cid+1=?2", "ii", t, s[i].c) == 1) sqlite3_bind_text(st, j++, s[i].v, -1, SQLITE_STATIC);
+	if (st && rec) sqlite3_bind_int(st, k + 1, rec);
 	int r = -1;
 	if (st && sqlite3_step(st) == SQLITE_DONE) r = rec ? sqlite3_changes(cur->db) : sqlite3_last_insert_rowid(cur->db);
 	else if (cur) pw_error(58004, st ? sqlite3_errmsg(cur->db) : "No values for the attribute table", sql);

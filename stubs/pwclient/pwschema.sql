@@ -3,7 +3,8 @@
 -- Column order is the client's property numbering: the first column is property 1.
 -- An environment's attribute table is a table of this file named in "tables"; its INTEGER PRIMARY KEY is the
 -- attribute record number, and a column's id is its position in the table (1 = first).
-CREATE TABLE users(id INTEGER PRIMARY KEY, name TEXT UNIQUE NOT NULL, description TEXT, email TEXT, password TEXT, admin INT DEFAULT 0, sso TEXT);
+CREATE TABLE users(id INTEGER PRIMARY KEY, name TEXT UNIQUE NOT NULL, description TEXT, email TEXT, password TEXT, admin INT DEFAULT 0, sso TEXT,
+  gui INT DEFAULT 0); -- gui: the user's active interface
 CREATE TABLE storages(id INTEGER PRIMARY KEY, name TEXT);
 CREATE TABLE states(id INTEGER PRIMARY KEY, name TEXT);
 CREATE TABLE workflows(id INTEGER PRIMARY KEY, name TEXT);

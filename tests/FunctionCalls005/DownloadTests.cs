@@ -22,8 +22,8 @@ namespace Tests.FunctionCalls005
             };
             var project = pw.NewProject(settings.Serialize());
             BratenixFolder.CreatePWFolder("D" + Path.GetFileName(project.Path), 1, 1, "anna", 1, out int folder);
-            pw.Sql($"INSERT INTO documents(project_id,name,file_name,file) VALUES({folder},'a','a.pdf','plan'); INSERT INTO env_drawings(title,status) VALUES('Hello','A');" +
-                $"INSERT INTO links SELECT 1,1,last_insert_rowid(),{folder},max(id) FROM documents");
+            pw.Sql("INSERT INTO documents(project_id,name,file_name,file) VALUES(@p0,'a','a.pdf','plan'); INSERT INTO env_drawings(title,status) VALUES('Hello','A');" +
+                "INSERT INTO links SELECT 1,1,last_insert_rowid(),@p0,max(id) FROM documents", folder);
 
             Program.Download(session, project, folder, null);
 

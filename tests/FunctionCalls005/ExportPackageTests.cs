@@ -41,8 +41,8 @@ namespace Tests.FunctionCalls005
             File.WriteAllText(headers, "TITLE\n");
             var project = pw.NewProject(Pw005.Settings(headers).Replace("PWEnvironment=\"Drawings\"", "PWEnvironment=\"Sketches\""));
             BratenixFolder.CreatePWFolder(Path.GetFileName(project.Path), 1, 1, "anna", 1, out int folder);
-            pw.Sql($"INSERT INTO documents(project_id,name,file_name) VALUES({folder},'a','a.pdf'); INSERT INTO documents(project_id,name,file_name,set_type) VALUES({folder},'Set1','Set1',1);" +
-                $"UPDATE documents SET set_id=id WHERE set_type=1; INSERT INTO setmembers SELECT s.id,{folder},d.id FROM documents s, documents d WHERE s.project_id={folder} AND s.set_type=1 AND d.name='a' AND d.project_id={folder}");
+            pw.Sql("INSERT INTO documents(project_id,name,file_name) VALUES(@p0,'a','a.pdf'); INSERT INTO documents(project_id,name,file_name,set_type) VALUES(@p0,'Set1','Set1',1);" +
+                "UPDATE documents SET set_id=id WHERE set_type=1; INSERT INTO setmembers SELECT s.id,@p0,d.id FROM documents s, documents d WHERE s.project_id=@p0 AND s.set_type=1 AND d.name='a' AND d.project_id=@p0", folder);
             var target = Directory.CreateDirectory(Path.Combine(project.Path, "export")).FullName;
             string message = null;
 

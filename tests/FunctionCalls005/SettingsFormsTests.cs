@@ -223,7 +223,7 @@ namespace Tests.FunctionCalls005
             var file = Path.Combine(project.Path, "ProjectWiseSettings.xml");
             var stored = ProjectWiseSettingsXML.LoadFromFile(file);
             Assert.Equal(folder, stored.StorageGlobalSettings.ProjectID);
-            Assert.Equal("ProjectWiseSettings.xml", pw.Sql($"SELECT file_name FROM documents WHERE id={stored.StorageGlobalSettings.DocumentID}"));
+            Assert.Equal("ProjectWiseSettings.xml", pw.Sql("SELECT file_name FROM documents WHERE id=@p0", stored.StorageGlobalSettings.DocumentID));
 
             stored.Datasources[0].Environments.Clear();
             stored.Save(file);
@@ -253,7 +253,13 @@ namespace Tests.FunctionCalls005
                 type.Mappings.Single(m => m.Tag == "TITLE").Value = "title";
                 Grid(form).ExpandMasterRow(0);
                 type.Lookups = new BindingList<Lookup> { new Lookup { LookupProperty = "TITLE", LookupValue = "Hello" } };
-                Answer<LookupsForm>(f => f.Controls.OfType<DataGridView>().Single().Rows[0].Cells["ReplacementValue"].Value = "Hi");
+                Answer<LookupsForm>(f =>
+                {
+                    var rows = f.Controls.OfType<DataGridView>().Single().Rows;
+                    rows[0].Cells["ReplacementValue"].Value = "Hi";
+                    rows[1].Cells["LookupProperty"].Value = "STATUS"; // a new lookup in the blank row at the end; the next blank one is not kept
+                    rows[1].Cells["LookupValue"].Value = "A";
+                });
                 Find<Button>(form, "simpleButtonLookups").PerformClick();
                 Find<Button>(form, "simpleButtonApply").PerformClick();
             }
@@ -262,7 +268,7 @@ namespace Tests.FunctionCalls005
             var documentType = saved.DocumentTypes.Single();
             Assert.Equal(("Ritning", "Drawings"), (documentType.Name, documentType.PWEnvironment));
             Assert.Equal(new[] { "TITLE:title", "STATUS:" }, documentType.Mappings.Select(m => m.Tag + ":" + m.Value));
-            Assert.Equal("TITLE Hello>Hi", documentType.Lookups.Select(l => l.LookupProperty + " " + l.LookupValue + ">" + l.ReplacementValue).Single());
+            Assert.Equal(new[] { "TITLE Hello>Hi", "STATUS A>" }, documentType.Lookups.Select(l => l.LookupProperty + " " + l.LookupValue + ">" + l.ReplacementValue));
         }
 
         [Fact]
@@ -289,7 +295,7 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
-        public void P6_SetTheActiveInterface()
+        public void P6_SetTheActiveInterfaceWhichTheNextLoginKeeps()
         {
             PWInterface.aaApi_SetActiveInterface(1);
             Answer<FormPwInterfaces>(f =>
@@ -299,7 +305,11 @@ namespace Tests.FunctionCalls005
                 f.listInterfaces.SelectedItem = "Review";
             });
             InterfaceFunctions.SetProjectWiseInterface();
-            Assert.Equal("Review", PWInterface.GetInterfaceNameById(PWInterface.aaApi_GetActiveInterface()));
+            PWSession.aaApi_LogoutByHandle(session.DataSourceHandle);
+            Program.Login(dataSources, "demo", "anna", "secret");
+            Answer<FormPwInterfaces>(f => { Assert.Equal("Review", f.listInterfaces.SelectedItem); f.listInterfaces.SelectedItem = "Default"; });
+            InterfaceFunctions.SetProjectWiseInterface();
+            Assert.Equal("Default", PWInterface.GetInterfaceNameById(PWInterface.aaApi_GetActiveInterface()));
         }
     }
 }

@@ -32,9 +32,9 @@ namespace Tests.FunctionCalls005
 
             var file = dok.Files.Single();
             Assert.Equal("Root\\" + Path.GetFileName(project.Path) + "\\DOK", BratenixFolder.GetProjectNamePath2(dok.DmsVaultID));
-            Assert.Equal("a.pdf|plan", pw.Sql($"SELECT file_name||'|'||CAST(file AS TEXT) FROM documents WHERE id={file.PWdocumentID} AND project_id={dok.DmsVaultID}"));
-            Assert.Equal("Hello|A", pw.Sql($"SELECT title||'|'||status FROM env_drawings JOIN links ON attr_no=a_attrno WHERE document_id={file.PWdocumentID}"));
-            Assert.Equal(file.PWdocumentID.ToString(), pw.Sql($"SELECT m.document_id FROM setmembers m JOIN documents s ON s.id=m.set_id WHERE s.name='Set{Path.GetFileName(project.Path)}'"));
+            Assert.Equal("a.pdf|plan", pw.Sql("SELECT file_name||'|'||CAST(file AS TEXT) FROM documents WHERE id=@p0 AND project_id=@p1", file.PWdocumentID, dok.DmsVaultID));
+            Assert.Equal("Hello|A", pw.Sql("SELECT title||'|'||status FROM env_drawings JOIN links ON attr_no=a_attrno WHERE document_id=@p0", file.PWdocumentID));
+            Assert.Equal(file.PWdocumentID.ToString(), pw.Sql("SELECT m.document_id FROM setmembers m JOIN documents s ON s.id=m.set_id WHERE s.name=@p0", "Set" + Path.GetFileName(project.Path)));
             Assert.DoesNotContain(dok.LogResults, r => r.Message.Result == FunctionResult.FAILED);
             // The document code (title) against the file name's part by the naming convention (NK1: the first letter)
             Assert.Contains(dok.LogResults, r => r.Message.Result == FunctionResult.WARNING && r.Message.Message == "Attribute values 'title = 'a'' is not a valid document code");
@@ -59,7 +59,7 @@ namespace Tests.FunctionCalls005
         public void P5_DownloadWritesTheFilesWithTheirMdAndXrSideFiles()
         {
             var (_, dok) = Upload();
-            pw.Sql($"INSERT INTO documents(project_id,name,file_name,file) VALUES({dok.DmsVaultID},'b','b.dgn','model'); INSERT INTO refs VALUES({dok.Files[0].PWdocumentID},last_insert_rowid())");
+            pw.Sql("INSERT INTO documents(project_id,name,file_name,file) VALUES(@p0,'b','b.dgn','model'); INSERT INTO refs VALUES(@p1,last_insert_rowid())", dok.DmsVaultID, dok.Files[0].PWdocumentID);
             var target = pw.NewProject(Pw005.Settings());
 
             Program.Download(session, target, dok.DmsVaultID, null);

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -28,7 +29,7 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
-        public void UploadingAgainMakesANewVersionWithTheNewFile()
+        public void UploadingAgainMakesANewVersionWithTheNewFileAndKeepsTheAttributeRecord()
         {
             var project = pw.NewProject(Pw005.Settings());
             int target = NewFolder(project);
@@ -38,7 +39,36 @@ namespace Tests.FunctionCalls005
             var dok = Upload(project, target);
 
             Assert.Contains(dok.LogResults, r => r.Message.Action == "UpdateExitingDocument" && r.Message.Result == FunctionResult.SUCCESS);
-            Assert.Equal("1|plan 2\n0|plan", pw.Sql($"SELECT version_no||'|'||CAST(file AS TEXT) FROM documents WHERE id={document} OR original_no={document} ORDER BY id"));
+            Assert.Equal("1|plan 2\n0|plan", pw.Sql("SELECT version_no||'|'||CAST(file AS TEXT) FROM documents WHERE id=@p0 OR original_no=@p0 ORDER BY id", document));
+            Assert.Equal("1", pw.Sql("SELECT count(*) FROM links WHERE document_id=@p0", document)); // the updated document keeps its one attribute record
+        }
+
+        [Fact]
+        public void TwoNewFoldersOfDifferentEnvironmentsAreCheckedAgainstTheirOwnDocumentCode()
+        {
+            // Reports: the document code is kind (a fixed list) and nr (free text of two characters), the file name's parts TITLE and NR
+            pw.Sql("CREATE TABLE env_reports(a_attrno INTEGER PRIMARY KEY, kind TEXT, nr TEXT); INSERT INTO tables VALUES(2,'env_reports'); INSERT INTO environments VALUES(2,'Reports','',2,0,0);" +
+                "INSERT INTO attrdefs(env_id,table_id,column_id,field_length,valuelist_type) VALUES(2,2,2,1,3),(2,2,3,2,0); INSERT INTO valuelists(env_id,table_id,column_id,name,value) VALUES(2,2,2,'P','Plan');" +
+                "INSERT INTO codedefs(env_id,table_id,column_id,type,order_no) VALUES(2,2,2,1,1),(2,2,3,1,2)");
+            var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
+            settings.Datasources[0].Environments.Add(new XMLEnvironment { ID = 2, Name = "Reports", ChaosDocType = "Ritning", Folders = new BindingList<string> { "REP" } });
+            var project = pw.NewProject(settings.Serialize());
+            var xml = Path.Combine(project.Path, "ChaosDesktop.xml");
+            File.WriteAllText(xml, File.ReadAllText(xml).Replace("</docNameRuleParts>", "<docNameRulePart><pos>1</pos><part>NR</part></docNameRulePart></docNameRuleParts>")
+                .Replace("</docNameParts>", "<docNamePart><name>NR</name><length>2</length></docNamePart></docNameParts>"));
+            Directory.CreateDirectory(Path.Combine(project.Path, "REP"));
+            foreach (var name in new[] { "P12.pdf", "X12.pdf" })
+            {
+                File.WriteAllText(Path.Combine(project.Path, "REP", name), "report");
+                File.WriteAllText(Path.Combine(project.Path, "REP", name + ".md"), "[Document]\nDocType=Ritning\n");
+            }
+            Answer<DocSetInputBox>(b => { });
+
+            var folders = Program.Upload(session, new Project(project.Path), NewFolder(project), null);
+
+            string Invalid(string folder) => string.Join(";", folders.Single(f => f.Name == folder).LogResults.Where(r => r.Message.Action == "DocumentCode" && r.Message.Result == FunctionResult.WARNING).Select(r => r.Item.Name + " " + r.Message.Message));
+            Assert.Equal("X12.pdf Attribute values 'kind = 'X'' is not a valid document code", Invalid("REP"));
+            Assert.Equal("a.pdf Attribute values 'title = 'a'' is not a valid document code", Invalid("DOK"));
         }
 
         [Fact]
@@ -47,7 +77,7 @@ namespace Tests.FunctionCalls005
             var project = pw.NewProject(Pw005.Settings());
             int target = NewFolder(project);
             int document = Upload(project, target).Files.Single().PWdocumentID;
-            pw.Sql($"UPDATE documents SET checked_out_by=1 WHERE id={document}");
+            pw.Sql("UPDATE documents SET checked_out_by=1 WHERE id=@p0", document);
 
             var dok = Upload(project, target);
 
