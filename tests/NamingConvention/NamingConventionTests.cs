@@ -112,29 +112,46 @@ namespace Tests.NamingConvention
             Assert.Equal(next, generator.Incr(ref message));
         }
 
+        /// <summary>The topmost key of the path that does not exist yet, or null: what setting a value there creates.</summary>
+        static string FirstMissingKey(RegistryKey hive, string path)
+        {
+            var parts = path.Split('\\');
+            for (int i = 1; i <= parts.Length; i++)
+                using (var key = hive.OpenSubKey(string.Join("\\", parts, 0, i)))
+                    if (key == null) return string.Join("\\", parts, 0, i);
+            return null;
+        }
+
+        /// <summary>Removes the value, or the keys setting it created.</summary>
+        static void PutBack(RegistryKey hive, string path, string created, string name)
+        {
+            if (created != null) hive.DeleteSubKeyTree(created, false);
+            else using (var key = hive.OpenSubKey(path, true)) key.DeleteValue(name, false);
+        }
+
         [Fact]
         public void LanguageComesFromTheInstalledProgramsLocale()
         {
-            const string program = @"HKEY_LOCAL_MACHINE\Software\Bratenix\Chaos Desktop", locales = @"HKEY_CURRENT_USER\Software\Embarcadero\Locales";
-            string set = (string)Registry.GetValue(program, "Exepath", null), exe = set ?? "/opt/chaosdesktop/ChaosDesktop.exe";
+            const string program = @"Software\Bratenix\Chaos Desktop", locales = @"Software\Embarcadero\Locales";
+            string set = (string)Registry.LocalMachine.OpenSubKey(program)?.GetValue("Exepath"), exe = set ?? "/opt/chaosdesktop/ChaosDesktop.exe";
+            string createdProgram = FirstMissingKey(Registry.LocalMachine, program), createdLocales = FirstMissingKey(Registry.CurrentUser, locales);
             var culture = CultureInfo.CurrentUICulture;
-            Registry.SetValue(program, "Exepath", exe);
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + program, "Exepath", exe);
             try
             {
-                Registry.SetValue(locales, exe, "SVE");
+                Registry.SetValue(@"HKEY_CURRENT_USER\" + locales, exe, "SVE");
                 new CNcConfig();
                 Assert.Equal("sv-SE", CultureInfo.CurrentUICulture.Name);
 
-                Registry.SetValue(locales, exe, "ENU");
+                Registry.SetValue(@"HKEY_CURRENT_USER\" + locales, exe, "ENU");
                 new CNcConfig();
                 Assert.Equal(CultureInfo.InvariantCulture, CultureInfo.CurrentUICulture);
             }
             finally
             {
                 CultureInfo.CurrentUICulture = culture;
-                using (var key = Registry.CurrentUser.OpenSubKey(@"Software\Embarcadero\Locales", true)) key.DeleteValue(exe, false);
-                if (set == null)
-                    using (var key = Registry.LocalMachine.OpenSubKey(@"Software\Bratenix\Chaos Desktop", true)) key.DeleteValue("Exepath", false);
+                PutBack(Registry.CurrentUser, locales, createdLocales, exe);
+                if (set == null) PutBack(Registry.LocalMachine, program, createdProgram, "Exepath");
             }
         }
     }
