@@ -33,17 +33,19 @@ namespace Tests.ExcelAddin001
             Keep(@"SOFTWARE\Bratenix\ProjectWise", "TempPassword");
         }
 
-        /// <summary>Dispose puts back the HKCU value as it is now (or its key's absence).</summary>
+        /// <summary>Dispose puts back the HKCU value as it is now (or its absence, and that of the keys setting it creates).</summary>
         protected void Keep(string key, string name)
         {
-            using (var k = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key))
+            var hive = Microsoft.Win32.Registry.CurrentUser;
+            using (var k = hive.OpenSubKey(key))
             {
                 object value = k?.GetValue(name);
+                string created = RegistryPutBack.FirstMissingKey(hive, key);
                 putBack.Add(() =>
                 {
-                    if (k == null) { Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(key, false); return; }
-                    using (var now = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key))
-                        if (value != null) now.SetValue(name, value); else now.DeleteValue(name, false);
+                    if (value == null) { RegistryPutBack.Remove(hive, key, created, name); return; }
+                    using (var now = hive.CreateSubKey(key))
+                        now.SetValue(name, value);
                 });
             }
         }

@@ -112,29 +112,12 @@ namespace Tests.NamingConvention
             Assert.Equal(next, generator.Incr(ref message));
         }
 
-        /// <summary>The topmost key of the path that does not exist yet, or null: what setting a value there creates.</summary>
-        static string FirstMissingKey(RegistryKey hive, string path)
-        {
-            var parts = path.Split('\\');
-            for (int i = 1; i <= parts.Length; i++)
-                using (var key = hive.OpenSubKey(string.Join("\\", parts, 0, i)))
-                    if (key == null) return string.Join("\\", parts, 0, i);
-            return null;
-        }
-
-        /// <summary>Removes the value, or the keys setting it created.</summary>
-        static void PutBack(RegistryKey hive, string path, string created, string name)
-        {
-            if (created != null) hive.DeleteSubKeyTree(created, false);
-            else using (var key = hive.OpenSubKey(path, true)) key.DeleteValue(name, false);
-        }
-
         [Fact]
         public void LanguageComesFromTheInstalledProgramsLocale()
         {
             const string program = @"Software\Bratenix\Chaos Desktop", locales = @"Software\Embarcadero\Locales";
             string set = (string)Registry.LocalMachine.OpenSubKey(program)?.GetValue("Exepath"), exe = set ?? "/opt/chaosdesktop/ChaosDesktop.exe";
-            string createdProgram = FirstMissingKey(Registry.LocalMachine, program), createdLocales = FirstMissingKey(Registry.CurrentUser, locales);
+            string createdProgram = RegistryPutBack.FirstMissingKey(Registry.LocalMachine, program), createdLocales = RegistryPutBack.FirstMissingKey(Registry.CurrentUser, locales);
             var culture = CultureInfo.CurrentUICulture;
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + program, "Exepath", exe);
             try
@@ -150,8 +133,8 @@ namespace Tests.NamingConvention
             finally
             {
                 CultureInfo.CurrentUICulture = culture;
-                PutBack(Registry.CurrentUser, locales, createdLocales, exe);
-                if (set == null) PutBack(Registry.LocalMachine, program, createdProgram, "Exepath");
+                RegistryPutBack.Remove(Registry.CurrentUser, locales, createdLocales, exe);
+                if (set == null) RegistryPutBack.Remove(Registry.LocalMachine, program, createdProgram, "Exepath");
             }
         }
     }
