@@ -178,7 +178,7 @@ namespace ChaosDesktopCommonCode
                                 // Only the line right after [CommonTab] is checked for the
                                 // caption. Either way, line now holds that next line, so the
                                 // [CommonTab] header itself never becomes a project.
-                                if (line.StartsWith("Caption="))
+                                if (line != null && line.StartsWith("Caption="))
                                 {
                                     tabname = line.Replace("Caption=","").Trim();
                                 }
@@ -187,21 +187,21 @@ namespace ChaosDesktopCommonCode
                             // Every other bracketed header becomes one project. Example:
                             // "[Bridge]" followed by "Path=\\srv\bridge" gives Name "Bridge" and
                             // Path "\\srv\bridge".
-                            if (line.StartsWith("[") && line.EndsWith("]"))
+                            if (line != null && line.StartsWith("[") && line.EndsWith("]"))
                             {
                                 string name = line.Replace("[", "").Replace("]", "").Trim();
                                 string path = string.Empty;
                                 line = sr.ReadLine();
                                 // Path= is accepted on the first or second line after the header.
                                 // If neither line has it, the project is added with an empty Path.
-                                if (line.StartsWith("Path="))
+                                if (line != null && line.StartsWith("Path="))
                                 {
                                     path = line.Replace("Path=", "").Trim();
                                 }
                                 else
                                 {
-                                    line = sr.ReadLine();
-                                    if (line.StartsWith("Path="))
+                                    line = line == null ? null : sr.ReadLine();
+                                    if (line != null && line.StartsWith("Path="))
                                     {
                                         path = line.Replace("Path=", "").Trim();
                                     }
@@ -909,6 +909,12 @@ namespace ChaosDesktopCommonCode
             IMetadataItem metadataItem;
             bool canShowForm;
             IFolderItem item = GetInstance().GetRefreshedFolderItem();
+            if (item == null)
+            {
+                editMetadataForm.Dispose();
+                editMetadataForm = null;
+                return;
+            }
             metadataItem = item.Metadata[tag];
             // Kept for the click handler, which reads the data type, mask and tag from it after
             // the dialog closes.
@@ -1089,7 +1095,8 @@ namespace ChaosDesktopCommonCode
                                         metadataItem.MetaType.DataType,
                                         metadataItem.MetaType.EditMask, metadataItem.MetaType.ViewMask,
                                         metadataItem.Value);
-                                    if (MatchFlags(flagsNumericReadOnly, metadataItem.MetaType.EditType))
+                                    if (MatchFlags(flagsNumericReadOnly, metadataItem.MetaType.EditType) ||
+                                        !item.EffectiveRights.HasPermission(PermissionType.canModifyMetadata))
                                     {
                                         textbox.ReadOnly = true;
                                     }
@@ -1284,6 +1291,11 @@ namespace ChaosDesktopCommonCode
                         {
                             value = textbox.Text;
                         }
+                    }
+                    else
+                    {
+                        MessageBox.Show("The value does not match the required format!");
+                        return;
                     }
                 }
                 else
