@@ -31,7 +31,7 @@ namespace ChaosDesktopCommonCode.Forms
             string data = (string)e.Data.GetData(typeof(string));
             DevExpress.XtraGrid.Views.Grid.GridView view = grid.MainView as DevExpress.XtraGrid.Views.Grid.GridView;
             DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo hitInfo = view.CalcHitInfo(grid.PointToClient(new Point(e.X, e.Y)));
-            if (hitInfo.Column.FieldName != "DmsProperty")
+            if (hitInfo.Column == null || hitInfo.Column.FieldName != "DmsProperty")
             { e.Effect = DragDropEffects.None; return; }
             view.SetRowCellValue(hitInfo.RowHandle, hitInfo.Column, data);
             if (source == view)
@@ -144,6 +144,7 @@ namespace ChaosDesktopCommonCode.Forms
             gvMetadataExchangeSettings.DeleteSelectedRows();
             RewritePropertiesIDs();
             gcMetadataExchangeSettings.Refresh();
+            EnableSave(true);
         }
 
         private void buttonAddTemplateRow_Click(object sender, EventArgs e) // Vorlage hinzufügen
