@@ -235,7 +235,7 @@ namespace ChaosDesktopExcelAddin
                         //  assign the new value only if the new value
                         //  is not equal to the old value and the new value
                         //  is not empty nor null  
-                        if (cell.Value != null &&
+                        if (value != null &&
                             (cell.Value != value && value.ToString() != ""))
                         {
                             cell.Value = value;
