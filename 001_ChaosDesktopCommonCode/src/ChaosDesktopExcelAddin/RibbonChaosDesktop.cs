@@ -54,7 +54,7 @@ namespace ChaosDesktopExcelAddin
             var chaosDesktopPath = "";
             var chaosDesktopRegistryKey = Registry.LocalMachine.OpenSubKey(@"Software\Bratenix\Chaos Desktop");
             if (chaosDesktopRegistryKey != null)
-                chaosDesktopPath = chaosDesktopRegistryKey.GetValue("Exepath").ToString();
+                chaosDesktopPath = chaosDesktopRegistryKey.GetValue("Exepath")?.ToString();
 
             if (!string.IsNullOrEmpty(chaosDesktopPath))
             {
@@ -522,7 +522,7 @@ namespace ChaosDesktopExcelAddin
                     PropertySet propertySetUsed = null;
                     foreach (PropertySet propertySet in metadataLookup.PropertySets)
                     {
-                        var template = propertySet.Templates.Where(x => x.TemplateID.ToLower() == sAttachedTemplate.ToLower()).FirstOrDefault();
+                        var template = propertySet.Templates?.Where(x => x.TemplateID != null && x.TemplateID.ToLower() == sAttachedTemplate.ToLower()).FirstOrDefault();
                         if (template != null)
                         {
                             // If several property sets list the same template, the last one wins
