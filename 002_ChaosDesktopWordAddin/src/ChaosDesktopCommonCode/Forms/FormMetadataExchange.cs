@@ -556,7 +556,7 @@ namespace ChaosDesktopCommonCode.Forms
             {
                 ChaosDesktopCommonCode.Classes.Property property = _propertySet.Properties.Where(prop => prop.DmsProperty == metadataExchange.PWAttribute).FirstOrDefault();
                 if (property == null)
-                    return;
+                    continue;
 
                 // With UpdateDoc the document takes the DMS value, so the row is flagged only when
                 // both sides are empty.
@@ -585,7 +585,7 @@ namespace ChaosDesktopCommonCode.Forms
             {
                 ChaosDesktopCommonCode.Classes.Property property = _propertySet.Properties.Where(prop => prop.DmsProperty == metadataExchange.PWAttribute).FirstOrDefault();
                 if (property == null)
-                    return;
+                    continue;
 
                 if (property.Default != string.Empty)
                 {
