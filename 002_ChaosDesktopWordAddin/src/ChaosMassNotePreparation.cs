@@ -590,7 +590,7 @@ namespace ChaosDesktopWordAddin
             try
             {
                 // Without a project root there is no metadata configuration, so the cell is left
-                // with no paragraphs at all.
+                // with a single empty paragraph.
                 if (item?.ProjectRoot != null)
                 {
                     // The first paragraph exists before any entry is read, so text before the
@@ -664,6 +664,9 @@ namespace ChaosDesktopWordAddin
                 MessageBox.Show(Language.GetString("MESSAGE_EXECUTION_ERROR") + ex.Message);
                 paragraphList.Clear();
             }
+
+            if (paragraphList.Count == 0)
+                paragraphList.Add(new Paragraph());
 
             return paragraphList;
         }
