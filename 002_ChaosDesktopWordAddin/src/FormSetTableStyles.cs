@@ -320,7 +320,7 @@ namespace ChaosDesktopWordAddin
             this.set_table_styles_button_ok.Name = "set_table_styles_button_ok";
             this.set_table_styles_button_ok.Size = new System.Drawing.Size(75, 23);
             this.set_table_styles_button_ok.TabIndex = 8;
-            this.set_table_styles_button_ok.Text = "name";
+            this.set_table_styles_button_ok.Text = "OK";
             this.set_table_styles_button_ok.UseVisualStyleBackColor = true;
             this.set_table_styles_button_ok.Click += new System.EventHandler(this.setStyle);
             // 
