@@ -261,10 +261,11 @@ namespace ChaosDesktopWordAddin
                         metapropSet.Templates = new BindingList<Template>();
                     }
 
-                    template = metapropSet.Templates.Where(t => t.TemplateID != null && t.TemplateID.ToLower() == tempName.ToLower()).FirstOrDefault();
+                    Template match = metapropSet.Templates.Where(t => t.TemplateID != null && t.TemplateID.ToLower() == tempName.ToLower()).FirstOrDefault();
 
-                    if (template != null)
+                    if (match != null)
                     {
+                        template = match;
                         propertySet = metapropSet;
                     }
                 }
@@ -436,16 +437,31 @@ namespace ChaosDesktopWordAddin
             ProgressDialog p = new ProgressDialog();
             p.SetIndeterminate(true);
 
+            Exception error = null;
             Thread t = new Thread(new ThreadStart(
                 delegate ()
                 {
-                    UpdateJobDocumentsTable(selectedTables);
-
-                    p.Invoke(new MethodInvoker(p.HideDialog));
+                    try
+                    {
+                        UpdateJobDocumentsTable(selectedTables);
+                    }
+                    catch (Exception exc)
+                    {
+                        error = exc;
+                    }
+                    finally
+                    {
+                        p.Invoke(new MethodInvoker(p.HideDialog));
+                    }
                 }));
 
-            t.Start();
+            p.Shown += delegate { t.Start(); };
             p.ShowDialog();
+
+            if (error != null)
+            {
+                MessageBox.Show(Resources.ERROR_MESSAGE + "\n\n" + error.Message);
+            }
         }
 
         private static void UpdateJobDocumentsTable(IEnumerable<string> selectedTables)
@@ -789,7 +805,7 @@ namespace ChaosDesktopWordAddin
                     }
                     foreach (PropertySet metapropSet in mappings.PropertySets)
                     {
-                        if (metapropSet.Templates.Where(t => t.TemplateID.ToLower() == tempName.ToLower()).FirstOrDefault() != null)
+                        if (metapropSet.Templates != null && metapropSet.Templates.Where(t => t.TemplateID != null && t.TemplateID.ToLower() == tempName.ToLower()).FirstOrDefault() != null)
                         {
 
                             ps = metapropSet;
