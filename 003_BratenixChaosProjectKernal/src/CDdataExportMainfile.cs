@@ -64,9 +64,9 @@ namespace Bratenix.ChaosProjectKernal
             else
             {
                 // File.Exists resolves a relative path against the process working directory, not
-                // ownerPath. A relative file is therefore only accepted when it also exists
-                // relative to that working directory.
-                if (!string.IsNullOrEmpty(file) && File.Exists(file))
+                // ownerPath. A relative file is therefore combined with ownerPath before its
+                // existence is checked.
+                if (!string.IsNullOrEmpty(file) && File.Exists(System.IO.Path.Combine(ownerPath, file)))
                 {
                     var fileFromOwner = System.IO.Path.Combine(ownerPath, file);
                     FilePath = System.IO.Path.GetFullPath(fileFromOwner);
