@@ -222,16 +222,16 @@ namespace Bratenix.ChaosProjectKernal
 
                         // A job file sitting directly in the project folder gets the job folder as
                         // its root, with its own name as the subfolder.
-                        if (this.Path == docsetPath)
+                        if (this.Path.TrimEnd('\\') == docsetPath.TrimEnd('\\'))
                         {
-                            fiDocumentSet = new FolderInfo(this.Path + this.JobDir, this.Path + this.JobDir + "\\", true);
+                            fiDocumentSet = new FolderInfo(System.IO.Path.Combine(this.Path, this.JobDir), System.IO.Path.Combine(this.Path, this.JobDir).TrimEnd('\\') + "\\", true);
                             fiDocumentSet.SubRootFolder = docsetName + "\\";
                         }
                         else
                         {
                             // Removing the last three characters drops ".cj". For example,
                             // "C:\P\JOB\A.cj" becomes "C:\P\JOB\A\".
-                            fiDocumentSet = new FolderInfo(this.Path + this.JobDir, file.Remove(file.Length - 3) + "\\", true);
+                            fiDocumentSet = new FolderInfo(System.IO.Path.Combine(this.Path, this.JobDir), file.Remove(file.Length - 3) + "\\", true);
                         }
 
                         // Each non-empty line of the job file is read as one document path, using
