@@ -382,6 +382,7 @@ namespace PWwrapper.FunctionCalls.Forms
             if (!Directory.Exists(textTargetDirZIP.Text))
             {
                 XtraMessageBox.Show(Resources.BRATENIX_RES_EXPORT_TARGET_DIR_ERROR, Resources.BRATENIX_RES_MESSAGE, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
             }
             else if (checkCreateExcelFile.Checked)
             {
@@ -455,6 +456,7 @@ namespace PWwrapper.FunctionCalls.Forms
             if (!Directory.Exists(textTargetDirZIP.Text))
             {
                 XtraMessageBox.Show(Resources.BRATENIX_RES_EXPORT_TARGET_DIR_ERROR, Resources.BRATENIX_RES_MESSAGE, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
             }
             else if (checkCreateExcelFile.Checked)
             {
