@@ -101,11 +101,11 @@ namespace PWwrapper.FunctionCalls.Forms
 
             try
             {
-                filePaths = filter.SelectMany(f => Directory.GetDirectories(dia.SelectedPath, f, SearchOption.AllDirectories)).ToArray();
+                filePaths = filter.SelectMany(f => GetDirectoriesSkippingUnreadable(dia.SelectedPath, f)).ToArray();
             }
             catch (Exception ex)
             {
-                throw ex;
+                throw;
             }
             // A root without sub-folders is still offered as a single row.
             if (filePaths.Length == 0) filePaths = new[] { dia.SelectedPath };
@@ -121,6 +121,31 @@ namespace PWwrapper.FunctionCalls.Forms
             gridControlFolders.DataSource = _dt;
             gridViewFolders.PopulateColumns();
             gridViewFolders.BestFitColumns();
+        }
+        private static List<string> GetDirectoriesSkippingUnreadable(string root, string pattern)
+        {
+            List<string>  result  = new List<string>();
+            Stack<string> pending = new Stack<string>();
+            pending.Push(root);
+
+            while (pending.Count > 0)
+            {
+                string   current = pending.Pop();
+                string[] matched;
+                string[] subDirs;
+                try
+                {
+                    matched = Directory.GetDirectories(current, pattern);
+                    subDirs = Directory.GetDirectories(current);
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    continue;
+                }
+                result.AddRange(matched);
+                foreach (string dir in subDirs) pending.Push(dir);
+            }
+            return result;
         }
         private void AddRowsToDataTable(DataTable dt, List<string> clippedPath)
         {
@@ -195,7 +220,7 @@ namespace PWwrapper.FunctionCalls.Forms
                     string rowValue = gridViewFolders.GetRowCellDisplayText(cells[row].RowHandle, gridViewFolders.Columns[colIndex]);
                     if (cells.Count() > 1)
                     {
-                        if (cells.Count() > colIndex && colIndex < cells[colIndex].Column.VisibleIndex + 1) path += rowValue + "\\";
+                        if (colIndex < cells[row].Column.VisibleIndex + 1) path += rowValue + "\\";
                         else                                                                                path += rowValue;
                     }
                     else path += rowValue + "\\";
