@@ -94,8 +94,9 @@ namespace PWwrapper.FunctionCalls.Forms
             {
                 if ((pwAttribute = selectedPW as PWAttribute) != null)
                 {
-                    if (pwAttribute.ReadOnly || pwAttribute.DocumentCode)
+                    if (pwAttribute.ReadOnly || (pwAttribute.DocumentCode && this._checkPWDocCodeCDNamingConvention != null))
                     {
+                        e.Cancel = true;
                     }
 
                 }
@@ -113,8 +114,8 @@ namespace PWwrapper.FunctionCalls.Forms
                 if (pwAttribute.ReadOnly || (pwAttribute.DocumentCode && this._checkPWDocCodeCDNamingConvention != null))
                 {
 
-                    // This warns after the editor is already open and does not close it. Blocking
-                    // happens in EditFormShowing through e.Allow.
+                    // ShowingEditor already cancels the inline editor for these attributes; this
+                    // warning is a fallback and does not close an editor that is open.
                     string systemMessage = Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_MESSAGE;
 
                     XtraMessageBoxArgs args = null;
