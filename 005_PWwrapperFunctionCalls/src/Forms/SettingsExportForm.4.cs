@@ -335,6 +335,7 @@ namespace PWwrapper.FunctionCalls.Forms
                 catch (Exception es)
                 {
                     DevExpress.XtraEditors.XtraMessageBox.Show(Resources.BRATENIX_RES_NOT_VALID_CONFIG_FILE + "\n" + es.Message, Resources.BRATENIX_RES_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
                 }
             }
 
@@ -366,7 +367,7 @@ namespace PWwrapper.FunctionCalls.Forms
                                                                                                              .ToList()
                                                                                                              .Count;
 
-                    EnvCount = _projectWiseSettingsXMLClone.Datasources.Where(x => x.DatasourceName == _selectedDatasourceWithSettings.DatasourceName).FirstOrDefault()?.Environments.Count;
+                    EnvCount = _projectWiseSettingsXMLClone.Datasources.Where(x => x.DatasourceName == _selectedDatasourceWithSettings.DatasourceName).FirstOrDefault()?.Environments?.Count;
 
 
                     // If either count is null because the data source was not found, the lifted
