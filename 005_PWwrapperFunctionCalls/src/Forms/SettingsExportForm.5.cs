@@ -200,13 +200,14 @@ namespace PWwrapper.FunctionCalls.Forms
                         if (pwAttribute.PWValueList == null) continue;
 
                         // Only attributes with a value list, no prerequisite lists and a non-empty
-                        // source are pre-resolved. Their system variables are replaced inside the
-                        // cached attribute, so the substituted text persists for later clicks in
+                        // source are pre-resolved. Their system variables are replaced in a local
+                        // copy, so the cached attribute keeps the variables for later clicks in
                         // the same environment.
                         if (pwAttribute.PWValueList.PrerequisiteValueList != null && pwAttribute.PWValueList.PrerequisiteValueList.Count == 0 && !string.IsNullOrEmpty(pwAttribute.PWValueList.ValueListSource))
                         {
                             List<SortedList<string, string>> additionalValueLists = new List<SortedList<string, string>>();
 
+                            string valueListSource = pwAttribute.PWValueList.ValueListSource;
                             if (pwAttribute.PWValueList != null && pwAttribute.PWValueList.ValueListSource != null)
                             {
                                 foreach (string strSysVar in PWSystemVariable.GetSystemVariablesFromString(pwAttribute?.PWValueList?.ValueListSource))
@@ -239,11 +240,10 @@ namespace PWwrapper.FunctionCalls.Forms
 
                                         if (strValue != null)
                                         {
-                                            // This overwrites the source in the cached attribute.
-                                            // Any later lookup of this attribute in the
-                                            // environment sees the resolved text instead of the
-                                            // variable.
-                                            pwAttribute.PWValueList.ValueListSource = pwAttribute.PWValueList.ValueListSource.Replace(strSysVar, strValue);
+                                            // This changes only the local copy. Any later lookup
+                                            // of this attribute in the environment still sees
+                                            // the variable.
+                                            valueListSource = valueListSource.Replace(strSysVar, strValue);
                                         }
                                     }
                                 }
@@ -312,6 +312,7 @@ namespace PWwrapper.FunctionCalls.Forms
                             }
 
                             BratenixDocument.AdditionalValues additionalValues = new BratenixDocument.AdditionalValues();
+                            string valueListSource = attributeObject?.PWValueList?.ValueListSource;
                             if (attributeObject.PWValueList != null && attributeObject.PWValueList.ValueListSource != null)
                             {
                                 foreach (string strSysVar in PWSystemVariable.GetSystemVariablesFromString(attributeObject?.PWValueList?.ValueListSource))
@@ -345,7 +346,9 @@ namespace PWwrapper.FunctionCalls.Forms
                                         // branches also substitute an empty string.
                                         if (!string.IsNullOrEmpty(strValue))
                                         {
-                                            attributeObject.PWValueList.ValueListSource = attributeObject.PWValueList.ValueListSource.Replace(strSysVar, strValue);
+                                            // Only the local copy changes, so the cached source
+                                            // keeps the variable for the next preview.
+                                            valueListSource = valueListSource.Replace(strSysVar, strValue);
                                         }
                                     }
                                 }
@@ -353,9 +356,9 @@ namespace PWwrapper.FunctionCalls.Forms
 
                             // The SQL runs only after every variable in it has been substituted,
                             // so this call must stay after the loop.
-                            var valueList2 = BratenixValueList.GetValueList(PWAttributes.PWValueListType.SQLSelect, _focusedEnvironment.ID, attributeObject.PWTableID, attributeObject.PWColumnID, -1, attributeObject?.PWValueList?.ValueListSource);
+                            var valueList2 = BratenixValueList.GetValueList(PWAttributes.PWValueListType.SQLSelect, _focusedEnvironment.ID, attributeObject.PWTableID, attributeObject.PWColumnID, -1, valueListSource);
 
-                            PWValueListForm f2 = new PWValueListForm(_selectedProjectID, relevantComponentsList, valueList2, additionalValues, attribute.Label, attribute.FieldName + " - SQL Select Statement", attributeObject?.PWValueList?.ValueListSource, _focusedEnvironment.ID, attributeObject.PWTableID, attributeObject.PWColumnID);
+                            PWValueListForm f2 = new PWValueListForm(_selectedProjectID, relevantComponentsList, valueList2, additionalValues, attribute.Label, attribute.FieldName + " - SQL Select Statement", valueListSource, _focusedEnvironment.ID, attributeObject.PWTableID, attributeObject.PWColumnID);
                             f2.ShowDialog();
                         }
                         else if (attribute.DefaultValueType == "Select")
@@ -364,6 +367,7 @@ namespace PWwrapper.FunctionCalls.Forms
                             // value-list source.
                             BratenixDocument.AdditionalValues additionalValues = new BratenixDocument.AdditionalValues(); ;
 
+                            string defaultValueSource = attributeObject?.PWValueList?.DefaultValueSource;
                             if (attributeObject.PWValueList != null && attributeObject.PWValueList.DefaultValueSource != null)
                             {
                                 foreach (string strSysVar in PWSystemVariable.GetSystemVariablesFromString(attributeObject?.PWValueList?.DefaultValueSource))
@@ -405,7 +409,7 @@ namespace PWwrapper.FunctionCalls.Forms
                                         // A "$DOCUMENT$" token needs a picked file. Picking one
                                         // sets both the folder and the document used for the
                                         // variables that follow.
-                                        if (attributeObject?.PWValueList?.DefaultValueSource.ToUpper().Contains("$DOCUMENT$") == true)
+                                        if (defaultValueSource.ToUpper().Contains("$DOCUMENT$"))
                                         {
                                             int iSelectedProjectID, iSelectedDocumentID = -1;
                                             var documentPath = BratenixDialog.SelectSingelFileInProjectWise(this.Handle, _PROJECT.ProjectWiseSettings.StorageGlobalSettings.ProjectID, _PROJECT.ProjectWiseSettings.StorageGlobalSettings.DocumentID, "The SQLSelect needs a selected file", out iSelectedProjectID, out iSelectedDocumentID);
@@ -417,7 +421,7 @@ namespace PWwrapper.FunctionCalls.Forms
                                             _selectedDocumentID = iSelectedDocumentID;
                                         }
 
-                                        if (attributeObject?.PWValueList?.DefaultValueSource.ToUpper().Contains("$PROJECT#") == true || attributeObject?.PWValueList?.DefaultValueSource.ToUpper().Contains("$VAULT$") == true)
+                                        if (defaultValueSource.ToUpper().Contains("$PROJECT#") || defaultValueSource.ToUpper().Contains("$VAULT$"))
                                         {
                                             // A folder already set by the file picker or an
                                             // earlier prompt is reused without asking again.
@@ -438,9 +442,9 @@ namespace PWwrapper.FunctionCalls.Forms
                                         bool slen = PWSystemVariable.SystemVariableGet(_selectedProjectID, _selectedDocumentID, _focusedEnvironment.ID, strSysVar, ref strValue, systemVariableList, readFormall: true);
                                         if (strValue != null)
                                         {
-                                            // This changes the cached default source, so a second
-                                            // preview sees the substituted text, not the variable.
-                                            attributeObject.PWValueList.DefaultValueSource = attributeObject.PWValueList.DefaultValueSource.Replace(strSysVar, strValue);
+                                            // This changes only the local copy, so a second
+                                            // preview still sees the variable, not the old text.
+                                            defaultValueSource = defaultValueSource.Replace(strSysVar, strValue);
                                         }
                                     }
                                 }
@@ -448,9 +452,9 @@ namespace PWwrapper.FunctionCalls.Forms
 
                             // The default source has already been substituted in the loop above
                             // before it is run as SQL.
-                            var valueList2 = BratenixValueList.GetValueList(PWAttributes.PWValueListType.SQLSelect, _focusedEnvironment.ID, attributeObject.PWTableID, attributeObject.PWColumnID, -1, attributeObject?.PWValueList?.DefaultValueSource);
+                            var valueList2 = BratenixValueList.GetValueList(PWAttributes.PWValueListType.SQLSelect, _focusedEnvironment.ID, attributeObject.PWTableID, attributeObject.PWColumnID, -1, defaultValueSource);
 
-                            PWValueListForm f2 = new PWValueListForm(_selectedProjectID, relevantComponentsList, valueList2, additionalValues, attribute.Label, attribute.FieldName + " - SQL Select Statement", attributeObject?.PWValueList?.DefaultValueSource, _focusedEnvironment.ID, attributeObject.PWTableID, attributeObject.PWColumnID);
+                            PWValueListForm f2 = new PWValueListForm(_selectedProjectID, relevantComponentsList, valueList2, additionalValues, attribute.Label, attribute.FieldName + " - SQL Select Statement", defaultValueSource, _focusedEnvironment.ID, attributeObject.PWTableID, attributeObject.PWColumnID);
                             f2.ShowDialog();
                         }
                     }
