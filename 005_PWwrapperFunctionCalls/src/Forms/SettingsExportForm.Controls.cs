@@ -181,7 +181,8 @@ namespace PWwrapper.FunctionCalls.Forms
             if (view.LevelName == "Mappings")
             {
                 var rowEnv = masterView.GetRow(masterView.FocusedRowHandle) as Bratenix.ChaosProjectKernal.XMLEnvironment;
-                if (rowEnv != null)
+                _checkPWDocCodeCDNamingConvention = null;
+                if (rowEnv != null && _PWSession != null)
                 {
                     // The PW datasource is activated before any attribute or document code lookup
                     // below.
@@ -238,8 +239,8 @@ namespace PWwrapper.FunctionCalls.Forms
                                 }                             
                             }
                             // The check object is rebuilt only for N1 and N2. Under any other
-                            // convention, _checkPWDocCodeCDNamingConvention keeps whatever value
-                            // it had from an earlier expand.
+                            // convention, _checkPWDocCodeCDNamingConvention stays null for this
+                            // expand.
                             if (_PROJECT.IsNamingConvention == Bratenix.ChaosProjectKernal.Project.NamingConvention.NK1)
                             {
                                 _checkPWDocCodeCDNamingConvention = SetupDocCodeWithChaosNamingConventionNK1(_PROJECT.Configuration.docNameParts, docCodeDocType);
