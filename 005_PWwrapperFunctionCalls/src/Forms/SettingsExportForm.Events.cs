@@ -244,9 +244,8 @@ namespace PWwrapper.FunctionCalls.Forms
         private void checkAutoLoadToClient_CheckedChanged(object sender, EventArgs e)
         {
             if (_projectWiseSettingsXMLClone.StorageGlobalSettings == null) _projectWiseSettingsXMLClone.StorageGlobalSettings = new PWSettingsStorage();
-            // The flag is set to true on every change, including unchecking, so this handler never
-            // turns autoload off.
-            _projectWiseSettingsXMLClone.StorageGlobalSettings.AutoloadToClient = true;
+            // The flag follows the checkbox state, so unchecking turns autoload off.
+            _projectWiseSettingsXMLClone.StorageGlobalSettings.AutoloadToClient = checkAutoLoadToClient.Checked;
             EnableSave(true);
         }
 
