@@ -95,8 +95,7 @@ namespace PWwrapper.FunctionCalls.Forms
             if (info == null) return;
             if (view.FocusedRowHandle == -1)
             {
-                // A focused handle of -1 draws nothing; the view data is refreshed instead.
-                view.RefreshData();
+                // A focused handle of -1 draws nothing.
                 return;
             }
             Rectangle bounds = Rectangle.Empty;
@@ -284,7 +283,7 @@ namespace PWwrapper.FunctionCalls.Forms
         {
             // The data source list is rebuilt only when the text names an existing file. Otherwise
             // the grid gets an empty list.
-            if (System.IO.File.Exists(this.buttonEditSettingsFile.Text))
+            if (System.IO.File.Exists(GenericHelperFunctions.SystemClientEnvironment.GetIfEnvironmentPath(this.buttonEditSettingsFile.Text)))
             {
                 _datasourcesWithSettings = SetupDatasourceConfiguration(_dataSourceInfos, _projectWiseSettingsXMLClone);
                 this.lookUpEditDatasource.Properties.DataSource = _datasourcesWithSettings;
@@ -322,7 +321,8 @@ namespace PWwrapper.FunctionCalls.Forms
                             }
                             // An environment without additional settings gets four default rows,
                             // two for the active environment description and two for metadata.
-                            if (environment.Additional == null || environment.Additional.Count == 0)
+                            if (environment.Additional == null) environment.Additional = new BindingList<PWAdditionalSetting>();
+                            if (environment.Additional.Count == 0)
                             {
                                 environment.Additional.Add(new PWAdditionalSetting { AttributeData = "Description (on document)", Value = "", InputType = SystemInputType.ACTIVE_ENVIRONMENT_DESC.ToString() });
                                 environment.Additional.Add(new PWAdditionalSetting { AttributeData = "Audit Trail (new version)", Value = "", InputType = SystemInputType.ACTIVE_ENVIRONMENT_DESC.ToString() });
