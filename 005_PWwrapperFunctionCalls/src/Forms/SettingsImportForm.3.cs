@@ -77,8 +77,10 @@ namespace PWwrapper.FunctionCalls.Forms
                     {
                         _PWattributesAndDescriptions = PWAttributes.GetAttributeColumnNamesFromEnvironment(-1, -1, env.ID);
                     }
+                    else
+                        _PWattributesAndDescriptions.Clear();
                     // An empty attribute is appended so the lookup offers a blank choice. When no
-                    // environment matches, the previous list is kept and gets this entry too.
+                    // environment matches, it is appended to an emptied list.
                     _PWattributesAndDescriptions.Add(new BratenixAttribute());
                     repositoryItemLookUpEditPWAttributeData.DataSource = _PWattributesAndDescriptions;
                 }
@@ -213,6 +215,7 @@ namespace PWwrapper.FunctionCalls.Forms
 				{
 					XtraMessageBox.Show(Resources.BRATENIX_RES_NOT_VALID_CONFIG_FILE + "\n" + exc.Message
 						, Resources.BRATENIX_RES_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					return;
 				}
 			}
 
