@@ -22,7 +22,7 @@ namespace PWwrapper.FunctionCalls.Forms
     {
         /// <summary>
         /// Rebuilds the focused document type's mappings so they follow the project configuration's
-        /// meta types in order. Existing mappings are kept by matching their Value to the
+        /// meta types in order. Existing mappings are kept by matching their Tag to the
         /// configuration tag, and new tags get an empty mapping with the configured description.
         /// Save is enabled only when something was added or removed.
         /// </summary>
@@ -48,9 +48,9 @@ namespace PWwrapper.FunctionCalls.Forms
 
                     foreach (var meta in docType.docMetaTypes)
                     {
-                        // Mappings are found by Value and not by Tag, so a mapping keeps its
-                        // position only while its Value equals the configuration tag.
-                        var newmetype = focusedDocumentType.Mappings.Where(x => x.Value == meta.tag).FirstOrDefault();
+                        // Mappings are found by Tag, so a mapping keeps its assigned Value
+                        // while its Tag equals the configuration tag.
+                        var newmetype = focusedDocumentType.Mappings.Where(x => x.Tag == meta.tag).FirstOrDefault();
                         if (newmetype != null)
                         {
                             newmaps.Add(newmetype);
@@ -65,12 +65,12 @@ namespace PWwrapper.FunctionCalls.Forms
                         }
                     }
 
-                    // This counts mappings whose Value is no longer a configured tag. They are
+                    // This counts mappings whose Tag is no longer a configured tag. They are
                     // dropped because newmaps only holds configured tags. Example: configuration
                     // tags A,B,C and mappings A,D give add = 2 (B,C) and remove = 1 (D).
                     foreach (var mapping in focusedDocumentType.Mappings)
                     {
-                        if (docType.docMetaTypes.Where(x => x.tag == mapping.Value).FirstOrDefault() == null)
+                        if (docType.docMetaTypes.Where(x => x.tag == mapping.Tag).FirstOrDefault() == null)
                         {
                             remove++;
                         }
@@ -141,12 +141,12 @@ namespace PWwrapper.FunctionCalls.Forms
 
             if (importForm.SelectedDocumentType != null)
             {
-                // For each mapping of the focused type, a mapping with the same Value is taken
+                // For each mapping of the focused type, a mapping with the same Tag is taken
                 // from the chosen type, and its Value and FromDocSet are copied over. Mappings
                 // without a match are left unchanged.
                 foreach (var attribute1 in _focusedDocumentType.Mappings)
                 {
-                    var meta = importForm.SelectedDocumentType.Mappings.Where(x => x.Value == attribute1.Value).FirstOrDefault();
+                    var meta = importForm.SelectedDocumentType.Mappings.Where(x => x.Tag == attribute1.Tag).FirstOrDefault();
                     if (meta != null)
                     {
                         // Makes sure the attribute lookup list has an entry for the field, so the
@@ -154,7 +154,7 @@ namespace PWwrapper.FunctionCalls.Forms
                         var exist = _PWattributesAndDescriptions.Where(x => x.FieldName == meta.Value).FirstOrDefault();
                         if (exist == null)
                         {
-                            var item = new BratenixAttribute() { FieldName = attribute1.Value, Label = attribute1.Description };
+                            var item = new BratenixAttribute() { FieldName = meta.Value, Label = attribute1.Description };
                             _PWattributesAndDescriptions.Add(item);
                         }
 
