@@ -74,10 +74,9 @@ namespace PWwrapper.FunctionCalls.Forms
             var gridRowInfo = gridViewInfo.GetGridRowInfo(tempView.FocusedRowHandle);
             if (gridRowInfo == null) return;
 
-            // A focused handle of -1 means no data row has focus; the data is refreshed and
-            // nothing is drawn.
+            // A focused handle of -1 means no data row has focus; nothing is drawn.
             if (tempView.FocusedRowHandle == -1)
-            { tempView.RefreshData(); return; }
+            { return; }
             System.Drawing.Rectangle best = System.Drawing.Rectangle.Empty;
             best = gridRowInfo.Bounds;
             if (best != System.Drawing.Rectangle.Empty)
@@ -199,7 +198,7 @@ namespace PWwrapper.FunctionCalls.Forms
 
         private void buttonEditSettingsFile_EditValueChanged(object sender, EventArgs e)
         {
-            string path = buttonEditSettingsFile.Text;
+            string path = GenericHelperFunctions.SystemClientEnvironment.GetIfEnvironmentPath(buttonEditSettingsFile.Text);
             // The data source entries are rebuilt only when the text names an existing file;
             // otherwise the grid is emptied.
             if (System.IO.File.Exists(path))
@@ -361,11 +360,14 @@ namespace PWwrapper.FunctionCalls.Forms
                                                                             .FirstOrDefault();
                                 if (environmentId != null)
                                     _PWattributesAndDescriptions = PWAttributes.GetAttributeColumnNamesFromEnvironment(-1, -1, environmentId.ID);
+                                else
+                                    _PWattributesAndDescriptions.Clear();
                                 // A blank attribute entry is appended after the lookup. If no
-                                // environment matches, it is appended to the list from the
-                                // previous lookup.
+                                // environment matches, it is appended to an emptied list.
                                 _PWattributesAndDescriptions.Add(new BratenixAttribute());
                             }
+                            else
+                                _PWattributesAndDescriptions?.Clear();
 
                         }
                     }
