@@ -717,7 +717,7 @@ namespace PWwrapper.FunctionCalls
 
             if (environment != null)
             {
-                var doctype = ChaosConfiguration.docTypes.Where(x => x.name.ToLower() == environment.ChaosDocType.ToLower()).FirstOrDefault();
+                var doctype = ChaosConfiguration.docTypes.Where(x => x.name.ToLower() == environment.ChaosDocType?.ToLower()).FirstOrDefault();
 
                 // Only metadata types marked history == 1 can feed the revision parts of the audit
                 // trail.
@@ -759,9 +759,9 @@ namespace PWwrapper.FunctionCalls
                             case "LAST_REVISION_CHARACTER_AND_DESCRIPTION":
                                 {
                                     auditTrail = "";
-                                    // Uses doctype without a null check, so an environment whose
-                                    // ChaosDocType is not configured throws here.
-                                    var metadata = mainfile.Metadatas.Where(x => x.ChaosFieldName.ToLower() == doctype.historyLink.ToLower()).FirstOrDefault();
+                                    // An environment whose ChaosDocType is not configured has no
+                                    // revision character, so only the description is used.
+                                    var metadata = doctype == null ? null : mainfile.Metadatas.Where(x => x.ChaosFieldName.ToLower() == doctype.historyLink.ToLower()).FirstOrDefault();
                                     if (metadata != null)
                                     {
                                         auditTrail += (metadata.Value != null ? metadata.Value + " | " : "");
@@ -796,7 +796,7 @@ namespace PWwrapper.FunctionCalls
                             case "LAST_REVISION_(ALL)":
                                 {
                                     auditTrail = "";
-                                    var metadata = mainfile.Metadatas.Where(x => x.ChaosFieldName.ToLower() == doctype.historyLink.ToLower()).FirstOrDefault();
+                                    var metadata = doctype == null ? null : mainfile.Metadatas.Where(x => x.ChaosFieldName.ToLower() == doctype.historyLink.ToLower()).FirstOrDefault();
                                     if (metadata != null)
                                     {
                                         auditTrail += (metadata.Value != null ? metadata.Value + " | " : "");
@@ -804,7 +804,7 @@ namespace PWwrapper.FunctionCalls
 
                                     foreach (MetaTypesMetaType historyMeta in metatypesForHistory)
                                     {
-                                        if (doctype.historyLink != null)
+                                        if (doctype?.historyLink != null)
                                         {
                                             // The history-link field is already at the front, so
                                             // it is skipped here to avoid adding it twice. Every
@@ -936,9 +936,9 @@ namespace PWwrapper.FunctionCalls
 
             if (envDocTypes.Count > 0)
             {
-                // OrderBy sorts ascending, so First() picks the document type with the lowest
-                // count. For counts A=3 and B=1, B is chosen.
-                var mostCommonDocTypeDictSorted = envDocTypes.OrderBy(v => v.Value);
+                // OrderByDescending sorts by count from the highest, so First() picks the most
+                // common document type. For counts A=3 and B=1, A is chosen.
+                var mostCommonDocTypeDictSorted = envDocTypes.OrderByDescending(v => v.Value);
 
                 if (mostCommonDocTypeDictSorted.Count() > 0)
                 {
