@@ -326,14 +326,17 @@ namespace PWwrapper.FunctionCalls {
 						doc.DmsFilePath = Path.Combine(targetFolder, Path.GetFileName(doc.FileName));
 					}
 
-					// The return value is ignored, so a cancellation only stops the current folder
-					// and recursion goes on to the subfolders.
-					DownloadFiles(selectedDatasourceWithSettings, project.Documents, progress, cancelToken);
+					// A false result means cancellation, so recursion stops there.
+					if (!DownloadFiles(selectedDatasourceWithSettings, project.Documents, progress, cancelToken)) {
+						return false;
+					}
 
 					//For every subfolder, run this method recursively
 					foreach (var project1 in project.SubProjects) {
 						var newTargetFolder = Path.Combine(targetFolder, project1.Name);
-						DownloadFilesCreatingFoldersRecursively(dataSourceHandle, selectedDatasourceWithSettings, newTargetFolder, project1, progress, cancelToken);
+						if (!DownloadFilesCreatingFoldersRecursively(dataSourceHandle, selectedDatasourceWithSettings, newTargetFolder, project1, progress, cancelToken)) {
+							return false;
+						}
 					}
 				}
 			} catch (Exception e) {
@@ -421,7 +424,7 @@ namespace PWwrapper.FunctionCalls {
 
 		/// <summary>
 		/// Returns the shared static total rather than a local sum, so results from earlier calls
-		/// carry over and a missing folder resets the total to 0.
+		/// carry over.
 		/// </summary>
 		public static int CheckFilesAndFoldersRecursively(int existsCount, string targetFolder, BratenixPWProject.BratenixPWProjectItem project) {
 			var fileExistsCount = existsCount;
@@ -436,10 +439,10 @@ namespace PWwrapper.FunctionCalls {
                     foreach (var project1 in project.SubProjects) {
                         // The recursive result is discarded; subfolder counts reach the caller
                         // only through the static total.
-                        CheckFilesAndFoldersRecursively(fileExistsCount, newTargetFolder, project1);
+                        CheckFilesAndFoldersRecursively(0, newTargetFolder, project1);
                     }
                 } else {
-					_fileExistsCount = 0;
+					_fileExistsCount = _fileExistsCount + fileExistsCount;
 				}
 			} catch (Exception e) {
 				throw e;
