@@ -101,10 +101,9 @@ namespace Bratenix.PWwrapper
 
 		/// <summary>
 		/// DocumentCode is a class type, and XmlSerializer only allows simple types as XML
-		/// attributes, so building a serializer for this class is expected to fail on this
-		/// property.
+		/// attributes, so this property is written as a child element.
 		/// </summary>
-		[XmlAttribute]
+		[XmlElement]
 		[ReadOnly(true)]
 		[DisplayName("PW Doc Code")]
 		public BratenixDocCode DocumentCode	{
