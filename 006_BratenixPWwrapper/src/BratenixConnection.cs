@@ -55,17 +55,16 @@ namespace Bratenix.PWwrapper
 				{
 					if (File.Exists(Path.Combine(projectwisePath, "dmscli.dll")))
 						// try to initialize again
-						PWConnection.aaApi_Initialize(0);
+						initSuccess = PWConnection.aaApi_Initialize(0);
 				}
 			}
 
-			// Once dmscli.dll exists in the found folder, this returns true without checking the
-			// result of the retry.
+			// Once dmscli.dll exists in the found folder, this returns the result of the retry.
 			if (!initSuccess && !String.IsNullOrEmpty(projectwisePath))
 			{
-				// PW dlls can be found -> initialize was successful
+				// PW dlls can be found -> report the result of the retry
 				if (File.Exists(Path.Combine(projectwisePath, "dmscli.dll")))
-					return true;
+					return initSuccess;
 			}
 
 			return initSuccess;
