@@ -349,9 +349,9 @@ namespace Bratenix.PWwrapper
         {
             sysVariableValue = "";
 
-            // Only a negative select result counts as failure here. A result of 0 still falls
-            // through to the switch.
-            if (PWDocument.aaApi_SelectDocument(iProjId, iDocId) < 0)
+            // A select result of 0 or less means the document was not found, and the method
+            // returns false.
+            if (PWDocument.aaApi_SelectDocument(iProjId, iDocId) <= 0)
                 return false;
 
             switch (sysVariableName)
