@@ -39,9 +39,9 @@ namespace Bratenix.PWwrapper
         public static bool GetEnvironmentInfos(int iEnvId, string sysVariableName, out string sysVariableValue)
         {
             sysVariableValue = "";
-            // Any negative result from the selection counts as failure, and sysVariableValue is
-            // left empty.
-            if(PWEnvironment.aaApi_SelectEnv(iEnvId) < 0)
+            // A result of zero or less (no environment selected) counts as failure, and
+            // sysVariableValue is left empty.
+            if(PWEnvironment.aaApi_SelectEnv(iEnvId) <= 0)
             {
                 return false;
             }
@@ -76,7 +76,7 @@ namespace Bratenix.PWwrapper
                 case "$ENV.TABLENAME$":
                     // The table lookup is passed the environment id itself, so here the table id
                     // is taken to be equal to the environment id.
-                    if(PWTable.aaApi_SelectTable(iEnvId) < 0)
+                    if(PWTable.aaApi_SelectTable(iEnvId) <= 0)
                     {
                         return false;
                     }
@@ -87,14 +87,14 @@ namespace Bratenix.PWwrapper
                     }
                     break;
                 case "$ENV.ATTR$":
-                    sysVariableValue = PWEnvironment.aaApi_GetEnvStringProperty(PWConstants.EnvironmentProperty.AttrNo, 0).ToString();
+                    sysVariableValue = PWEnvironment.aaApi_GetEnvNumericProperty(PWConstants.EnvironmentProperty.AttrNo, 0).ToString();
                     if (sysVariableValue == "")
                     {
                         return false;
                     }
                     break;
                 case "$ENV.PARAM$":
-                    sysVariableValue = PWEnvironment.aaApi_GetEnvStringProperty(PWConstants.EnvironmentProperty.Flags, 0).ToString();
+                    sysVariableValue = PWEnvironment.aaApi_GetEnvNumericProperty(PWConstants.EnvironmentProperty.Flags, 0).ToString();
                     if (sysVariableValue == "")
                     {
                         return false;
