@@ -199,10 +199,12 @@ namespace Bratenix.PWwrapper
 
                     else if (!folderExists & !doCreateFolders)
                     {
-                        // A missing folder with creation off is reported, but the loop carries on
-                        // with childVaultID from the last match.
+                        // A missing folder with creation off is reported, and the walk stops with
+                        // childVaultID cleared.
                         PWMessage.aaApi_SetLastError(PWConstants.AAERR_USERERROR_FIRST + 11, vaultName, "Folder is missing");
                         PWMessage.ShowPWError();
+                        childVaultID = 0;
+                        return false;
                     }
                     else if (folderExists & doCreateFolders)
                     {
