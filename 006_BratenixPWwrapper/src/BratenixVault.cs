@@ -12,8 +12,8 @@ namespace Bratenix.PWwrapper
             int iValue = 0;
             sysVariableValue = "";
             // Every property read below works on the project this call selects, so it must run
-            // first; a negative result ends the lookup before any property is read.
-            if (PWProject.aaApi_SelectProject(iProjId) < 0)
+            // first; a result of zero or less ends the lookup before any property is read.
+            if (PWProject.aaApi_SelectProject(iProjId) <= 0)
             {
                 return false;
             }
