@@ -317,12 +317,14 @@ CallingConvention.StdCall)]
                 // The handle comes from the wrapper, which returns IntPtr.Zero instead of
                 // throwing, so a zero handle still reaches GetConnectionInfo2.
                 hDataSource = GetActiveDatasource();
-                GetConnectionInfo2(hDataSource, ref lpbODBC, ref lpNativeType,
-                    ref lpLoginType, out DataSource, out UserName, out Schema);
-                // The password lookup uses the user name that GetConnectionInfo2 just filled in,
-                // so these two steps must stay in this order.
-                TempPassword = GetUserPassword(UserName);
-                return true;
+                if (IntPtr.Zero != GetConnectionInfo2(hDataSource, ref lpbODBC, ref lpNativeType,
+                    ref lpLoginType, out DataSource, out UserName, out Schema))
+                {
+                    // The password lookup uses the user name that GetConnectionInfo2 just filled in,
+                    // so these two steps must stay in this order.
+                    TempPassword = GetUserPassword(UserName);
+                    return true;
+                }
             }
             catch (Exception )
             {
