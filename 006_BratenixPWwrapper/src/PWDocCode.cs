@@ -34,11 +34,11 @@ namespace Bratenix.PWwrapper
         public static extern int aaApi_CodeStringGetItemCount(string lpctstrCodeContext);
 
         /// <summary>
-        /// The buffer is declared as an out StringBuilder, so the marshaler, not the caller,
-        /// decides what the native side is given.
+        /// The buffer is declared as a StringBuilder, so the native side writes into memory
+        /// the caller allocated.
         /// </summary>
         [DllImport("dmscli.dll", CharSet = CharSet.Unicode, EntryPoint = "aaApi_CodeStringGetNextItem")]
-        unsafe private static extern int aaApi_CodeStringGetNextItem(string lpctstrCodeContext, int piPos, out StringBuilder lptstrCodeItem, int iBufSize);
+        unsafe private static extern int aaApi_CodeStringGetNextItem(string lpctstrCodeContext, int piPos, StringBuilder lptstrCodeItem, int iBufSize);
 
         public static string aaApi_GetEnvCodeDefStringProperty(PWConstants.DocumentCodeDefinitionProperty propertyID, int index)
         {    
@@ -52,7 +52,7 @@ namespace Bratenix.PWwrapper
             // This buffer has a fixed 256 characters, while the size passed on to the native call
             // comes from the caller's iBufSize.
             StringBuilder buf = new StringBuilder(256);
-            int retVal = aaApi_CodeStringGetNextItem(lpctstrCodeContext, piPos, out buf, iBufSize);
+            int retVal = aaApi_CodeStringGetNextItem(lpctstrCodeContext, piPos, buf, iBufSize);
             // The text is copied into an immutable string here, so the returned item no longer
             // depends on the native buffer.
             codeItem = buf.ToString();
