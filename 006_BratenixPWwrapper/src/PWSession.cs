@@ -184,7 +184,7 @@ namespace Bratenix.PWwrapper
 		public static extern int						aaApi_SelectDatasourcesByServer(uint ulFlags,StringBuilder strServerAddr,uint ulType);
 		[DllImport("dmscli.dll",CharSet=CharSet.Unicode,EntryPoint="aaApi_SelectDatasourcesByServer")]
 		public static extern int						aaApi_SelectDatasourcesByServer2(uint ulFlags,string strServerAddr,uint ulType);
-		[DllImport("dmscli.dll",CharSet=CharSet.Unicode,EntryPoint="aaApi_SelectDatasourcesByServer")]
+		[DllImport("dmscli.dll",CharSet=CharSet.Unicode,EntryPoint="aaApi_SelectDataSourceDataBufferByServer")]
 		public static extern IntPtr						aaApi_SelectDataSourceDataBufferByServer2(uint ulFlags,string strServerAddr,uint ulType);
 
 		[DllImport("dmscli.dll",CharSet=CharSet.Unicode)]
