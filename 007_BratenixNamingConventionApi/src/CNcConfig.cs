@@ -121,8 +121,8 @@ namespace Bratenix.NamingConvention.Api
         foreach (CNcList lList in FConfigLists.Items)
         {
           // A deleted list is kept, both in the XML and in memory, while any name part still
-          // references it. Its ChangeType stays deleted, so the final sweep below removes it from
-          // memory anyway.
+          // references it. Its ChangeType stays deleted, and the failed save skips the final sweep
+          // below, so it stays in memory for a later save.
           if (lList.ChangeType == NcChangeType.ctDeleted)
           {
             if (ListInUse(lList))
@@ -170,6 +170,11 @@ namespace Bratenix.NamingConvention.Api
             {
               foreach (CNcListItem lListItem in lList.Items)
               {
+                if (lListItem.ChangeType == NcChangeType.ctDeleted)
+                {
+                  continue;
+                }
+
                 XmlNode xmlListItem = xmlDoc.CreateElement("ListItem");
 
                 xmlListItems.AppendChild(xmlListItem);
@@ -382,8 +387,9 @@ namespace Bratenix.NamingConvention.Api
         }
 
         // The loop runs backwards so that Remove does not shift indexes that are still to be
-        // visited. Deleted items and lists are dropped only after all XML edits, so the
+        // visited. Deleted items and lists are dropped only after all XML edits succeeded, so the
         // enumerations above were never modified during iteration.
+        if (lResult)
         for (Int32 iListPos = FConfigLists.Items.Count - 1; iListPos >= 0; iListPos--)
         { 
           INcList lList = FConfigLists.Items[iListPos];
@@ -615,6 +621,11 @@ namespace Bratenix.NamingConvention.Api
             {
               foreach (CNcNamePartList lNamePartList in lNamePart.Items)
               {
+                if (lNamePartList.ChangeType == NcChangeType.ctDeleted)
+                {
+                  continue;
+                }
+
                 XmlNode xmlNamePartList = xmlDoc.CreateElement("NamePartList");
 
                 xmlNameParts.AppendChild(xmlNamePartList);
@@ -899,6 +910,7 @@ namespace Bratenix.NamingConvention.Api
           }
         }
 
+        if (lResult)
         for (Int32 iNamePartPos = FConfigNameParts.Items.Count - 1; iNamePartPos >= 0; iNamePartPos--)
         {
           INcNamePart lNamePart = FConfigNameParts.Items[iNamePartPos];
@@ -1011,6 +1023,11 @@ namespace Bratenix.NamingConvention.Api
             {
               foreach (CNcNamingConventionNamePart lNamingConventionNamePart in lNamingConvention.Items)
               {
+                if (lNamingConventionNamePart.ChangeType == NcChangeType.ctDeleted)
+                {
+                  continue;
+                }
+
                 XmlNode xmlNamingConventionNamePart = xmlDoc.CreateElement("NamingConventionNamePart");
 
                 xmlNameParts.AppendChild(xmlNamingConventionNamePart);
@@ -1215,6 +1232,7 @@ namespace Bratenix.NamingConvention.Api
           }
         }
 
+        if (lResult)
         for (Int32 iNamingConventionPos = FConfigNamingConventions.Items.Count - 1; iNamingConventionPos >= 0; iNamingConventionPos--)
         {
           INcNamingConvention lNamingConvention = FConfigNamingConventions.Items[iNamingConventionPos];
@@ -1360,9 +1378,9 @@ namespace Bratenix.NamingConvention.Api
     }
 
     /// <summary>
-    /// Unlike SaveToString, the target file must already exist. A failing CanSave returns
-    /// immediately and the file is left unwritten. An earlier section that was already applied
-    /// remains only in the in-memory document.
+    /// Unlike SaveToString, the target file must already exist. A failing CanSave for lists returns
+    /// immediately and the file is left unwritten. A later section whose CanSave fails is skipped,
+    /// and the file is still written with the sections already applied.
     /// </summary>
     public Boolean SaveToFile(String AXmlConfigFile, ref String AXmlString, ref String AMessage)
     {
@@ -1416,22 +1434,22 @@ namespace Bratenix.NamingConvention.Api
 
         if (lSaveNamePartsConfig)
         {
-          if (!((CNcConfigNameParts)ConfigNameParts).CanSave(ref AMessage))
-          {
-            return false;
-          }
+          lResult2 = false;
 
-          lResult2 = SaveConfigNamePartsChangesToXmlDocument(ref FXmlDocument, ref AMessage);
+          if (((CNcConfigNameParts)ConfigNameParts).CanSave(ref AMessage))
+          {
+            lResult2 = SaveConfigNamePartsChangesToXmlDocument(ref FXmlDocument, ref AMessage);
+          }
         }
 
         if (lSaveNamingConventionsConfig)
         {
-          if (!((CNcConfigNamingConventions)ConfigNamingConventions).CanSave(ref AMessage))
-          {
-            return false;
-          }
+          lResult3 = false;
 
-          lResult3 = SaveConfigNamingConventionsChangesToXmlDocument(ref FXmlDocument, ref AMessage);
+          if (((CNcConfigNamingConventions)ConfigNamingConventions).CanSave(ref AMessage))
+          {
+            lResult3 = SaveConfigNamingConventionsChangesToXmlDocument(ref FXmlDocument, ref AMessage);
+          }
         }
 
         // The file is written even if a section save returned false, so a partly applied result
