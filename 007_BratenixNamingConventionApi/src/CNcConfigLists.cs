@@ -60,8 +60,8 @@ namespace Bratenix.NamingConvention.Api
         /// <returns></returns>
         public INcList Add(string AName)
         {
-            CNcList LLists = (CNcList) FindByName(AName);
-            if (LLists != null)
+            foreach (CNcList LLists in FLists)
+            if (String.Equals(LLists.Name, AName, StringComparison.CurrentCultureIgnoreCase))
             {
                 // A name held only by a deleted list may be reused under a new id.
                 if (LLists.ChangeType != NcChangeType.ctDeleted)
