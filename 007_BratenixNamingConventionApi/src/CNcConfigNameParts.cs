@@ -61,11 +61,10 @@ namespace Bratenix.NamingConvention.Api
         /// <returns></returns>
         public INcNamePart Add(string AName)
         {
-            CNcNamePart LNamePart = (CNcNamePart) FindByName(AName);
-            if (LNamePart != null)
+            foreach (CNcNamePart LNamePart in FNameParts)
             {
                 // A name held only by a deleted part may be reused; the new part gets a new id.
-                if (LNamePart.ChangeType != NcChangeType.ctDeleted)
+                if (String.Equals(LNamePart.Name, AName, StringComparison.CurrentCultureIgnoreCase) && LNamePart.ChangeType != NcChangeType.ctDeleted)
                 {
                     throw new ArgumentException(Properties.Resources.NamePartAlreadyExistsPrompt + AName);
                 }
