@@ -78,8 +78,7 @@ namespace Bratenix.NamingConvention.Api
         /// <returns>The found convention, else NIL.</returns>
         public INcNamingConvention FindByName(string AName)
         {
-            // Returns the first match in insertion order, including a convention marked deleted;
-            // Add relies on seeing such entries.
+            // Returns the first match in insertion order, including a convention marked deleted.
             foreach (CNcNamingConvention c in FNamingConventions)
             {
                 // Names compare case-insensitively under the current culture, so "Report" and
@@ -140,7 +139,16 @@ namespace Bratenix.NamingConvention.Api
         {
             // A name held only by a convention marked deleted may be reused, so the collection can
             // then hold two entries with that name.
-            CNcNamingConvention d = (CNcNamingConvention)FindByName(AName);
+            CNcNamingConvention d = null;
+            foreach (CNcNamingConvention c in FNamingConventions)
+            {
+                if (c.ChangeType != NcChangeType.ctDeleted &&
+                    String.Equals(c.Name, AName, StringComparison.CurrentCultureIgnoreCase))
+                {
+                    d = c;
+                    break;
+                }
+            }
 
             if (d != null && d.ChangeType != NcChangeType.ctDeleted)
             {
