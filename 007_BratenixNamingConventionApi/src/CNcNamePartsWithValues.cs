@@ -991,8 +991,10 @@ namespace Bratenix.NamingConvention.Api
                                         AMessage = Resources.SetSeqGeneratorFailed;
                                         return false;
                                     }
+                                    string takenValue = NextFreeNameValue;
                                     NextFreeNameValue = FSequenceGenerator.Incr(ref AMessage);
-                                    if (String.IsNullOrEmpty(NextFreeNameValue))
+                                    // An exhausted value, e.g. "ZZZ", comes back unchanged.
+                                    if (String.IsNullOrEmpty(NextFreeNameValue) || NextFreeNameValue == takenValue)
                                     {
                                         AMessage = Resources.IncrementSeqGeneratorFailed;
                                         return false;
@@ -1079,7 +1081,10 @@ namespace Bratenix.NamingConvention.Api
                                             if(String.Compare(foundext, AExt) == 0)
                                             {
                                                 // Eliminate pre to have only number eq. FooBar_1962_250_000023" --> "000023"
-                                                piece = piece.Replace(pre, "");
+                                                if (pre.Length > 0)
+                                                {
+                                                    piece = piece.Replace(pre, "");
+                                                }
                                                 // Eliminate post if any eq. post = "" in the example
                                                 if (post.Length > 0)
                                                 {
@@ -1135,6 +1140,12 @@ namespace Bratenix.NamingConvention.Api
                                         }
                                         // Add another zero to force length
                                         NextFreeNameValue = "0" + seqpart.NamePart.NamePart.SequenceStart;
+                                    }
+                                    else if (piece2 == NextFreeNameValue)
+                                    {
+                                        // Exhausted at the longest allowed length: no free value left.
+                                        AMessage = Resources.NewValueBiggerThenMaxAllowed;
+                                        return false;
                                     }
                                 }
 
@@ -1276,12 +1287,11 @@ namespace Bratenix.NamingConvention.Api
                             }
                             else if (np.NamePartType == NcNamePartType.npFree)
                             {
-                                // A fixed length over 10 makes Substring throw
-                                // ArgumentOutOfRangeException.
+                                // A fixed length over 10 pads the example text with spaces.
                                 string test = "Any string";
                                 if (np.IsFixedLength)
                                 {
-                                    npwv.ActiveValue = test.Substring(0, np.Length);
+                                    npwv.ActiveValue = test.PadRight(np.Length).Substring(0, np.Length);
                                 }
                                 else
                                 {
