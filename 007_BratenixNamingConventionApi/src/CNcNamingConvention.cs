@@ -389,7 +389,7 @@ namespace Bratenix.NamingConvention.Api
                 // be saved.
                 if ((namingConventionNamePart != null) &&
                     (namingConventionNamePart.ChangeType != NcChangeType.ctDeleted))
-                    namingConvention.Add(namingConventionNamePart.NamePart, namingConventionNamePart.Position);
+                    namingConvention.FNamingConventionNameParts.Add(new CNcNamingConventionNamePart(namingConvention, Guid.NewGuid().ToString(), ((CNcNamePart)namingConventionNamePart.NamePart).Id, namingConventionNamePart.Position));
             }
 
             // Sorting by position is needed because the following rules depend on which part comes
