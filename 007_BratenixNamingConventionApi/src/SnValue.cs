@@ -72,8 +72,10 @@ namespace Bratenix.NamingConvention.Api
         public bool GetPrev(ref string ANewChar, ref bool ANewCharWasLast)
         {
             int pos = FValueList.IndexOf(FCurrentChar);
-            // A current character that cannot be found gives pos -1, which is not 0, so pos--
-            // makes it -2 and the indexer throws.
+            // A current character that cannot be found is placed after the last entry, so pos--
+            // steps it to the last entry.
+            if (pos < 0)
+                pos = FValueList.Count;
             ANewCharWasLast = pos == 0;
             if (ANewCharWasLast)
                 if (FIndex == 1)
