@@ -281,10 +281,14 @@ namespace Bratenix.ChaosKernel.Api
 			{
 				return false;
 			}
-			CDiskFolder ex = GetDiskFolder();
 			// A recorder is allowed either by its own code or when the owning disk folder accepts
 			// files. The folder is only consulted if the code is refused.
-			return IsAllowed(1179926u) || (ex != null && ex.CanAddFile());
+			if (IsAllowed(1179926u))
+			{
+				return true;
+			}
+			CDiskFolder ex = GetDiskFolder();
+			return ex != null && ex.CanAddFile();
 		}
 		public bool CanRecordIntoFolder()
 		{
