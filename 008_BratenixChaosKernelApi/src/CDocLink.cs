@@ -81,12 +81,12 @@ namespace Bratenix.ChaosKernel.Api
         }
 
         /// <summary>
-        /// Only fires when no target is resolved; a link whose target is already set stays silent
+        /// Only fires when a target was resolved; a link with no target resolved stays silent
         /// here even when notify is true.
         /// </summary>
         private void UpdateLinkedTo(Boolean notify)
         {
-            if (mLinkedTo == null)
+            if (mLinkedTo != null)
             {
                 mLinkedTo = null;
                 if (notify)
@@ -754,9 +754,8 @@ namespace Bratenix.ChaosKernel.Api
             {
                 return false;
             }
-            // TrimStart removes only leading quotes. If text comes before the opening quote, the
-            // next IndexOf finds that same opening quote again.
-            value = value.TrimStart(new Char[] { '\"' });
+            // Everything up to and including the opening quote is dropped.
+            value = value.Substring(quotePos + 1);
 
             quotePos = value.IndexOf('"');
             if (quotePos == -1)
@@ -783,7 +782,7 @@ namespace Bratenix.ChaosKernel.Api
                 ch = text[i];
                 if (ch == '\\')
                 {
-                    if (i + 1 != (text.Length - 1))
+                    if (i + 1 < (text.Length - 1))
                     {
                         if (text[i + 1] == '\\')
                         {
@@ -802,7 +801,7 @@ namespace Bratenix.ChaosKernel.Api
         /// <summary>
         /// Reads the longest run of number characters. Either '.' or ',' is accepted as the decimal
         /// mark, and text that does not parse gives 0 but still counts as read. skipMinus drops
-        /// leading minus signs, so scale and rotation values are always read as non-negative.
+        /// leading minus signs.
         /// </summary>
         private static Boolean ReadNumber(Boolean skipMinus, ref Double value, ref String line)
         {
@@ -881,9 +880,8 @@ namespace Bratenix.ChaosKernel.Api
             {
                 String numberStr = line.Substring(0, numberPartLength);
                 Char separator = Convert.ToChar(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
-                // Only '.' is swapped for the current culture's mark before parsing; a ',' is left
-                // as it is and parsed by current culture rules.
-                String numberStrNative = numberStr.Replace(XR_DECIMAL_SEPARATOR, separator);
+                // Both '.' and ',' are swapped for the current culture's mark before parsing.
+                String numberStrNative = numberStr.Replace(XR_DECIMAL_SEPARATOR, separator).Replace(',', separator);
 
                 Double number;
                 if (Double.TryParse(numberStrNative, out number))
@@ -974,25 +972,25 @@ namespace Bratenix.ChaosKernel.Api
             }
             line1 = line1.TrimStart(new Char[] { ')' });
 
-            if (!ReadNumber(true, ref number, ref line1))
+            if (!ReadNumber(false, ref number, ref line1))
             {
                 return false;
             }
             data.ScaleE = number;
 
-            if (!ReadNumber(true, ref number, ref line1))
+            if (!ReadNumber(false, ref number, ref line1))
             {
                 return false;
             }
             data.ScaleN = number;
 
-            if (!ReadNumber(true, ref number, ref line1))
+            if (!ReadNumber(false, ref number, ref line1))
             {
                 return false;
             }
             data.ScaleZ = number;
 
-            if (!ReadNumber(true, ref number, ref line1))
+            if (!ReadNumber(false, ref number, ref line1))
             {
                 return false;
             }
