@@ -67,10 +67,14 @@ namespace Bratenix.ChaosKernel.Api
                 throw new COMException(Messages.DocumentTypeFolderNotInitializedCollection);
 
             // Set cached values to new values.
+            _mNewPos = false;
             _mPos = Pos;
 
             if (getPart)
+            {
+                _mDocNamePart = null;
                 _mDocNamePart = Part;
+            }
         }
         #endregion
 
