@@ -387,7 +387,7 @@ namespace Bratenix.ChaosKernel.Api
 			{
 				// Reads one byte per call from each file; the lengths are already known to be
 				// equal, so both streams end together.
-				for (int i = 0; i < partOne.Length; i++)
+				for (long i = 0; i < partOne.Length; i++)
 				{
 					if (fileOne.ReadByte() != fileTwo.ReadByte())
 					{
@@ -405,7 +405,7 @@ namespace Bratenix.ChaosKernel.Api
 				// An exclusive open fails with IOException while any other handle is open; other
 				// exceptions such as a missing file or denied access are not caught and pass to
 				// the caller.
-				using (var stream = new FileStream(filePath, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+				using (var stream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.None)) { }
 			}
 			catch (IOException)
 			{
