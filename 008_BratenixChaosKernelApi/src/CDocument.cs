@@ -586,11 +586,15 @@ namespace Bratenix.ChaosKernel.Api
         public void Set(in CProperties properties, in CDocumentType docType)
         {
             SetProperties(properties, true);
-            // Unlike the DocumentType setter, this does not write the MdFile or set
-            // mDocumentTypeSpecified. A null docType also replaces any cached type.
+            // Unlike the DocumentType setter, this does not write the MdFile. A non-null docType
+            // sets mDocumentTypeSpecified. A null docType also replaces any cached type.
             if (mDocumentType != docType)
             {
                 mDocumentType = docType;
+            }
+            if (docType != null)
+            {
+                mDocumentTypeSpecified = true;
             }
         }
 
