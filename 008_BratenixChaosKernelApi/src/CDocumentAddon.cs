@@ -302,10 +302,10 @@ namespace Bratenix.ChaosKernel.Api
         private void RefreshContents()
         {           
             // Cached contents are dropped if the file time differs from the one last read or
-            // written. Empty contents are always dropped so they are re-read.
-            if ((mContentsRead == true) && mContents != null)
+            // written. Empty or missing contents are always dropped so they are re-read.
+            if (mContentsRead == true)
             {
-                if (mContents.Length > 0)
+                if (mContents != null && mContents.Length > 0)
                 {
                     string fn = mParent.GetAddonFilename(mAddonType);
                     DateTime fileTime = CDocument.GetFileTime(fn);
