@@ -211,6 +211,7 @@ namespace Bratenix.ChaosKernel.Api
 		public IDocumentTypeList GetMatchingTypes(string DocName, bool AllowWildcards)
 		{
 			CheckParent();
+			EnsureLoaded(true);
 			IDocumentTypeList documentTypeList = new CDocumentTypeList();
 			foreach (CDocumentType item in base.Items)
 			{
