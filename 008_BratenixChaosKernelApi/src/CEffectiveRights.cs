@@ -221,22 +221,32 @@ namespace Bratenix.ChaosKernel.Api
 			// tsPartial = -1 == partial permsissions
 			// tsOn = 1 == all permissions to Index
 			ThreeStateType result = ThreeStateType.tsOff;
+			bool denied = false;
 			// Counts every permission whose category value is at or below Index. The first granted
-			// one sets tsOn; a later denied one returns tsPartial. Denied permissions before any
-			// grant leave tsOff, so the result depends on enum order.
+			// one sets tsOn; a later denied one returns tsPartial. A grant after an earlier denial
+			// also returns tsPartial.
 			for(int I = 0; I < 17/*PermissionCount*/; I++)
             {
 				PermissionType J = (PermissionType)(I);
 				if((int)CPermissionClassification.GetCategoryStatic(J) <= (int)Index)
                 {
+					OpenOneHelper(J);
 					if((m_obFlags[J]) && (result == 0))
                     {
+						if(denied)
+                        {
+							return ThreeStateType.tsPartial;
+						}
 						result = ThreeStateType.tsOn;
 						// wait for other conditions
 					}
                     else if((m_obFlags[J] == false) && (result == ThreeStateType.tsOn))
                     {
 						return ThreeStateType.tsPartial;
+					}
+                    else if(m_obFlags[J] == false)
+                    {
+						denied = true;
 					}
 				}
 			}
@@ -297,13 +307,17 @@ namespace Bratenix.ChaosKernel.Api
 							break;
 						}
 
-					// With no metadata file, as for shell folders, the flag keeps whatever value
-					// it already had.
+					// With no metadata file, as for shell folders, no metadata permission is
+					// granted.
 					case PermissionType.canReadMetadata:
 						{
 							if(m_obMdFile != null)
                             {
 								m_obFlags[PermissionType.canReadMetadata] = m_obMdFile.CanRead();
+							}
+							else
+                            {
+								m_obFlags[PermissionType.canReadMetadata] = false;
 							}
 							break;
 						}
@@ -323,6 +337,10 @@ namespace Bratenix.ChaosKernel.Api
 									var f = (CDiskFolder)(GetParentO().Folder);
 									m_obFlags[PermissionType.canModifyMetadata] = f.CanAddFile();
 								}
+							}
+							else
+                            {
+								m_obFlags[PermissionType.canModifyMetadata] = false;
 							}
 							break;
 						}
