@@ -477,7 +477,7 @@ namespace Bratenix.ChaosKernel.Api {
         case MdEditType.mdeAutoFileName:
           if (folderItemType == FolderItemType.fldritemFolder)
             return mParent.Name;
-          filename = mParent.Name;
+          filename = folderItemType == FolderItemType.fldritemDocVersion ? mParent.ParentItem.Name : mParent.Name;
           return GetFileNameNoExt(filename);
         case MdEditType.mdeAutoFileExtension:
           if (folderItemType == FolderItemType.fldritemDocVersion) {
