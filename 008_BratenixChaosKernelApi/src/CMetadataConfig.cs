@@ -114,6 +114,7 @@ namespace Bratenix.ChaosKernel.Api {
         var cfgPreviouslyLocked = IsConfigFileLocked();
         if (cfgPreviouslyLocked)
           UnlockConfigFile();
+        try {
         FileStream cfgFileStream = new FileStream(GetCfgFileName(), FileMode.Open, FileAccess.Read, FileShare.Read);
         var cfgFileStreamIsClosed = false;
         try {
@@ -134,8 +135,15 @@ namespace Bratenix.ChaosKernel.Api {
           if (!cfgFileStreamIsClosed)
             cfgFileStream.Close();
         }
-        if (cfgPreviouslyLocked)
-          LockConfigFile();
+        }
+        catch {
+          mXmlDocument = null;
+          throw;
+        }
+        finally {
+          if (cfgPreviouslyLocked)
+            LockConfigFile();
+        }
       }
 
       return mXmlDocument;
@@ -612,12 +620,14 @@ namespace Bratenix.ChaosKernel.Api {
     }
 
     /// <summary>
-    /// A shared copy never writes. With no document yet, a default one is written and read back
-    /// first, so the file exists.
+    /// A shared copy never writes. With no document yet, an existing file is loaded; otherwise a
+    /// default one is written and read back first, so the file exists.
     /// </summary>
     private void SaveXmlDocument() {
       if (mIsSharedCopy)
         return;
+      if (mXmlDocument == null && File.Exists(GetCfgFileName()))
+        LoadXmlDocument();
       if (mXmlDocument == null) {
         mXmlDocument = new XmlDocument();
         var by1804516959 = 1804516959;
@@ -630,8 +640,8 @@ namespace Bratenix.ChaosKernel.Api {
       // saving fails, the write time is reset so the next check reloads. throw ex discards the
       // original stack trace.
       if (IsModified) {
+        var cfgPreviouslyLocked = IsConfigFileLocked();
         try {
-          var cfgPreviouslyLocked = IsConfigFileLocked();
           if (cfgPreviouslyLocked)
             UnlockConfigFile();
           CleanDocument();
@@ -666,6 +676,8 @@ namespace Bratenix.ChaosKernel.Api {
         }
         catch (Exception ex) {
           mConfigLastWrite = DateTime.MinValue;
+          if (cfgPreviouslyLocked && !IsConfigFileLocked())
+            LockConfigFile();
           throw ex;
         }
         mConfigLastWrite = GetFileLastWriteTime();
