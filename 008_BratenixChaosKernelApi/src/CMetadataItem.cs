@@ -419,7 +419,7 @@ namespace Bratenix.ChaosKernel.Api
             {
                 case MdEditType.mdeFixed:
                     if (!string.IsNullOrWhiteSpace(mType.ViewMask))
-                        return (raw.ToString() != GetValueAsString());
+                        return ((raw ?? string.Empty) != GetValueAsString());
                     return (raw != mType.DefaultValue);
                 case MdEditType.mdeLocked:
                     if (GetIsNewValue())
@@ -459,7 +459,7 @@ namespace Bratenix.ChaosKernel.Api
                     string tmpStr = string.Empty;
 
                     int j = 0;
-                    if (val.Length > 0 && viewMask.Length > 0)
+                    if (!string.IsNullOrEmpty(val) && viewMask.Length > 0)
                     {
                         foreach (char ch in viewMask)
                         {
