@@ -192,6 +192,14 @@ namespace Bratenix.ChaosKernel.Api
                 {
                     return false;
                 }
+                catch (FormatException)
+                {
+                    return false;
+                }
+                catch (OverflowException)
+                {
+                    return false;
+                }
                 catch
                 {
                     throw;
