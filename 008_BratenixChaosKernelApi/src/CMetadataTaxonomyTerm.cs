@@ -435,6 +435,7 @@ namespace Bratenix.ChaosKernel.Api
             _Clear();
 
             Items.Clear();
+            mModified = true;
         }
 
         public void Delete()
