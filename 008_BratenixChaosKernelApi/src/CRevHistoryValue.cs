@@ -282,6 +282,8 @@ namespace Bratenix.ChaosKernel.Api
 		protected virtual void
 		DoSave()
 		{
+			if (mNewValue && !IsAutoType())
+				mValue = mType.DefaultValue;
 			String Tag = MetaType.Tag;
 			mValues.GetSection().GetValue( Tag ).Value = GetRevisionTag();
 			mValues.IsModified = true;
@@ -302,11 +304,17 @@ namespace Bratenix.ChaosKernel.Api
 		private void
 		RefreshValue( in String value, bool notify )
 		{
-			// This goes through the Value setter, so it needs modify permission, marks the section
+			// This stores the reloaded string without requesting permission or marking the section
 			// modified, and may retag the revision.
 			if (mValue != value)
 			{
-				Value = value;
+				mValue = value;
+				mNewValue = false;
+				if ((object)mType == GetHistory().HistoryLink)
+				{
+					String revTag = GetRevisionTag();
+					mValues.SetRevTag( in revTag );
+				}
 				if (notify)
 					OnValueChanged();
 			}
