@@ -239,11 +239,9 @@ namespace ChaosDesktopWordAddin
                             {
                                 // The line after "##Projects" is consumed as the header line. If
                                 // it does not start with "#Header", the tab name stays empty and
-                                // that line is still checked as a project entry below. A
-                                // "##Projects" line at end of file makes ReadLine return null, and
-                                // StartsWith then throws.
+                                // that line is still checked as a project entry below.
                                 line = reader.ReadLine();
-                                if (line.StartsWith("#Header"))
+                                if (line != null && line.StartsWith("#Header"))
                                 {
                                     localName = line.Replace("#Header", string.Empty).Trim();
                                 }
@@ -252,19 +250,19 @@ namespace ChaosDesktopWordAddin
                             // A project entry is a line wrapped in « and ». Its "#Path" line may
                             // directly follow it or come one line later; otherwise the path stays
                             // empty but the project is still added.
-                            if (line.StartsWith(@"«") && line.EndsWith(@"»"))
+                            if (line != null && line.StartsWith(@"«") && line.EndsWith(@"»"))
                             {
                                 string projectName = line.Replace(@"«", string.Empty).Replace(@"»", string.Empty).Trim();
                                 string projectPath = string.Empty;
                                 line = reader.ReadLine();
-                                if (line.StartsWith("#Path"))
+                                if (line != null && line.StartsWith("#Path"))
                                 {
                                     projectPath = line.Replace("#Path", string.Empty).Trim();
                                 }
                                 else
                                 {
-                                    line = reader.ReadLine();
-                                    if (line.StartsWith("#Path"))
+                                    line = line == null ? null : reader.ReadLine();
+                                    if (line != null && line.StartsWith("#Path"))
                                     {
                                         projectPath = line.Replace("#Path", string.Empty).Trim();
                                     }
@@ -1117,6 +1115,12 @@ namespace ChaosDesktopWordAddin
             _formEditMetadata.Text = @"Rediger metadata";
 
             var folderItem = GetInstance().GetRefreshedFolderItem();
+            if (folderItem == null)
+            {
+                _formEditMetadata.Dispose();
+                _formEditMetadata = null;
+                return;
+            }
             var currentMetadataItem = folderItem.Metadata[name];
             _editingMetadataItem = currentMetadataItem;
             bool isCreatedItems = false;
@@ -1258,7 +1262,7 @@ namespace ChaosDesktopWordAddin
                                 EditMetadataTextbox textbox = new EditMetadataTextbox(currentMetadataItem.MetaType.EditType,
                                     currentMetadataItem.MetaType.DataType, currentMetadataItem.MetaType.EditMask, currentMetadataItem.MetaType.ViewMask, currentMetadataItem.Value)
                                 {
-                                    ReadOnly = InContainer(editTextBoxReadOnly, currentMetadataItem.MetaType.EditType),
+                                    ReadOnly = InContainer(editTextBoxReadOnly, currentMetadataItem.MetaType.EditType) || !folderItem.EffectiveRights.HasPermission(PermissionType.canModifyMetadata),
                                     Location = new Point(12, 12)
                                 };
                                 _formEditMetadata.Controls.Add(textbox);
@@ -1405,6 +1409,11 @@ namespace ChaosDesktopWordAddin
                 {
                     // Opdatér den nuværende værdi
                     value = textbox.Text;
+                }
+                else if (textbox != null)
+                {
+                    MessageBox.Show("The value does not match the required format!");
+                    return;
                 }
             }
             else if (_formEditMetadata.Controls["EditMetadataDateTimePicker"] != null)
