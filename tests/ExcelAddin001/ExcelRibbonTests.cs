@@ -279,6 +279,43 @@ namespace Tests.ExcelAddin001
         }
     
         [Fact]
+        public void SyncFillsAnEmptyLinkedCell()
+        {
+            PutWorkbookInProjectWise(1103, "PW title");
+            WriteMapping("UpdateDoc", "<Property ID=\"1\" Name=\"Title\" ReadableName=\"Title\" DmsProperty=\"title\" Visible=\"true\" Editable=\"true\" />");
+            Cell(1, 1).Value = null;
+            Login();
+            WhenShown<ChaosDesktopCommonCode.Forms.FormMetadataExchange>(f => Field<Button>(f, "simpleButton3").PerformClick());
+
+            Button("ProjectWiseMetadataSyncButton").PerformClick();
+
+            Assert.Equal("PW title", (string)Cell(1, 1).Value);
+        }
+
+        [Fact]
+        public void RibbonLoadsInSwedishWhenTheProgramsKeyHasNoPath()
+        {
+            const string program = @"Software\Bratenix\Chaos Desktop";
+            string created = RegistryPutBack.FirstMissingKey(Microsoft.Win32.Registry.LocalMachine, program);
+            object exe;
+            using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(program))
+            {
+                exe = key.GetValue("Exepath");
+                key.DeleteValue("Exepath", false);
+            }
+            try
+            {
+                new RibbonChaosDesktop();
+                Assert.Equal("sv-SE", Thread.CurrentThread.CurrentUICulture.Name);
+            }
+            finally
+            {
+                if (exe != null) Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + program, "Exepath", exe);
+                else RegistryPutBack.Remove(Microsoft.Win32.Registry.LocalMachine, program, created, "Exepath");
+            }
+        }
+
+        [Fact]
         public void SyncTowardsProjectWiseWritesTheAttribute()
         {
             string db = PutWorkbookInProjectWise(1101, "PW title");
