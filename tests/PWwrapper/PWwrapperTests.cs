@@ -190,6 +190,23 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);";
         }
 
         [Fact]
+        public void MissingDocumentResolvesNoDocumentVariable()
+        {
+            Login();
+            CreateDocument("x", out int folder);
+            Assert.False(BratenixDocument.GetDocumentInfos(folder, 999999, "$DOCUMENT$", out string value));
+            Assert.Equal("", value);
+        }
+
+        [Fact]
+        public void MissingFolderResolvesNoVaultVariable()
+        {
+            Login();
+            Assert.False(BratenixVault.GetVaultInfos(999999, "$VAULT.TYPE$", out string value));
+            Assert.Equal("", value);
+        }
+
+        [Fact]
         public void ReadsAttributeDefinitionsWithTheirSqlValueList()
         {
             Login();
