@@ -295,6 +295,24 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
+        public void P2_UpdatingTheMetaTypesKeepsTheAttributesAssignedToThem()
+        {
+            var project = pw.NewProject(Pw005.Settings());
+            using (var form = Program.SettingsDownloadForm(session, project, dataSources))
+            {
+                form.Show();
+                Application.DoEvents();
+                Grid(form).FocusedRowHandle = 0;
+                Grid(form).ExpandMasterRow(0);
+                Answer<Form>(message => { });
+                Find<Button>(form, "simpleButtonUpdateMetaTypes").PerformClick();
+                Find<Button>(form, "simpleButtonApply").PerformClick();
+            }
+            var saved = ProjectWiseSettingsXML.LoadFromFile(Path.Combine(project.Path, "ProjectWiseSettings.xml"));
+            Assert.Equal(new[] { "TITLE:title", "STATUS:status" }, saved.Datasources[0].DocumentTypes.Single().Mappings.Select(m => m.Tag + ":" + m.Value));
+        }
+
+        [Fact]
         public void P6_SetTheActiveInterfaceWhichTheNextLoginKeeps()
         {
             PWInterface.aaApi_SetActiveInterface(1);

@@ -29,6 +29,16 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
+        public void AFolderGetsTheEnvironmentOfItsMostCommonDocumentType()
+        {
+            var datasource = new XMLDatasource { Environments = new BindingList<XMLEnvironment> { new XMLEnvironment { ID = 1, ChaosDocType = "Ritning" }, new XMLEnvironment { ID = 2, ChaosDocType = "Rapport" } } };
+            var folder = new FolderInfo { SubRootFolder = "" };
+            foreach (var type in new[] { "Rapport", "Ritning", "Ritning" }) folder.Files.Add(new MainFile { DocumentType = type });
+
+            Assert.Equal(1, global::PWwrapper.FunctionCalls.Methods.AttachToEnvironmentGetMostCommonDocumentType(datasource, folder));
+        }
+
+        [Fact]
         public void UploadingAgainMakesANewVersionWithTheNewFileAndKeepsTheAttributeRecord()
         {
             var project = pw.NewProject(Pw005.Settings());
