@@ -102,6 +102,28 @@ namespace Tests.Kernel008
         }
 
         [Fact]
+        public void SearchWithNonNumberForANumberTypeMatchesNothing()
+        {
+            IFolderItem doc = mDocMan.FolderItemFromPath(DocPath);
+            IMetadataItem pages = doc.Metadata["Pages"];
+            pages.Value = "12";
+            var criteria = new CMetadataSearchCriteria { MetaType = pages.MetaType, Operator = CompareType.compareGreaterThan, Value = "many" };
+            Assert.False(criteria.Matches(doc));
+        }
+
+        [Fact]
+        public void FixedMaskedTypeWithoutDefaultGivesEmptyText()
+        {
+            string cfg = Path.Combine(mRoot, "ChaosDesktop.xml");
+            File.WriteAllText(cfg, File.ReadAllText(cfg)
+                .Replace("</metaTypes>", "<metaType><XmlTag>Code</XmlTag><Descr>Code</Descr><DataType>mdtString</DataType><EditType>mdeFixed</EditType><ViewMask>##-##</ViewMask></metaType></metaTypes>")
+                .Replace("</docMetaTypes>", "<docMetaType><tag>Code</tag></docMetaType></docMetaTypes>"));
+            var code = (CMetadataItem)mDocMan.FolderItemFromPath(DocPath).Metadata["Code"];
+            Assert.Equal(string.Empty, code.GetValueAsString());
+            Assert.False(code.IsModified);
+        }
+
+        [Fact]
         public void SideFilesAreNoDocuments()
         {
             IFolder folder = (IFolder)mDocMan.FolderItemFromPath(Path.Combine(mRoot, "DOK"));
