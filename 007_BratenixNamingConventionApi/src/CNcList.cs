@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.InteropServices;
 
 namespace Bratenix.NamingConvention.Api
@@ -93,9 +94,9 @@ namespace Bratenix.NamingConvention.Api
             // deleted one stays in the collection beside it.
             CNcListItem newListItem;
 
-            // Acceptable return types: null or listItem with ChangeType ctDeleted
-            if (((CNcListItem)((CNcListItems)Items).FindByValue(AValue)) is CNcListItem listItem
-                && listItem.ChangeType != NcChangeType.ctDeleted)
+            // Only an item that is not deleted blocks the value
+            if (Items.Any(listItem => listItem.ChangeType != NcChangeType.ctDeleted
+                && String.Equals(listItem.Value, AValue, StringComparison.CurrentCultureIgnoreCase)))
                 throw new ArgumentException(Properties.Resources.ListItemAlreadyExistsPrompt + AValue);
             else
             {

@@ -665,14 +665,14 @@ namespace Bratenix.NamingConvention.Api
                 throw new ArgumentException(Properties.Resources.ListDoesntExistInConfigurationPrompt + AList.Name);
             }
 
-            CNcNamePartList LList = (CNcNamePartList) ((CNcNamePartLists)Items).FindById(((CNcList)AList).Id);
-            if (LList != null)
+            CNcNamePartList LList;
+            foreach (CNcNamePartList LNamePartList in FNamePartLists)
             {
                 // A deleted entry for the same list does not block adding it again; a new entry is
                 // appended beside the deleted one.
-                if (LList.ChangeType != NcChangeType.ctDeleted)
+                if (String.Equals(LNamePartList.ListId, ((CNcList)AList).Id, StringComparison.CurrentCultureIgnoreCase) && LNamePartList.ChangeType != NcChangeType.ctDeleted)
                 {
-                    throw new ArgumentException(Properties.Resources.ListAlreadyExistsInNamePartPrompt + LList.List.Name);
+                    throw new ArgumentException(Properties.Resources.ListAlreadyExistsInNamePartPrompt + LNamePartList.List.Name);
                 }
             }
             if (AParentList != null)
