@@ -88,6 +88,57 @@ namespace Tests.NamingConvention
         }
 
         [Fact]
+        public void NextSerialNumberWhenTheSerialLeadsTheName()
+        {
+            var dir = NewFolder();
+            foreach (var n in new[] { "001", "005" })
+                File.WriteAllText(dir + n + "-Some title.pdf", "");
+            var config = new CNcConfig();
+            string message = "";
+            // The convention without its leading "E-": serial, "-", title.
+            var xml = ConfigXml.Replace("<NamingConventionNamePart><Id>1</Id><NamePartId>NP1</NamePartId><Position>1</Position></NamingConventionNamePart>", "")
+                .Replace("<NamingConventionNamePart><Id>2</Id><NamePartId>NP2</NamePartId><Position>2</Position></NamingConventionNamePart>", "");
+            Assert.True(config.LoadFromString(xml, false, true, ref message), message);
+            var parts = config.ConfigNamingConventions.GetDocumentNameParts("012-Some title.pdf", "Ritning");
+            parts.FindNamePartFromId("NP3").ActiveValue = "";
+
+            Assert.True(parts.SetNextValueToLastSequence(dir, ".pdf", ref message), message);
+            Assert.Equal("006-Some title", parts.GetActiveName());
+        }
+
+        [Fact]
+        public void ADeletedItemOfANewListIsNotSaved()
+        {
+            var config = Load();
+            var list = config.ConfigLists.Add("Phases");
+            list.Add("1", "Draft");
+            string xml = ConfigXml, message = "";
+            Assert.True(list.Add("2", "Final").Delete(ref message), message);
+            Assert.True(config.SaveToString(ref xml, ref message), message);
+
+            var again = new CNcConfig();
+            Assert.True(again.LoadFromString(xml, false, true, ref message), message);
+            Assert.Null(again.ConfigLists.FindByName("Phases").FindByValue("2"));
+        }
+
+        [Fact]
+        public void ListEditsReachTheFileWhenANamePartCannotBeSaved()
+        {
+            var file = NewFolder() + "config.xml";
+            File.WriteAllText(file, ConfigXml);
+            var config = new CNcConfig();
+            string xml = "", message = "";
+            Assert.True(config.LoadFromFile(file, false, true, ref xml, ref message), message);
+            config.ConfigLists.FindByName("Disciplines").Add("M", "Mechanical");
+            config.ConfigNameParts.Add("").NamePartType = NcNamePartType.npFree;
+            Assert.False(config.SaveToFile(file, ref xml, ref message));
+
+            var again = new CNcConfig();
+            Assert.True(again.LoadFromString(File.ReadAllText(file), false, true, ref message), message);
+            Assert.NotNull(again.ConfigLists.FindByName("Disciplines").FindByValue("M"));
+        }
+
+        [Fact]
         public void SavedEditsLoadAgain()
         {
             var config = Load();
