@@ -48,7 +48,7 @@ namespace Tests.FunctionCalls005
             return new Project(dir);
         }
 
-        /// <summary>Settings as P1 and P2 write them: environment Drawings for type Ritning and folder DOK, both ways mapped.</summary>
+        /// <summary>Settings as the upload and download settings forms write them: environment Drawings for type Ritning and folder DOK, both ways mapped.</summary>
         public static string Settings(string headersFile = null)
         {
             var environment = new XMLEnvironment { ID = 1, Name = "Drawings", ChaosDocType = "Ritning", Folders = new BindingList<string> { "DOK" } };
@@ -118,7 +118,7 @@ namespace Tests.FunctionCalls005
         public SettingsFormsTests(Pw005 pw) : base(pw) { }
 
         [Fact]
-        public void P1_UploadSettingsAddAnEnvironmentPreviewAValueListAndApplyWritesTheFile()
+        public void UploadSettingsAddAnEnvironmentPreviewAValueListAndApplyWritesTheFile()
         {
             var project = pw.NewProject();
             using (var form = Program.SettingsUploadForm(session, project, dataSources))
@@ -152,7 +152,7 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
-        public void P1_MappingsAreImportedFromAnotherEnvironment()
+        public void MappingsAreImportedFromAnotherEnvironment()
         {
             var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
             var reports = new XMLEnvironment { ID = 2, Name = "Reports", ChaosDocType = "Ritning" };
@@ -175,7 +175,7 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
-        public void P1_AFolderOfTheLoadedFilesIsAddedToTheEnvironment()
+        public void AFolderOfTheLoadedFilesIsAddedToTheEnvironment()
         {
             var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
             settings.Datasources[0].Environments[0].Folders.Clear();
@@ -205,7 +205,7 @@ namespace Tests.FunctionCalls005
         static LayoutControlGroup StorageSettings(SettingsExportForm form) => (LayoutControlGroup)typeof(SettingsExportForm).GetField("layoutGroupSettingsFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 
         [Fact]
-        public void P1_SettingsAreSavedToProjectWiseAndLoadedBack()
+        public void SettingsAreSavedToProjectWiseAndLoadedBack()
         {
             var project = pw.NewProject(Pw005.Settings());
             var folderName = Path.GetFileName(project.Path);
@@ -238,7 +238,7 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
-        public void P2_DownloadSettingsAddADocumentTypeWithALookupAndApplyWritesTheFile()
+        public void DownloadSettingsAddADocumentTypeWithALookupAndApplyWritesTheFile()
         {
             var project = pw.NewProject();
             using (var form = Program.SettingsDownloadForm(session, project, dataSources))
@@ -272,7 +272,7 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
-        public void P2_MappingsAreCopiedFromATypeOfAnotherEnvironment()
+        public void MappingsAreCopiedFromATypeOfAnotherEnvironment()
         {
             var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
             var other = new XMLDocumentType { Name = "Ritning", PWEnvironment = "Reports" };
@@ -295,7 +295,7 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
-        public void P2_UpdatingTheMetaTypesKeepsTheAttributesAssignedToThem()
+        public void UpdatingTheMetaTypesKeepsTheAttributesAssignedToThem()
         {
             var project = pw.NewProject(Pw005.Settings());
             using (var form = Program.SettingsDownloadForm(session, project, dataSources))
@@ -313,7 +313,7 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
-        public void P6_SetTheActiveInterfaceWhichTheNextLoginKeeps()
+        public void SetTheActiveInterfaceWhichTheNextLoginKeeps()
         {
             PWInterface.aaApi_SetActiveInterface(1);
             Answer<FormPwInterfaces>(f =>

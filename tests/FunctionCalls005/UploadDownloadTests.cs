@@ -26,7 +26,7 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
-        public void P4_UploadMakesFoldersDocumentsAttributesAndADocumentSet()
+        public void UploadMakesFoldersDocumentsAttributesAndADocumentSet()
         {
             var (project, dok) = Upload();
 
@@ -41,7 +41,7 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
-        public void P4_ADocumentTypeNotConfiguredIsReported()
+        public void ADocumentTypeNotConfiguredIsReported()
         {
             var project = pw.NewProject(Pw005.Settings());
             File.WriteAllText(Path.Combine(project.Path, "DOK", "b.txt"), "notes");
@@ -56,7 +56,7 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
-        public void P5_DownloadWritesTheFilesWithTheirMdAndXrSideFiles()
+        public void DownloadWritesTheFilesWithTheirMdAndXrSideFiles()
         {
             var (_, dok) = Upload();
             pw.Sql("INSERT INTO documents(project_id,name,file_name,file) VALUES(@p0,'b','b.dgn','model'); INSERT INTO refs VALUES(@p1,last_insert_rowid())", dok.DmsVaultID, dok.Files[0].PWdocumentID);
@@ -72,7 +72,7 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
-        public void P3_ExportPackagesWritesAZipAndAnXlsx()
+        public void ExportPackagesWritesAZipAndAnXlsx()
         {
             var headers = Path.Combine(pw.Folder, "headers.txt");
             File.WriteAllText(headers, "TITLE\nSTATUS\n");
