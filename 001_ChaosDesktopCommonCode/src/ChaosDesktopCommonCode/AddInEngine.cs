@@ -398,8 +398,7 @@ namespace ChaosDesktopCommonCode
             {
                 // Returns null when the path is not a managed item or on failure. Config and
                 // Metadata are refreshed so values read afterwards are reloaded.
-                IFolderItem curItem = GetInstance().DocMan.FolderItemFromPath(GetActiveDocFullname());
-                item = curItem;
+                item = GetInstance().DocMan.FolderItemFromPath(GetActiveDocFullname());
                 if (item != null)
                 {
                     if (item.Config != null)
@@ -426,8 +425,7 @@ namespace ChaosDesktopCommonCode
             IFolderItem item = null;
             try
             {
-                IFolderItem curItem = GetInstance().DocMan.FolderItemFromPath(path);
-                item = curItem;
+                item = GetInstance().DocMan.FolderItemFromPath(path);
                 if (item != null)
                 {
                     if (item.Config != null)
@@ -663,8 +661,7 @@ namespace ChaosDesktopCommonCode
             IFolderItem item = null;
             try
             {
-                IFolderItem curItem = GetInstance().GetRefreshedFolderItem();
-                item = curItem;
+                item = GetInstance().GetRefreshedFolderItem();
                 if (item != null)
                 {
                     lv.BeginUpdate();
@@ -1264,8 +1261,7 @@ namespace ChaosDesktopCommonCode
                 // by each Edit control class.
                 if (editMetadataForm.Controls["EditMetadataTextBox"] != null)
                 {
-                    Control ctrl = null;
-                    ctrl = editMetadataForm.Controls["EditMetadataTextBox"];
+                    Control ctrl = editMetadataForm.Controls["EditMetadataTextBox"];
                     var textbox = ctrl as EditMetadataTextbox;
                     // A read-only textbox closes the form without saving anything.
                     if (textbox.ReadOnly)
@@ -1302,8 +1298,7 @@ namespace ChaosDesktopCommonCode
                 {
                     if (editMetadataForm.Controls["EditMetadataDatetimePicker"] != null)
                     {
-                        Control ctrl = null;
-                        ctrl = editMetadataForm.Controls["EditMetadataDatetimePicker"];
+                        Control ctrl = editMetadataForm.Controls["EditMetadataDatetimePicker"];
                         // An unchecked box means "not set", and the value is cleared to the empty
                         // string.
                         if (editMetadataForm.EnableDateCheckBox.Checked == false) //markerad "Ej angiven"
@@ -1334,8 +1329,7 @@ namespace ChaosDesktopCommonCode
                     }
                     else if (editMetadataForm.Controls["EditMetadataComboBox"] != null)
                     {
-                        Control ctrl = null;
-                        ctrl = editMetadataForm.Controls["EditMetadataComboBox"];
+                        Control ctrl = editMetadataForm.Controls["EditMetadataComboBox"];
                         var combobox = ctrl as EditMetadataComboBox;
                         // With no SelectedItem, the typed text is used. This is how a COMBO_LIST
                         // accepts a value not in its list.
