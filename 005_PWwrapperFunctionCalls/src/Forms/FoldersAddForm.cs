@@ -87,30 +87,30 @@ namespace PWwrapper.FunctionCalls.Forms
 
         private void simpleButtonSelectRootFolder_Click(object sender, EventArgs e)
         {
-            DevExpress.XtraEditors.XtraFolderBrowserDialog    dia = new XtraFolderBrowserDialog();
+            DevExpress.XtraEditors.XtraFolderBrowserDialog    folderDialog = new XtraFolderBrowserDialog();
 
-            dia.SelectedPath = _project.Path;
-            if (dia.ShowDialog() == DialogResult.Cancel) return;
+            folderDialog.SelectedPath = _project.Path;
+            if (folderDialog.ShowDialog() == DialogResult.Cancel) return;
 
             // Unchecked discards rows loaded earlier. Checked, which is the default, appends to
             // them.
             if (checkEditAddFolders.CheckState == System.Windows.Forms.CheckState.Unchecked) _dt = new DataTable();
 
             string[] filter = new[] { "*.*"};
-            string[] filePaths = null;
+            string[] folderPaths = null;
 
             try
             {
-                filePaths = filter.SelectMany(f => GetDirectoriesSkippingUnreadable(dia.SelectedPath, f)).ToArray();
+                folderPaths = filter.SelectMany(f => GetDirectoriesSkippingUnreadable(folderDialog.SelectedPath, f)).ToArray();
             }
             catch (Exception ex)
             {
                 throw;
             }
             // A root without sub-folders is still offered as a single row.
-            if (filePaths.Length == 0) filePaths = new[] { dia.SelectedPath };
+            if (folderPaths.Length == 0) folderPaths = new[] { folderDialog.SelectedPath };
             
-            List<string> clippedPath = GetClippedPathAsList(dia.SelectedPath, filePaths);
+            List<string> clippedPath = GetClippedPathAsList(folderDialog.SelectedPath, folderPaths);
             int          columnCount = GetColumnMaxCount(clippedPath);
 
             CreateColumnsInDataTable(_dt, columnCount);
@@ -165,10 +165,10 @@ namespace PWwrapper.FunctionCalls.Forms
 
             for (int index = 0; index < columnCount; index++)
             {
-                string colummName = "Level " + index;
+                string columnName = "Level " + index;
                 // The existence check lets the table grow when new rows are deeper than the rows
                 // already loaded, while existing columns and rows are kept.
-                if (dt.Columns.Contains(colummName) == false) dt.Columns.Add(colummName, typeof(string));
+                if (dt.Columns.Contains(columnName) == false) dt.Columns.Add(columnName, typeof(string));
             }
         }
         private List<string> GetClippedPathAsList(string rootPath, string[] dirArray)
