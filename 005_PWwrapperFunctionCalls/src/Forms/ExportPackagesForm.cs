@@ -81,8 +81,8 @@ namespace PWwrapper.FunctionCalls.Forms
 
             // Offers every .xsl and .txt file in the project folder as a header settings file. The
             // ToUpper makes the extension match case-insensitive.
-            var xslfiles = Directory.GetFiles(_PROJECT.Path).Where(x => x.ToUpper().EndsWith(".XSL") || x.ToUpper().EndsWith(".TXT")).ToList();
-            repoComboSettingsFile.Items.AddRange(xslfiles);
+            var headerSettingsFiles = Directory.GetFiles(_PROJECT.Path).Where(x => x.ToUpper().EndsWith(".XSL") || x.ToUpper().EndsWith(".TXT")).ToList();
+            repoComboSettingsFile.Items.AddRange(headerSettingsFiles);
 
             // Initialize settings with remembered value if exists
             var targetDirZip = GenericHelperFunctions.CommonWindowsRegistry.GetValueExportSettingsFile("TargetDirZIP", "");
@@ -111,8 +111,8 @@ namespace PWwrapper.FunctionCalls.Forms
                             // The settings file is taken from the Export entry that names this
                             // same type. With no match, SettingsFile stays null and the row starts
                             // empty.
-                            var sett = headerSettings.Export.Where(x => x.ChaosDesktopDocumentType != null && x.ChaosDesktopDocumentType == doctypeDistinct.Key).FirstOrDefault();
-                            gridDataSource.Add(new ExportHeadersSettings { ChaosDesktopDocumentType = doctypeDistinct.Key, SettingsFile = sett?.SettingsFile });
+                            var exportSetting = headerSettings.Export.Where(x => x.ChaosDesktopDocumentType != null && x.ChaosDesktopDocumentType == doctypeDistinct.Key).FirstOrDefault();
+                            gridDataSource.Add(new ExportHeadersSettings { ChaosDesktopDocumentType = doctypeDistinct.Key, SettingsFile = exportSetting?.SettingsFile });
                         }
                     }
                 }
@@ -256,10 +256,10 @@ namespace PWwrapper.FunctionCalls.Forms
                                     // This branch reads headersSettings without a null check, so
                                     // callers asking for MetadataNotMapped must pass the grid
                                     // rows.
-                                    var headsett = headersSettings.Where(x => x.ChaosDesktopDocumentType == doctype.Name).FirstOrDefault();
-                                    if (headsett != null)
+                                    var headerSetting = headersSettings.Where(x => x.ChaosDesktopDocumentType == doctype.Name).FirstOrDefault();
+                                    if (headerSetting != null)
                                     {
-                                        foreach (var header in ExportWebforum.getExcelHeadersFromFile(headsett))
+                                        foreach (var header in ExportWebforum.getExcelHeadersFromFile(headerSetting))
                                         {
                                             // Headers and mapping tags are compared
                                             // case-insensitively through ToUpper. A mapping with a
@@ -340,7 +340,7 @@ namespace PWwrapper.FunctionCalls.Forms
             return ret;
         }
 
-        private string CreateErrorMessage2(List<ValidationCheckResponse> resultMessage, string groupText)
+        private string CreateMetadataErrorMessage(List<ValidationCheckResponse> resultMessage, string groupText)
         {
             var ret = string.Empty;
 
@@ -377,7 +377,7 @@ namespace PWwrapper.FunctionCalls.Forms
             // message box appears.
             this.Refresh();
 
-            var ret = true;
+            var allHaveSettingsFile = true;
 
             if (!Directory.Exists(textTargetDirZIP.Text))
             {
@@ -391,11 +391,11 @@ namespace PWwrapper.FunctionCalls.Forms
                     // Every grid row needs a settings file before the Excel mapping may be stored.
                     if (string.IsNullOrEmpty(header.SettingsFile))
                     {
-                        ret = false;
+                        allHaveSettingsFile = false;
                     }
                 }
 
-                if (!ret)
+                if (!allHaveSettingsFile)
                 {
                     XtraMessageBox.Show(Resources.BRATENIX_RES_EXPORT_SETTINGS_FILE_ERROR, Resources.BRATENIX_RES_MESSAGE, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
@@ -415,14 +415,14 @@ namespace PWwrapper.FunctionCalls.Forms
 
             if (checkCreateExcelFile.Checked)
             {
-                foreach (ExportHeadersSettings headsett in (gridSettingsFiles.DataSource as BindingList<ExportHeadersSettings>))
+                foreach (ExportHeadersSettings headerSetting in (gridSettingsFiles.DataSource as BindingList<ExportHeadersSettings>))
                 {
                     // Each matching document type gets its Export list replaced by a single entry
                     // holding the chosen file.
-                    foreach (var doctype in _selectedDatasourceWithSettings.XMLDatasource.DocumentTypes.Where(x => x.Name == headsett.ChaosDesktopDocumentType).ToList())
+                    foreach (var doctype in _selectedDatasourceWithSettings.XMLDatasource.DocumentTypes.Where(x => x.Name == headerSetting.ChaosDesktopDocumentType).ToList())
                     {
                         doctype.Export = new BindingList<ExportHeadersSettings>();
-                        doctype.Export.Add(new ExportHeadersSettings { ChaosDesktopDocumentType = headsett.ChaosDesktopDocumentType, SettingsFile = headsett.SettingsFile });
+                        doctype.Export.Add(new ExportHeadersSettings { ChaosDesktopDocumentType = headerSetting.ChaosDesktopDocumentType, SettingsFile = headerSetting.SettingsFile });
                     }
                 }
             }
@@ -451,7 +451,7 @@ namespace PWwrapper.FunctionCalls.Forms
             lableMessage.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
             this.Refresh();
 
-            var ret = true;
+            var allHaveSettingsFile = true;
 
             if (!Directory.Exists(textTargetDirZIP.Text))
             {
@@ -464,11 +464,11 @@ namespace PWwrapper.FunctionCalls.Forms
                 {
                     if (string.IsNullOrEmpty(header.SettingsFile))
                     {
-                        ret = false;
+                        allHaveSettingsFile = false;
                     }
                 }
 
-                if (!ret)
+                if (!allHaveSettingsFile)
                 {
                     XtraMessageBox.Show(Resources.BRATENIX_RES_EXPORT_SETTINGS_FILE_ERROR, Resources.BRATENIX_RES_MESSAGE, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
@@ -488,12 +488,12 @@ namespace PWwrapper.FunctionCalls.Forms
 
             // Unlike Save, this step runs whether or not Excel is checked, and it does not persist
             // the project settings.
-            foreach (ExportHeadersSettings headsett in (gridSettingsFiles.DataSource as BindingList<ExportHeadersSettings>))
+            foreach (ExportHeadersSettings headerSetting in (gridSettingsFiles.DataSource as BindingList<ExportHeadersSettings>))
             {
-                foreach (var doctype in _selectedDatasourceWithSettings.XMLDatasource.DocumentTypes.Where(x => x.Name == headsett.ChaosDesktopDocumentType).ToList())
+                foreach (var doctype in _selectedDatasourceWithSettings.XMLDatasource.DocumentTypes.Where(x => x.Name == headerSetting.ChaosDesktopDocumentType).ToList())
                 {
                     doctype.Export = new BindingList<ExportHeadersSettings>();
-                    doctype.Export.Add(new ExportHeadersSettings { ChaosDesktopDocumentType = headsett.ChaosDesktopDocumentType, SettingsFile = headsett.SettingsFile });
+                    doctype.Export.Add(new ExportHeadersSettings { ChaosDesktopDocumentType = headerSetting.ChaosDesktopDocumentType, SettingsFile = headerSetting.SettingsFile });
                 }
             }
 
@@ -524,17 +524,17 @@ namespace PWwrapper.FunctionCalls.Forms
             {
                 var dataSource = gridSettingsFiles.DataSource as BindingList<ExportHeadersSettings>;
 
-                var ret = true;
+                var allHaveSettingsFile = true;
 
                 foreach (var header in dataSource)
                 {
                     if (string.IsNullOrEmpty(header.SettingsFile))
                     {
-                        ret = false;
+                        allHaveSettingsFile = false;
                     }
                 }
 
-                if (!ret)
+                if (!allHaveSettingsFile)
                 {
                     XtraMessageBox.Show(Resources.BRATENIX_RES_EXPORT_SETTINGS_FILE_ERROR, Resources.BRATENIX_RES_MESSAGE, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
@@ -562,7 +562,7 @@ namespace PWwrapper.FunctionCalls.Forms
                 Cursor.Current = Cursors.Default;
                 if (resvalidation2 == ValidationCode.MetadataNotMapped)
                 {
-                    var ret = CreateErrorMessage2(resultMessage, "Chaos desktop Document Type / ProjectWise Environment");
+                    var ret = CreateMetadataErrorMessage(resultMessage, "Chaos desktop Document Type / ProjectWise Environment");
                     XtraMessageBox.Show(Resources.BRATENIX_RES_NOTE + "\n" + Resources.BRATENIX_RES_EXPORT_CHECKING_METADATA_ERROR + "\n" + Resources.BRATENIX_RES_EXPORT_NOT_COMPLETE + "\n\n" + ret
                         , Resources.BRATENIX_RES_WARNING, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
