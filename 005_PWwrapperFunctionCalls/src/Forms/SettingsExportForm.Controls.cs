@@ -210,17 +210,17 @@ namespace PWwrapper.FunctionCalls.Forms
                         var docCodeDocType = _PROJECT.Configuration.docTypes.Where(x => x.name == rowEnv.ChaosDocType).FirstOrDefault();
                         if (docCodeDocType != null)
                         {
-                            // fv becomes the lookup's data source. It first holds the document
-                            // type's metadata tags, and later the name part tags that are not yet
-                            // in the list.
-                            var fv = new BindingList<PWwrapper.FunctionCalls.Classes.ChaosMetadata>();
+                            // metadataChoices becomes the lookup's data source. It first holds
+                            // the document type's metadata tags, and later the name part tags
+                            // that are not yet in the list.
+                            var metadataChoices = new BindingList<PWwrapper.FunctionCalls.Classes.ChaosMetadata>();
 
                             foreach (var meta in docCodeDocType.docMetaTypes)
                             {
                                 if (meta.tag != null)
                                 {
                                     var metaType = _PROJECT.Configuration.metaTypes.metaType.Where(x => x.tag == meta.tag).FirstOrDefault();
-                                    fv.Add(new PWwrapper.FunctionCalls.Classes.ChaosMetadata { Tag = meta.tag, Description = metaType?.description });
+                                    metadataChoices.Add(new PWwrapper.FunctionCalls.Classes.ChaosMetadata { Tag = meta.tag, Description = metaType?.description });
                                 }
                             }
 
@@ -252,32 +252,33 @@ namespace PWwrapper.FunctionCalls.Forms
 
                             if (_checkPWDocCodeCDNamingConvention != null && _checkPWDocCodeCDNamingConvention.codeCheckParts != null)
                             {
-                                // iMWD counts only the parts that do not allow an empty value. For
-                                // example, with 5 parts of which 2 allow empty values, iMWD is 3.
+                                // mandatoryPartCount counts only the parts that do not allow an
+                                // empty value. For example, with 5 parts of which 2 allow empty
+                                // values, mandatoryPartCount is 3.
                                 // ToList never returns null, so the count is always replaced.
-                                int iMWD = _checkPWDocCodeCDNamingConvention.codeCheckParts.Count;
-                                var rep = _checkPWDocCodeCDNamingConvention.codeCheckParts.Where(x => (x.PWDocumentCode.AllowEmptyValue == false)).ToList();
-                                if (rep != null)
+                                int mandatoryPartCount = _checkPWDocCodeCDNamingConvention.codeCheckParts.Count;
+                                var mandatoryParts = _checkPWDocCodeCDNamingConvention.codeCheckParts.Where(x => (x.PWDocumentCode.AllowEmptyValue == false)).ToList();
+                                if (mandatoryParts != null)
                                 {
-                                    iMWD = rep.Count();
+                                    mandatoryPartCount = mandatoryParts.Count();
                                 }
                                 
                                 // If no part is mandatory, no mismatch is reported.
-                                if (iMWD > 0)
+                                if (mandatoryPartCount > 0)
                                 {
                                     if (_PROJECT.IsNamingConvention == Bratenix.ChaosProjectKernal.Project.NamingConvention.NK1)
                                     {
                                         // Under N1 the expected count is the number of rule parts
                                         // in the document type's name rule.
                                         int iChaosDocNameParts = docCodeDocType.docNameRule.docNameRuleParts.Length;
-                                        if (iMWD != iChaosDocNameParts)
+                                        if (mandatoryPartCount != iChaosDocNameParts)
                                         {
                                             simpleLabelItemMsgError.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
 
                                             // Example message: part-1 text "(3)", part-2 text
                                             // "(4)", then part-3 text, when 3 mandatory parts meet
                                             // 4 name parts.
-                                            string sMessage = string.Format("{0} ({1}) ", Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_SETTINGS_MISSMATCH_DOCCODE_PARTS1, iMWD);
+                                            string sMessage = string.Format("{0} ({1}) ", Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_SETTINGS_MISSMATCH_DOCCODE_PARTS1, mandatoryPartCount);
                                             sMessage += string.Format("{0} ({1}) ", Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_SETTINGS_MISSMATCH_DOCCODE_PARTS2, iChaosDocNameParts);
                                             sMessage += Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_SETTINGS_MISSMATCH_DOCCODE_PARTS3;
                                             simpleLabelItemMsgError.Text = sMessage;
@@ -298,10 +299,10 @@ namespace PWwrapper.FunctionCalls.Forms
                                                 if (value != null)
                                                 {
                                                     int iChaosDocNameParts = value.Items.Count;
-                                                    if (iMWD != iChaosDocNameParts)
+                                                    if (mandatoryPartCount != iChaosDocNameParts)
                                                     {
                                                         simpleLabelItemMsgError.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
-                                                        string sMessage = string.Format("{0} ({1}) ", Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_SETTINGS_MISSMATCH_DOCCODE_PARTS1, iMWD);
+                                                        string sMessage = string.Format("{0} ({1}) ", Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_SETTINGS_MISSMATCH_DOCCODE_PARTS1, mandatoryPartCount);
                                                         sMessage += string.Format("{0} ({1}) ", Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_SETTINGS_MISSMATCH_DOCCODE_PARTS2, iChaosDocNameParts);
                                                         sMessage += Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_SETTINGS_MISSMATCH_DOCCODE_PARTS3;
                                                         simpleLabelItemMsgError.Text = sMessage;
@@ -313,18 +314,18 @@ namespace PWwrapper.FunctionCalls.Forms
                                 }
                             }
 
-                            var PWrootFolder = viewProjectWiseSettingsXML.GetRow(viewProjectWiseSettingsXML.FocusedRowHandle) as Bratenix.ChaosProjectKernal.XMLEnvironment;
+                            var focusedEnvironmentRow = viewProjectWiseSettingsXML.GetRow(viewProjectWiseSettingsXML.FocusedRowHandle) as Bratenix.ChaosProjectKernal.XMLEnvironment;
                             if (_checkPWDocCodeCDNamingConvention != null)
                             {
                                 // Mapped attributes flagged as DocumentCode take the name part tag
                                 // of the matching check part. This overwrites any value the user
                                 // chose.
-                                foreach (var attr in PWrootFolder.Mappings.Where(x => x.DocumentCode == true).ToList())
+                                foreach (var attr in focusedEnvironmentRow.Mappings.Where(x => x.DocumentCode == true).ToList())
                                 {
-                                    var test = _checkPWDocCodeCDNamingConvention.codeCheckParts.Where(x => x.PWDocumentCode.AttributeName == attr.FieldName).FirstOrDefault();
-                                    if (test != null)
+                                    var matchingPart = _checkPWDocCodeCDNamingConvention.codeCheckParts.Where(x => x.PWDocumentCode.AttributeName == attr.FieldName).FirstOrDefault();
+                                    if (matchingPart != null)
                                     {
-                                        attr.Value = test.ChaosNamingConventionMetadataName;
+                                        attr.Value = matchingPart.ChaosNamingConventionMetadataName;
                                     }
                                 }
                                 foreach (var part in _checkPWDocCodeCDNamingConvention.codeCheckParts)
@@ -334,14 +335,14 @@ namespace PWwrapper.FunctionCalls.Forms
                                         // Adds a name part tag only if it is not already in the
                                         // list. The description is marked with the name parts
                                         // suffix, and tags with no metaType entry are skipped.
-                                        if (fv.Where(x => x.Tag == part.ChaosNamingConventionMetadataName).FirstOrDefault() == null)
+                                        if (metadataChoices.Where(x => x.Tag == part.ChaosNamingConventionMetadataName).FirstOrDefault() == null)
                                         {
-                                            var docCodeDocTypeTest = _PROJECT.Configuration.metaTypes.metaType.Where(x => x.tag == part.ChaosNamingConventionMetadataName).FirstOrDefault();
-                                            string sDescritionName = "";
-                                            if (docCodeDocTypeTest != null)
+                                            var partMetaType = _PROJECT.Configuration.metaTypes.metaType.Where(x => x.tag == part.ChaosNamingConventionMetadataName).FirstOrDefault();
+                                            string sDescriptionName = "";
+                                            if (partMetaType != null)
                                             {
-                                                sDescritionName = docCodeDocTypeTest.description + " (* " + Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_NAME_PARTS + ")";
-                                                fv.Add(new PWwrapper.FunctionCalls.Classes.ChaosMetadata { Tag = part.ChaosNamingConventionMetadataName, Description = sDescritionName });
+                                                sDescriptionName = partMetaType.description + " (* " + Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_NAME_PARTS + ")";
+                                                metadataChoices.Add(new PWwrapper.FunctionCalls.Classes.ChaosMetadata { Tag = part.ChaosNamingConventionMetadataName, Description = sDescriptionName });
                                             }
                                         }
                                     }
@@ -350,7 +351,7 @@ namespace PWwrapper.FunctionCalls.Forms
 
                             // The repository is set up before the data source is assigned.
                             SetupRepositoryForFilePropertyValue(repositoryItemLookUpEditChaosMetadata);
-                            repositoryItemLookUpEditChaosMetadata.DataSource = fv;
+                            repositoryItemLookUpEditChaosMetadata.DataSource = metadataChoices;
                         }
                     }
                 }
