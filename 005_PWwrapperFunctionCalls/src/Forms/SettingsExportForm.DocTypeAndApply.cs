@@ -38,72 +38,72 @@ namespace PWwrapper.FunctionCalls.Forms
 
             PWDocCodeCheckCDNamingConvention docCodeWithCDNamingConvention = new PWDocCodeCheckCDNamingConvention();
 
-            INcNamingConvention datadictionaryDocTypeName = null;
+            INcNamingConvention namingConvention = null;
             if (_PROJECT.NamingConventionConfiguration.ConfigNamingConventions.Items != null)
             {
                 if (_PROJECT.NamingConventionConfiguration.ConfigNamingConventions.Items.Count > 0)
                 {
                     // Picks the first naming convention whose document type tag is this document type.
-                    datadictionaryDocTypeName = _PROJECT.NamingConventionConfiguration.ConfigNamingConventions.Items.Where(n => n.DocumentTypeTag == documentDocTypeName).FirstOrDefault();
+                    namingConvention = _PROJECT.NamingConventionConfiguration.ConfigNamingConventions.Items.Where(n => n.DocumentTypeTag == documentDocTypeName).FirstOrDefault();
 
-                    if (datadictionaryDocTypeName != null)
+                    if (namingConvention != null)
                     {
-                        foreach (BratenixDocCode _PW_docCode in _PW_docCodes)
+                        foreach (BratenixDocCode docCode in _PW_docCodes)
                         {
                             iOverAll++;
 
                             // A connector string before the first code is ignored. For every later
                             // code that has one, the connector becomes its own part and takes its
                             // own index before the code itself.
-                            if (!string.IsNullOrEmpty(_PW_docCode.ConnectString) && _PW_docCodes.First() != _PW_docCode)
+                            if (!string.IsNullOrEmpty(docCode.ConnectString) && _PW_docCodes.First() != docCode)
                             {
                                 // Example: for codes A, B (connector "-") and C, the Ids are A=0,
                                 // "-"=1, B=2 and C=3. So B is matched with name part 2, not 1.
-                                CodeCheckPart _codeCheckPart = new CodeCheckPart()
+                                CodeCheckPart codeCheckPart = new CodeCheckPart()
                                 {
                                     Id = iOverAll,
-                                    PWDocumentCode = _PW_docCode,
-                                    PWAttributePart = _PW_docCode.ConnectString                                    
+                                    PWDocumentCode = docCode,
+                                    PWAttributePart = docCode.ConnectString                                    
                                 };
 
-                                docCodeWithCDNamingConvention.codeCheckParts.Add(_codeCheckPart);
+                                docCodeWithCDNamingConvention.codeCheckParts.Add(codeCheckPart);
 
                                 iOverAll++;
                             }
 
                             // Codes beyond the number of name parts still get a row, but with Pos
                             // -1 and empty naming-convention fields, so they show up as unmatched.
-                            if (datadictionaryDocTypeName.NamePartsWithValues.Count > iOverAll)
+                            if (namingConvention.NamePartsWithValues.Count > iOverAll)
                             {
-                                var datadictionaryNameExt = datadictionaryDocTypeName.NamePartsWithValues[iOverAll];
+                                var datadictionaryNameExt = namingConvention.NamePartsWithValues[iOverAll];
 
-                                CodeCheckPart _codeCheckPart = new CodeCheckPart()
+                                CodeCheckPart codeCheckPart = new CodeCheckPart()
                                 {
                                     Id = iOverAll,
-                                    PWDocumentCode = _PW_docCode,
-                                    PWAttributePart = _PW_docCode.FieldName,
+                                    PWDocumentCode = docCode,
+                                    PWAttributePart = docCode.FieldName,
                                     ChaosGuidExtDocNamePart = datadictionaryNameExt?.NamePart.NamePart.Id ?? "",
                                     ChaosNamingConventionMetadataName = datadictionaryNameExt?.NamePart.NamePart.Name ?? ""
                                 };
 
-                                docCodeWithCDNamingConvention.codeCheckParts.Add(_codeCheckPart);
+                                docCodeWithCDNamingConvention.codeCheckParts.Add(codeCheckPart);
                             }
                             else
                             {
-                                CodeCheckPart _codeCheckPart = new CodeCheckPart()
+                                CodeCheckPart codeCheckPart = new CodeCheckPart()
                                 {
                                     Id = iOverAll,
                                     Pos = -1,
-                                    PWDocumentCode = _PW_docCode,
-                                    PWAttributePart = _PW_docCode.FieldName,
+                                    PWDocumentCode = docCode,
+                                    PWAttributePart = docCode.FieldName,
                                     ChaosGuidExtDocNamePart = "",
                                     ChaosNamingConventionMetadataName = ""
                                 };
-                                docCodeWithCDNamingConvention.codeCheckParts.Add(_codeCheckPart);
+                                docCodeWithCDNamingConvention.codeCheckParts.Add(codeCheckPart);
                             }
                         }
 
-                        docCodeWithCDNamingConvention.ChaosNamingConvention = datadictionaryDocTypeName.Name;
+                        docCodeWithCDNamingConvention.ChaosNamingConvention = namingConvention.Name;
                     }
                 }
             }
