@@ -30,7 +30,7 @@ namespace PWwrapper.FunctionCalls.Forms
 {
     public partial class SettingsExportForm : XtraForm
     {
-        #region LoadMetadata_Abteilung
+        #region language resources, metadata and data sources
 
         private void InitializeLanguageResources()
         {
@@ -181,22 +181,22 @@ namespace PWwrapper.FunctionCalls.Forms
 
         public BindingList<DatasourceWithSettings> SetupDatasourceConfiguration(List<DataSourceInfo> dataSourceInfos, ProjectWiseSettingsXML projectWiseSettingsXML)
         {
-            var d_w_s = new BindingList<DatasourceWithSettings>();
+            var datasourcesWithSettings = new BindingList<DatasourceWithSettings>();
             foreach (var dataSourceInfo in _dataSourceInfos)
             {
 
                 // One entry per known data source, matched to the settings file by data source
                 // name. If the file lists the name twice, the first one is used. XMLDatasource
                 // stays null when there is no match or no file.
-                var dsws = new DatasourceWithSettings(dataSourceInfo.ViewName, dataSourceInfo.DatasourceName);
+                var datasourceWithSettings = new DatasourceWithSettings(dataSourceInfo.ViewName, dataSourceInfo.DatasourceName);
                 if (projectWiseSettingsXML != null && projectWiseSettingsXML.Datasources != null)
                 {
                     var first = projectWiseSettingsXML.Datasources.Where(x => x.Name == dataSourceInfo.DatasourceName).FirstOrDefault();
-                    dsws.XMLDatasource = first;
+                    datasourceWithSettings.XMLDatasource = first;
                 }
-                d_w_s.Add(dsws);
+                datasourcesWithSettings.Add(datasourceWithSettings);
             }
-            return d_w_s;
+            return datasourcesWithSettings;
         }
 
         private void buttonEditSettingsFile_ButtonClick(object sender, ButtonPressedEventArgs e)

@@ -65,17 +65,17 @@ namespace PWwrapper.FunctionCalls.Forms
 
         private void GridControl_Paint(object sender, PaintEventArgs e)
         {
-            var tempView = (sender as DevExpress.XtraGrid.GridControl).FocusedView as GridView;
+            var focusedView = (sender as DevExpress.XtraGrid.GridControl).FocusedView as GridView;
 
             // With several rows selected no focus frame is drawn.
-            if (tempView.GetSelectedRows().Length > 1) return;
+            if (focusedView.GetSelectedRows().Length > 1) return;
 
-            var gridViewInfo = tempView.GetViewInfo() as DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo;
-            var gridRowInfo = gridViewInfo.GetGridRowInfo(tempView.FocusedRowHandle);
+            var gridViewInfo = focusedView.GetViewInfo() as DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo;
+            var gridRowInfo = gridViewInfo.GetGridRowInfo(focusedView.FocusedRowHandle);
             if (gridRowInfo == null) return;
 
             // A focused handle of -1 means no data row has focus; nothing is drawn.
-            if (tempView.FocusedRowHandle == -1)
+            if (focusedView.FocusedRowHandle == -1)
             { return; }
             System.Drawing.Rectangle best = System.Drawing.Rectangle.Empty;
             best = gridRowInfo.Bounds;
@@ -99,7 +99,7 @@ namespace PWwrapper.FunctionCalls.Forms
             BindingList<DatasourceWithSettings> datasourcesWithSettings = new BindingList<DatasourceWithSettings>();
             foreach (var dataSource in _dataSourceInfos)
             {
-                var dsws = new DatasourceWithSettings(dataSource.ViewName, dataSource.DatasourceName);
+                var datasourceWithSettings = new DatasourceWithSettings(dataSource.ViewName, dataSource.DatasourceName);
                 if (projectWiseSettingsXML != null)
                 {
                     if (projectWiseSettingsXML.Datasources != null)
@@ -108,11 +108,11 @@ namespace PWwrapper.FunctionCalls.Forms
                         // XML entry is used.
                         var xmlDatasource = projectWiseSettingsXML.Datasources.Where(i => i.DatasourceName == dataSource.DatasourceName)
                                                                               .FirstOrDefault();
-                        dsws.XMLDatasource = xmlDatasource;
+                        datasourceWithSettings.XMLDatasource = xmlDatasource;
                     }
                 }
 
-                datasourcesWithSettings.Add(dsws);
+                datasourcesWithSettings.Add(datasourceWithSettings);
             }
             return datasourcesWithSettings;
         }
