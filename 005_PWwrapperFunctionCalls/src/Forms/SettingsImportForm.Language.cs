@@ -77,15 +77,15 @@ namespace PWwrapper.FunctionCalls.Forms
             // A focused handle of -1 means no data row has focus; nothing is drawn.
             if (focusedView.FocusedRowHandle == -1)
             { return; }
-            System.Drawing.Rectangle best = System.Drawing.Rectangle.Empty;
-            best = gridRowInfo.Bounds;
-            if (best != System.Drawing.Rectangle.Empty)
+            System.Drawing.Rectangle bounds = System.Drawing.Rectangle.Empty;
+            bounds = gridRowInfo.Bounds;
+            if (bounds != System.Drawing.Rectangle.Empty)
             {
                 // Shrinking by 2 pixels keeps the red frame inside the row bounds. For example, a
                 // 200×20 row gives a 198×18 frame.
-                best.Height = best.Height - 2;
-                best.Width = best.Width - 2;
-                e.Graphics.DrawRectangle(System.Drawing.Pens.Red, best);
+                bounds.Height = bounds.Height - 2;
+                bounds.Width = bounds.Width - 2;
+                e.Graphics.DrawRectangle(System.Drawing.Pens.Red, bounds);
             }
         }
 
@@ -356,10 +356,10 @@ namespace PWwrapper.FunctionCalls.Forms
                             _focusedDocumentType = rowDocType;
                             if (rowDocType.PWEnvironment != null)
                             {
-                                var environmentId = _environments.Where(i => i.Name == rowDocType.PWEnvironment)
+                                var environment = _environments.Where(i => i.Name == rowDocType.PWEnvironment)
                                                                             .FirstOrDefault();
-                                if (environmentId != null)
-                                    _PWattributesAndDescriptions = PWAttributes.GetAttributeColumnNamesFromEnvironment(-1, -1, environmentId.ID);
+                                if (environment != null)
+                                    _PWattributesAndDescriptions = PWAttributes.GetAttributeColumnNamesFromEnvironment(-1, -1, environment.ID);
                                 else
                                     _PWattributesAndDescriptions.Clear();
                                 // A blank attribute entry is appended after the lookup. If no
