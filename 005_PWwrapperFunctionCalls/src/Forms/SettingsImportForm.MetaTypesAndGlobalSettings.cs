@@ -50,10 +50,10 @@ namespace PWwrapper.FunctionCalls.Forms
                     {
                         // Mappings are found by Tag, so a mapping keeps its assigned Value
                         // while its Tag equals the configuration tag.
-                        var newmetype = focusedDocumentType.Mappings.Where(x => x.Tag == meta.tag).FirstOrDefault();
-                        if (newmetype != null)
+                        var existingMapping = focusedDocumentType.Mappings.Where(x => x.Tag == meta.tag).FirstOrDefault();
+                        if (existingMapping != null)
                         {
-                            newmaps.Add(newmetype);
+                            newmaps.Add(existingMapping);
                         }
                         else
                         {
@@ -144,22 +144,22 @@ namespace PWwrapper.FunctionCalls.Forms
                 // For each mapping of the focused type, a mapping with the same Tag is taken
                 // from the chosen type, and its Value and FromDocSet are copied over. Mappings
                 // without a match are left unchanged.
-                foreach (var attribute1 in _focusedDocumentType.Mappings)
+                foreach (var mapping in _focusedDocumentType.Mappings)
                 {
-                    var meta = importForm.SelectedDocumentType.Mappings.Where(x => x.Tag == attribute1.Tag).FirstOrDefault();
-                    if (meta != null)
+                    var sourceMapping = importForm.SelectedDocumentType.Mappings.Where(x => x.Tag == mapping.Tag).FirstOrDefault();
+                    if (sourceMapping != null)
                     {
                         // Makes sure the attribute lookup list has an entry for the field, so the
                         // lookup editor can still display the value after the copy.
-                        var exist = _PWattributesAndDescriptions.Where(x => x.FieldName == meta.Value).FirstOrDefault();
+                        var exist = _PWattributesAndDescriptions.Where(x => x.FieldName == sourceMapping.Value).FirstOrDefault();
                         if (exist == null)
                         {
-                            var item = new BratenixAttribute() { FieldName = meta.Value, Label = attribute1.Description };
+                            var item = new BratenixAttribute() { FieldName = sourceMapping.Value, Label = mapping.Description };
                             _PWattributesAndDescriptions.Add(item);
                         }
 
-                        attribute1.Value = meta.Value;
-                        attribute1.FromDocSet = meta.FromDocSet;
+                        mapping.Value = sourceMapping.Value;
+                        mapping.FromDocSet = sourceMapping.FromDocSet;
                     }
                 }
 
@@ -167,10 +167,10 @@ namespace PWwrapper.FunctionCalls.Forms
                 repositoryItemLookUpEditPWAttributeData.DataSource = _PWattributesAndDescriptions;
                 gridProjectWiseSettingsXML.RefreshDataSource();
                 viewProjectWiseSettingsXML.RefreshData();
-                var PATHConst = "Mappings";
+                var relationName = "Mappings";
                 // The detail view is found through the "Mappings" relation index, so this still
                 // works when the master row has more than one relation.
-                var index = viewProjectWiseSettingsXML.GetRelationIndex(viewProjectWiseSettingsXML.FocusedRowHandle, PATHConst);
+                var index = viewProjectWiseSettingsXML.GetRelationIndex(viewProjectWiseSettingsXML.FocusedRowHandle, relationName);
                 var view = (GridView)viewProjectWiseSettingsXML.GetDetailView(viewProjectWiseSettingsXML.FocusedRowHandle, index);
                 if (view != null)
                 {
