@@ -49,7 +49,7 @@ namespace PWwrapper.FunctionCalls
             PWUser.aaApi_SelectUsersByProp(userName);
             PWUser.aaApi_GetUserId();
 
-            int mostCommonDocTyeEnvId = -1;
+            int environmentId = -1;
 
             for (int k = 0; k < folderInfos.Count; k++)
             {
@@ -71,17 +71,17 @@ namespace PWwrapper.FunctionCalls
                     {
                         // Also resets the id carried over from the previous folderInfo. If the
                         // lookup call fails, the previous folder's value stays in place.
-                        mostCommonDocTyeEnvId = envTableId;
+                        environmentId = envTableId;
 
-                        if (mostCommonDocTyeEnvId == -1)
+                        if (environmentId == -1)
                         {
-                            mostCommonDocTyeEnvId = AttachToEnvironmentGetMostCommonDocumentType(xmlDatasource, folderInfo);
+                            environmentId = AttachToEnvironmentGetMostCommonDocumentType(xmlDatasource, folderInfo);
                         }
                     }                    
                 }
                 else
                 {
-                    mostCommonDocTyeEnvId = envconfid;
+                    environmentId = envconfid;
                 }
 
                 //Get Relative Folder Structure from Target Vault
@@ -89,7 +89,7 @@ namespace PWwrapper.FunctionCalls
                 int richProjectFolderId = BratenixFolder.GetRichProjectId(targetVaultID);
                 // An environment is required unless the target is itself the rich project folder;
                 // a missing one there is logged as FAILED.
-                if (mostCommonDocTyeEnvId == -1 && richProjectFolderId != targetVaultID)
+                if (environmentId == -1 && richProjectFolderId != targetVaultID)
                 {
                     folderInfo.LogResults.Add(new LogResult(ItemType.Folder)
                     {
@@ -187,11 +187,11 @@ namespace PWwrapper.FunctionCalls
                         {
                             var fpart = new FolderInfo();
                             folderexists = false;
-                            string envTablename = PWEnvironment.GetEnvironmentName(mostCommonDocTyeEnvId);
+                            string envTablename = PWEnvironment.GetEnvironmentName(environmentId);
 
                             fpart.Name = projectname;
                             fpart.Exists = folderexists;
-                            fpart.DmsEnvironmentID = mostCommonDocTyeEnvId;
+                            fpart.DmsEnvironmentID = environmentId;
                             fpart.EnvironmentName = envTablename;
 
                             fpart.DmsVaultID = -1;
@@ -365,11 +365,11 @@ namespace PWwrapper.FunctionCalls
                 else
                 {
                     //Name-,Description updates
-                    string Auditrail = GetAuditTrailFromMetadata(mainfile, ChaosConfiguration, envConfiguration);
+                    string auditTrail = GetAuditTrailFromMetadata(mainfile, ChaosConfiguration, envConfiguration);
                     if (createNewVersion)
                     {
                         //UpdateExitingDocument along with NewDocumentVersion2 
-                        var ra = UpdateExitingDocument(fi, folderInfo.DmsVaultID, ref lDocId, ref outFile, description, Auditrail);
+                        var ra = UpdateExitingDocument(fi, folderInfo.DmsVaultID, ref lDocId, ref outFile, description, auditTrail);
                         if (ra == FunctionResult.SUCCESS)
                         {
                             mainfile.PWdocumentID = lDocId;
@@ -453,8 +453,8 @@ namespace PWwrapper.FunctionCalls
                                 // The audit trail is read again here, right before the push. The
                                 // value read before the branch is the one used by the new-version
                                 // path.
-                                Auditrail = GetAuditTrailFromMetadata(mainfile, ChaosConfiguration, envConfiguration);
-                                if (!PWDocument.aaApi_PushDocumentToServer(folderInfo.DmsVaultID, lDocId, Auditrail))
+                                auditTrail = GetAuditTrailFromMetadata(mainfile, ChaosConfiguration, envConfiguration);
+                                if (!PWDocument.aaApi_PushDocumentToServer(folderInfo.DmsVaultID, lDocId, auditTrail))
                                 {
                                     var err = PWMessage.ShowPWError();
 
@@ -722,17 +722,17 @@ namespace PWwrapper.FunctionCalls
                 // Only metadata types marked history == 1 can feed the revision parts of the audit
                 // trail.
                 List<MetaTypesMetaType> metatypesForHistory = ChaosConfiguration.metaTypes.metaType.Where(x => x.history == 1).ToList();
-                var additionalSetting2 = environment.Additional.Where(x => x.AttributeData == "Audit Trail (new version)").FirstOrDefault();
+                var auditTrailSetting = environment.Additional.Where(x => x.AttributeData == "Audit Trail (new version)").FirstOrDefault();
 
-                if (additionalSetting2 != null)
+                if (auditTrailSetting != null)
                 {
-                    if (additionalSetting2.InputType == PWwrapper.FunctionCalls.Forms.SystemInputType.FREE_TEXT.ToString())
+                    if (auditTrailSetting.InputType == PWwrapper.FunctionCalls.Forms.SystemInputType.FREE_TEXT.ToString())
                     {
-                        auditTrail = additionalSetting2.Value;
+                        auditTrail = auditTrailSetting.Value;
                     }
-                    else if (additionalSetting2.InputType == PWwrapper.FunctionCalls.Forms.SystemInputType.METADATA.ToString())
+                    else if (auditTrailSetting.InputType == PWwrapper.FunctionCalls.Forms.SystemInputType.METADATA.ToString())
                     {
-                        switch (additionalSetting2.Value)
+                        switch (auditTrailSetting.Value)
                         {
                             //Case LAST_REVISION_DESCRIPTION
                             case "LAST_REVISION_DESCRIPTION":
