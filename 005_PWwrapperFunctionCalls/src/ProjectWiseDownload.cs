@@ -332,9 +332,9 @@ namespace PWwrapper.FunctionCalls {
 					}
 
 					//For every subfolder, run this method recursively
-					foreach (var project1 in project.SubProjects) {
-						var newTargetFolder = Path.Combine(targetFolder, project1.Name);
-						if (!DownloadFilesCreatingFoldersRecursively(dataSourceHandle, selectedDatasourceWithSettings, newTargetFolder, project1, progress, cancelToken)) {
+					foreach (var subProject in project.SubProjects) {
+						var newTargetFolder = Path.Combine(targetFolder, subProject.Name);
+						if (!DownloadFilesCreatingFoldersRecursively(dataSourceHandle, selectedDatasourceWithSettings, newTargetFolder, subProject, progress, cancelToken)) {
 							return false;
 						}
 					}
@@ -436,10 +436,10 @@ namespace PWwrapper.FunctionCalls {
 					fileExistsCount = fileExistsCount + count;
 					_fileExistsCount = _fileExistsCount + fileExistsCount;
 
-                    foreach (var project1 in project.SubProjects) {
+                    foreach (var subProject in project.SubProjects) {
                         // The recursive result is discarded; subfolder counts reach the caller
                         // only through the static total.
-                        CheckFilesAndFoldersRecursively(0, newTargetFolder, project1);
+                        CheckFilesAndFoldersRecursively(0, newTargetFolder, subProject);
                     }
                 } else {
 					_fileExistsCount = _fileExistsCount + fileExistsCount;
@@ -470,8 +470,8 @@ namespace PWwrapper.FunctionCalls {
 			}
 
 			if (project.SubProjects != null) {
-				foreach (var project1 in project.SubProjects) {
-					CollectFilesOnDmsRecursively(project1, includeRefs);
+				foreach (var subProject in project.SubProjects) {
+					CollectFilesOnDmsRecursively(subProject, includeRefs);
 				}
 			}
 
