@@ -92,7 +92,7 @@ namespace PWwrapper.FunctionCalls.Forms
 
             if (viewProjectWiseSettingsXML.GetRow(viewProjectWiseSettingsXML.FocusedRowHandle) as XMLEnvironment != null)
             {
-                if ((pwAttribute = selectedPW as PWAttribute) != null)
+                if ((pwAttribute = selectedPW) != null)
                 {
                     if (pwAttribute.ReadOnly || (pwAttribute.DocumentCode && this._checkPWDocCodeCDNamingConvention != null))
                     {

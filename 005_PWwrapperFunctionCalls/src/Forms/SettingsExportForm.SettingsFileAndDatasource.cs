@@ -82,8 +82,7 @@ namespace PWwrapper.FunctionCalls.Forms
         private void GridControl_Paint(object sender, PaintEventArgs e)
         {
             GridView view;
-            var gr = (sender as GridControl).FocusedView as GridView;
-            view = gr;
+            view = (sender as GridControl).FocusedView as GridView;
             // With more than one row selected, no focus frame is drawn.
             if (view.GetSelectedRows().Length > 1)
                 return;
