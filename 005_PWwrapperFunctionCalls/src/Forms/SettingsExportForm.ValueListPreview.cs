@@ -220,7 +220,7 @@ namespace PWwrapper.FunctionCalls.Forms
                                         BratenixAttribute prereqAttr = relevantComponentsList.Attributes.Where(ll => ll.FieldName == strAttribute).FirstOrDefault();
                                         if (prereqAttr != null && (prereqAttr.ValueListType == PWAttributes.PWValueListType.SQLSelect || prereqAttr.ValueListType == PWAttributes.PWValueListType.FixedList))
                                         {
-                                            string prereqSQLSelectStstement = prereqAttr.PWValueList.ValueListSource;
+                                            string prereqSQLSelectStatement = prereqAttr.PWValueList.ValueListSource;
                                             // Only prerequisites that have no prerequisites of
                                             // their own are expanded, so the resolution goes one
                                             // level deep.
@@ -323,7 +323,7 @@ namespace PWwrapper.FunctionCalls.Forms
                                         BratenixAttribute prereqAttr = relevantComponentsList.Attributes.Where(ll => ll.FieldName == strAttribute).FirstOrDefault();
                                         if (prereqAttr != null && (prereqAttr.ValueListType == PWAttributes.PWValueListType.SQLSelect || prereqAttr.ValueListType == PWAttributes.PWValueListType.FixedList))
                                         {
-                                            string prereqSQLSelectStstement = prereqAttr.PWValueList.ValueListSource;
+                                            string prereqSQLSelectStatement = prereqAttr.PWValueList.ValueListSource;
                                             if (prereqAttr.PWValueList.PrerequisiteValueList.Count == 0)
                                             {
                                                 SortedList<string, string> sl = BratenixDocument.GetAttributeValueList(relevantComponentsList, _focusedEnvironment.ID, _selectedProjectID, attributeObject.PWTableID, attributeObject.PWColumnID, ref prereqAttr);
@@ -378,11 +378,11 @@ namespace PWwrapper.FunctionCalls.Forms
                                         BratenixAttribute prereqAttr = relevantComponentsList.Attributes.Where(ll => ll.FieldName == strAttribute).FirstOrDefault();
                                         if (prereqAttr != null && (prereqAttr.ValueListType == PWAttributes.PWValueListType.FixedList || prereqAttr.ValueListType == PWAttributes.PWValueListType.SQLSelect))
                                         {
-                                            string prereqSQLSelectStstement = prereqAttr.PWValueList.ValueListSource;
+                                            string prereqSQLSelectStatement = prereqAttr.PWValueList.ValueListSource;
                                             // This also prompts when "$PROJECT" appears even
                                             // though a folder is already selected. For "$VAULT",
                                             // it prompts only while no folder is selected (-1).
-                                            if (prereqSQLSelectStstement.Contains("$PROJECT") || (prereqSQLSelectStstement.Contains("$VAULT") && _selectedProjectID == -1))
+                                            if (prereqSQLSelectStatement.Contains("$PROJECT") || (prereqSQLSelectStatement.Contains("$VAULT") && _selectedProjectID == -1))
                                             {
                                                 _selectedProjectID = Properties.Settings.Default.SelectedProjectWiseID;
                                                 if (PWProject.aaApi_SelectProjectDlg2(Process.GetCurrentProcess().MainWindowHandle, "The SQLSelect variable needs a selected folder", null, 2u, IntPtr.Zero, ref _selectedProjectID) != 1) return;
