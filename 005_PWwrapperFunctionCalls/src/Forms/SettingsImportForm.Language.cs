@@ -65,27 +65,27 @@ namespace PWwrapper.FunctionCalls.Forms
 
         private void GridControl_Paint(object sender, PaintEventArgs e)
         {
-            var tempView = (sender as DevExpress.XtraGrid.GridControl).FocusedView as GridView;
+            var focusedView = (sender as DevExpress.XtraGrid.GridControl).FocusedView as GridView;
 
             // With several rows selected no focus frame is drawn.
-            if (tempView.GetSelectedRows().Length > 1) return;
+            if (focusedView.GetSelectedRows().Length > 1) return;
 
-            var gridViewInfo = tempView.GetViewInfo() as DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo;
-            var gridRowInfo = gridViewInfo.GetGridRowInfo(tempView.FocusedRowHandle);
+            var gridViewInfo = focusedView.GetViewInfo() as DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo;
+            var gridRowInfo = gridViewInfo.GetGridRowInfo(focusedView.FocusedRowHandle);
             if (gridRowInfo == null) return;
 
             // A focused handle of -1 means no data row has focus; nothing is drawn.
-            if (tempView.FocusedRowHandle == -1)
+            if (focusedView.FocusedRowHandle == -1)
             { return; }
-            System.Drawing.Rectangle best = System.Drawing.Rectangle.Empty;
-            best = gridRowInfo.Bounds;
-            if (best != System.Drawing.Rectangle.Empty)
+            System.Drawing.Rectangle bounds = System.Drawing.Rectangle.Empty;
+            bounds = gridRowInfo.Bounds;
+            if (bounds != System.Drawing.Rectangle.Empty)
             {
                 // Shrinking by 2 pixels keeps the red frame inside the row bounds. For example, a
                 // 200×20 row gives a 198×18 frame.
-                best.Height = best.Height - 2;
-                best.Width = best.Width - 2;
-                e.Graphics.DrawRectangle(System.Drawing.Pens.Red, best);
+                bounds.Height = bounds.Height - 2;
+                bounds.Width = bounds.Width - 2;
+                e.Graphics.DrawRectangle(System.Drawing.Pens.Red, bounds);
             }
         }
 
@@ -99,7 +99,7 @@ namespace PWwrapper.FunctionCalls.Forms
             BindingList<DatasourceWithSettings> datasourcesWithSettings = new BindingList<DatasourceWithSettings>();
             foreach (var dataSource in _dataSourceInfos)
             {
-                var dsws = new DatasourceWithSettings(dataSource.ViewName, dataSource.DatasourceName);
+                var datasourceWithSettings = new DatasourceWithSettings(dataSource.ViewName, dataSource.DatasourceName);
                 if (projectWiseSettingsXML != null)
                 {
                     if (projectWiseSettingsXML.Datasources != null)
@@ -108,11 +108,11 @@ namespace PWwrapper.FunctionCalls.Forms
                         // XML entry is used.
                         var xmlDatasource = projectWiseSettingsXML.Datasources.Where(i => i.DatasourceName == dataSource.DatasourceName)
                                                                               .FirstOrDefault();
-                        dsws.XMLDatasource = xmlDatasource;
+                        datasourceWithSettings.XMLDatasource = xmlDatasource;
                     }
                 }
 
-                datasourcesWithSettings.Add(dsws);
+                datasourcesWithSettings.Add(datasourceWithSettings);
             }
             return datasourcesWithSettings;
         }
@@ -356,10 +356,10 @@ namespace PWwrapper.FunctionCalls.Forms
                             _focusedDocumentType = rowDocType;
                             if (rowDocType.PWEnvironment != null)
                             {
-                                var environmentId = _environments.Where(i => i.Name == rowDocType.PWEnvironment)
+                                var environment = _environments.Where(i => i.Name == rowDocType.PWEnvironment)
                                                                             .FirstOrDefault();
-                                if (environmentId != null)
-                                    _PWattributesAndDescriptions = PWAttributes.GetAttributeColumnNamesFromEnvironment(-1, -1, environmentId.ID);
+                                if (environment != null)
+                                    _PWattributesAndDescriptions = PWAttributes.GetAttributeColumnNamesFromEnvironment(-1, -1, environment.ID);
                                 else
                                     _PWattributesAndDescriptions.Clear();
                                 // A blank attribute entry is appended after the lookup. If no

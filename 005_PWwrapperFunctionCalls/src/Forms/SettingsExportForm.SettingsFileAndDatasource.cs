@@ -30,7 +30,7 @@ namespace PWwrapper.FunctionCalls.Forms
 {
     public partial class SettingsExportForm : XtraForm
     {
-        #region LoadMetadata_Abteilung
+        #region language resources, metadata and data sources
 
         private void InitializeLanguageResources()
         {
@@ -82,8 +82,7 @@ namespace PWwrapper.FunctionCalls.Forms
         private void GridControl_Paint(object sender, PaintEventArgs e)
         {
             GridView view;
-            var gr = (sender as GridControl).FocusedView as GridView;
-            view = gr;
+            view = (sender as GridControl).FocusedView as GridView;
             // With more than one row selected, no focus frame is drawn.
             if (view.GetSelectedRows().Length > 1)
                 return;
@@ -181,22 +180,22 @@ namespace PWwrapper.FunctionCalls.Forms
 
         public BindingList<DatasourceWithSettings> SetupDatasourceConfiguration(List<DataSourceInfo> dataSourceInfos, ProjectWiseSettingsXML projectWiseSettingsXML)
         {
-            var d_w_s = new BindingList<DatasourceWithSettings>();
+            var datasourcesWithSettings = new BindingList<DatasourceWithSettings>();
             foreach (var dataSourceInfo in _dataSourceInfos)
             {
 
                 // One entry per known data source, matched to the settings file by data source
                 // name. If the file lists the name twice, the first one is used. XMLDatasource
                 // stays null when there is no match or no file.
-                var dsws = new DatasourceWithSettings(dataSourceInfo.ViewName, dataSourceInfo.DatasourceName);
+                var datasourceWithSettings = new DatasourceWithSettings(dataSourceInfo.ViewName, dataSourceInfo.DatasourceName);
                 if (projectWiseSettingsXML != null && projectWiseSettingsXML.Datasources != null)
                 {
                     var first = projectWiseSettingsXML.Datasources.Where(x => x.Name == dataSourceInfo.DatasourceName).FirstOrDefault();
-                    dsws.XMLDatasource = first;
+                    datasourceWithSettings.XMLDatasource = first;
                 }
-                d_w_s.Add(dsws);
+                datasourcesWithSettings.Add(datasourceWithSettings);
             }
-            return d_w_s;
+            return datasourcesWithSettings;
         }
 
         private void buttonEditSettingsFile_ButtonClick(object sender, ButtonPressedEventArgs e)
