@@ -28,11 +28,9 @@ namespace Bratenix.PWwrapper
 			string projectwisePath = null;
 			try
 			{
-				var initResult = PWConnection.aaApi_Initialize(0);
-				if (!initResult)
-					return initResult;
-
-				initSuccess = initResult;
+				initSuccess = PWConnection.aaApi_Initialize(0);
+				if (!initSuccess)
+					return initSuccess;
 			}
 			catch (DllNotFoundException ex)
 			{

@@ -515,10 +515,8 @@ namespace Bratenix.PWwrapper
                 {
                     var valuesLists = PWSystemVariable.GetSystemVariablesFromString(attribute.PWValueList.ValueListSource);
 
-                    foreach (var valueList1 in valuesLists)
+                    foreach (var sysVariableValue in valuesLists)
                     {
-                        var sysVariableValue = valueList1;
-
                         // For example, "$EDIT#DWG_NO$" loses the "$EDIT#" prefix and the trailing
                         // "$", leaving the field name "DWG_NO".
                         if (sysVariableValue.Contains("$EDIT#"))
@@ -564,10 +562,8 @@ namespace Bratenix.PWwrapper
             {
                 var defaultValueLists = PWSystemVariable.GetSystemVariablesFromString(attribute.PWValueList.DefaultValueSource);
 
-                foreach (var defaultValueList in defaultValueLists)
+                foreach (var sysVariableValue in defaultValueLists)
                 {
-                    var sysVariableValue = defaultValueList;
-
                     if (sysVariableValue.Contains("$EDIT#"))
                     {
                         var strAttribute = sysVariableValue.Replace("$EDIT#", "").Replace("$", "").Trim();

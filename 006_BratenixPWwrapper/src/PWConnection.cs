@@ -200,8 +200,7 @@ CallingConvention.StdCall)]
 
         public static string GetUserPassword(String username)
         {
-            String encPass = username;
-            return Marshal.PtrToStringAuto(aaApi_GetUserPassword(encPass));
+            return Marshal.PtrToStringAuto(aaApi_GetUserPassword(username));
         }
 
         /// <summary>
