@@ -44,7 +44,7 @@ namespace Bratenix.PWwrapper
 			string strDataSource = String.Empty;
 			string strUser = String.Empty;
 			string strPassword = String.Empty;
-			IntPtr hDataSrc = (IntPtr)0;			
+			IntPtr hDataSrc = IntPtr.Zero;			
 			// Read only after a successful login, so the handle, user and password describe the
 			// session just opened.
 			PWConnection.GetConnectionInfo(out hDataSrc, out strDataSource , out strUser , out strPassword);
@@ -88,7 +88,7 @@ namespace Bratenix.PWwrapper
 			string strDataSource = String.Empty;
 			string strUser = String.Empty;
 			string strPassword = String.Empty;
-			IntPtr hDataSrc = (IntPtr)0;			
+			IntPtr hDataSrc = IntPtr.Zero;			
 			PWConnection.GetConnectionInfo(out hDataSrc, out strDataSource, out strUser, out strPassword);
 			
 			this.DataSourceHandle = hDataSrc;
@@ -242,7 +242,7 @@ namespace Bratenix.PWwrapper
                   return PWConnection.aaApi_LoginDlgExt(hwnd, "Chaos Desktop - Log In", 0, pszPrompt, pszPrompt.Capacity, sUserName, "", "") == 1;
                 // Null user and password with the last argument false make this the single sign-on
                 // attempt.
-                if (!PWConnection.aaApi_Login(PWConstants.DataSourceType.Unknown, dataSourceInfo.DatasourceName, (string) null, (string) null, "", false))
+                if (!PWConnection.aaApi_Login(PWConstants.DataSourceType.Unknown, dataSourceInfo.DatasourceName, null, null, "", false))
                 {
                   // The last argument is true only here, in the temporary-password attempt.
                   if (!PWConnection.aaApi_Login(PWConstants.DataSourceType.Unknown, dataSourceInfo.DatasourceName, sUserName, sPassword, "", true))
@@ -297,7 +297,7 @@ namespace Bratenix.PWwrapper
             {
                 if (LogInAs)
                   return PWConnection.aaApi_LoginDlgExt(System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle, "Chaos Desktop - Log In", 0, pszPrompt, pszPrompt.Capacity, sUserName, "", "") == 1;
-                if (!PWConnection.aaApi_Login(PWConstants.DataSourceType.Unknown, dataSourceInfo.DatasourceName, (string) null, (string) null, "", false))
+                if (!PWConnection.aaApi_Login(PWConstants.DataSourceType.Unknown, dataSourceInfo.DatasourceName, null, null, "", false))
                 {
                   if (!PWConnection.aaApi_Login(PWConstants.DataSourceType.Unknown, dataSourceInfo.DatasourceName, sUserName, sPassword, "", true))
                   {
