@@ -93,7 +93,7 @@ namespace Bratenix.PWwrapper
             
             //initialize
             string vaultName;
-            int getIter, checkIter;
+            int partIndex, folderIndex;
             bool result, folderExists, doUseEnvironments;
             int tempStorage, numOfFolders, tempEnv;
             tempStorage = 1;
@@ -104,20 +104,20 @@ namespace Bratenix.PWwrapper
 
 
             //split path into strings
-            char[] seperator = new char[] {'\\','/'};
+            char[] separator = new char[] {'\\','/'};
             // Both slash styles split the path, and empty parts are dropped, so "A//B/" gives
             // ["A","B"].
-            string[] parts = pwPath.Split(seperator, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] parts = pwPath.Split(separator, System.StringSplitOptions.RemoveEmptyEntries);
 
             //build structure
             int currentParentID = targetVaultID;
             childVaultID = 0;
             result = false;
 
-            for (getIter = 0; getIter < parts.Length; getIter++)
+            for (partIndex = 0; partIndex < parts.Length; partIndex++)
             {
 
-                vaultName = parts[getIter].Trim(" ".ToCharArray());
+                vaultName = parts[partIndex].Trim(" ".ToCharArray());
                 if (!String.IsNullOrEmpty(vaultName))
                 {
                     if (vaultName.Length > 63)
@@ -140,17 +140,17 @@ namespace Bratenix.PWwrapper
                     }
 
                     folderExists = false;
-                    for (checkIter = 0; checkIter < numOfFolders; checkIter++)
+                    for (folderIndex = 0; folderIndex < numOfFolders; folderIndex++)
                     {
-                        string tempString = PWProperty.aaApi_GetProjectStringProperty(PWConstants.ProjectProperty.Name, checkIter);
+                        string existingFolderName = PWProperty.aaApi_GetProjectStringProperty(PWConstants.ProjectProperty.Name, folderIndex);
                         // An exact match always counts; a case-insensitive match counts only when
                         // doCaseInsensitive is set.
-                        if (tempString == vaultName || (doCaseInsensitive && tempString.ToLower() == vaultName.ToLower()))
+                        if (existingFolderName == vaultName || (doCaseInsensitive && existingFolderName.ToLower() == vaultName.ToLower()))
                         {
                             folderExists = true;
-                            childVaultID = PWProperty.aaApi_GetProjectNumericProperty(PWConstants.ProjectProperty.ID, checkIter);
-                            tempStorage = PWProperty.aaApi_GetProjectNumericProperty(PWConstants.ProjectProperty.StorageID, checkIter);
-                            tempEnv = PWProperty.aaApi_GetProjectNumericProperty(PWConstants.ProjectProperty.EnvironmentID, checkIter);
+                            childVaultID = PWProperty.aaApi_GetProjectNumericProperty(PWConstants.ProjectProperty.ID, folderIndex);
+                            tempStorage = PWProperty.aaApi_GetProjectNumericProperty(PWConstants.ProjectProperty.StorageID, folderIndex);
+                            tempEnv = PWProperty.aaApi_GetProjectNumericProperty(PWConstants.ProjectProperty.EnvironmentID, folderIndex);
                             break;
                         }
                     }
