@@ -1335,7 +1335,7 @@ namespace Bratenix.NamingConvention.Api
         {
           lResult1 = false;
 
-          if (((CNcConfigLists)ConfigLists).CanSave(ref AMessage))
+          if (ConfigLists.CanSave(ref AMessage))
           {
             lResult1 = SaveConfigListsChangesToXmlDocument(ref FXmlDocument, ref AMessage);
           }
@@ -1345,7 +1345,7 @@ namespace Bratenix.NamingConvention.Api
         {
           lResult2 = false;
 
-          if (((CNcConfigNameParts)ConfigNameParts).CanSave(ref AMessage))
+          if (ConfigNameParts.CanSave(ref AMessage))
           {
             lResult2 = SaveConfigNamePartsChangesToXmlDocument(ref FXmlDocument, ref AMessage);
           }
@@ -1355,7 +1355,7 @@ namespace Bratenix.NamingConvention.Api
         {
           lResult3 = false;
 
-          if (((CNcConfigNamingConventions)ConfigNamingConventions).CanSave(ref AMessage))
+          if (ConfigNamingConventions.CanSave(ref AMessage))
           {
             lResult3 = SaveConfigNamingConventionsChangesToXmlDocument(ref FXmlDocument, ref AMessage);
           }
@@ -1424,7 +1424,7 @@ namespace Bratenix.NamingConvention.Api
 
         if (lSaveListConfig)
         {
-          if (!((CNcConfigLists)ConfigLists).CanSave(ref AMessage))
+          if (!ConfigLists.CanSave(ref AMessage))
           {
             return false;
           }
@@ -1436,7 +1436,7 @@ namespace Bratenix.NamingConvention.Api
         {
           lResult2 = false;
 
-          if (((CNcConfigNameParts)ConfigNameParts).CanSave(ref AMessage))
+          if (ConfigNameParts.CanSave(ref AMessage))
           {
             lResult2 = SaveConfigNamePartsChangesToXmlDocument(ref FXmlDocument, ref AMessage);
           }
@@ -1446,7 +1446,7 @@ namespace Bratenix.NamingConvention.Api
         {
           lResult3 = false;
 
-          if (((CNcConfigNamingConventions)ConfigNamingConventions).CanSave(ref AMessage))
+          if (ConfigNamingConventions.CanSave(ref AMessage))
           {
             lResult3 = SaveConfigNamingConventionsChangesToXmlDocument(ref FXmlDocument, ref AMessage);
           }

@@ -59,7 +59,7 @@ namespace Bratenix.NamingConvention.Api
                 // list's name can be reused before saving.
                 if (value != FName)
                     // Acceptable return types: null or list with ChangeType ctDeleted
-                    if (((CNcList)((CNcConfigLists)Parent).FindByName(value)) is CNcList list
+                    if (((CNcConfigLists)Parent).FindByName(value) is CNcList list
                         && list.ChangeType != NcChangeType.ctDeleted)
                         throw new ArgumentException(Properties.Resources.ListAlreadyExistsPrompt + value);
                     else

@@ -73,7 +73,7 @@ namespace Bratenix.NamingConvention.Api
                 // As for lists, a name held only by a deleted naming convention may be reused.
                 if (value != FName)
                     // Acceptable return types: null or naming convention with ChangeType ctDeleted
-                    if (((CNcNamingConvention)((CNcConfigNamingConventions)Parent).FindByName(value)) is CNcNamingConvention namingConvention
+                    if (((CNcConfigNamingConventions)Parent).FindByName(value) is CNcNamingConvention namingConvention
                         && namingConvention.ChangeType != NcChangeType.ctDeleted)
                         throw new ArgumentException(Properties.Resources.NamingConventionAlreadyExistsPrompt +
                                                      value);
