@@ -60,18 +60,18 @@ namespace Bratenix.NamingConvention.Api
         /// <returns></returns>
         public INcList Add(string AName)
         {
-            foreach (CNcList LLists in FLists)
-            if (String.Equals(LLists.Name, AName, StringComparison.CurrentCultureIgnoreCase))
+            foreach (CNcList LList in FLists)
+            if (String.Equals(LList.Name, AName, StringComparison.CurrentCultureIgnoreCase))
             {
                 // A name held only by a deleted list may be reused under a new id.
-                if (LLists.ChangeType != NcChangeType.ctDeleted)
+                if (LList.ChangeType != NcChangeType.ctDeleted)
                 {
                     throw new ArgumentException(Properties.Resources.ListAlreadyExistsPrompt + AName);
                 }
             }
 
-            string LLIstId = Guid.NewGuid().ToString();
-            CNcList LResult = new CNcList(this, LLIstId, AName);
+            string LListId = Guid.NewGuid().ToString();
+            CNcList LResult = new CNcList(this, LListId, AName);
             LResult.ChangeType = NcChangeType.ctAdded;
             FLists.Add(LResult);
             return LResult;

@@ -139,18 +139,18 @@ namespace Bratenix.NamingConvention.Api
         {
             // A name held only by a convention marked deleted may be reused, so the collection can
             // then hold two entries with that name.
-            CNcNamingConvention d = null;
+            CNcNamingConvention existing = null;
             foreach (CNcNamingConvention c in FNamingConventions)
             {
                 if (c.ChangeType != NcChangeType.ctDeleted &&
                     String.Equals(c.Name, AName, StringComparison.CurrentCultureIgnoreCase))
                 {
-                    d = c;
+                    existing = c;
                     break;
                 }
             }
 
-            if (d != null && d.ChangeType != NcChangeType.ctDeleted)
+            if (existing != null && existing.ChangeType != NcChangeType.ctDeleted)
             {
                 throw new ArgumentException(Resources.NamingConventionAlreadyExistsPrompt + AName);
             }
@@ -158,12 +158,12 @@ namespace Bratenix.NamingConvention.Api
             // A fresh GUID string becomes the Id, so FindById stays unambiguous even when names
             // repeat.
             string Id = Guid.NewGuid().ToString();
-            CNcNamingConvention e = new CNcNamingConvention(this, Id, AName);
+            CNcNamingConvention newConvention = new CNcNamingConvention(this, Id, AName);
             // Marking the item as added makes HasChanges report true until the change type is
             // reset elsewhere.
-            e.ChangeType = NcChangeType.ctAdded;
-            FNamingConventions.Add(e);
-            return e;
+            newConvention.ChangeType = NcChangeType.ctAdded;
+            FNamingConventions.Add(newConvention);
+            return newConvention;
         }
 
         /// <summary>

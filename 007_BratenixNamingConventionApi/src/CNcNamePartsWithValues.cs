@@ -1018,16 +1018,16 @@ namespace Bratenix.NamingConvention.Api
                                 // Build filepattern relative to where the sequence begins
                                 for(int i = 0; i < this.Items.Count; i++)
                                 {
-                                    INcNamePartWithValue list = this.Items[i];
-                                    if(list != null)
+                                    INcNamePartWithValue namePart = this.Items[i];
+                                    if(namePart != null)
                                     {
                                         if(i < LastSeqIndex)
                                         {
-                                            pre += list.ActiveValue;
+                                            pre += namePart.ActiveValue;
                                         }
                                         if(i > LastSeqIndex)
                                         {
-                                            post += list.ActiveValue;
+                                            post += namePart.ActiveValue;
                                         }
                                         if(i == LastSeqIndex)
                                         {
@@ -1052,7 +1052,7 @@ namespace Bratenix.NamingConvention.Api
                                         }
                                         else
                                         {
-                                            filepattern += list.ActiveValue;
+                                            filepattern += namePart.ActiveValue;
                                         }
                                     }
                                 }
@@ -1061,15 +1061,15 @@ namespace Bratenix.NamingConvention.Api
                                 files = Directory.GetFiles(ADirectory, filepattern + ".*", SearchOption.TopDirectoryOnly);
                                 if (files.Count() > 0)
                                 {
-                                    string piece2;
+                                    string lastUsedValue;
                                     string messagefromiscompliantvalue2 = "";
                                     string foundext; 
                                     
                                     // Check all files in the filepattern
-                                    foreach(string phelp in files)
+                                    foreach(string foundFile in files)
                                     {
                                         // eq. "FooBar_1962_250_000023.pdf", "250" is stop-range and "FooBar_1962_250_" in the example
-                                        piece = phelp.Replace(ADirectory, "");
+                                        piece = foundFile.Replace(ADirectory, "");
                                         // Eliminate extension eq. ".pdf"
                                         if (Path.HasExtension(piece))
                                         {
@@ -1115,7 +1115,7 @@ namespace Bratenix.NamingConvention.Api
                                     }
 
                                     // Increase sequence found the one not free in filepattern range with one so we use next one
-                                    piece2 = NextFreeNameValue;
+                                    lastUsedValue = NextFreeNameValue;
                                     if (!FSequenceGenerator.SetValue(NextFreeNameValue, ref AMessage))
                                     {
                                         AMessage = Resources.SetSeqGeneratorFailed;
@@ -1129,19 +1129,19 @@ namespace Bratenix.NamingConvention.Api
                                     }
 
                                     // Special case: We need "padding" to values
-                                    if ((piece2 == NextFreeNameValue) && (piece2.Length < seqpart.NamePart.NamePart.SequenceStop.Length))
+                                    if ((lastUsedValue == NextFreeNameValue) && (lastUsedValue.Length < seqpart.NamePart.NamePart.SequenceStop.Length))
                                     {
                                         NextFreeNameValue = seqpart.NamePart.NamePart.SequenceStart;
-                                        if (piece2.Length > seqpart.NamePart.NamePart.SequenceStart.Length)
+                                        if (lastUsedValue.Length > seqpart.NamePart.NamePart.SequenceStart.Length)
                                         {
                                             // The padded result is discarded, so this call changes
                                             // nothing; the next line sets the value.
-                                            NextFreeNameValue.PadLeft(piece2.Length - seqpart.NamePart.NamePart.SequenceStart.Length, '0');
+                                            NextFreeNameValue.PadLeft(lastUsedValue.Length - seqpart.NamePart.NamePart.SequenceStart.Length, '0');
                                         }
                                         // Add another zero to force length
                                         NextFreeNameValue = "0" + seqpart.NamePart.NamePart.SequenceStart;
                                     }
-                                    else if (piece2 == NextFreeNameValue)
+                                    else if (lastUsedValue == NextFreeNameValue)
                                     {
                                         // Exhausted at the longest allowed length: no free value left.
                                         AMessage = Resources.NewValueBiggerThenMaxAllowed;
@@ -1260,7 +1260,7 @@ namespace Bratenix.NamingConvention.Api
             INcNamingConventionNamePart ncnnp = null;
             INcNamePart np = null;
             INcNamePartList npl = null;
-            INcList theactivelist = null;
+            INcList activeList = null;
 
             // Find first parents (not with other parents)
             foreach (CNcNamePartWithValue npwv in this.Items)
@@ -1288,14 +1288,14 @@ namespace Bratenix.NamingConvention.Api
                             else if (np.NamePartType == NcNamePartType.npFree)
                             {
                                 // A fixed length over 10 pads the example text with spaces.
-                                string test = "Any string";
+                                string exampleText = "Any string";
                                 if (np.IsFixedLength)
                                 {
-                                    npwv.ActiveValue = test.PadRight(np.Length).Substring(0, np.Length);
+                                    npwv.ActiveValue = exampleText.PadRight(np.Length).Substring(0, np.Length);
                                 }
                                 else
                                 {
-                                    npwv.ActiveValue = test;
+                                    npwv.ActiveValue = exampleText;
                                 }
                             }
                             else if (np.NamePartType == NcNamePartType.npList)
@@ -1306,16 +1306,16 @@ namespace Bratenix.NamingConvention.Api
                                     npl = np.Items[0];
                                     if (npl != null)
                                     {
-                                        theactivelist = npl.List;
-                                        if (theactivelist != null)
+                                        activeList = npl.List;
+                                        if (activeList != null)
                                         {
-                                            npwv.ActiveList = theactivelist;
+                                            npwv.ActiveList = activeList;
                                             // The first list item is the example value; an empty
                                             // list gives an empty value but keeps the list active.
-                                            if (theactivelist.Items.Count > 0)
+                                            if (activeList.Items.Count > 0)
                                             {
-                                                npwv.ActiveValue = theactivelist.Items[0].Value;
-                                                npwv.ActiveDescription = theactivelist.Items[0].Description;
+                                                npwv.ActiveValue = activeList.Items[0].Value;
+                                                npwv.ActiveDescription = activeList.Items[0].Description;
                                             }
                                             else
                                             {
@@ -1328,19 +1328,19 @@ namespace Bratenix.NamingConvention.Api
                                 else if (np.Items.Count > 1)
                                 {
                                     // Dependent list - find list from parent name part above in actions
-                                    theactivelist = this.FindListDeterminedFromParent(np);
-                                    if (theactivelist == null)
+                                    activeList = this.FindListDeterminedFromParent(np);
+                                    if (activeList == null)
                                     {
-                                        theactivelist = this.FindDefaultList(np);
+                                        activeList = this.FindDefaultList(np);
                                     }
 
-                                    if (theactivelist != null)
+                                    if (activeList != null)
                                     {
-                                        npwv.ActiveList = theactivelist;
-                                        if (theactivelist.Items.Count > 0)
+                                        npwv.ActiveList = activeList;
+                                        if (activeList.Items.Count > 0)
                                         {
-                                            npwv.ActiveValue = theactivelist.Items[0].Value;
-                                            npwv.ActiveDescription = theactivelist.Items[0].Description;
+                                            npwv.ActiveValue = activeList.Items[0].Value;
+                                            npwv.ActiveDescription = activeList.Items[0].Description;
                                         }
                                         else
                                         {

@@ -382,23 +382,23 @@ namespace Bratenix.NamingConvention.Api
         {
             AMessage = "";
             //Copy
-            CNcNamingConvention namingConvention = new CNcNamingConvention(Parent, "TempId", "TempName");
+            CNcNamingConvention sortedCopy = new CNcNamingConvention(Parent, "TempId", "TempName");
             foreach (CNcNamingConventionNamePart namingConventionNamePart in Items)
             {
                 // Deleted parts are left out, so the checks below see only the layout that would
                 // be saved.
                 if ((namingConventionNamePart != null) &&
                     (namingConventionNamePart.ChangeType != NcChangeType.ctDeleted))
-                    namingConvention.FNamingConventionNameParts.Add(new CNcNamingConventionNamePart(namingConvention, Guid.NewGuid().ToString(), ((CNcNamePart)namingConventionNamePart.NamePart).Id, namingConventionNamePart.Position));
+                    sortedCopy.FNamingConventionNameParts.Add(new CNcNamingConventionNamePart(sortedCopy, Guid.NewGuid().ToString(), ((CNcNamePart)namingConventionNamePart.NamePart).Id, namingConventionNamePart.Position));
             }
 
             // Sorting by position is needed because the following rules depend on which part comes
             // next.
-            namingConvention.SortOnPosition();
+            sortedCopy.SortOnPosition();
 
-            for (int i = 0; i < namingConvention.Items.Count; i++)
+            for (int i = 0; i < sortedCopy.Items.Count; i++)
             {
-                INcNamingConventionNamePart namingConventionNamePart = namingConvention.Items[i];
+                INcNamingConventionNamePart namingConventionNamePart = sortedCopy.Items[i];
                 // Only parts of free length are checked; fixed-length parts may be followed by
                 // anything.
                 if ((namingConventionNamePart != null) &&
@@ -406,12 +406,12 @@ namespace Bratenix.NamingConvention.Api
                     (namingConventionNamePart.NamePart.IsFixedLength == false))
                 {
                     // not as last
-                    if (i != (namingConvention.Items.Count - 1))
+                    if (i != (sortedCopy.Items.Count - 1))
                     {
                         // For example, free text followed by a predefined "-" and then a list is
                         // accepted, but free text followed directly by a list is rejected, because
                         // the boundary between the two could not be found.
-                        INcNamingConventionNamePart namingConventionNamePartNext = namingConvention.Items[i + 1];
+                        INcNamingConventionNamePart namingConventionNamePartNext = sortedCopy.Items[i + 1];
                         if ((namingConventionNamePartNext != null) &&
                             (namingConventionNamePartNext.NamePart != null) &&
                             (namingConventionNamePartNext.NamePart.NamePartType != NcNamePartType.npPredefined))

@@ -273,7 +273,7 @@ namespace Bratenix.NamingConvention.Api
         /// <returns>True if all SnValue objects have the same type; false otherwise</returns>
         private bool IsOfOneType(out EnumSnType AEnumSnType)
         {
-            bool HasOjectsOfOneType = true;
+            bool HasObjectsOfOneType = true;
             // Assumes at least one position; on an empty list this throws, which the caller
             // reports as an error message.
             AEnumSnType = FValueList[0].SnType;
@@ -281,11 +281,11 @@ namespace Bratenix.NamingConvention.Api
             {
                 if (FValueList[i].SnType != AEnumSnType)
                 {
-                    HasOjectsOfOneType = false;
+                    HasObjectsOfOneType = false;
                     break;
                 }
             }
-            return HasOjectsOfOneType;
+            return HasObjectsOfOneType;
         }
 
 

@@ -88,10 +88,10 @@ namespace Bratenix.NamingConvention.Api
             else
                 pos--;
 
-            string TmpValue = FValueList[pos];
+            string valueEntry = FValueList[pos];
             // Only the last character of the entry is taken; every entry here is a single
             // character.
-            ANewChar = TmpValue.Substring(TmpValue.Length - 1);
+            ANewChar = valueEntry.Substring(valueEntry.Length - 1);
             FCurrentChar = ANewChar;
             return true;
         }
@@ -120,8 +120,8 @@ namespace Bratenix.NamingConvention.Api
             else
                 pos++;
 
-            string TmpValue = FValueList[pos];
-            ANewChar = TmpValue.Substring(TmpValue.Length - 1);
+            string valueEntry = FValueList[pos];
+            ANewChar = valueEntry.Substring(valueEntry.Length - 1);
             FCurrentChar = ANewChar;
             return true;
         }
