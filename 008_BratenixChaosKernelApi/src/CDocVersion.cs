@@ -740,7 +740,7 @@ namespace Bratenix.ChaosKernel.Api
 			// returned without being opened.
 			if (mChildDocLinks == null)
 			{
-				mChildDocLinks = nc();
+				mChildDocLinks = CreateDocLinks();
 				if (mChildDocLinks == null)
 				{
 					
@@ -781,7 +781,7 @@ namespace Bratenix.ChaosKernel.Api
 				// permission is checked on every access.
 				if (mAddons == null)
 				{
-					mAddons = acz();
+					mAddons = CreateAddons();
 					if (mAddons != null)
 					{
 						mAddons.Open();

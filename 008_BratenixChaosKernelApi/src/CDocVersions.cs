@@ -94,7 +94,7 @@ namespace Bratenix.ChaosKernel.Api
 			mNeedsLoad = false;
 			// Only the very first load may fetch all versions; any later load, or an explicit
 			// request, asks for the first version only.
-			nh(onlyFirstVersion || !mFirstLoad);
+			LoadVersions(onlyFirstVersion || !mFirstLoad);
 			mFirstLoad = false;
 		}
 

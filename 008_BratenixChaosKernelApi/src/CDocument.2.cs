@@ -25,7 +25,7 @@ namespace Bratenix.ChaosKernel.Api
             return new CEffectiveRights(this, GetMdFile());
         }
 
-        private CDocVersions adl()
+        private CDocVersions CreateVersions()
         {
             return new CDocVersions(this);
         }
@@ -36,7 +36,7 @@ namespace Bratenix.ChaosKernel.Api
         /// <summary>
         /// A file system document has one version: the file itself.
         /// </summary>
-        private void nh(bool onlyFirstVersion)
+        private void LoadVersions(bool onlyFirstVersion)
         {
             if (Items.Count == 0)
                 AddVersion(new CDocVersion(this), false);
@@ -45,12 +45,12 @@ namespace Bratenix.ChaosKernel.Api
 
     public partial class CDocVersion
     {
-        private CDocLinks nc()
+        private CDocLinks CreateDocLinks()
         {
             return new CDocLinks(this, true);
         }
 
-        private CDocumentAddons acz()
+        private CDocumentAddons CreateAddons()
         {
             return new CDocumentAddons(this);
         }

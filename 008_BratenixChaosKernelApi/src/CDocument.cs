@@ -305,7 +305,7 @@ namespace Bratenix.ChaosKernel.Api
             {
                 // Versions are created lazily on first use. A null result means the document can't
                 // be used, so it throws rather than leaving mVersions null.
-                mVersions = adl();
+                mVersions = CreateVersions();
                 if (mVersions == null)
                 {
                     throw new System.Runtime.InteropServices.COMException(Error.Failure_InvalidDocumentState());

@@ -159,7 +159,7 @@ namespace Bratenix.ChaosKernel.Api
         /// <summary>
         /// Reads the docType elements of the configuration.
         /// </summary>
-        private void pn(bool isNew)
+        private void ReadUserTypes(bool isNew)
         {
             base.Items.Clear();
             XmlNode node = GetDocTypesNode();
@@ -172,12 +172,12 @@ namespace Bratenix.ChaosKernel.Api
             }
         }
 
-        private CDocumentType pn(DocClassType classType)
+        private CDocumentType CreateBuiltInType(DocClassType classType)
         {
             return new CDocumentType(this, null, classType);
         }
 
-        private CDocumentType pn(string name, string extensions)
+        private CDocumentType CreateUserType(string name, string extensions)
         {
             XmlNode node = GetDocTypesNode() ?? (docTypesNode = CXmlHelpers.CreateChildXmlNode(parentConfig.Node, XmlNodeName));
             CDocumentType type = new CDocumentType(this, CXmlHelpers.CreateChildXmlNode(in node, CDocumentType.XmlNodeName), DocClassType.classUserDefined);

@@ -248,7 +248,7 @@ namespace Bratenix.ChaosKernel.Api
 			// The flag is cleared before reloading so the Find calls made while adding built-in
 			// types do not re-enter the load.
 			needsLoading = false;
-			pn(true);
+			ReadUserTypes(true);
 			AddBuiltInTypes(true);
 			foreach (CDocumentType item in base.Items)
 			{
@@ -298,7 +298,7 @@ namespace Bratenix.ChaosKernel.Api
 				// Cleared before loading because AddBuiltInTypes calls Find, which calls back into
 				// this method.
 				needsLoading = false;
-				pn(isNew);
+				ReadUserTypes(isNew);
 				AddBuiltInTypes(isNew);
 			}
 		}
@@ -309,7 +309,7 @@ namespace Bratenix.ChaosKernel.Api
 			CDocumentType cDocumentType = Find(classType) as CDocumentType;
 			if (cDocumentType == null)
 			{
-				cDocumentType = pn(classType);
+				cDocumentType = CreateBuiltInType(classType);
 				AddItem(cDocumentType, isNew);
 			}
 		}
@@ -327,7 +327,7 @@ namespace Bratenix.ChaosKernel.Api
 			{
 				throw new COMException(Resources.Text78());
 			}
-			CDocumentType cDocumentType = pn(DocTypeName, Extensions);
+			CDocumentType cDocumentType = CreateUserType(DocTypeName, Extensions);
 			AddItem(cDocumentType, true);
 			return cDocumentType;
 		}
@@ -356,7 +356,7 @@ namespace Bratenix.ChaosKernel.Api
 		public void Open()
 		{
 			needsLoading = false;
-			pn(false);
+			ReadUserTypes(false);
 			AddBuiltInTypes(false);
 		}
 
@@ -388,7 +388,7 @@ namespace Bratenix.ChaosKernel.Api
 			CDocumentType cDocumentType = Find(docType) as CDocumentType;
 			if (cDocumentType == null)
 			{
-				cDocumentType = pn(docType);
+				cDocumentType = CreateBuiltInType(docType);
 				AddItem(cDocumentType, true);
 			}
 			return cDocumentType;

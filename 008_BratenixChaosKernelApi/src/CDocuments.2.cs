@@ -25,7 +25,7 @@ namespace Bratenix.ChaosKernel.Api
         /// <summary>
         /// Reads the files of the folder again: new ones are added, vanished ones dropped.
         /// </summary>
-        private void pr(bool notify, bool fullRefresh)
+        private void ReadFiles(bool notify, bool fullRefresh)
         {
             if (!(parentFolder is CDiskFolder))
                 return;
@@ -53,7 +53,7 @@ namespace Bratenix.ChaosKernel.Api
         /// <summary>
         /// Creates the empty file of a new document.
         /// </summary>
-        private CDocument pr(in string name, in IDocumentType docType)
+        private CDocument CreateDocumentFile(in string name, in IDocumentType docType)
         {
             File.Create(parentFolder.PhysicalStorage + parentFolder.GetPathSeparatorW() + name).Dispose();
             CDocument document = docType == null ? new CDocument(this, name) : new CDocument(this, name, docType as CDocumentType);

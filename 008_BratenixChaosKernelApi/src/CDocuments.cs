@@ -74,7 +74,7 @@ namespace Bratenix.ChaosKernel.Api
 		public void Refresh()
 		{
 			CheckParent();
-			pr(true, false);
+			ReadFiles(true, false);
 		}
 
 		public void Refresh2(bool doNotify, bool fullRefresh)
@@ -86,12 +86,12 @@ namespace Bratenix.ChaosKernel.Api
 				(parentFolder.DocManager as CDocManager).ShowWindowsExplorerSystemItems(true);
 				(parentFolder.DocManager as CDocManager).IsNonNumericalSorting(true);
 			}
-			pr(doNotify, fullRefresh);
+			ReadFiles(doNotify, fullRefresh);
 		}
 
 		public void Open()
 		{
-			pr(false, false);
+			ReadFiles(false, false);
 		}
 
 		private void InsertDocument(CDocument document, bool fireEvent)
@@ -159,7 +159,7 @@ namespace Bratenix.ChaosKernel.Api
 				try
 				{
 					IDocumentType documentType = null;
-					cDocument = pr(in name, in documentType);
+					cDocument = CreateDocumentFile(in name, in documentType);
 				}
 				catch (Exception ex)
 				{
@@ -184,7 +184,7 @@ namespace Bratenix.ChaosKernel.Api
 					CDocument cDocument2 = null;
 					try
 					{
-						cDocument2 = pr(in name, in documentType2);
+						cDocument2 = CreateDocumentFile(in name, in documentType2);
 					}
 					catch (Exception ex2)
 					{
@@ -222,7 +222,7 @@ namespace Bratenix.ChaosKernel.Api
 					}
 					bool wasUserSelected = false;
 					documentType2 = documentTypes.GetMatchingType(parentFolder, name, text, ref wasUserSelected);
-					cDocument3 = pr(in name, in documentType2);
+					cDocument3 = CreateDocumentFile(in name, in documentType2);
 				}
 				catch (Exception ex4)
 				{

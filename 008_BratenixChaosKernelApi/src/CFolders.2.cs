@@ -17,7 +17,7 @@ namespace Bratenix.ChaosKernel.Api
         /// <summary>
         /// Reads the directories of the parent again: new ones are added, vanished ones dropped.
         /// </summary>
-        private void setNeedsRefreshState(bool notify, bool fullRefresh)
+        private void ReadFolders(bool notify, bool fullRefresh)
         {
             CDocManager manager = (CDocManager)mParent.DocManager;
             if (!(mParent is CDiskFolder))

@@ -42,7 +42,7 @@ namespace Bratenix.ChaosKernel.Api
 
         public virtual void Open(bool notify)
         {
-            setNeedsRefreshState(notify, false);
+            ReadFolders(notify, false);
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace Bratenix.ChaosKernel.Api
         {
             assertParent();
 
-            setNeedsRefreshState(true, false);
+            ReadFolders(true, false);
         }
 
         public void Refresh2(bool doNotify, bool fullRefresh)
@@ -141,7 +141,7 @@ namespace Bratenix.ChaosKernel.Api
                 y = true;
                 v.IsNonNumericalSorting(y);
             }
-            setNeedsRefreshState(doNotify, fullRefresh);
+            ReadFolders(doNotify, fullRefresh);
         }
 
         private IEffectiveRights getEffectiveRights()

@@ -6,9 +6,9 @@ namespace Bratenix.ChaosKernel.Api
     /// <summary>
     /// The configuration under edit (BeginEdit .. EndEdit); configs of the same folder share it.
     /// </summary>
-    internal static class aa
+    internal static class ConfigUnderEdit
     {
-        internal static CMetadataConfig hd;
+        internal static CMetadataConfig Current;
     }
 
     public partial class CMetadataConfig
@@ -33,7 +33,7 @@ namespace Bratenix.ChaosKernel.Api
                 GetInternalXmlNode(true);
                 mFileLock = new CLockConfigFile(GetCfgFileName());
                 mFileLock.Lock();
-                aa.hd = this;
+                ConfigUnderEdit.Current = this;
             }
             return null;
         }

@@ -36,22 +36,22 @@ namespace Bratenix.ChaosKernel.Api {
     private bool mIsSharedCopy;
 
     /// <summary>
-    /// If the cached config aa.hd is for the same folder, this instance shares all its collections,
+    /// If the cached config ConfigUnderEdit.Current is for the same folder, this instance shares all its collections,
     /// XML, and lock. A shared copy never saves and never reloads because of outside file changes.
     /// </summary>
     public CMetadataConfig(in CDiskFolder parent) {
-      if (aa.hd != null && string.Compare(aa.hd.mParent.FullName, parent.FullName, StringComparison.OrdinalIgnoreCase) == 0) {
-        mParent = aa.hd.mParent;
-        mProjectVariables = aa.hd.mProjectVariables;
-        mDocumentTypes = aa.hd.mDocumentTypes;
-        mMetaTypes = aa.hd.mMetaTypes;
-        mMetaGroups = aa.hd.mMetaGroups;
-        mDocNameParts = aa.hd.mDocNameParts;
-        mConfigLastWrite = aa.hd.mConfigLastWrite;
-        mFileLock = aa.hd.mFileLock;
-        mXmlDocument = aa.hd.mXmlDocument;
-        mXmlNode = aa.hd.mXmlNode;
-        mHasNk1NamingConvention = aa.hd.mHasNk1NamingConvention;
+      if (ConfigUnderEdit.Current != null && string.Compare(ConfigUnderEdit.Current.mParent.FullName, parent.FullName, StringComparison.OrdinalIgnoreCase) == 0) {
+        mParent = ConfigUnderEdit.Current.mParent;
+        mProjectVariables = ConfigUnderEdit.Current.mProjectVariables;
+        mDocumentTypes = ConfigUnderEdit.Current.mDocumentTypes;
+        mMetaTypes = ConfigUnderEdit.Current.mMetaTypes;
+        mMetaGroups = ConfigUnderEdit.Current.mMetaGroups;
+        mDocNameParts = ConfigUnderEdit.Current.mDocNameParts;
+        mConfigLastWrite = ConfigUnderEdit.Current.mConfigLastWrite;
+        mFileLock = ConfigUnderEdit.Current.mFileLock;
+        mXmlDocument = ConfigUnderEdit.Current.mXmlDocument;
+        mXmlNode = ConfigUnderEdit.Current.mXmlNode;
+        mHasNk1NamingConvention = ConfigUnderEdit.Current.mHasNk1NamingConvention;
         mIsSharedCopy = true;
         return;
       }
@@ -371,7 +371,7 @@ namespace Bratenix.ChaosKernel.Api {
       if (mFileLock != null) {
         mFileLock.Unlock();
         mFileLock = null;
-        aa.hd = null;
+        ConfigUnderEdit.Current = null;
       }
     }
 
