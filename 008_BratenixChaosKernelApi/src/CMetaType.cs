@@ -23,7 +23,7 @@ namespace Bratenix.ChaosKernel.Api
 		/// When fLParent is null, the definition is treated as removed from its collection. Every
 		/// guarded member then throws instead of using stale data.
 		/// </summary>
-		private void LCheck()
+		private void CheckNotRemoved()
 		{
 			if (fLParent == null)
 			{
@@ -43,7 +43,7 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fLParent as IMetaTypes;
 			}
 		}
@@ -52,7 +52,7 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				LCheck();
+				CheckNotRemoved();
 				return fLParent.DocManager;
 			}
 		}
@@ -61,7 +61,7 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return fLParent.Connection as IConnection;
 			}
 		}
@@ -70,7 +70,7 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				LCheck();
+				CheckNotRemoved();
 				return fLParent.Config as IMetadataConfig;
 			}
 		}
@@ -79,7 +79,7 @@ namespace Bratenix.ChaosKernel.Api
 		/// RequestPermission is expected to throw when the user lacks the canModifyConfig right.
 		/// Setters call it before changing anything.
 		/// </summary>
-		private void UCheckModify()
+		private void RequestModifyPermission()
 		{
 			Config.Parent.EffectiveRights.RequestPermission(PermissionType.canModifyConfig);
 		}
@@ -125,13 +125,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.Tag;
 			}
 			set
 			{
-				this.LCheck();
-				this.UCheckModify();
+				this.CheckNotRemoved();
+				this.RequestModifyPermission();
 				fData.Tag = value;
 			}
 		}
@@ -140,13 +140,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.Description;
 			}
 			set
 			{
-				this.LCheck();
-				this.UCheckModify();
+				this.CheckNotRemoved();
+				this.RequestModifyPermission();
 				fData.Description = value;
 			}
 		}
@@ -255,13 +255,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.DefaultValue;
 			}
 			set
 			{
-				this.LCheck();
-				this.UCheckModify();
+				this.CheckNotRemoved();
+				this.RequestModifyPermission();
 				try
 				{
 					var value2 = MakeCorrections(value);
@@ -289,13 +289,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.DataType;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				// Only values from mdtString through mdtDate are accepted. This depends on the
 				// enum members being numbered contiguously in that order.
 				if (!LCheckDataType(value))
@@ -315,13 +315,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.EditType;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				if (!LCheckEditType(value))
 				{
 					// An invalid edit type is reported with the data-type error message.
@@ -347,13 +347,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.Color;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				this.fData.Color = value;
 			}
 		}
@@ -362,13 +362,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.Length;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				this.fData.Length = value;
 			}
 		}
@@ -377,13 +377,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.EditMask;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				this.fData.EditMask = value;
 			}
 		}
@@ -392,13 +392,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.ViewMask;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				this.fData.ViewMask = value;
 			}
 		}
@@ -410,7 +410,7 @@ namespace Bratenix.ChaosKernel.Api
 		/// </summary>
 		public IMetaDefaults GetList()
 		{
-			this.LCheck();
+			this.CheckNotRemoved();
 			if (this.fMetaListOrder == null)
 			{
 				this.fMetaListOrder = this.ICreateDefaults();
@@ -439,13 +439,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.MetaGroup as IMetaGroup;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				fData.MetaGroup = value as CMetaGroup;
 			}
 		}
@@ -454,13 +454,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.Required;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				this.fData.Required = value;
 			}
 		}
@@ -469,13 +469,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.Visible;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				this.fData.Visible = value;
 			}
 		}
@@ -484,13 +484,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.Export;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				this.fData.Export = value;
 			}
 		}
@@ -499,13 +499,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.XmlTag;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				this.fData.XmlTag = value;
 			}
 		}
@@ -514,13 +514,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.IsHistory;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				this.fData.IsHistory = value;
 			}
 		}
@@ -554,13 +554,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.Expired;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				this.fData.Expired = value;
 			}
 		}
@@ -569,13 +569,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.ExtDocNamePart;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				this.fData.ExtDocNamePart = value;
 			}
 		}
@@ -601,7 +601,7 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				LCheck();
+				CheckNotRemoved();
 				IMetadataValues values = IGetValues();
 				if (values == null)
 				{
@@ -617,11 +617,11 @@ namespace Bratenix.ChaosKernel.Api
 		}
 
 		/// <summary>
-		/// Delete checks permission but does not call LCheck.
+		/// Delete checks permission but does not call CheckNotRemoved.
 		/// </summary>
 		public void Delete()
 		{
-			this.UCheckModify();
+			this.RequestModifyPermission();
 			fData.Delete();
 		}
 
@@ -640,7 +640,7 @@ namespace Bratenix.ChaosKernel.Api
 
 		public void Save()
 		{
-			this.LCheck();
+			this.CheckNotRemoved();
 			this.VSetNodeData();
 		}
 
@@ -657,13 +657,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.DocNamePart;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				this.fData.DocNamePart = value as CDocNamePart;
 			}
 		}
@@ -672,13 +672,13 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				return this.fData.IsControlled;
 			}
 			set
 			{
-				this.LCheck();
-				UCheckModify();
+				this.CheckNotRemoved();
+				RequestModifyPermission();
 				this.fData.IsControlled = value;
 			}
 		}
@@ -691,7 +691,7 @@ namespace Bratenix.ChaosKernel.Api
 		{
 			get
 			{
-				this.LCheck();
+				this.CheckNotRemoved();
 				if (this.fMetadataTaxonomyTerms == null)
 				{
 					this.fMetadataTaxonomyTerms = this.ICreateMetadataTaxonomyTerms();
@@ -714,7 +714,7 @@ namespace Bratenix.ChaosKernel.Api
 		/// DataType=16, EditType=32, Length=64, MetaGroup=128, EditMask=256, ViewMask=512,
 		/// Required=1024, Visible=2048, Export=4096, IsHistory=8192, DocNamePart=0x4000,
 		/// IsControlled=0x8000, Expired=0x10000, ExtDocNamePart=0x20000. Unlike the property
-		/// setters, this path runs neither LCheck nor the permission check nor ValidateValue.
+		/// setters, this path runs neither CheckNotRemoved nor the permission check nor ValidateValue.
 		/// </summary>
 		public void Set(CMetaTypeNodeData sourceNodeData, bool notify)
 		{

@@ -592,7 +592,7 @@ namespace Bratenix.ChaosKernel.Api {
     /// Items whose type is not already in types are reset to their default. Missing items are
     /// created. After the call, types holds every applicable type.
     /// </summary>
-    private void GetTT(in Collection<IMetaType> types, bool historyTypesOnly) {
+    private void UpdateItemsForTypes(in Collection<IMetaType> types, bool historyTypesOnly) {
       var tempList = new Collection<IMetaType>();
       GetTypeList(tempList, false);
       foreach (var mdTypeT in tempList) {

@@ -215,12 +215,12 @@ namespace Bratenix.ChaosKernel.Api
 
 				// The values must be copied before the top is retagged and emptied, or the new
 				// revision would get the new tag and defaults.
-				CopyT2B( mTopRevision, rev );
+				CopyTopValues( mTopRevision, rev );
 
 				CRevHistoryValues val = mTopRevision.GetValues();
 				val.GetItem( revType ).Value = RevTag;
 
-				EmptyT();
+				ResetTopValues();
 
 				return rev;
 			}
@@ -463,7 +463,7 @@ namespace Bratenix.ChaosKernel.Api
 		/// every one of those types.
 		/// </summary>
 		private void
-		CopyT2B( in CRevHistoryRevision topRev, in CRevHistoryRevision newRev )
+		CopyTopValues( in CRevHistoryRevision topRev, in CRevHistoryRevision newRev )
 		{
 			IRevHistoryValues topValues = topRev.Values;
 			IRevHistoryValues newValues = newRev.Values;
@@ -477,7 +477,7 @@ namespace Bratenix.ChaosKernel.Api
 		/// <summary>
 		/// The revision tag type is skipped, so the top keeps the tag that AddRevision just set.
 		/// </summary>
-		private void EmptyT()
+		private void ResetTopValues()
 		{
 			IMetaType revType = GetMyHistoryLink( false );
 			IRevHistoryValues Values = mTopRevision.Values;

@@ -17,7 +17,7 @@ namespace Bratenix.ChaosKernel.Api
             if (force)
                 mdFile.LoadMdFile();
             Items.Clear();
-            GetTT(new Collection<IMetaType>(), false);
+            UpdateItemsForTypes(new Collection<IMetaType>(), false);
         }
 
         private CMetadataItem CreateMetaItem(in CMetaType type, bool isNew)
