@@ -149,9 +149,8 @@ namespace Bratenix.ChaosKernel.Api
 		public bool GetPermission(PermissionType index)
 		{
 			Assert();
-			// Valid indexes are 0 to 16; the same bound of 17 is hard-coded in Category, so both
-			// must change together if permissions are added.
-			if((int)index < 0 || (int)index >= 17)
+			// Valid indexes are 0 to 16, below NumberOfPermissionTypes, the bound Category also loops to.
+			if((int)index < 0 || (int)index >= (int)PermissionType.NumberOfPermissionTypes)
             {
 				throw new COMException("Ungültiger Index");
 			}
@@ -176,7 +175,7 @@ namespace Bratenix.ChaosKernel.Api
 		public bool HasPermission(PermissionType Index)
         {
 			Assert();
-			if((int)Index < 0 || (int)Index >= 17)
+			if((int)Index < 0 || (int)Index >= (int)PermissionType.NumberOfPermissionTypes)
             {
 				throw new COMException("Ungültiger Index");
 			}
@@ -191,7 +190,7 @@ namespace Bratenix.ChaosKernel.Api
 		public void RequestPermission(PermissionType Index)
 		{
 			Assert();
-			if((int)Index < 0 || (int)Index >= 17)
+			if((int)Index < 0 || (int)Index >= (int)PermissionType.NumberOfPermissionTypes)
             {
 				// report as permission access issue.
 				throw new COMException("Ungültiger Index");
@@ -225,7 +224,7 @@ namespace Bratenix.ChaosKernel.Api
 			// Counts every permission whose category value is at or below Index. The first granted
 			// one sets tsOn; a later denied one returns tsPartial. A grant after an earlier denial
 			// also returns tsPartial.
-			for(int I = 0; I < 17/*PermissionCount*/; I++)
+			for(int I = 0; I < (int)PermissionType.NumberOfPermissionTypes; I++)
             {
 				PermissionType J = (PermissionType)(I);
 				if((int)CPermissionClassification.GetCategoryStatic(J) <= (int)Index)
