@@ -812,16 +812,14 @@ namespace Bratenix.ChaosKernel.Api
                 line = line.TrimStart(new Char[] { '-' });
             }
 
-            Char ch;
             Boolean decimalSeparatorFound = false;
             Boolean exponentSeparatorFound = false;
             Boolean signFound = false;
             Int32 numberPartLength = 0;
             // Any character after a '+' other than a digit or '-' makes the whole number fail, so
             // a '+' can only be followed by the exponent digits.
-            foreach (Char c in line)
+            foreach (Char ch in line)
             {
-                ch = c;
                 if (!Char.IsDigit(ch) && ch != XR_DECIMAL_SEPARATOR && ch != ',' && ch != 'e' && ch != '+' && ch != '-')
                 {
                     break;
@@ -1014,7 +1012,6 @@ namespace Bratenix.ChaosKernel.Api
             CDocLinkData data = new CDocLinkData();
             data.Copy(mData);
 
-            String result = String.Empty;
             IFolder folder = ParentDocVersion.Folder;
             IDocVersion linked = LinkedTo;
             if (linked != null && folder != null)
@@ -1030,15 +1027,11 @@ namespace Bratenix.ChaosKernel.Api
                 data.FileName = GetFileName();
             }
             {
-                String fileName = data.FileName;
-                if (NeedsRelativePrefix(fileName))
+                if (NeedsRelativePrefix(data.FileName))
                 {
                     data.FileName = EncodedStrings.Get(1804505301) + data.FileName;
                 }
-                // linkData refers to the same object as data, so the escaped name ends up in data.
-                CDocLinkData linkData = data;
-                String filename = data.FileName;
-                linkData.FileName = EscapeFileName(filename);
+                data.FileName = EscapeFileName(data.FileName);
             }
 
             String signE = String.Empty;
@@ -1072,7 +1065,7 @@ namespace Bratenix.ChaosKernel.Api
                 tileMode = EncodedStrings.Get(1804505251);
             }
 
-            result = EncodedStrings.Get(1804505310);
+            String result = EncodedStrings.Get(1804505310);
             result = result + EncodedStrings.Get(1804505232) + tileMode + EncodedStrings.Get(1804505240);
             result = result + EncodedStrings.Get(1804505232) + data.FileName + EncodedStrings.Get(1804505240);
             // Numbers are concatenated using the current culture. ReadNumber accepts either '.' or
