@@ -81,12 +81,12 @@ namespace Bratenix.ChaosKernel.Api {
     #region XmlDocument
 
     /// <summary>
-    /// The node is cached on first success. With mFillDoc false and no document loaded, it stays
+    /// The node is cached on first success. With fillDoc false and no document loaded, it stays
     /// null, and the next call tries again.
     /// </summary>
-    private XmlNode GetInternalXmlNode(bool mFillDoc) {
+    private XmlNode GetInternalXmlNode(bool fillDoc) {
       if (mXmlNode == null && Parent.EffectiveRights.GetPermission(PermissionType.canReadConfig)) {
-        if (mFillDoc)
+        if (fillDoc)
           LoadXmlDocument();
         if (mXmlDocument != null)
           mXmlNode = mXmlDocument.DocumentElement;

@@ -132,7 +132,7 @@ namespace Bratenix.ChaosKernel.Api
 		protected virtual void
 		DoPutValue( in String value )
 		{
-			String Tag = GetType().Tag;
+			String Tag = GetMetaType().Tag;
 			mValues.GetSection().GetValue( Tag ).Value = value;
 			mValues.IsModified = true;
 		}
@@ -198,7 +198,7 @@ namespace Bratenix.ChaosKernel.Api
 		}
 
 		// VTable access to the Type field
-		private IMetaType GetType()
+		private IMetaType GetMetaType()
 		{
 			CheckInBounds();
 			return mType;
