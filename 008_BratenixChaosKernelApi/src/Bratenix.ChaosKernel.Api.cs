@@ -287,8 +287,8 @@ namespace Bratenix.ChaosKernel.Api
 			{
 				return true;
 			}
-			CDiskFolder ex = GetDiskFolder();
-			return ex != null && ex.CanAddFile();
+			CDiskFolder diskFolder = GetDiskFolder();
+			return diskFolder != null && diskFolder.CanAddFile();
 		}
 		public bool CanRecordIntoFolder()
 		{
