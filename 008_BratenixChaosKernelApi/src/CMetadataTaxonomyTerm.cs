@@ -376,9 +376,9 @@ namespace Bratenix.ChaosKernel.Api
             return null; 
         }
 
-        private void _Add(CMetadataTaxonomyTerm x, bool y)
+        private void _Add(CMetadataTaxonomyTerm term, bool isNew)
         {
-            Items.Add(x);
+            Items.Add(term);
         }
 
         public void ResetIsModified()
