@@ -110,16 +110,7 @@ namespace Bratenix.ChaosKernel.Api
 						return;
 
 					DoPutValue( value );
-					mValue = value;
-					mNewValue = false;
-
-                    // Writing the history link's value also renames the owning revision.
-                    if ((object)mType == GetHistory().HistoryLink)
-					{
-						CRevHistoryValues rv = this.mValues;
-						String revTag = this.GetRevisionTag();
-						rv.SetRevTag( in revTag );						
-					}
+					StoreValue( value );
 
 					OnValueChanged();
 				}
@@ -302,19 +293,28 @@ namespace Bratenix.ChaosKernel.Api
 		}
 
 		private void
+		StoreValue( String value )
+		{
+			mValue = value;
+			mNewValue = false;
+
+            // Writing the history link's value also renames the owning revision.
+            if ((object)mType == GetHistory().HistoryLink)
+			{
+				CRevHistoryValues rv = this.mValues;
+				String revTag = this.GetRevisionTag();
+				rv.SetRevTag( in revTag );
+			}
+		}
+
+		private void
 		RefreshValue( in String value, bool notify )
 		{
 			// This stores the reloaded string without requesting permission or marking the section
 			// modified, and may retag the revision.
 			if (mValue != value)
 			{
-				mValue = value;
-				mNewValue = false;
-				if ((object)mType == GetHistory().HistoryLink)
-				{
-					String revTag = GetRevisionTag();
-					mValues.SetRevTag( in revTag );
-				}
+				StoreValue( value );
 				if (notify)
 					OnValueChanged();
 			}
