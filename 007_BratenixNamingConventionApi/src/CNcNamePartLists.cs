@@ -60,10 +60,10 @@ namespace Bratenix.NamingConvention.Api
                 if (LNamePartList.ParentList != null)
                 {
                     // Only the parent list is compared; the first name part list whose parent
-                    // matches returns that parent object.
+                    // matches returns its own list.
                     if (AList.IsSame(LNamePartList.ParentList))
                     {
-                        return LNamePartList.ParentList;
+                        return LNamePartList.List;
                     }
                 }
             }
