@@ -74,10 +74,9 @@ namespace Bratenix.NamingConvention.Api
                 }
                 else
                 {
-                    // Setting the value back to the saved one resets the state to no change, even
-                    // if the description or position was also changed or the item was added.
+                    // Setting the value back to the saved one drops the pending value; the change
+                    // state stays, as the item may be added or have another unsaved edit.
                     FModifiedValue = FValue;
-                    ChangeType = NcChangeType.ctNoChange;
                 }
             }
         }

@@ -151,6 +151,37 @@ namespace Tests.NamingConvention
             Assert.Equal("Mechanical", again.ConfigLists.FindByName("Disciplines").FindByValue("M").Description);
         }
 
+        [Fact]
+        public void AValueSetBackKeepsTheItemsOtherEdits()
+        {
+            var config = Load();
+            var list = config.ConfigLists.FindByName("Disciplines");
+            list.Add("M", "Mechanical").Value = "M";
+            var item = list.FindByValue("E");
+            item.Description = "Electric";
+            item.Value = "E";
+            string xml = ConfigXml, message = "";
+            Assert.True(config.SaveToString(ref xml, ref message), message);
+
+            var again = new CNcConfig();
+            Assert.True(again.LoadFromString(xml, false, true, ref message), message);
+            Assert.NotNull(again.ConfigLists.FindByName("Disciplines").FindByValue("M"));
+            Assert.Equal("Electric", again.ConfigLists.FindByName("Disciplines").FindByValue("E").Description);
+        }
+
+        [Fact]
+        public void TheListDependingOnAParentListIsFound()
+        {
+            var config = new CNcConfig();
+            string message = "";
+            var xml = ConfigXml.Replace("</Lists>", "<List><Id>L2</Id><Name>Systems</Name><ListItems><ListItem><Value>K</Value><Description>Cables</Description><Position>1</Position></ListItem></ListItems></List></Lists>")
+                .Replace("<ListId>L1</ListId></NamePartList>", "<ListId>L1</ListId></NamePartList><NamePartList><ListId>L2</ListId><ParentListId>L1</ParentListId><ParentListItemValue>E</ParentListItemValue></NamePartList>");
+            Assert.True(config.LoadFromString(xml, false, true, ref message), message);
+
+            var found = config.ConfigNameParts.FindById("NP1").Items.FindListHasThisParent(config.ConfigLists.FindByName("Disciplines"));
+            Assert.Same(config.ConfigLists.FindByName("Systems"), found);
+        }
+
         [Theory]
         [InlineData("009", "010")]
         [InlineData("A9", "B0")]
