@@ -217,8 +217,7 @@ namespace Bratenix.ChaosKernel.Api
         }
 
         /// <summary>
-        /// Removes the element from its XML parent but leaves this object in the collection's
-        /// items.
+        /// Removes the element from its XML parent and this object from the collection's items.
         /// </summary>
         public void Delete()
         {
@@ -226,6 +225,7 @@ namespace Bratenix.ChaosKernel.Api
             var parent = mThisNode.ParentNode;
             CXmlHelpers.DeleteXmlNode(in parent, in mThisNode);
             mIsModified = true;
+            mParent.Remove(this);
         }
 
         public void Refresh()

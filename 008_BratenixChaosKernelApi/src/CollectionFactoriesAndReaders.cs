@@ -136,6 +136,15 @@ namespace Bratenix.ChaosKernel.Api
         }
 
         /// <summary>
+        /// A deleted variable leaves the items; the set then counts as modified.
+        /// </summary>
+        protected override void RemoveItem(int index)
+        {
+            base.RemoveItem(index);
+            mIsModified = true;
+        }
+
+        /// <summary>
         /// Reads the variable elements of the configuration.
         /// </summary>
         private void Open(bool refresh)

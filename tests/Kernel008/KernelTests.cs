@@ -69,6 +69,16 @@ namespace Tests.Kernel008
         }
 
         [Fact]
+        public void ADeletedVariableLeavesTheVariables()
+        {
+            IProjectVariables variables = mDocMan.FolderItemFromPath(DocPath).Config.ProjectVariables;
+            variables.Find("JobDir").Delete();
+            Assert.Null(variables.Find("JobDir"));
+            Assert.True(variables.IsModified);
+            Assert.Equal("", variables.Add("JobDir").Value);
+        }
+
+        [Fact]
         public void DocumentHasItsTypeAndMetadata()
         {
             IDocument doc = (IDocument)mDocMan.FolderItemFromPath(DocPath);
