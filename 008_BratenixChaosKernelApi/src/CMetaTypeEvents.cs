@@ -1,5 +1,5 @@
 using System;
-using System.Collections.ObjectModel;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace Bratenix.ChaosKernel.Api
@@ -33,8 +33,8 @@ namespace Bratenix.ChaosKernel.Api
 
 		/// <summary>
 		/// Each new instance registers itself in AllDocEvents, which makes it a listener for every
-		/// Fire method. This class never removes an entry, so a registered instance stays
-		/// referenced by the static list.
+		/// Fire method. The list holds it weakly, so an instance that nobody references any more
+		/// is collected and its entry dropped.
 		/// </summary>
 		public CMetaTypeEvents()
 		{
@@ -47,7 +47,7 @@ namespace Bratenix.ChaosKernel.Api
 				this.mMyInstanceNumber = CMetaTypeEvents.nInstanceCount;
 				// If an exception is thrown before or during Add, it is only logged. The object is
 				// still created but may not be registered, so it would receive no notifications.
-				CMetaTypeEvents.AllDocEvents.Add(this);
+				CMetaTypeEvents.AllDocEvents.Add(new WeakReference<CMetaTypeEvents>(this));
 			}
 			catch (Exception ex)
 			{
@@ -63,7 +63,21 @@ namespace Bratenix.ChaosKernel.Api
 		/// This list is shared by all instances in the AppDomain and holds the listeners in the
 		/// order they were constructed.
 		/// </summary>
-		private static Collection<CMetaTypeEvents> AllDocEvents = new Collection<CMetaTypeEvents>();
+		private static List<WeakReference<CMetaTypeEvents>> AllDocEvents = new List<WeakReference<CMetaTypeEvents>>();
+
+		/// <summary>
+		/// The listeners of AllDocEvents in registration order, after the entries of collected
+		/// instances are dropped; one collected during the loop comes back as null.
+		/// </summary>
+		private static IEnumerable<CMetaTypeEvents> Listeners()
+		{
+			CMetaTypeEvents.AllDocEvents.RemoveAll(entry => !entry.TryGetTarget(out CMetaTypeEvents alive));
+			foreach (WeakReference<CMetaTypeEvents> entry in CMetaTypeEvents.AllDocEvents)
+			{
+				entry.TryGetTarget(out CMetaTypeEvents listener);
+				yield return listener;
+			}
+		}
 
 		/// <summary>
 		/// While true, every Fire method returns without notifying or updating any listener.
@@ -176,7 +190,7 @@ namespace Bratenix.ChaosKernel.Api
 				// listeners are not notified for this call, and the error only reaches the log. A
 				// handler that creates a new CMetaTypeEvents while this loop runs changes
 				// AllDocEvents. The enumeration then throws and delivery stops the same way.
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					// A muted listener keeps the definition from the last notification it
 					// received, so GetMetatype can return an older definition than the other
@@ -214,7 +228,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -241,7 +255,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -268,7 +282,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -295,7 +309,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -322,7 +336,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -349,7 +363,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -376,7 +390,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -403,7 +417,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -430,7 +444,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -457,7 +471,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -484,7 +498,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -511,7 +525,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -538,7 +552,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -565,7 +579,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -592,7 +606,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -619,7 +633,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -646,7 +660,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -673,7 +687,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{
@@ -700,7 +714,7 @@ namespace Bratenix.ChaosKernel.Api
 				{
 					return;
 				}
-				foreach (CMetaTypeEvents listener in CMetaTypeEvents.AllDocEvents)
+				foreach (CMetaTypeEvents listener in CMetaTypeEvents.Listeners())
 				{
 					if (listener == null || listener.mQuiet)
 					{

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using System.Collections.ObjectModel;
+using System.Collections.Generic;
 
 namespace Bratenix.ChaosKernel.Api
 {
@@ -31,10 +31,24 @@ namespace Bratenix.ChaosKernel.Api
         private bool mQuiet = false;
 
         /// <summary>
-        /// Instances are added here on construction and never removed, so each one stays reachable
-        /// and keeps receiving events for the life of the process.
+        /// Instances are added here on construction and held weakly, so one that nobody references
+        /// any more is collected and its entry dropped.
         /// </summary>
-        private static Collection<CMetadataEvents> AllDocEvents = new Collection<CMetadataEvents>();
+        private static List<WeakReference<CMetadataEvents>> AllDocEvents = new List<WeakReference<CMetadataEvents>>();
+
+        /// <summary>
+        /// The listeners of AllDocEvents in registration order, after the entries of collected
+        /// instances are dropped; one collected during the loop comes back as null.
+        /// </summary>
+        private static IEnumerable<CMetadataEvents> Listeners()
+        {
+            AllDocEvents.RemoveAll(entry => !entry.TryGetTarget(out CMetadataEvents alive));
+            foreach (WeakReference<CMetadataEvents> entry in AllDocEvents)
+            {
+                entry.TryGetTarget(out CMetadataEvents ev);
+                yield return ev;
+            }
+        }
         /// <summary>
         /// Process-wide switch checked before any per-instance Quiet flag; while set, no listener
         /// is told anything.
@@ -50,7 +64,7 @@ namespace Bratenix.ChaosKernel.Api
                 nInstanceCount++;
                 mMyInstanceNumber = nInstanceCount;
 
-                AllDocEvents.Add(this);
+                AllDocEvents.Add(new WeakReference<CMetadataEvents>(this));
             }
             catch (Exception ex)
             {
@@ -104,7 +118,7 @@ namespace Bratenix.ChaosKernel.Api
                 if (mAllQuiet)
                     return;
 
-                foreach(CMetadataEvents ev in AllDocEvents)
+                foreach (CMetadataEvents ev in Listeners())
                 {
                     if (ev != null &&
                         !ev.mQuiet)
@@ -131,7 +145,7 @@ namespace Bratenix.ChaosKernel.Api
                 if (mAllQuiet)
                     return;
 
-                foreach (CMetadataEvents ev in AllDocEvents)
+                foreach (CMetadataEvents ev in Listeners())
                 {
                     if (ev != null &&
                         !ev.mQuiet)
@@ -156,7 +170,7 @@ namespace Bratenix.ChaosKernel.Api
                 if (mAllQuiet)
                     return;
 
-                foreach (CMetadataEvents ev in AllDocEvents)
+                foreach (CMetadataEvents ev in Listeners())
                 {
                     if (ev != null &&
                         !ev.mQuiet)
@@ -181,7 +195,7 @@ namespace Bratenix.ChaosKernel.Api
                 if (mAllQuiet)
                     return;
 
-                foreach (CMetadataEvents ev in AllDocEvents)
+                foreach (CMetadataEvents ev in Listeners())
                 {
                     if (ev != null &&
                         !ev.mQuiet)

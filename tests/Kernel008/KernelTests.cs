@@ -78,6 +78,29 @@ namespace Tests.Kernel008
             Assert.Equal("", variables.Add("JobDir").Value);
         }
 
+        /// <summary>
+        /// A kept event source hears the changes; a released one is collected.
+        /// </summary>
+        [Fact]
+        public void EventSourcesHearChangesUntilReleased()
+        {
+            IDocument doc = (IDocument)mDocMan.FolderItemFromPath(DocPath);
+            var typeEvents = new CMetaTypeEvents();
+            var itemEvents = new CMetadataEvents();
+            CMetaTypeEvents.FireTagChanged(doc.DocumentType.Config.MetaTypes.Find("Title"));
+            CMetadataEvents.FireMetadataChanged(doc.Metadata["Title"]);
+            Assert.Equal("Title", typeEvents.GetMetatype().Tag);
+            Assert.Equal("First report", itemEvents.GetMetadataItem().Value);
+
+            WeakReference[] released = ReleasedEventSources();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.All(released, source => Assert.False(source.IsAlive));
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static WeakReference[] ReleasedEventSources() => new[] { new WeakReference(new CMetaTypeEvents()), new WeakReference(new CMetadataEvents()) };
+
         [Fact]
         public void DocumentHasItsTypeAndMetadata()
         {
