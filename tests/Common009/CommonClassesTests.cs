@@ -113,6 +113,7 @@ namespace Tests.Common009
                 Assert.Equal("anna", session.UserInfo.Name);
                 Assert.Equal("anna@example.org", session.UserInfo.Email);
                 Assert.Equal("anna", CommonWindowsRegistry.GetValue("Account", ""));
+                Assert.NotEqual(session.Password, CommonWindowsRegistry.GetValue("TempPassword", ""));
             }
         }
 

@@ -244,6 +244,11 @@ namespace Tests.ExcelAddin001
             Assert.Equal(IntPtr.Zero, Bratenix.PWwrapper.PWConnection.aaApi_GetActiveDatasource());
             Assert.True(Button("ProjectWiseLoginButton").Enabled);
             Assert.False(Button("ProjectWiseMetadataSyncButton").Enabled);
+
+            // The next login needs no dialog: it takes the temporary password stored at this one.
+            Environment.SetEnvironmentVariable("PW_DIALOG_CHOICE", "nobody|wrong");
+            Login();
+            Assert.True(Button("ProjectWiseLogoutButton").Enabled);
         }
     
         private string MappingFile => Path.Combine(root, "ProjectWiseMetadataMapping.xml");

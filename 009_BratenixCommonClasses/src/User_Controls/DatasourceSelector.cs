@@ -8,6 +8,8 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using DevExpress.XtraEditors.Controls;
 using System.Drawing;
+using System.Security.Cryptography;
+using System.Text;
 using Bratenix.Common.Classes.GenericHelperFunctions;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
@@ -159,7 +161,8 @@ namespace Bratenix.Common.Classes.User_Controls
             pwsession.UserInfo.Email = PWSession.aaApi_GetUserStringProperty(PWConstants.UserProperty.CURRENT_USER_EMAIL, 0);
             
             CommonWindowsRegistry.SetValue("Account", pwsession.UserInfo.Name, RegistryValueKind.String);
-            CommonWindowsRegistry.SetValue("TempPassword", pwsession.Password, RegistryValueKind.String);
+            // The temporary password is kept encrypted for this Windows user (DPAPI), not as plain text.
+            CommonWindowsRegistry.SetValue("TempPassword", pwsession.Password == null ? null : Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(pwsession.Password), null, DataProtectionScope.CurrentUser)), RegistryValueKind.String);
         }
 
         private void layoutControlGroupPWStatus_CustomButtonClick(object sender, DevExpress.XtraBars.Docking2010.BaseButtonEventArgs e)

@@ -6,6 +6,8 @@ using DevExpress.XtraEditors;
 using PWwrapper.FunctionCalls;
 using System;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using System.Windows.Forms;
 
 namespace Bratenix.ProjectWiseIntegration
@@ -43,13 +45,29 @@ namespace Bratenix.ProjectWiseIntegration
             try
             {
                 // The account and temporary password the selector stored at the last login.
-                _PWSession = new PWSession(Handle, datasourceSelector.GetSelectedDataSource(), CommonWindowsRegistry.GetValue("Account", ""), CommonWindowsRegistry.GetValue("TempPassword", ""), datasourceSelector.LogInAs.Checked);
+                _PWSession = new PWSession(Handle, datasourceSelector.GetSelectedDataSource(), CommonWindowsRegistry.GetValue("Account", ""), StoredTempPassword(), datasourceSelector.LogInAs.Checked);
                 datasourceSelector.FillLogInInfo(_PWSession);
                 DialogResult = DialogResult.OK;
             }
             catch (Exception ex)
             {
                 XtraMessageBox.Show(ex.Message, Bratenix.LanguageResources.Properties.Resources.BRATENIX_RES_MESSAGE, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// The selector stores the temporary password encrypted for this user; one that can't be
+        /// decrypted (none, or one stored as plain text before) gives "".
+        /// </summary>
+        private static string StoredTempPassword()
+        {
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(CommonWindowsRegistry.GetValue("TempPassword", "")), null, DataProtectionScope.CurrentUser));
+            }
+            catch (Exception)
+            {
+                return "";
             }
         }
     }
