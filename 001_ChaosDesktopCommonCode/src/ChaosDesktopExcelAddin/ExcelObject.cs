@@ -42,17 +42,10 @@ namespace ChaosDesktopExcelAddin
         #endregion dps
 
         /// <summary>
-        /// Opens excel application and hides it
+        /// Opens no Excel application of its own: the object works on the one hosting the add-in.
         /// </summary>
         public ExcelObject()
         {
-            //  new Excel application instance
-            wAppObj = new Excel.Application();
-
-            //  hide Excel 
-            wAppObj.Visible = false;
-            // Suppresses Excel's prompts, so the hidden instance never waits on a dialog.
-            wAppObj.DisplayAlerts = false;
         }
 
         /// <summary>
