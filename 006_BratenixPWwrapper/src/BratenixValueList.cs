@@ -123,10 +123,12 @@ namespace Bratenix.PWwrapper
 
                     }
                 }
+                PWDmsDataBuffer.aaApi_DmsDataBufferFree(structDB);
                 return PvList;
             }
             else
             {
+                PWDmsDataBuffer.aaApi_DmsDataBufferFree(structDB);
                 return PvList;
             }
         }
