@@ -24,8 +24,9 @@ namespace Bratenix.PWwrapper
         {
             SortedList<string, string> PvList = new SortedList<string, string>();
 
-            // A null SQL string returns an empty list for every list type, fixed lists included.
-            if (sSQL == null)
+            // A null SQL string returns an empty list for every list type except fixed lists,
+            // which take their items from the definition and need no SQL.
+            if (sSQL == null && valueListType != PWAttributes.PWValueListType.FixedList)
             {
                 return PvList;
             }

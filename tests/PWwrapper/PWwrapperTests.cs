@@ -219,5 +219,13 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);";
             Assert.Equal(PWAttributes.PWValueListType.SQLSelect, status.ValueListType);
             Assert.Equal(new[] { "A=Approved", "P=Preliminary" }, status.PWValueList.PrerequisiteValueList.Select(v => $"{v.Key}={v.Value}"));
         }
+
+        [Fact]
+        public void ReadsAFixedValueListWithoutSql()
+        {
+            PWDatasources.Sql(Path.Combine(ds.Folder, "plain.db"), "INSERT OR IGNORE INTO valuelists VALUES(1,1,9,1,'GF','Ground floor'),(1,1,9,2,'UF','Upper floor');");
+            Login();
+            Assert.Equal(new[] { "GF=Ground floor", "UF=Upper floor" }, BratenixValueList.GetValueList(PWAttributes.PWValueListType.FixedList, 1, 1, 9, -1, null).Select(v => $"{v.Key}={v.Value}"));
+        }
     }
 }
