@@ -498,13 +498,14 @@ namespace Bratenix.PWwrapper
 
         /// <summary>
         /// This builds the selectable values for one attribute from its value-list source.
-        /// "$EDIT#field$" tokens load the list of the attribute named by field. Other system
-        /// variables are substituted into the source text in place.
+        /// "$EDIT#field$" tokens load the list of the attribute named by field, and that list is
+        /// the result. Other system variables are substituted into the source text in place.
         /// </summary>
         public static SortedList<string, string> GetAttributeValueList(AttributesOnEnvironment attribLinkedToEnv, int iEnvID, int iProjID, int iTableID, int iColID, ref BratenixAttribute attribute)
         {
             BratenixAttribute dependentAttrib;
             string dependentValue;
+            bool dependentListLoaded = false;
 
             // This empty list is returned when the attribute has no PWValueList.
             var valueList = new SortedList<string, string>();
@@ -531,6 +532,7 @@ namespace Bratenix.PWwrapper
                             {
                                 valueList = BratenixValueList.GetValueList(dependentAttrib.ValueListType, iEnvID, dependentAttrib.PWTableID,
                                                 dependentAttrib.PWColumnID, -1, dependentAttrib.PWValueList?.ValueListSource);
+                                dependentListLoaded = true;
                             }
                         }
                         else
@@ -550,14 +552,16 @@ namespace Bratenix.PWwrapper
                         }
                     }
 
-                    // The SQL select runs after every token is handled, so its result replaces any
-                    // list loaded for an "$EDIT#" token above.
-                    valueList = BratenixValueList.GetValueList(PWAttributes.PWValueListType.SQLSelect, iEnvID, iTableID, iColID, -1, attribute.PWValueList.ValueListSource);
+                    // The SQL select runs after every token is handled, and only when no "$EDIT#"
+                    // token loaded a dependent list above, which stays the result.
+                    if (!dependentListLoaded)
+                        valueList = BratenixValueList.GetValueList(PWAttributes.PWValueListType.SQLSelect, iEnvID, iTableID, iColID, -1, attribute.PWValueList.ValueListSource);
                 }
             }
 
             // This second pass scans DefaultValueSource for tokens and then runs the value-list
-            // source again. Its result replaces the list from the first pass.
+            // source again. Its result replaces the list from the first pass, unless an "$EDIT#"
+            // token in either pass loaded a dependent list.
             if (attribute.PWValueList != null && attribute.PWValueList.DefaultValueSource != null)
             {
                 var defaultValueLists = PWSystemVariable.GetSystemVariablesFromString(attribute.PWValueList.DefaultValueSource);
@@ -574,6 +578,7 @@ namespace Bratenix.PWwrapper
                         {
                             valueList = BratenixValueList.GetValueList(dependentAttrib.ValueListType, iEnvID, dependentAttrib.PWTableID,
                                                 dependentAttrib.PWColumnID, -1, dependentAttrib.PWValueList?.ValueListSource);
+                            dependentListLoaded = true;
                         }
                     }
                     else
@@ -588,7 +593,8 @@ namespace Bratenix.PWwrapper
                     }
                 }
 
-                valueList = BratenixValueList.GetValueList(PWAttributes.PWValueListType.SQLSelect, iEnvID, iTableID, iColID, -1, attribute.PWValueList.ValueListSource);
+                if (!dependentListLoaded)
+                    valueList = BratenixValueList.GetValueList(PWAttributes.PWValueListType.SQLSelect, iEnvID, iTableID, iColID, -1, attribute.PWValueList.ValueListSource);
             }
 
             return valueList;

@@ -227,5 +227,14 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);";
             Login();
             Assert.Equal(new[] { "GF=Ground floor", "UF=Upper floor" }, BratenixValueList.GetValueList(PWAttributes.PWValueListType.FixedList, 1, 1, 9, -1, null).Select(v => $"{v.Key}={v.Value}"));
         }
+
+        [Fact]
+        public void ValueListNamingAnotherAttributeGivesThatAttributesList()
+        {
+            Login();
+            var environment = new AttributesOnEnvironment { EnvironmentID = 1, Attributes = PWAttributes.GetAttributeColumnNamesFromEnvironment(1, -1, 1) };
+            var attribute = new BratenixAttribute { FieldName = "title", ValueListType = PWAttributes.PWValueListType.SQLSelect, PWValueList = new ValueList { ValueListSource = "SELECT name, code FROM statuses WHERE code='$EDIT#status$'" } };
+            Assert.Equal(new[] { "A=Approved", "P=Preliminary" }, BratenixDocument.GetAttributeValueList(environment, 1, 1, 1, 2, ref attribute).Select(v => $"{v.Key}={v.Value}"));
+        }
     }
 }
