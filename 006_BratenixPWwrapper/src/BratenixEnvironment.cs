@@ -74,9 +74,8 @@ namespace Bratenix.PWwrapper
                     }
                     break;
                 case "$ENV.TABLENAME$":
-                    // The table lookup is passed the environment id itself, so here the table id
-                    // is taken to be equal to the environment id.
-                    if(PWTable.aaApi_SelectTable(iEnvId) <= 0)
+                    // The table is looked up by the table id of the environment selected above.
+                    if(PWTable.aaApi_SelectTable(PWEnvironment.aaApi_GetEnvNumericProperty(PWConstants.EnvironmentProperty.TableID, 0)) <= 0)
                     {
                         return false;
                     }

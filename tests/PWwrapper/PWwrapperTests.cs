@@ -207,6 +207,15 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);";
         }
 
         [Fact]
+        public void EnvironmentTableNameComesFromTheEnvironmentsTable()
+        {
+            PWDatasources.Sql(Path.Combine(ds.Folder, "plain.db"), "INSERT OR IGNORE INTO environments VALUES(2,'Sheets','Sheet documents',1,0,0);");
+            Login();
+            Assert.True(BratenixEnvironment.GetEnvironmentInfos(2, "$ENV.TABLENAME$", out string value));
+            Assert.Equal("env_drawings", value);
+        }
+
+        [Fact]
         public void ReadsAttributeDefinitionsWithTheirSqlValueList()
         {
             Login();
