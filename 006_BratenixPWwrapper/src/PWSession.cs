@@ -9,7 +9,7 @@ namespace Bratenix.PWwrapper
 {
 	/// <summary>
 	/// Wraps one login to a data source and keeps the connection details read right after it
-	/// succeeds; disposing logs out whatever data source is active at that moment.
+	/// succeeds; disposing logs out that data source, whichever one is active at that moment.
 	/// </summary>
 	public sealed class PWSession : IDisposable
 	{
@@ -338,9 +338,9 @@ namespace Bratenix.PWwrapper
 
         public void Dispose()
         {
-            // Logs out the data source that is active at dispose time, not the handle stored in
-            // DataSourceHandle.
-            PWSession.aaApi_LogoutByHandle(PWConnection.aaApi_GetActiveDatasource());
+            // Logs out this session's own data source, the handle stored in DataSourceHandle,
+            // whichever data source is active at dispose time.
+            PWSession.aaApi_LogoutByHandle(this.DataSourceHandle);
             GC.Collect();
         }
 

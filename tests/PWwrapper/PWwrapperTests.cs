@@ -122,6 +122,18 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);";
         }
 
         [Fact]
+        public void DisposingASessionLogsOutItsOwnDatasourceNotTheActiveOne()
+        {
+            var plain = Login();
+            using (var sso = Login("sso", "wrong"))
+            {
+                plain.Dispose();
+                Assert.Equal("sso", PWConnection.GetActiveDataSourceName());
+                Assert.Equal(IntPtr.Zero, PWConnection.aaApi_ActivateDatasourceByHandle(plain.DataSourceHandle));
+            }
+        }
+
+        [Fact]
         public void WrongPasswordGivesTheClientsErrorText()
         {
             var e = Assert.Throws<Exception>(() => new PWSession(new DataSourceInfo("plain", "plain"), "anna", "wrong", false));
