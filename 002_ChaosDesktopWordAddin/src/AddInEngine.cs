@@ -86,10 +86,10 @@ namespace ChaosDesktopWordAddin
                 else
                 {
                     // Every character outside A-Z, a-z and 0-9 becomes "_x" plus its uppercase hex
-                    // code and "_". For example, a space (0x20) becomes "_x20_" and "Æ" (0xC6)
-                    // becomes "_xC6_". The result is used as part of a Word field or bookmark
-                    // name.
-                    result.AppendFormat("_x{0:X}_", (int)c);
+                    // code in four digits and "_", the form XmlConvert.DecodeName reads back. For
+                    // example, a space (0x20) becomes "_x0020_" and "Æ" (0xC6) becomes "_x00C6_".
+                    // The result is used as part of a Word field or bookmark name.
+                    result.AppendFormat("_x{0:X4}_", (int)c);
                 }
             }
 
@@ -98,7 +98,7 @@ namespace ChaosDesktopWordAddin
 
         public static string DecodeWordName(string encoded)
         {
-            // Reverses EncodeWordName through XmlConvert.DecodeName, which turns each "_xHH_"
+            // Reverses EncodeWordName through XmlConvert.DecodeName, which turns each "_xHHHH_"
             // sequence back into its character. Null and empty input are returned unchanged.
             return string.IsNullOrEmpty(encoded) ? encoded : XmlConvert.DecodeName(encoded);
         }

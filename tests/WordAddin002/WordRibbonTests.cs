@@ -29,14 +29,15 @@ namespace Tests.WordAddin002
             File.WriteAllText(Path.Combine(root, "ChaosDesktop.xml"),
                 "<document><metaTypes version=\"2\">" +
                 "<metaType><XmlTag>Title</XmlTag><Descr>Document title</Descr><DataType>mdtString</DataType><EditType>mdeFree</EditType></metaType>" +
+                "<metaType><XmlTag>Doc no</XmlTag><Descr>Document number</Descr><DataType>mdtString</DataType><EditType>mdeFree</EditType></metaType>" +
                 "<metaType><XmlTag>Status</XmlTag><Descr>Status</Descr><DataType>mdtString</DataType><EditType>mdeList</EditType><IndexField><metaDefault>Draft</metaDefault><metaDefault>Final</metaDefault></IndexField></metaType>" +
                 "</metaTypes><docTypes><docType><name>Report</name><extensions>docx</extensions><docMetaTypes>" +
-                "<docMetaType><tag>Title</tag></docMetaType><docMetaType><tag>Status</tag></docMetaType></docMetaTypes></docType></docTypes>" +
+                "<docMetaType><tag>Title</tag></docMetaType><docMetaType><tag>Doc no</tag></docMetaType><docMetaType><tag>Status</tag></docMetaType></docMetaTypes></docType></docTypes>" +
                 "<variables><variable><name>JobDir</name><value>JOB</value></variable></variables></document>");
             foreach (var (name, title) in new[] { ("DOK/report1.docx", "First report"), ("DOK/report2.docx", "Second report"), ("JOB/Delivery.docx", "Delivery note") })
             {
                 CreateDocx(Path.Combine(root, name), title);
-                File.WriteAllText(Path.Combine(root, name + ".md"), "[DocTypeRef]\nDocTypeName=Report\n\n[Metadata]\nTitle=" + title + "\nStatus=Draft\n");
+                File.WriteAllText(Path.Combine(root, name + ".md"), "[DocTypeRef]\nDocTypeName=Report\n\n[Metadata]\nTitle=" + title + "\nDoc no=D-17\nStatus=Draft\n");
             }
             File.WriteAllText(Path.Combine(root, "JOB", "Delivery.cj"), "../DOK/report1.docx\n../DOK/report2.docx\n");
             addIn = new ThisAddIn(new Microsoft.Office.Tools.Word.ApplicationFactory(app), null);
@@ -120,7 +121,7 @@ namespace Tests.WordAddin002
         [Fact]
         public void OpeningTheDocumentListsTheProjectsMetadataTypes()
         {
-            Assert.Equal(new[] { "Document title", "Status" }, Control<RibbonDropDown>("metaDataTypes").Items.Select(i => i.Label));
+            Assert.Equal(new[] { "Document number", "Document title", "Status" }, Control<RibbonDropDown>("metaDataTypes").Items.Select(i => i.Label));
         }
 
         [Fact]
@@ -188,6 +189,19 @@ namespace Tests.WordAddin002
             Assert.Equal("Delivery note", shown);
             Assert.IsType<InvalidOperationException>(saveError);
             Assert.Equal("Changed note", AddInEngine.GetInstance().DocMan.FolderItemFromPath(Doc).Metadata["Title"].Value);
+        }
+
+        [Fact]
+        public void DoubleClickInAFieldWhoseTagHasASpaceEditsItsMetadata()
+        {
+            Word.Field field = InsertField("Document number");
+            app.Selection.Start = app.Selection.End = field.Result.Start + 1;
+            string shown = null;
+            WhenShown<FormEditMetadata>(f => { shown = f.Controls["tb_"].Text; f.Close(); });
+
+            typeof(Word.Application).GetMethod("RaiseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(app, null);
+
+            Assert.Equal("D-17", shown);
         }
 
         [Fact]
