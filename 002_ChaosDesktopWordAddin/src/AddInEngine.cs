@@ -546,10 +546,10 @@ namespace ChaosDesktopWordAddin
                 {
                     using (RegistryKey driveKey = Registry.CurrentUser.OpenSubKey(@"Software\ChaosDesktop\Mapping", false))
                     {
-                        // If the Mapping key or the drive value is missing, this line throws. The
-                        // outer catch then returns rawPath unchanged, so no later drive letter is
-                        // tried.
-                        string driveValue = driveKey.GetValue(drive).ToString();
+                        // If the Mapping key is missing, this line throws and the outer catch
+                        // returns rawPath unchanged. A drive letter without a value is skipped, so
+                        // the later drive letters are still tried.
+                        string driveValue = driveKey.GetValue(drive)?.ToString();
                         if (!string.IsNullOrEmpty(driveValue) && Directory.Exists(driveValue))
                         {
                             int counter = 0;
@@ -629,7 +629,7 @@ namespace ChaosDesktopWordAddin
                 {
                     using (RegistryKey driveKey = Registry.CurrentUser.OpenSubKey(@"Software\ChaosDesktop\Mapping", false))
                     {
-                        string driveValue = driveKey.GetValue(drive).ToString();
+                        string driveValue = driveKey.GetValue(drive)?.ToString();
                         if (!string.IsNullOrEmpty(driveValue) && Directory.Exists(driveValue))
                         {
                             int counter = 0;

@@ -154,6 +154,16 @@ namespace Tests.WordAddin002
         }
 
         [Fact]
+        public void ServerPathMapsToALaterDriveWhenAnEarlierDriveHasNoMapping()
+        {
+            string drive = Path.Combine(root, "G");
+            Directory.CreateDirectory(Path.Combine(drive, "DOK"));
+            SetRegistry(@"Software\ChaosDesktop\Mapping", "G", drive);
+
+            Assert.Equal(drive + @"\DOK", AddInEngine.GetFileLocalPath("/server/share/DOK"));
+        }
+
+        [Fact]
         public void InsertAddsAFieldWithTheMetadataValue()
         {
             Word.Field field = InsertField("Document title");
