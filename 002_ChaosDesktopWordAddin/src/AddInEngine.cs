@@ -748,24 +748,38 @@ namespace ChaosDesktopWordAddin
             try
             {
                 createHyperlinksEnabled = RibbonChaosDesktop.CreateHyperLinksEnabled;
-                // If the worker throws, the dialog is never closed and this thread stays blocked
-                // in ShowDialog. Exceptions on the worker are not caught by the handler below.
                 ProgressDialog progressDialog = new ProgressDialog();
                 progressDialog.SetIndeterminate(true);
 
-                // The table is built on a worker thread while ShowDialog blocks this thread with
-                // the progress dialog. The worker closes the dialog directly from its own thread
+                // The table is built on a worker thread, started once the dialog is shown, while
+                // ShowDialog blocks this thread with the progress dialog. The worker keeps its
+                // exception for the handler below and closes the dialog on the dialog's thread
                 // when it finishes.
+                Exception error = null;
                 var action = new Action(() =>
                 {
-                    GetInstance().OfficeAppObj.UpdateJobDocumentsTable(includeHistory, includeSubJobs, includeEmptyParentDS, createHyperlinksEnabled);
-                    progressDialog.Close();
+                    try
+                    {
+                        GetInstance().OfficeAppObj.UpdateJobDocumentsTable(includeHistory, includeSubJobs, includeEmptyParentDS, createHyperlinksEnabled);
+                    }
+                    catch (Exception exc)
+                    {
+                        error = exc;
+                    }
+                    finally
+                    {
+                        progressDialog.Invoke(new MethodInvoker(progressDialog.HideDialog));
+                    }
                 });
 
                 Thread thrd = new Thread(action.Invoke);
-                thrd.Start();
+                progressDialog.Shown += delegate { thrd.Start(); };
 
                 progressDialog.ShowDialog();
+                if (error != null)
+                {
+                    throw error;
+                }
                 // Hyperlinks are added only after the dialog returns, meaning the worker has
                 // finished the table, and they run on the calling thread.
                 if (createHyperlinksEnabled)

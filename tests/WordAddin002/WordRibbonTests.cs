@@ -255,6 +255,24 @@ namespace Tests.WordAddin002
         }
 
         [Fact]
+        public void UpdateTableOfADocumentOutsideAProjectReportsTheFailure()
+        {
+            CreateTable("Title");
+            Document.Save();
+            string copy = Path.Combine(root + "-copy", "Delivery.docx");
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(Doc, copy);
+            app.Documents.Open(copy);
+            string message = null;
+            WhenShown<Form>(box => { message = Field<string>(box, "msgbox_text"); box.Close(); }, box => box.GetType().Name == "MessageBoxForm");
+
+            Click("buttonUpdateTable");
+
+            Directory.Delete(Path.GetDirectoryName(copy), true);
+            Assert.Contains("UpdateJobDocumentsTable", message);
+        }
+
+        [Fact]
         public void UpdateChosenTablesKeepsTheHistoryOfAddedDocuments()
         {
             CreateTable("Title");
