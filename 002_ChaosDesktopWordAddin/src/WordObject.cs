@@ -1859,8 +1859,13 @@ namespace ChaosDesktopWordAddin
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    // A table rebuilt from a partly filled cache would lose history rows, so it is
+                    // left as it is.
+                    MessageBox.Show(Globals.ThisAddIn.LangResHelper.GetString("Access_Denied") + Globals.ThisAddIn.LangResHelper.GetString("Err_Update_JD_Table")
+                                                                                               + ex.Message);
+                    return;
                 }
             }
 
@@ -2019,8 +2024,13 @@ namespace ChaosDesktopWordAddin
                             }
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        // A table rebuilt from a partly filled cache would lose history rows, so it
+                        // is left as it is.
+                        MessageBox.Show(Globals.ThisAddIn.LangResHelper.GetString("Access_Denied") + Globals.ThisAddIn.LangResHelper.GetString("Err_Update_JD_Table")
+                                                                                                   + ex.Message);
+                        return;
                     }
                 }
 
