@@ -59,20 +59,18 @@ namespace ChaosDesktopWordAddin
 
         /// <summary>
         /// Default constructor.
-        /// Creates a new instance of the Word application class
+        /// Starts no Word application of its own; the object works on the one hosting the add-in
+        /// (WordApplication).
         /// </summary>
         public WordObject()
         {
-            // Each instance starts its own Word application, separate from the one hosting the
-            // add-in.
-            _wordApplication = new WD.Application();
         }
 
         // Finalizer destructor of this object
         ~WordObject()
         {
-            // That separate instance is closed with a prompt to save changes. This runs on the
-            // finalizer thread at a time chosen by the garbage collector.
+            // A separate Word instance, if one is held, is closed with a prompt to save changes.
+            // This runs on the finalizer thread at a time chosen by the garbage collector.
             Object safp = WD.WdSaveOptions.wdPromptToSaveChanges;
             Object nullobject = System.Reflection.Missing.Value;
 
