@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -79,6 +80,25 @@ namespace Tests.FunctionCalls005
             string Invalid(string folder) => string.Join(";", folders.Single(f => f.Name == folder).LogResults.Where(r => r.Message.Action == "DocumentCode" && r.Message.Result == FunctionResult.WARNING).Select(r => r.Item.Name + " " + r.Message.Message));
             Assert.Equal("X12.pdf Attribute values 'kind = 'X'' is not a valid document code", Invalid("REP"));
             Assert.Equal("a.pdf Attribute values 'title = 'a'' is not a valid document code", Invalid("DOK"));
+        }
+
+        [Fact]
+        public void AFolderWhoseDocumentTypeHasNoNamingRuleLeavesTheNextFoldersToTheCodeCheck()
+        {
+            var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
+            settings.Datasources[0].Environments.Add(new XMLEnvironment { ID = 2, Name = "Reports", ChaosDocType = "Rapport", Folders = new BindingList<string> { "REP" } });
+            var project = pw.NewProject(settings.Serialize());
+            var xml = Path.Combine(project.Path, "ChaosDesktop.xml");
+            File.WriteAllText(xml, File.ReadAllText(xml).Replace("</docTypes>", "<docType><name>Rapport</name><docNameRule><docNameRuleParts/></docNameRule></docType></docTypes>"));
+            Directory.CreateDirectory(Path.Combine(project.Path, "REP"));
+            File.WriteAllText(Path.Combine(project.Path, "REP", "r.pdf"), "report");
+            File.WriteAllText(Path.Combine(project.Path, "REP", "r.pdf.md"), "[Document]\nDocType=Rapport\n");
+            project = new Project(project.Path);
+            var folders = global::PWwrapper.FunctionCalls.Methods.CollectFoldersAndFiles(project, project.Path, new List<string> { Path.Combine(project.Path, "REP"), Path.Combine(project.Path, "DOK") }, out _, true, null, null);
+
+            var items = global::PWwrapper.FunctionCalls.DocumentCodeVsNamingConvention.CheckNK1(project, project.ProjectWiseSettings.Datasources[0], folders, new[] { "*" });
+
+            Assert.Equal(new[] { "a.pdf title=a" }, items.Select(i => Path.GetFileName(i.FilePath) + " " + string.Join(",", i.codeCheckParts.Select(p => p.PWAttributePart + "=" + p.FileNamePartValue))));
         }
 
         [Fact]
