@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Bratenix.ChaosProjectKernal;
 using Bratenix.PWwrapper;
+using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraLayout;
@@ -292,6 +293,33 @@ namespace Tests.FunctionCalls005
             }
             var saved = ProjectWiseSettingsXML.LoadFromFile(Path.Combine(project.Path, "ProjectWiseSettings.xml"));
             Assert.True(saved.Datasources[0].DocumentTypes.Single(t => t.PWEnvironment == "Drawings").Mappings.Single(m => m.Tag == "TITLE").FromDocSet);
+        }
+
+        [Fact]
+        public void ATypeWhoseEnvironmentIsEmptyOrUnknownOpensWithoutTheDatasourcesAttributes()
+        {
+            var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
+            foreach (var environment in new[] { "", "Reports" })
+            {
+                var other = new XMLDocumentType { Name = "Ritning", PWEnvironment = environment };
+                other.Mappings.Add(new MetaTypeMapping { Tag = "TITLE", Value = "set_title", FromDocSet = true });
+                settings.Datasources[0].DocumentTypes.Add(other);
+            }
+            var project = pw.NewProject(settings.Serialize());
+            using (var form = Program.SettingsDownloadForm(session, project, dataSources))
+            {
+                form.Show();
+                Application.DoEvents();
+                Grid(form).FocusedRowHandle = 1;
+                Answer<Form>(message => { }); // no environment chosen
+                Grid(form).ExpandMasterRow(1);
+                Assert.Equal(1, ((GridView)Grid(form).GetDetailView(1, 0)).DataRowCount);
+
+                Grid(form).FocusedRowHandle = 2;
+                Grid(form).ExpandMasterRow(2);
+                var lookup = (RepositoryItemLookUpEdit)typeof(SettingsImportForm).GetField("repositoryItemLookUpEditPWAttributeData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Assert.Equal(new[] { null, "set_title" }, ((List<BratenixAttribute>)lookup.DataSource).Select(a => a.FieldName));
+            }
         }
 
         [Fact]

@@ -169,8 +169,11 @@ namespace PWwrapper.FunctionCalls.Forms
                         // Full information from the envrionment
                         var environment = _environments.Where(x => x.Name == rowDocType.PWEnvironment).FirstOrDefault();
 
-                        // Get all possible attributes of an environment
-                        _PWattributesAndDescriptions = PWAttributes.GetAttributeColumnNamesFromEnvironment(-1, -1, environment.ID);
+                        // Get all possible attributes of an environment; none when the datasource has no such environment
+                        if (environment != null)
+                            _PWattributesAndDescriptions = PWAttributes.GetAttributeColumnNamesFromEnvironment(-1, -1, environment.ID);
+                        else
+                            _PWattributesAndDescriptions.Clear();
                         // Appends one attribute built with default values to the lookup list.
                         _PWattributesAndDescriptions.Add(new BratenixAttribute());
                     }
