@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Bratenix.ChaosProjectKernal;
 using Bratenix.PWwrapper;
+using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
@@ -173,6 +174,30 @@ namespace Tests.FunctionCalls005
             }
             var saved = ProjectWiseSettingsXML.LoadFromFile(Path.Combine(project.Path, "ProjectWiseSettings.xml"));
             Assert.Equal("TITLE", saved.Datasources[0].Environments.Single(e => e.Name == "Reports").Mappings.Single().Value);
+        }
+
+        [Fact]
+        public void ChoosingTheDocumentTypeOfAnEnvironmentMapsItsAttributesAsTheTypesDownloadSettingsDo()
+        {
+            var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
+            var environment = settings.Datasources[0].Environments[0];
+            environment.ChaosDocType = "";
+            foreach (var mapping in environment.Mappings) mapping.Value = "";
+            var project = pw.NewProject(settings.Serialize());
+            using (var form = Program.SettingsUploadForm(session, project, dataSources))
+            {
+                form.Show();
+                Application.DoEvents();
+                Grid(form).FocusedRowHandle = 0;
+                var cells = Find<GridControl>(form, "gridProjectWiseSettingsXML").Controls.OfType<DataGridView>().First();
+                cells.CurrentCell = cells[cells.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == Grid(form).Columns["ChaosDocType"]).Index, 0];
+                cells.BeginEdit(false);
+                Answer<Form>(message => { }); // review the automatic mapping
+                cells.Controls.OfType<LookUpEdit>().Single().EditValue = "Ritning";
+                Find<Button>(form, "simpleButtonApply").PerformClick();
+            }
+            var saved = ProjectWiseSettingsXML.LoadFromFile(Path.Combine(project.Path, "ProjectWiseSettings.xml")).Datasources[0].Environments.Single();
+            Assert.Equal(new[] { "title:TITLE", "status:STATUS" }, saved.Mappings.Select(m => m.FieldName + ":" + m.Value));
         }
 
         [Fact]

@@ -150,11 +150,11 @@ namespace PWwrapper.FunctionCalls.Forms
 
                             foreach (PWAttribute pW_attr in _rowEnv.Mappings)
                             {
-                                var chaosDDMapping = documentTypeMapping.Mappings.Where(n => n.Tag == pW_attr.Value).FirstOrDefault();
+                                var chaosDDMapping = documentTypeMapping.Mappings.Where(n => n.Value == pW_attr.FieldName).FirstOrDefault();
                                 if (chaosDDMapping != null)
                                 {
-                                    // Only attributes whose tag appears in the stored mapping for
-                                    // this document type are touched. All others keep their
+                                    // Only attributes that the stored mapping for this document
+                                    // type maps to a tag are touched. All others keep their
                                     // current value.
                                     pW_attr.Value = chaosDDMapping.Tag;
                                 }
