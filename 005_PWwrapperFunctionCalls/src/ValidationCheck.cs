@@ -665,7 +665,7 @@ namespace PWwrapper.FunctionCalls
                                                         string retVal = "";
                                                         if (metadatas.ContainsKey(val) && metadatas.TryGetValue(val, out retVal) == true)
                                                         {
-                                                            aAttribute.PWValueList.ValueListSource = aAttribute.PWValueList.ValueListSource.Replace(strAttribute, EscapeSqlValue(retVal));
+                                                            strsql = strsql.Replace(strAttribute, EscapeSqlValue(retVal));
                                                         }
                                                     }
                                                     else
@@ -674,11 +674,11 @@ namespace PWwrapper.FunctionCalls
                                                         PWSystemVariable.SystemVariableGet(folder.DmsVaultID, file.PWdocumentID, lEnvId, strAttribute, ref retVal, metadatas, true);
                                                         if (!string.IsNullOrEmpty(retVal))
                                                         {
-                                                            aAttribute.PWValueList.ValueListSource = aAttribute.PWValueList.ValueListSource.Replace(strAttribute, EscapeSqlValue(retVal));
+                                                            strsql = strsql.Replace(strAttribute, EscapeSqlValue(retVal));
                                                         }
                                                     }
                                                 }
-                                                if (BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.ValueListSource).ContainsKey(meta.Value) == false)
+                                                if (BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, strsql).ContainsKey(meta.Value) == false)
                                                 {
                                                     LogResult iResult1 = new LogResult(0);
                                                     iResult1.Item = new LogItem(file.Name, ItemType.Metadata);
@@ -687,7 +687,7 @@ namespace PWwrapper.FunctionCalls
                                                         Action = "Metadata",
                                                         Result = FunctionResult.FAILED,
                                                         Path = file.Path,
-                                                        Message = "'" + meta.ChaosFieldName + "' value = '" + meta.Value + "' does not match the SQL Statement '" + aAttribute?.PWValueList?.ValueListSource + "' for the attribute '" + aAttribute.FieldName + "'",
+                                                        Message = "'" + meta.ChaosFieldName + "' value = '" + meta.Value + "' does not match the SQL Statement '" + strsql + "' for the attribute '" + aAttribute.FieldName + "'",
                                                         Detail = "SQL Statement",
                                                     };
                                                     folder.LogResults.Add(iResult1);
@@ -1072,6 +1072,7 @@ namespace PWwrapper.FunctionCalls
             {
                 if (strsql.Contains("$"))
                 {
+                    string valueListSource = aAttribute.PWValueList.ValueListSource, defaultValueSource = aAttribute.PWValueList.DefaultValueSource;
                     foreach (string strAttribute in PWSystemVariable.GetSystemVariablesFromString(strsql))
                     {
                         if (strAttribute.Contains("$EDIT#"))
@@ -1088,30 +1089,30 @@ namespace PWwrapper.FunctionCalls
                             string retVal = "";
                             if (metadatas.ContainsKey(strAttributeName) && metadatas.TryGetValue(strAttributeName, out retVal) == true)
                             {
-                                aAttribute.PWValueList.ValueListSource = aAttribute.PWValueList.ValueListSource.Replace(strAttribute, EscapeSqlValue(retVal));
+                                valueListSource = valueListSource.Replace(strAttribute, EscapeSqlValue(retVal));
                             }
                         }
                         else
                         {
                             string retVal = "";
                             PWSystemVariable.SystemVariableGet(DmsVaultID, PWdocumentID, lEnvId, strAttribute, ref retVal, metadatas, true);
-                            if (aAttribute.PWValueList.ValueListSource != null)
+                            if (valueListSource != null)
                             {
-                                aAttribute.PWValueList.ValueListSource = aAttribute.PWValueList.ValueListSource.Replace(strAttribute, EscapeSqlValue(retVal));
+                                valueListSource = valueListSource.Replace(strAttribute, EscapeSqlValue(retVal));
                             }
-                            else if (aAttribute.PWValueList.DefaultValueSource != null)
+                            else if (defaultValueSource != null)
                             {
-                                aAttribute.PWValueList.DefaultValueSource = aAttribute.PWValueList.DefaultValueSource.Replace(strAttribute, EscapeSqlValue(retVal));
+                                defaultValueSource = defaultValueSource.Replace(strAttribute, EscapeSqlValue(retVal));
                             }
                         }
                     }
-                    slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.ValueListSource);
+                    slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, valueListSource);
                     if (slValueSource.Count == 0 && aAttribute != null)
                     {
 
                         if (aAttribute.PWValueList?.DefaultValueSource != null)
                         {
-                            slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.DefaultValueSource);
+                            slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, defaultValueSource);
                         }
                     }
                 }
@@ -1162,7 +1163,7 @@ namespace PWwrapper.FunctionCalls
                             string retVal = "";
                             if (metadatas.ContainsKey(strAttributeName) && metadatas.TryGetValue(strAttributeName, out retVal) == true)
                             {
-                                aAttribute.PWValueList.DefaultValueSource = aAttribute.PWValueList.DefaultValueSource.Replace(strAttribute, EscapeSqlValue(retVal));
+                                strsql = strsql.Replace(strAttribute, EscapeSqlValue(retVal));
                             }
                         }
                         else
@@ -1171,7 +1172,7 @@ namespace PWwrapper.FunctionCalls
                             PWSystemVariable.SystemVariableGet(DmsVaultID, PWdocumentID, lEnvId, strAttribute, ref retVal, metadatas, true);
                             if (aAttribute.PWValueList.DefaultValueSource != null)
                             {
-                                aAttribute.PWValueList.DefaultValueSource = aAttribute.PWValueList.DefaultValueSource.Replace(strAttribute, EscapeSqlValue(retVal));
+                                strsql = strsql.Replace(strAttribute, EscapeSqlValue(retVal));
                             }
                         }
                     }
@@ -1179,7 +1180,7 @@ namespace PWwrapper.FunctionCalls
                     {
                         if (aAttribute.PWValueList?.DefaultValueSource != null)
                         {
-                            slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.DefaultValueSource);
+                            slValueSource = BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, strsql);
                         }
                     }
                 }
@@ -1220,7 +1221,7 @@ namespace PWwrapper.FunctionCalls
                         string retVal = "";
                         if (metadatas.ContainsKey(strAttributeName) && metadatas.TryGetValue(strAttributeName, out retVal) == true)
                         {
-                            aAttribute.PWValueList.ValueListSource = aAttribute.PWValueList.ValueListSource.Replace(strAttribute, EscapeSqlValue(retVal));
+                            strsql = strsql.Replace(strAttribute, EscapeSqlValue(retVal));
                         }
                     }
                     else
@@ -1229,11 +1230,11 @@ namespace PWwrapper.FunctionCalls
                         PWSystemVariable.SystemVariableGet(folder.DmsVaultID, file.PWdocumentID, lEnvId, strAttribute, ref retVal, metadatas, true);
                         if (!string.IsNullOrEmpty(retVal))
                         {
-                            aAttribute.PWValueList.ValueListSource = aAttribute.PWValueList.ValueListSource.Replace(strAttribute, EscapeSqlValue(retVal));
+                            strsql = strsql.Replace(strAttribute, EscapeSqlValue(retVal));
                         }
                     }
                 }
-                if (BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, aAttribute?.PWValueList?.ValueListSource).ContainsKey(meta.Value) == false)
+                if (BratenixValueList.GetValueList(PWValueListType.SQLSelect, lEnvId, (int)aAttribute.PWTableID, (int)aAttribute.PWColumnID, -1, strsql).ContainsKey(meta.Value) == false)
                 {
                     LogResult iResult1 = new LogResult(0);
                     iResult1.Item = new LogItem(file.Name, ItemType.Metadata);
@@ -1242,7 +1243,7 @@ namespace PWwrapper.FunctionCalls
                         Action = "Metadata",
                         Result = FunctionResult.WARNING,
                         Path = file.Path,
-                        Message = "'" + meta.ChaosFieldName + "' value = '" + meta.Value + "' does not match the SQL Statement '" + aAttribute?.PWValueList?.ValueListSource + "' for the attribute '" + aAttribute.FieldName + "'",
+                        Message = "'" + meta.ChaosFieldName + "' value = '" + meta.Value + "' does not match the SQL Statement '" + strsql + "' for the attribute '" + aAttribute.FieldName + "'",
                         Detail = "SQL Statement",
                     };
                     folder.LogResults.Add(iResult1);

@@ -102,6 +102,39 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
+        public void EachNewFileIsCheckedAndFilledFromTheValueListsOfItsOwnMetadata()
+        {
+            // Plans: the status (the document code) list and the required sheet's default depend on the title
+            pw.Sql("CREATE TABLE env_plans(a_attrno INTEGER PRIMARY KEY, title TEXT, status TEXT, sheet TEXT); INSERT INTO tables VALUES(3,'env_plans'); INSERT INTO environments VALUES(3,'Plans','',3,0,0);" +
+                "CREATE TABLE plan_codes(code TEXT, sheet TEXT, title TEXT); INSERT INTO plan_codes VALUES('A','1','Hello'),('B','2','World');" +
+                "INSERT INTO attrdefs(env_id,table_id,column_id,field_flags,default_type,default_value,valuelist_type,valuelist_source) VALUES(3,3,2,0,0,NULL,0,NULL)," +
+                "(3,3,3,0,0,NULL,1,'SELECT code, title FROM plan_codes WHERE title = ''$EDIT#title$''')," +
+                "(3,3,4,2,3,'SELECT sheet, title FROM plan_codes WHERE title = ''$EDIT#title$''',0,NULL); INSERT INTO codedefs(env_id,table_id,column_id,type,order_no) VALUES(3,3,3,1,1)");
+            var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
+            var plans = new XMLEnvironment { ID = 3, Name = "Plans", ChaosDocType = "Ritning", Folders = new BindingList<string> { "PLN" } };
+            foreach (var field in new[] { "title", "status", "sheet" }) plans.Mappings.Add(new PWAttribute { FieldName = field, Value = field.ToUpper() });
+            settings.Datasources[0].Environments.Add(plans);
+            var project = pw.NewProject(settings.Serialize());
+            var xml = Path.Combine(project.Path, "ChaosDesktop.xml");
+            File.WriteAllText(xml, File.ReadAllText(xml).Replace("</docMetaTypes>", "<docMetaType><tag>SHEET</tag></docMetaType></docMetaTypes>"));
+            Directory.CreateDirectory(Path.Combine(project.Path, "PLN"));
+            foreach (var (name, title, status) in new[] { ("A.pdf", "Hello", "B"), ("B.pdf", "World", "A") })
+            {
+                File.WriteAllText(Path.Combine(project.Path, "PLN", name), "plan");
+                File.WriteAllText(Path.Combine(project.Path, "PLN", name + ".md"), $"[Document]\nDocType=Ritning\n\n[Metadata]\nTITLE={title}\nSTATUS={status}\nSHEET=\n");
+            }
+            Answer<DocSetInputBox>(b => { });
+
+            var pln = Program.Upload(session, new Project(project.Path), NewFolder(project), null).Single(f => f.Name == "PLN");
+
+            Assert.Equal(new[] { "A.pdf 'STATUS' value = 'B' does not match the SQL Statement 'SELECT code, title FROM plan_codes WHERE title = 'Hello'' for the attribute 'status'",
+                "B.pdf 'STATUS' value = 'A' does not match the SQL Statement 'SELECT code, title FROM plan_codes WHERE title = 'World'' for the attribute 'status'" },
+                pln.LogResults.Where(r => r.Message.Detail == "SQL Statement").Select(r => r.Item.Name + " " + r.Message.Message).OrderBy(m => m));
+            Assert.Equal(new[] { "A.pdf SUCCESS", "B.pdf SUCCESS" }, pln.LogResults.Where(r => r.Message.Action == "DocumentCode").Select(r => r.Item.Name + " " + r.Message.Result).OrderBy(m => m));
+            Assert.Equal(new[] { "A.pdf 1", "B.pdf 2" }, pln.Files.Select(f => f.Name + " " + f.Metadatas.Single(m => m.ChaosFieldName == "SHEET").Value).OrderBy(m => m));
+        }
+
+        [Fact]
         public void AFileCheckedOutInProjectWiseIsReported()
         {
             var project = pw.NewProject(Pw005.Settings());
