@@ -610,7 +610,8 @@ namespace PWwrapper.FunctionCalls
                                                     foundIt = true;
                                                 }
                                             }
-                                            if (foundIt)
+                                            // A file the code check left out (its type has no naming rule) has no value list to match
+                                            if (foundIt || s == null)
                                             {
                                                 continue;
                                             }

@@ -135,6 +135,18 @@ namespace Tests.FunctionCalls005
         }
 
         [Fact]
+        public void AFilledDocumentCodeOfATypeWithoutNamingRuleIsNotReportedAsOutOfAValueList()
+        {
+            var project = pw.NewProject(Pw005.Settings());
+            var xml = Path.Combine(project.Path, "ChaosDesktop.xml");
+            File.WriteAllText(xml, File.ReadAllText(xml).Replace("<docNameRuleParts><docNameRulePart><pos>0</pos><part>TITLE</part></docNameRulePart></docNameRuleParts>", "<docNameRuleParts/>"));
+
+            var dok = Upload(new Project(project.Path), NewFolder(project));
+
+            Assert.DoesNotContain(dok.LogResults, r => r.Message.Action == "DocumentCode");
+        }
+
+        [Fact]
         public void AFileCheckedOutInProjectWiseIsReported()
         {
             var project = pw.NewProject(Pw005.Settings());
