@@ -34,9 +34,9 @@ namespace PWwrapper.FunctionCalls
                 {
                     XMLEnvironment xmlenvironment = xmldatasource.Environments.Where(x => x.ID == lEnvId).FirstOrDefault();
                     DocType doctype = project.Configuration.docTypes.Where(x => x.name == xmlenvironment.ChaosDocType).FirstOrDefault();
-                    // A doc type whose naming rule has no parts leaves this folder out of the
-                    // check; the folders after it are still checked.
-                    if (doctype != null && doctype.docNameRule.docNameRuleParts.Length == 0)
+                    // A doc type without a naming rule or whose rule has no parts leaves this
+                    // folder out of the check; the folders after it are still checked.
+                    if (doctype != null && (doctype.docNameRule?.docNameRuleParts?.Length ?? 0) == 0)
                         continue;
                     // The attribute definitions are cached in static fields across calls and
                     // folders, and are reloaded only when the vault or environment changes or the cache is empty.

@@ -134,12 +134,14 @@ namespace Tests.FunctionCalls005
             Assert.Equal(new[] { "A.pdf 1", "B.pdf 2" }, pln.Files.Select(f => f.Name + " " + f.Metadatas.Single(m => m.ChaosFieldName == "SHEET").Value).OrderBy(m => m));
         }
 
-        [Fact]
-        public void AFilledDocumentCodeOfATypeWithoutNamingRuleIsNotReportedAsOutOfAValueList()
+        [Theory]
+        [InlineData("<docNameRule><docNameRuleParts/></docNameRule>")]
+        [InlineData("")]
+        public void AFileOfATypeWithoutNamingRuleIsUploadedWithoutDocumentCodeWarnings(string namingRule)
         {
             var project = pw.NewProject(Pw005.Settings());
             var xml = Path.Combine(project.Path, "ChaosDesktop.xml");
-            File.WriteAllText(xml, File.ReadAllText(xml).Replace("<docNameRuleParts><docNameRulePart><pos>0</pos><part>TITLE</part></docNameRulePart></docNameRuleParts>", "<docNameRuleParts/>"));
+            File.WriteAllText(xml, File.ReadAllText(xml).Replace("<docNameRule><docNameRuleParts><docNameRulePart><pos>0</pos><part>TITLE</part></docNameRulePart></docNameRuleParts></docNameRule>", namingRule));
 
             var dok = Upload(new Project(project.Path), NewFolder(project));
 
