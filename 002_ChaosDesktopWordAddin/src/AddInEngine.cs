@@ -86,10 +86,10 @@ namespace ChaosDesktopWordAddin
                 else
                 {
                     // Every character outside A-Z, a-z and 0-9 becomes "_x" plus its uppercase hex
-                    // code and "_". For example, a space (0x20) becomes "_x20_" and "Æ" (0xC6)
-                    // becomes "_xC6_". The result is used as part of a Word field or bookmark
-                    // name.
-                    result.AppendFormat("_x{0:X}_", (int)c);
+                    // code in four digits and "_", the form XmlConvert.DecodeName reads back. For
+                    // example, a space (0x20) becomes "_x0020_" and "Æ" (0xC6) becomes "_x00C6_".
+                    // The result is used as part of a Word field or bookmark name.
+                    result.AppendFormat("_x{0:X4}_", (int)c);
                 }
             }
 
@@ -98,7 +98,7 @@ namespace ChaosDesktopWordAddin
 
         public static string DecodeWordName(string encoded)
         {
-            // Reverses EncodeWordName through XmlConvert.DecodeName, which turns each "_xHH_"
+            // Reverses EncodeWordName through XmlConvert.DecodeName, which turns each "_xHHHH_"
             // sequence back into its character. Null and empty input are returned unchanged.
             return string.IsNullOrEmpty(encoded) ? encoded : XmlConvert.DecodeName(encoded);
         }
@@ -546,10 +546,10 @@ namespace ChaosDesktopWordAddin
                 {
                     using (RegistryKey driveKey = Registry.CurrentUser.OpenSubKey(@"Software\ChaosDesktop\Mapping", false))
                     {
-                        // If the Mapping key or the drive value is missing, this line throws. The
-                        // outer catch then returns rawPath unchanged, so no later drive letter is
-                        // tried.
-                        string driveValue = driveKey.GetValue(drive).ToString();
+                        // If the Mapping key is missing, this line throws and the outer catch
+                        // returns rawPath unchanged. A drive letter without a value is skipped, so
+                        // the later drive letters are still tried.
+                        string driveValue = driveKey.GetValue(drive)?.ToString();
                         if (!string.IsNullOrEmpty(driveValue) && Directory.Exists(driveValue))
                         {
                             int counter = 0;
@@ -629,7 +629,7 @@ namespace ChaosDesktopWordAddin
                 {
                     using (RegistryKey driveKey = Registry.CurrentUser.OpenSubKey(@"Software\ChaosDesktop\Mapping", false))
                     {
-                        string driveValue = driveKey.GetValue(drive).ToString();
+                        string driveValue = driveKey.GetValue(drive)?.ToString();
                         if (!string.IsNullOrEmpty(driveValue) && Directory.Exists(driveValue))
                         {
                             int counter = 0;
@@ -748,24 +748,38 @@ namespace ChaosDesktopWordAddin
             try
             {
                 createHyperlinksEnabled = RibbonChaosDesktop.CreateHyperLinksEnabled;
-                // If the worker throws, the dialog is never closed and this thread stays blocked
-                // in ShowDialog. Exceptions on the worker are not caught by the handler below.
                 ProgressDialog progressDialog = new ProgressDialog();
                 progressDialog.SetIndeterminate(true);
 
-                // The table is built on a worker thread while ShowDialog blocks this thread with
-                // the progress dialog. The worker closes the dialog directly from its own thread
+                // The table is built on a worker thread, started once the dialog is shown, while
+                // ShowDialog blocks this thread with the progress dialog. The worker keeps its
+                // exception for the handler below and closes the dialog on the dialog's thread
                 // when it finishes.
+                Exception error = null;
                 var action = new Action(() =>
                 {
-                    GetInstance().OfficeAppObj.UpdateJobDocumentsTable(includeHistory, includeSubJobs, includeEmptyParentDS, createHyperlinksEnabled);
-                    progressDialog.Close();
+                    try
+                    {
+                        GetInstance().OfficeAppObj.UpdateJobDocumentsTable(includeHistory, includeSubJobs, includeEmptyParentDS, createHyperlinksEnabled);
+                    }
+                    catch (Exception exc)
+                    {
+                        error = exc;
+                    }
+                    finally
+                    {
+                        progressDialog.Invoke(new MethodInvoker(progressDialog.HideDialog));
+                    }
                 });
 
                 Thread thrd = new Thread(action.Invoke);
-                thrd.Start();
+                progressDialog.Shown += delegate { thrd.Start(); };
 
                 progressDialog.ShowDialog();
+                if (error != null)
+                {
+                    throw error;
+                }
                 // Hyperlinks are added only after the dialog returns, meaning the worker has
                 // finished the table, and they run on the calling thread.
                 if (createHyperlinksEnabled)

@@ -59,20 +59,18 @@ namespace ChaosDesktopWordAddin
 
         /// <summary>
         /// Default constructor.
-        /// Creates a new instance of the Word application class
+        /// Starts no Word application of its own; the object works on the one hosting the add-in
+        /// (WordApplication).
         /// </summary>
         public WordObject()
         {
-            // Each instance starts its own Word application, separate from the one hosting the
-            // add-in.
-            _wordApplication = new WD.Application();
         }
 
         // Finalizer destructor of this object
         ~WordObject()
         {
-            // That separate instance is closed with a prompt to save changes. This runs on the
-            // finalizer thread at a time chosen by the garbage collector.
+            // A separate Word instance, if one is held, is closed with a prompt to save changes.
+            // This runs on the finalizer thread at a time chosen by the garbage collector.
             Object safp = WD.WdSaveOptions.wdPromptToSaveChanges;
             Object nullobject = System.Reflection.Missing.Value;
 
@@ -1859,8 +1857,13 @@ namespace ChaosDesktopWordAddin
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    // A table rebuilt from a partly filled cache would lose history rows, so it is
+                    // left as it is.
+                    MessageBox.Show(Globals.ThisAddIn.LangResHelper.GetString("Access_Denied") + Globals.ThisAddIn.LangResHelper.GetString("Err_Update_JD_Table")
+                                                                                               + ex.Message);
+                    return;
                 }
             }
 
@@ -2019,8 +2022,13 @@ namespace ChaosDesktopWordAddin
                             }
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        // A table rebuilt from a partly filled cache would lose history rows, so it
+                        // is left as it is.
+                        MessageBox.Show(Globals.ThisAddIn.LangResHelper.GetString("Access_Denied") + Globals.ThisAddIn.LangResHelper.GetString("Err_Update_JD_Table")
+                                                                                                   + ex.Message);
+                        return;
                     }
                 }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -79,6 +80,72 @@ namespace Tests.FunctionCalls005
             string Invalid(string folder) => string.Join(";", folders.Single(f => f.Name == folder).LogResults.Where(r => r.Message.Action == "DocumentCode" && r.Message.Result == FunctionResult.WARNING).Select(r => r.Item.Name + " " + r.Message.Message));
             Assert.Equal("X12.pdf Attribute values 'kind = 'X'' is not a valid document code", Invalid("REP"));
             Assert.Equal("a.pdf Attribute values 'title = 'a'' is not a valid document code", Invalid("DOK"));
+        }
+
+        [Fact]
+        public void AFolderWhoseDocumentTypeHasNoNamingRuleLeavesTheNextFoldersToTheCodeCheck()
+        {
+            var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
+            settings.Datasources[0].Environments.Add(new XMLEnvironment { ID = 2, Name = "Reports", ChaosDocType = "Rapport", Folders = new BindingList<string> { "REP" } });
+            var project = pw.NewProject(settings.Serialize());
+            var xml = Path.Combine(project.Path, "ChaosDesktop.xml");
+            File.WriteAllText(xml, File.ReadAllText(xml).Replace("</docTypes>", "<docType><name>Rapport</name><docNameRule><docNameRuleParts/></docNameRule></docType></docTypes>"));
+            Directory.CreateDirectory(Path.Combine(project.Path, "REP"));
+            File.WriteAllText(Path.Combine(project.Path, "REP", "r.pdf"), "report");
+            File.WriteAllText(Path.Combine(project.Path, "REP", "r.pdf.md"), "[Document]\nDocType=Rapport\n");
+            project = new Project(project.Path);
+            var folders = global::PWwrapper.FunctionCalls.Methods.CollectFoldersAndFiles(project, project.Path, new List<string> { Path.Combine(project.Path, "REP"), Path.Combine(project.Path, "DOK") }, out _, true, null, null);
+
+            var items = global::PWwrapper.FunctionCalls.DocumentCodeVsNamingConvention.CheckNK1(project, project.ProjectWiseSettings.Datasources[0], folders, new[] { "*" });
+
+            Assert.Equal(new[] { "a.pdf title=a" }, items.Select(i => Path.GetFileName(i.FilePath) + " " + string.Join(",", i.codeCheckParts.Select(p => p.PWAttributePart + "=" + p.FileNamePartValue))));
+        }
+
+        [Fact]
+        public void EachNewFileIsCheckedAndFilledFromTheValueListsOfItsOwnMetadata()
+        {
+            // Plans: the status (the document code) list and the required sheet's default depend on the title
+            pw.Sql("CREATE TABLE env_plans(a_attrno INTEGER PRIMARY KEY, title TEXT, status TEXT, sheet TEXT); INSERT INTO tables VALUES(3,'env_plans'); INSERT INTO environments VALUES(3,'Plans','',3,0,0);" +
+                "CREATE TABLE plan_codes(code TEXT, sheet TEXT, title TEXT); INSERT INTO plan_codes VALUES('A','1','Hello'),('B','2','World');" +
+                "INSERT INTO attrdefs(env_id,table_id,column_id,field_flags,default_type,default_value,valuelist_type,valuelist_source) VALUES(3,3,2,0,0,NULL,0,NULL)," +
+                "(3,3,3,0,0,NULL,1,'SELECT code, title FROM plan_codes WHERE title = ''$EDIT#title$''')," +
+                "(3,3,4,2,3,'SELECT sheet, title FROM plan_codes WHERE title = ''$EDIT#title$''',0,NULL); INSERT INTO codedefs(env_id,table_id,column_id,type,order_no) VALUES(3,3,3,1,1)");
+            var settings = ProjectWiseSettingsXML.Deserialize(Pw005.Settings());
+            var plans = new XMLEnvironment { ID = 3, Name = "Plans", ChaosDocType = "Ritning", Folders = new BindingList<string> { "PLN" } };
+            foreach (var field in new[] { "title", "status", "sheet" }) plans.Mappings.Add(new PWAttribute { FieldName = field, Value = field.ToUpper() });
+            settings.Datasources[0].Environments.Add(plans);
+            var project = pw.NewProject(settings.Serialize());
+            var xml = Path.Combine(project.Path, "ChaosDesktop.xml");
+            File.WriteAllText(xml, File.ReadAllText(xml).Replace("</docMetaTypes>", "<docMetaType><tag>SHEET</tag></docMetaType></docMetaTypes>"));
+            Directory.CreateDirectory(Path.Combine(project.Path, "PLN"));
+            foreach (var (name, title, status) in new[] { ("A.pdf", "Hello", "B"), ("B.pdf", "World", "A") })
+            {
+                File.WriteAllText(Path.Combine(project.Path, "PLN", name), "plan");
+                File.WriteAllText(Path.Combine(project.Path, "PLN", name + ".md"), $"[Document]\nDocType=Ritning\n\n[Metadata]\nTITLE={title}\nSTATUS={status}\nSHEET=\n");
+            }
+            Answer<DocSetInputBox>(b => { });
+
+            var pln = Program.Upload(session, new Project(project.Path), NewFolder(project), null).Single(f => f.Name == "PLN");
+
+            Assert.Equal(new[] { "A.pdf 'STATUS' value = 'B' does not match the SQL Statement 'SELECT code, title FROM plan_codes WHERE title = 'Hello'' for the attribute 'status'",
+                "B.pdf 'STATUS' value = 'A' does not match the SQL Statement 'SELECT code, title FROM plan_codes WHERE title = 'World'' for the attribute 'status'" },
+                pln.LogResults.Where(r => r.Message.Detail == "SQL Statement").Select(r => r.Item.Name + " " + r.Message.Message).OrderBy(m => m));
+            Assert.Equal(new[] { "A.pdf SUCCESS", "B.pdf SUCCESS" }, pln.LogResults.Where(r => r.Message.Action == "DocumentCode").Select(r => r.Item.Name + " " + r.Message.Result).OrderBy(m => m));
+            Assert.Equal(new[] { "A.pdf 1", "B.pdf 2" }, pln.Files.Select(f => f.Name + " " + f.Metadatas.Single(m => m.ChaosFieldName == "SHEET").Value).OrderBy(m => m));
+        }
+
+        [Theory]
+        [InlineData("<docNameRule><docNameRuleParts/></docNameRule>")]
+        [InlineData("")]
+        public void AFileOfATypeWithoutNamingRuleIsUploadedWithoutDocumentCodeWarnings(string namingRule)
+        {
+            var project = pw.NewProject(Pw005.Settings());
+            var xml = Path.Combine(project.Path, "ChaosDesktop.xml");
+            File.WriteAllText(xml, File.ReadAllText(xml).Replace("<docNameRule><docNameRuleParts><docNameRulePart><pos>0</pos><part>TITLE</part></docNameRulePart></docNameRuleParts></docNameRule>", namingRule));
+
+            var dok = Upload(new Project(project.Path), NewFolder(project));
+
+            Assert.DoesNotContain(dok.LogResults, r => r.Message.Action == "DocumentCode");
         }
 
         [Fact]

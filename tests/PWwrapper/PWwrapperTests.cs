@@ -122,6 +122,18 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);";
         }
 
         [Fact]
+        public void DisposingASessionLogsOutItsOwnDatasourceNotTheActiveOne()
+        {
+            var plain = Login();
+            using (var sso = Login("sso", "wrong"))
+            {
+                plain.Dispose();
+                Assert.Equal("sso", PWConnection.GetActiveDataSourceName());
+                Assert.Equal(IntPtr.Zero, PWConnection.aaApi_ActivateDatasourceByHandle(plain.DataSourceHandle));
+            }
+        }
+
+        [Fact]
         public void WrongPasswordGivesTheClientsErrorText()
         {
             var e = Assert.Throws<Exception>(() => new PWSession(new DataSourceInfo("plain", "plain"), "anna", "wrong", false));
@@ -207,6 +219,15 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);";
         }
 
         [Fact]
+        public void EnvironmentTableNameComesFromTheEnvironmentsTable()
+        {
+            PWDatasources.Sql(Path.Combine(ds.Folder, "plain.db"), "INSERT OR IGNORE INTO environments VALUES(2,'Sheets','Sheet documents',1,0,0);");
+            Login();
+            Assert.True(BratenixEnvironment.GetEnvironmentInfos(2, "$ENV.TABLENAME$", out string value));
+            Assert.Equal("env_drawings", value);
+        }
+
+        [Fact]
         public void ReadsAttributeDefinitionsWithTheirSqlValueList()
         {
             Login();
@@ -218,6 +239,23 @@ INSERT INTO projects(id,name,env_id,storage_id) VALUES(1,'Root',1,1);";
             Assert.Equal("Title", title.Label);
             Assert.Equal(PWAttributes.PWValueListType.SQLSelect, status.ValueListType);
             Assert.Equal(new[] { "A=Approved", "P=Preliminary" }, status.PWValueList.PrerequisiteValueList.Select(v => $"{v.Key}={v.Value}"));
+        }
+
+        [Fact]
+        public void ReadsAFixedValueListWithoutSql()
+        {
+            PWDatasources.Sql(Path.Combine(ds.Folder, "plain.db"), "INSERT OR IGNORE INTO valuelists VALUES(1,1,9,1,'GF','Ground floor'),(1,1,9,2,'UF','Upper floor');");
+            Login();
+            Assert.Equal(new[] { "GF=Ground floor", "UF=Upper floor" }, BratenixValueList.GetValueList(PWAttributes.PWValueListType.FixedList, 1, 1, 9, -1, null).Select(v => $"{v.Key}={v.Value}"));
+        }
+
+        [Fact]
+        public void ValueListNamingAnotherAttributeGivesThatAttributesList()
+        {
+            Login();
+            var environment = new AttributesOnEnvironment { EnvironmentID = 1, Attributes = PWAttributes.GetAttributeColumnNamesFromEnvironment(1, -1, 1) };
+            var attribute = new BratenixAttribute { FieldName = "title", ValueListType = PWAttributes.PWValueListType.SQLSelect, PWValueList = new ValueList { ValueListSource = "SELECT name, code FROM statuses WHERE code='$EDIT#status$'" } };
+            Assert.Equal(new[] { "A=Approved", "P=Preliminary" }, BratenixDocument.GetAttributeValueList(environment, 1, 1, 1, 2, ref attribute).Select(v => $"{v.Key}={v.Value}"));
         }
     }
 }

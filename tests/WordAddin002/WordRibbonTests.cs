@@ -29,14 +29,15 @@ namespace Tests.WordAddin002
             File.WriteAllText(Path.Combine(root, "ChaosDesktop.xml"),
                 "<document><metaTypes version=\"2\">" +
                 "<metaType><XmlTag>Title</XmlTag><Descr>Document title</Descr><DataType>mdtString</DataType><EditType>mdeFree</EditType></metaType>" +
+                "<metaType><XmlTag>Doc no</XmlTag><Descr>Document number</Descr><DataType>mdtString</DataType><EditType>mdeFree</EditType></metaType>" +
                 "<metaType><XmlTag>Status</XmlTag><Descr>Status</Descr><DataType>mdtString</DataType><EditType>mdeList</EditType><IndexField><metaDefault>Draft</metaDefault><metaDefault>Final</metaDefault></IndexField></metaType>" +
                 "</metaTypes><docTypes><docType><name>Report</name><extensions>docx</extensions><docMetaTypes>" +
-                "<docMetaType><tag>Title</tag></docMetaType><docMetaType><tag>Status</tag></docMetaType></docMetaTypes></docType></docTypes>" +
+                "<docMetaType><tag>Title</tag></docMetaType><docMetaType><tag>Doc no</tag></docMetaType><docMetaType><tag>Status</tag></docMetaType></docMetaTypes></docType></docTypes>" +
                 "<variables><variable><name>JobDir</name><value>JOB</value></variable></variables></document>");
             foreach (var (name, title) in new[] { ("DOK/report1.docx", "First report"), ("DOK/report2.docx", "Second report"), ("JOB/Delivery.docx", "Delivery note") })
             {
                 CreateDocx(Path.Combine(root, name), title);
-                File.WriteAllText(Path.Combine(root, name + ".md"), "[DocTypeRef]\nDocTypeName=Report\n\n[Metadata]\nTitle=" + title + "\nStatus=Draft\n");
+                File.WriteAllText(Path.Combine(root, name + ".md"), "[DocTypeRef]\nDocTypeName=Report\n\n[Metadata]\nTitle=" + title + "\nDoc no=D-17\nStatus=Draft\n");
             }
             File.WriteAllText(Path.Combine(root, "JOB", "Delivery.cj"), "../DOK/report1.docx\n../DOK/report2.docx\n");
             addIn = new ThisAddIn(new Microsoft.Office.Tools.Word.ApplicationFactory(app), null);
@@ -120,7 +121,7 @@ namespace Tests.WordAddin002
         [Fact]
         public void OpeningTheDocumentListsTheProjectsMetadataTypes()
         {
-            Assert.Equal(new[] { "Document title", "Status" }, Control<RibbonDropDown>("metaDataTypes").Items.Select(i => i.Label));
+            Assert.Equal(new[] { "Document number", "Document title", "Status" }, Control<RibbonDropDown>("metaDataTypes").Items.Select(i => i.Label));
         }
 
         [Fact]
@@ -150,6 +151,16 @@ namespace Tests.WordAddin002
 
             WaitFor(() => Document.Fields[1].Result.Text == "State");
             Assert.Equal("State", Document.Fields[1].Result.Text);
+        }
+
+        [Fact]
+        public void ServerPathMapsToALaterDriveWhenAnEarlierDriveHasNoMapping()
+        {
+            string drive = Path.Combine(root, "G");
+            Directory.CreateDirectory(Path.Combine(drive, "DOK"));
+            SetRegistry(@"Software\ChaosDesktop\Mapping", "G", drive);
+
+            Assert.Equal(drive + @"\DOK", AddInEngine.GetFileLocalPath("/server/share/DOK"));
         }
 
         [Fact]
@@ -191,6 +202,19 @@ namespace Tests.WordAddin002
         }
 
         [Fact]
+        public void DoubleClickInAFieldWhoseTagHasASpaceEditsItsMetadata()
+        {
+            Word.Field field = InsertField("Document number");
+            app.Selection.Start = app.Selection.End = field.Result.Start + 1;
+            string shown = null;
+            WhenShown<FormEditMetadata>(f => { shown = f.Controls["tb_"].Text; f.Close(); });
+
+            typeof(Word.Application).GetMethod("RaiseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(app, null);
+
+            Assert.Equal("D-17", shown);
+        }
+
+        [Fact]
         public void InsertColumnHeaderAddsThePropertyFieldOfTheChosenType()
         {
             SelectMetaType("Document title");
@@ -228,6 +252,24 @@ namespace Tests.WordAddin002
 
             Assert.Equal(5, Document.Tables[1].Rows.Cast<object>().Count());
             Assert.Equal("report3\a", Document.Tables[1].Cell(5, 1).Range.Text);
+        }
+
+        [Fact]
+        public void UpdateTableOfADocumentOutsideAProjectReportsTheFailure()
+        {
+            CreateTable("Title");
+            Document.Save();
+            string copy = Path.Combine(root + "-copy", "Delivery.docx");
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(Doc, copy);
+            app.Documents.Open(copy);
+            string message = null;
+            WhenShown<Form>(box => { message = Field<string>(box, "msgbox_text"); box.Close(); }, box => box.GetType().Name == "MessageBoxForm");
+
+            Click("buttonUpdateTable");
+
+            Directory.Delete(Path.GetDirectoryName(copy), true);
+            Assert.Contains("UpdateJobDocumentsTable", message);
         }
 
         [Fact]
