@@ -345,6 +345,7 @@ namespace Tests.FunctionCalls005
                 var lookup = (RepositoryItemLookUpEdit)typeof(SettingsImportForm).GetField("repositoryItemLookUpEditPWAttributeData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                 Assert.Equal(new[] { null, "set_title" }, ((List<BratenixAttribute>)lookup.DataSource).Select(a => a.FieldName));
             }
+            Application.DoEvents(); // the closed form's pending window messages, before the next test opens a form
         }
 
         [Fact]
