@@ -23,8 +23,6 @@ namespace ChaosDesktopExcelAddin
     /// </summary>
     public partial class ExcelObject : BaseObject
     {
-        private Excel.Application wAppObj;  //excel application instance
-
         //constants
         private const string DOCPATH_LABEL = "docpath:";
         private const string CRLF = "\r\n";
