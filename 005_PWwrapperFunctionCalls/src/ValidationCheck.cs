@@ -794,7 +794,7 @@ namespace PWwrapper.FunctionCalls
                     bool found = false;
                     foreach (string item in selectedFileExtensions)
                     {
-                        if (item.CaseInsensitive(ext, StringComparison.OrdinalIgnoreCase) == true)
+                        if (item == "*" || item.CaseInsensitive(ext, StringComparison.OrdinalIgnoreCase) == true)
                         {
                             found = true;
                             break;
@@ -979,7 +979,7 @@ namespace PWwrapper.FunctionCalls
                     bool found = false;
                     foreach (string item in selectedFileExtensions)
                     {
-                        if (item.CaseInsensitive(ext, StringComparison.OrdinalIgnoreCase) == true)
+                        if (item == "*" || item.CaseInsensitive(ext, StringComparison.OrdinalIgnoreCase) == true)
                         {
                             found = true;
                             break;

@@ -159,6 +159,13 @@ namespace Tests.FunctionCalls005
             var dok = Upload(project, target);
 
             Assert.Contains(dok.LogResults, r => r.Message.Action == "IsDocumentCheckedOut" && r.Message.Result == FunctionResult.CHECKEDOUT && r.Message.Detail == "A new version of file cannot be uploaded");
+
+            // With the wildcard extension chosen, both checks look at every file too
+            dok.LogResults.Clear();
+            var folders = new BindingList<FolderInfo> { dok };
+            global::PWwrapper.FunctionCalls.ValidationCheck.CheckFilesIfExistsAndCheckoutState(session, project, folders, target, new[] { "*" }, null, null, new System.Threading.CancellationTokenSource());
+            global::PWwrapper.FunctionCalls.ValidationCheck.CheckIfPWFoldersExists(session, project, folders, target, new[] { "*" }, null, null, new System.Threading.CancellationTokenSource()).GetAwaiter().GetResult();
+            Assert.Equal(2, dok.LogResults.Count(r => r.Message.Result == FunctionResult.CHECKEDOUT));
         }
 
         [Fact]
